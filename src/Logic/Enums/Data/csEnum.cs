@@ -1,0 +1,47 @@
+using System;
+
+namespace TalnoLor.Logic.Enums
+{
+    public class csEnum
+    {
+        internal enum DatabaseRecordCreateResult
+        {
+            Successful,
+            AlreadyExist,
+            Failed
+        }
+
+        internal enum DatabaseRecordDeleteResult
+        {
+            Successful,
+            HasConnections,
+            Failed
+        }
+        public enum Throw
+        {
+            Stb,
+            Ps,
+            Aft,
+            Fwd,
+            Up,
+            Down,
+            Center,
+            Unset
+        }
+        public enum InOut
+        {
+            In,
+            Out
+        }
+        public enum DimFormat
+        {
+            Integer,
+            F1
+        }
+        internal static Throw getThrow(string _throw)
+        {
+            Enum.TryParse(_throw, out Throw output);
+            return output;
+        }
+    }
+}
