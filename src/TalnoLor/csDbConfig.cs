@@ -1,4 +1,3 @@
-using QLicense.Api.SecuritySystem;
 
 namespace TalnoLor
 {

@@ -1,7 +1,6 @@
 using Rhino;
 using Rhino.Display;
 using Rhino.Geometry;
-using Rhino.UI;
 using System;
 using System.Windows.Forms;
 

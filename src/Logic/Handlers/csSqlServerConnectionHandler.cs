@@ -10,7 +10,7 @@ namespace TalnoLor.Logic.Handlers
             {
                 using (var client = new TcpClient())
                 {
-                    client.Connect("203.0.113.10", 1433);
+                    client.Connect(Properties.Settings.Default.sqlServerAddress, Properties.Settings.Default.sqlServerPort);
                     return true;
                 }
             }

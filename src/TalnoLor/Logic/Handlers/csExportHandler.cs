@@ -1,6 +1,5 @@
 using TalnoLor.Properties;
 using Rhino.DocObjects;
-using Rhino.DocObjects.Custom;
 using Rhino.Geometry;
 
 namespace TalnoLor.Logic.Handlers {

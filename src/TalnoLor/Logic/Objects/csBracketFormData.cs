@@ -3,7 +3,7 @@ using Rhino.Geometry;
 using System.Collections.Generic;
 
 namespace TalnoLor.Logic.Objects {
-    class csBracketFormData {
+    partial class csBracketFormData {
         internal int materialID = 0;
         internal bool defineSolids = false;
         internal string materialName = null;

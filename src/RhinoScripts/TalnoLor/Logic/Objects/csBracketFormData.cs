@@ -4,7 +4,7 @@ using Rhino.DocObjects;
 
 namespace TalnoLor.Logic.Objects
 {
-	internal class csBracketFormData
+	internal partial class csBracketFormData
 	{
 		internal Point3d[] vertices;
 		internal Point3d[] vertices2;

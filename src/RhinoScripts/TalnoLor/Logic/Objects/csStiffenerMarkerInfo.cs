@@ -1,5 +1,4 @@
 using TalnoLor.Logic.Enums;
-using TalnoLor.Logic.Helpers;
 using Rhino.Geometry;
 using System.Collections.Generic;
 

@@ -1,0 +1,41 @@
+// Stand-in for RhinoCommon (RhinoApp, application settings), written from TalnoLor's calls.
+using System;
+using System.Drawing;
+using System.Linq;
+using Rhino.Commands;
+using Rhino.Input;
+
+namespace Rhino
+{
+    public static class RhinoApp
+    {
+        public static void WriteLine(string message) => Console.Out.WriteLine(message);
+        public static void WriteLine(string format, params object[] args) => Console.Out.WriteLine(format, args);
+
+        /// <summary>Runs a command line as a macro: the first word names the command, the rest answer its prompts.</summary>
+        public static bool RunScript(string script, bool echo)
+        {
+            var words = Script.Split(script);
+            if (words.Count == 0) return false;
+            var name = words[0].TrimStart('_', '-', '!');
+            if (!Command.Registered.TryGetValue(name, out var command))
+            {
+                WriteLine("Unknown command: " + name);
+                return false;
+            }
+            Script.Load(words.Skip(1));
+            return command.Run(RhinoDoc.ActiveDoc, RunMode.Interactive) == Result.Success;
+        }
+    }
+}
+
+namespace Rhino
+{
+    public static class ApplicationSettings
+    {
+        public static class AppearanceSettings
+        {
+            public static Color TrackingColor { get; set; } = Color.White;
+        }
+    }
+}

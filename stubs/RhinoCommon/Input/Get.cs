@@ -1,0 +1,288 @@
+// Stand-in for RhinoCommon (Rhino.Input.Custom): each Get reads its answer from the script words (see Script.cs).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+
+namespace Rhino.Input
+{
+    public enum GetResult { NoResult, Cancel, Nothing, Option, Number, Point, Object, String }
+}
+
+namespace Rhino.Input.Custom
+{
+    public class OptionToggle
+    {
+        internal readonly string Off, On;
+        public bool CurrentValue { get; set; }
+        public OptionToggle(bool initialValue, string offValue, string onValue) { CurrentValue = initialValue; Off = offValue; On = onValue; }
+    }
+
+    public class OptionDouble
+    {
+        public double CurrentValue { get; set; }
+        public OptionDouble(double initialValue) { CurrentValue = initialValue; }
+    }
+
+    public class OptionInteger
+    {
+        public int CurrentValue { get; set; }
+        public OptionInteger(int initialValue) { CurrentValue = initialValue; }
+    }
+
+    public class CommandLineOption
+    {
+        public string EnglishName { get; internal set; }
+        public int Index { get; internal set; }
+        public int CurrentListOptionIndex { get; internal set; }
+        internal string[] List;
+        internal OptionToggle Toggle;
+        internal OptionDouble Double;
+        internal OptionInteger Integer;
+    }
+
+    public abstract class GetBaseClass : IDisposable
+    {
+        internal string Prompt = "";
+        internal readonly List<CommandLineOption> Options = new List<CommandLineOption>();
+        internal bool Nothing;
+        internal bool NumberAccepted;
+        CommandLineOption chosen;
+        GetResult result = GetResult.NoResult;
+        double number;
+
+        public void SetCommandPrompt(string prompt) { Prompt = prompt; }
+        public void AcceptNothing(bool enable) { Nothing = enable; }
+        public void AcceptNumber(bool enable, bool acceptZero) { NumberAccepted = enable; }
+
+        int Add(CommandLineOption o)
+        {
+            o.Index = Options.Count + 1;
+            Options.Add(o);
+            return o.Index;
+        }
+        public int AddOption(string englishOption) => Add(new CommandLineOption { EnglishName = englishOption });
+        public int AddOption(string englishName, string englishValue) => Add(new CommandLineOption { EnglishName = englishName });
+        public int AddOptionList(string englishOptionName, IEnumerable<string> listValues, int listCurrentIndex) =>
+            Add(new CommandLineOption { EnglishName = englishOptionName, List = listValues.ToArray(), CurrentListOptionIndex = listCurrentIndex });
+        public int AddOptionToggle(string englishName, ref OptionToggle toggleValue) => Add(new CommandLineOption { EnglishName = englishName, Toggle = toggleValue });
+        public int AddOptionDouble(string englishName, ref OptionDouble numberValue) => Add(new CommandLineOption { EnglishName = englishName, Double = numberValue });
+        public int AddOptionInteger(string englishName, ref OptionInteger intValue) => Add(new CommandLineOption { EnglishName = englishName, Integer = intValue });
+        public void ClearCommandOptions() { Options.Clear(); }
+
+        public CommandLineOption Option() => chosen;
+        public int OptionIndex() => chosen?.Index ?? -1;
+        public double Number() => number;
+        public GetResult Result() => result;
+        public Result CommandResult() =>
+            result == GetResult.Cancel ? Commands.Result.Cancel : result == GetResult.Nothing ? Commands.Result.Nothing : Commands.Result.Success;
+
+        internal static bool TryNumber(string word, out double value) => double.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+
+        /// <summary>Reads one answer: Escape cancels, Enter answers nothing, an option name picks that option (and reads its value); the rest goes to <paramref name="parse"/>.</summary>
+        internal GetResult Read(Func<string, GetResult> parse)
+        {
+            chosen = null;
+            while (true)
+            {
+                var word = Script.Next(Prompt);
+                if (word == null) return result = GetResult.Cancel;
+                if (word == "") return result = GetResult.Nothing;
+                var option = Options.FirstOrDefault(o => o.EnglishName.Equals(word.TrimStart('_'), StringComparison.OrdinalIgnoreCase));
+                if (option != null)
+                {
+                    if (!SetOption(option)) continue;
+                    chosen = option;
+                    return result = GetResult.Option;
+                }
+                if (NumberAccepted && TryNumber(word, out number)) return result = GetResult.Number;
+                var r = parse(word);
+                if (r != GetResult.NoResult) return result = r;
+                Console.Out.WriteLine("Unknown answer: " + word);
+            }
+        }
+
+        static bool SetOption(CommandLineOption o)
+        {
+            if (o.List == null && o.Toggle == null && o.Double == null && o.Integer == null) return true;
+            var value = Script.Next(o.EnglishName);
+            if (value == null || value == "") return false;
+            if (o.List != null)
+            {
+                int i = Array.FindIndex(o.List, v => v.Equals(value, StringComparison.OrdinalIgnoreCase));
+                if (i < 0) return false;
+                o.CurrentListOptionIndex = i;
+            }
+            else if (o.Toggle != null)
+            {
+                if (value.Equals(o.Toggle.On, StringComparison.OrdinalIgnoreCase) || value.Equals("true", StringComparison.OrdinalIgnoreCase)) o.Toggle.CurrentValue = true;
+                else if (value.Equals(o.Toggle.Off, StringComparison.OrdinalIgnoreCase) || value.Equals("false", StringComparison.OrdinalIgnoreCase)) o.Toggle.CurrentValue = false;
+                else return false;
+            }
+            else if (!TryNumber(value, out double d)) return false;
+            else if (o.Double != null) o.Double.CurrentValue = d;
+            else o.Integer.CurrentValue = (int)d;
+            return true;
+        }
+
+        public void Dispose() { }
+    }
+
+    public class GetOption : GetBaseClass
+    {
+        public GetResult Get() => Read(w => GetResult.NoResult);
+    }
+
+    public class GetString : GetBaseClass
+    {
+        string text;
+        public GetResult Get() => Read(w => { text = w; return GetResult.String; });
+        public string StringResult() => text;
+    }
+
+    public class GetNumber : GetBaseClass
+    {
+        public GetNumber() { NumberAccepted = true; }
+        public GetResult Get() => Read(w => GetResult.NoResult);
+    }
+
+    public class GetPoint : GetBaseClass
+    {
+        Point3d point;
+        public GetResult Get() => Read(w => TryPoint(w, out point) ? GetResult.Point : GetResult.NoResult);
+        public Point3d Point() => point;
+
+        internal static bool TryPoint(string word, out Point3d p)
+        {
+            p = Point3d.Unset;
+            var parts = word.Split(',');
+            if (parts.Length < 2 || parts.Length > 3) return false;
+            var v = new double[3];
+            for (int i = 0; i < parts.Length; i++)
+                if (!TryNumber(parts[i], out v[i])) return false;
+            p = new Point3d(v[0], v[1], v[2]);
+            return true;
+        }
+    }
+
+    public class GetObject : GetBaseClass
+    {
+        readonly List<ObjRef> picked = new List<ObjRef>();
+        bool preSelect = true;
+        public ObjectType GeometryFilter { get; set; } = ObjectType.AnyObject;
+        public bool SubObjectSelect { get; set; }
+        public bool GroupSelect { get; set; }
+        public bool ObjectsWerePreselected { get; private set; }
+        public void EnablePreSelect(bool enable, bool ignoreUnacceptablePreselectedObjects) { preSelect = enable; }
+        public void EnablePostSelect(bool enable) { }
+
+        public GetResult Get() => GetMultiple(1, 1);
+        public GetResult GetMultiple(int minimumNumber, int maximumNumber)
+        {
+            picked.Clear();
+            ObjectsWerePreselected = false;
+            var doc = RhinoDoc.ActiveDoc;
+            if (preSelect)
+            {
+                var selected = doc.Objects.Where(o => o.IsSelected(false) > 0 && Accepts(o)).ToList();
+                if (selected.Count >= Math.Max(1, minimumNumber))
+                {
+                    picked.AddRange(selected.Take(maximumNumber > 0 ? maximumNumber : selected.Count).Select(o => new ObjRef(o.Id)));
+                    ObjectsWerePreselected = true;
+                    return GetResult.Object;
+                }
+            }
+            return Read(word =>
+            {
+                var ids = new List<RhinoObject>();
+                foreach (var part in word.Split(','))
+                {
+                    if (!Guid.TryParse(part, out Guid id)) return GetResult.NoResult;
+                    var o = doc.Objects.Find(id);
+                    if (o == null || !Accepts(o)) return GetResult.NoResult;
+                    ids.Add(o);
+                }
+                if (ids.Count < minimumNumber || (maximumNumber > 0 && ids.Count > maximumNumber)) return GetResult.NoResult;
+                picked.AddRange(ids.Select(o => new ObjRef(o.Id)));
+                return GetResult.Object;
+            });
+        }
+
+        bool Accepts(RhinoObject o) => GeometryFilter == ObjectType.AnyObject || (o.ObjectType & GeometryFilter) != 0;
+
+        public int ObjectCount => picked.Count;
+        public ObjRef Object(int index) => picked[index];
+        public ObjRef[] Objects() => picked.ToArray();
+    }
+}
+
+namespace Rhino.Input
+{
+    using Rhino.Input.Custom;
+
+    public static class RhinoGet
+    {
+        static Result ToResult(GetResult r) => r == GetResult.Cancel ? Result.Cancel : r == GetResult.Nothing ? Result.Nothing : Result.Success;
+
+        public static Result GetOneObject(string prompt, bool acceptNothing, ObjectType filter, out ObjRef rhObject)
+        {
+            var go = new GetObject { GeometryFilter = filter };
+            go.SetCommandPrompt(prompt);
+            go.AcceptNothing(acceptNothing);
+            var r = go.Get();
+            rhObject = r == GetResult.Object ? go.Object(0) : null;
+            return ToResult(r);
+        }
+
+        public static Result GetMultipleObjects(string prompt, bool acceptNothing, ObjectType filter, out ObjRef[] rhObjects)
+        {
+            var go = new GetObject { GeometryFilter = filter };
+            go.SetCommandPrompt(prompt);
+            go.AcceptNothing(acceptNothing);
+            var r = go.GetMultiple(1, 0);
+            rhObjects = r == GetResult.Object ? go.Objects() : null;
+            return ToResult(r);
+        }
+
+        public static Result GetPoint(string prompt, bool acceptNothing, out Point3d point)
+        {
+            var gp = new GetPoint();
+            gp.SetCommandPrompt(prompt);
+            gp.AcceptNothing(acceptNothing);
+            var r = gp.Get();
+            point = r == GetResult.Point ? gp.Point() : Point3d.Unset;
+            return ToResult(r);
+        }
+
+        public static Result GetNumber(string prompt, bool acceptNothing, ref double outputNumber)
+        {
+            var gn = new GetNumber();
+            gn.SetCommandPrompt(prompt);
+            gn.AcceptNothing(acceptNothing);
+            var r = gn.Get();
+            if (r == GetResult.Number) outputNumber = gn.Number();
+            return ToResult(r);
+        }
+
+        public static Result GetInteger(string prompt, bool acceptNothing, ref int outputNumber)
+        {
+            double d = outputNumber;
+            var r = GetNumber(prompt, acceptNothing, ref d);
+            outputNumber = (int)d;
+            return r;
+        }
+
+        public static Result GetString(string prompt, bool acceptNothing, ref string outputString)
+        {
+            var gs = new GetString();
+            gs.SetCommandPrompt(prompt);
+            gs.AcceptNothing(acceptNothing);
+            var r = gs.Get();
+            if (r == GetResult.String) outputString = gs.StringResult();
+            return ToResult(r);
+        }
+    }
+}
