@@ -6,7 +6,7 @@ namespace TalnoLor
     public class draftingEntities : DbContext
     {
         public draftingEntities()
-            : base(DbConfigManager.csDbConfig.draftingBaseStr)
+            : base(csDbConfig.draftingBaseStr)
         {
         }
     

@@ -1,0 +1,7 @@
+namespace TalnoLor
+{
+    public partial class DraftingParameter
+    {
+        public int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TalnoLor
+{
+    public partial class Material
+    {
+        public int ID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TalnoLor
+{
+    public partial class Serialized
+    {
+        public int ID { get; set; }
+    }
+}

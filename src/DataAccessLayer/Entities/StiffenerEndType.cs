@@ -1,0 +1,11 @@
+namespace TalnoLor
+{
+    public partial class StiffenerEndType
+    {
+        public int ID { get; set; }
+        public string Code { get; set; }
+        public string Name { get; set; }
+        public int AddedBy { get; set; }
+        public int ShowTo { get; set; }
+    }
+}
