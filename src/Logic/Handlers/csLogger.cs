@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Rhino;
 
-namespace TalnoLor.Logic.Handlers
+namespace TalnoLor
 {
     class csLogger
     {

@@ -1,5 +1,4 @@
 using TalnoLor.Logic.Objects;
-using TalnoLor.Views.SchemeViews;
 using Rhino.DocObjects;
 
 namespace TalnoLor.DataAccessLayer
