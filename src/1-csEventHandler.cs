@@ -6,16 +6,14 @@ using Rhino.Geometry;
 using Rhino.DocObjects;
 using Rhino.Input.Custom;
 using Rhino.Input;
-using Rhino.Collections;
 using Rhino.DocObjects.Tables;
 
 using System.Windows.Forms;
 using SuiteLicense;
 using System.Linq;
 
-using TalnoLor_DataAccess_Layer_EF6;
 using Rhino.Commands;
-using static TalnoLor.DataAccessLayer;
+using TalnoLor.DataAccessLayer;
 
 
 namespace TalnoLor

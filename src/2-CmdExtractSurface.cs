@@ -7,11 +7,9 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using Rhino.DocObjects;
-using Rhino.Collections;
 using Rhino.DocObjects.Tables;
 using System.Windows.Forms;
-using TalnoLor_DataAccess_Layer_EF6;
-using static TalnoLor.DataAccessLayer;
+using TalnoLor.DataAccessLayer;
 
 namespace TalnoLor
 {

@@ -1,10 +1,6 @@
 using Microsoft.Win32;
 using TalnoLor.Logic;
-using TalnoLor.Logic.Classes;
-using TalnoLor.Logic.FrameTypes;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Handlers.Commands;
-using TalnoLor.Logic.Windows;
 using Rhino;
 using Rhino.Commands;
 using Rhino.Display;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Rhino.Input.Custom;
 using Rhino.Input;
-using Rhino.Collections;
 using TalnoLor.Logic.Handlers;
 using Rhino.Display;
 using System.Drawing;

@@ -1,11 +1,8 @@
-using TalnoLor.Constants;
-using TalnoLor.Forms;
 using TalnoLor.Logic.Enums;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
 using TalnoLor.Logic.Objects;
 using TalnoLor.Properties;
-using TalnoLor.Tools.View;
 using TalnoLor.View.Forms;
 using Rhino;
 using Rhino.Commands;

@@ -22,7 +22,6 @@ using TalnoLor.Logic;
 using TalnoLor.Logic.Extensions;
 using System.Security.Policy;
 using static TalnoLor.Logic.Enums.csEnum;
-using TalnoLor.Logic.Messages;
 
 namespace TalnoLor
 {

@@ -1,7 +1,6 @@
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Managers;
 using TalnoLor.Logic.Objects;
 using Rhino;
 using Rhino.Commands;

@@ -22,7 +22,7 @@ namespace TalnoLor.Logic.Conduits
             {
                 return;
             }
-            var color = ApplicationSettings.AppearanceSettings.TrackingColor;
+            var color = Rhino.ApplicationSettings.AppearanceSettings.TrackingColor;
             if (e.Display.InterruptDrawing())
                 return;
             foreach (var brep in m_breps)

@@ -4,7 +4,6 @@ using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using RhinoWindows.Controls;
 using System;
 using System.Collections.Generic;
 using System.Linq;

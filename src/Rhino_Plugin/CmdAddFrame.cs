@@ -8,7 +8,6 @@ using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using TalnoLor.Additional_Classes.Security;
 using TalnoLor.Logic.Handlers;
 
 namespace TalnoLor

@@ -11,13 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using orientation = TalnoLor.Logic.Enums.csEnum.Orientation;
-using converterConstants = TalnoLor.Logic.Dictionaries.csConstantDictionary;
 using Throw = TalnoLor.Logic.Enums.csEnum.Throw;
-using utilities = TalnoLor.Logic.Utilities.csUtilities;
-using geometryHelper = TalnoLor.Logic.Helpers.csGeometryHelper;
 using Rhino.Display;
-using TalnoLor.Dialogs;
 
 namespace TalnoLor
 {

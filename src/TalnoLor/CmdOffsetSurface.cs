@@ -5,7 +5,6 @@ using TalnoLor;
 using TalnoLor.Logic;
 using TalnoLor.Logic.Extensions;
 using Rhino;
-using Rhino.Collections;
 using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.Input;

@@ -29,13 +29,10 @@ namespace Rhino
     }
 }
 
-namespace Rhino
+namespace Rhino.ApplicationSettings
 {
-    public static class ApplicationSettings
+    public static class AppearanceSettings
     {
-        public static class AppearanceSettings
-        {
-            public static Color TrackingColor { get; set; } = Color.White;
-        }
+        public static Color TrackingColor { get; set; } = Color.White;
     }
 }

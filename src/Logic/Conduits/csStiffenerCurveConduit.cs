@@ -23,7 +23,7 @@ namespace TalnoLor.Logic.Conduits
             {
                 return;
             }
-            var color = ApplicationSettings.AppearanceSettings.TrackingColor;
+            var color = Rhino.ApplicationSettings.AppearanceSettings.TrackingColor;
             if (e.Display.InterruptDrawing())
                 return;
             var index = 1;

@@ -7,7 +7,6 @@ using TalnoLor.Properties;
 using TalnoLor.View.Commands;
 using Rhino;
 using Rhino.DocObjects;
-using Rhino.FileIO;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;

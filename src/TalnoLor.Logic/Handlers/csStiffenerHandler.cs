@@ -15,7 +15,6 @@ using TalnoLor.Logic.Extensions;
 using Rhino.Commands;
 using static TalnoLor.Logic.Enums.csEnum;
 using Rhino.DocObjects;
-using TSD.Core;
 #endregion
 
 namespace TalnoLor.Logic.Handlers

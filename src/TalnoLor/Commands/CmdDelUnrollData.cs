@@ -6,10 +6,8 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.DocObjects;
 using Rhino.Input.Custom;
-using Rhino.Render;
 
 using TalnoLor.Logic.Handlers;
-using Rhino.Collections;
 
 namespace TalnoLor
 {

@@ -11,10 +11,8 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.DocObjects;
 using Rhino.Input.Custom;
-using Rhino.Render;
 
 using TalnoLor.Logic.Handlers;
-using Rhino.Collections;
 using Rhino.Geometry.Intersect;
 using System.Collections.Specialized;
 

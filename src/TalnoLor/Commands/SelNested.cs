@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Rhino.Input;
 using System.Data.SqlClient;
 using TalnoLor.View.Forms;
-using Rhino.Collections;
 
 namespace TalnoLor
 {

@@ -8,7 +8,6 @@ using System.Security;
 using System.Security.AccessControl;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TalnoLor.HelperCommands;
 using TalnoLor.Logic.Enums;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;

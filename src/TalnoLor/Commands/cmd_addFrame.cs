@@ -14,7 +14,6 @@ namespace TalnoLor
 {
 	public partial class CmdAddFrame : Command
 	{
-        internal static string frameMaterial;
 
         static Curve getFBLine(Curve FBSection, Curve arcCrv, Point3d FBPt, double cutoutRadius,Point3d circleCenter)
         {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Rhino;
 using Rhino.DocObjects;
-using Rhino.Collections;
 using Rhino.Commands;
 using Rhino.Input;
 using Rhino.Geometry;

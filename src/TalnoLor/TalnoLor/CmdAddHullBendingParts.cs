@@ -5,7 +5,6 @@ using Rhino;
 using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.DocObjects;
-using Rhino.Collections;
 using System.Data.Entity;
 using TalnoLor.Properties;
 using Rhino.Display;

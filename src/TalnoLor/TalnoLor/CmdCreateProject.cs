@@ -4,7 +4,6 @@ using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using TalnoLor.Logic.Objects;
-using TalnoLor.Forms;
 
 using System.Windows.Forms;
 

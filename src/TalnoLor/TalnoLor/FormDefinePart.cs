@@ -3,7 +3,6 @@ using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
 using Rhino;
 using Rhino.DocObjects;
-using Rhino.FileIO;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;

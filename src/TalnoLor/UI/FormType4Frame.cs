@@ -1,9 +1,5 @@
-using TalnoLor.Logic.Constants;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Handlers.DesignHandlers;
-using TalnoLor.Logic.Helpers;
-using TalnoLor.Models;
 using Rhino;
 using Rhino.Commands;
 using Rhino.Display;

@@ -8,8 +8,6 @@ using Rhino.Geometry.Intersect;
 using Rhino.DocObjects;
 using Rhino.Input.Custom;
 using TalnoLor.Properties;
-using Rhino.FileIO;
-using Rhino.Collections;
 using System.Windows.Forms;
 
 namespace TalnoLor

@@ -15,11 +15,9 @@ using System.Data;
 using Rhino.Display;
 using Rhino;
 using System.Windows.Forms;
-using Rhino.FileIO;
 using TalnoLor.Logic.Objects;
 using Rectangle = System.Drawing.Rectangle;
 using Status = TalnoLor.Logic.Objects.csStatus.Status;
-using TalnoLor.Logic.Handlers.Nesting;
 
 namespace TalnoLor
 {

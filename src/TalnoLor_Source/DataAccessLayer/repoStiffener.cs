@@ -3,7 +3,6 @@ using TalnoLor.Logic.Handlers;
 using TalnoLor.Logic.Objects;
 using TalnoLor.Properties;
 using TalnoLor.View.Forms;
-using OpenNestLib;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;

@@ -1,6 +1,5 @@
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Enums;
-using TalnoLor.Logic.Guards;
 using TalnoLor.Logic.Objects;
 using Rhino;
 using Rhino.Commands;

@@ -1,4 +1,3 @@
-using TalnoLor.APIs;
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Handlers;
 using TalnoLor.View.Forms;

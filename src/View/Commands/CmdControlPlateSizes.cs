@@ -9,7 +9,6 @@ using System.Linq;
 using System.Drawing;
 using TalnoLor.Logic.Handlers;
 using TalnoLor.Logic.Objects;
-using TalnoLor.APIs;
 
 namespace TalnoLor.View.Commands
 {

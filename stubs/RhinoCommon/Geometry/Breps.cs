@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Rhino.Geometry.Collections;
 
 namespace Rhino.Geometry
 {
@@ -75,7 +76,10 @@ namespace Rhino.Geometry
     }
 
     [Serializable]
-    public class BrepFaceList : List<BrepFace> { }
+    public class BrepEdge : Curve
+    {
+        internal BrepEdge(IEnumerable<Seg> segs) : base(segs) { }
+    }
 
     [Serializable]
     public class Brep : GeometryBase
@@ -205,4 +209,13 @@ namespace Rhino.Geometry
             return crossings % 2 == 1;
         }
     }
+}
+
+namespace Rhino.Geometry.Collections
+{
+    [Serializable]
+    public class BrepFaceList : List<BrepFace> { }
+
+    [Serializable]
+    public class BrepEdgeList : List<BrepEdge> { }
 }

@@ -1,7 +1,5 @@
-using Valvivel_Suite_Core_Logic;
 using TalnoLor.Logic;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.UI.Forms;
 using Rhino;
 using Rhino.Commands;
 using Rhino.Display;
@@ -17,8 +15,6 @@ using System.Globalization;
 using System.Linq;
 using System.Data;
 using System.Windows.Forms;
-using static TalnoLor.Classes.Design.Enums;
-using static TalnoLor.Classes.Design.Structs;
 
 namespace TalnoLor
 {

@@ -1,7 +1,5 @@
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Helpers;
-using TalnoLor.Logic.Models;
 using TalnoLor.Logic.Objects;
 using TalnoLor.Properties;
 using Rhino;

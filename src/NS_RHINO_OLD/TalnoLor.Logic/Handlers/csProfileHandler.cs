@@ -1,6 +1,4 @@
-using DataAccessLayer.Models;
 using TalnoLor.Logic;
-using TalnoLor.Logic.Jobs;
 using TalnoLor.Logic.Objects;
 using TalnoLor.Properties;
 using Rhino;

@@ -4,13 +4,11 @@ using System.IO;
 
 using Rhino;
 using Rhino.DocObjects;
-using Rhino.Collections;
 using Rhino.Commands;
 using Rhino.Input;
 using Rhino.Geometry;
 using Rhino.Input.Custom;
 using Rhino.UI;
-using Rhino.UI.Dialogs;
 using Rhino.Geometry.Intersect;
 
 namespace TalnoLor

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Extensions;
-using TalnoLor.Logic.Functions;
 using TalnoLor.Logic.Handlers;
 using Rhino;
 using Rhino.Commands;

@@ -1,6 +1,5 @@
 using Rhino;
 using Rhino.DocObjects;
-using Rhino.Collections;
 using Rhino.Commands;
 using Rhino.Input;
 using Rhino.Geometry;

@@ -8,7 +8,6 @@ using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using Rhino.Input;
 using Rhino.Input.Custom;
-using Rhino.Runtime.InteropWrappers;
 using System;
 using System.Collections.Generic;
 using System.Data;

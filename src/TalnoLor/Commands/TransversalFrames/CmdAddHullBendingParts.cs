@@ -5,25 +5,16 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using TalnoLor.DataAccessLayer;
-using TalnoLor.Licensing;
 using TalnoLor.Logic;
-using TalnoLor.Logic.Clustering;
 using TalnoLor.Logic.Enums;
-using TalnoLor.Logic.Exceptions;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Nohdbex.SQLite.Entity;
 using TalnoLor.Logic.Objects;
-using TalnoLor.Logic.OpenNest;
-using TalnoLor.Logic.Statistics;
-using TalnoLor.Models;
 using Rhino;
-using Rhino.Collections;
 using Rhino.Commands;
 using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
-using Rhino.Geometry.Topology;
 namespace TalnoLor
 {
     public partial class CmdAddHullBendingParts :Command

@@ -1,4 +1,3 @@
-using TalnoLor.Data;
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Enums;
 using TalnoLor.Logic.Extensions;
@@ -14,8 +13,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using static TalnoLor.Logic.Objects.csHullBendingModels;
-using static TalnoLor.Logic.Objects.csPartListModels;
 
 namespace TalnoLor.Logic.Handlers
 {

@@ -1,7 +1,4 @@
-using Constants;
-using TalnoLor.DLLManagers;
 using Rhino;
-using Rhino.Collections;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
 using System;

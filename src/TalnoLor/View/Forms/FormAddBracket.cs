@@ -1,4 +1,3 @@
-using TalnoLor.Dal.Model;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
 using TalnoLor.Logic.Objects;

@@ -1,13 +1,10 @@
-using ClipperLib;
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Enums;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
 using TalnoLor.Logic.Objects;
-using TalnoLor.Logic.Services;
 using TalnoLor.Properties;
 using Rhino;
-using Rhino.Collections;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using System;

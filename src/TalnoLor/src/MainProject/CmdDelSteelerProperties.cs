@@ -3,12 +3,10 @@ using Rhino;
 using Rhino.Commands;
 using Rhino.Display;
 using Rhino.DocObjects;
-using Rhino.DocObjects.Custom;
 using Rhino.Geometry;
 using Rhino.Input;
 using Rhino.Input.Custom;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.ModelManager;
 
 namespace TalnoLor
 {

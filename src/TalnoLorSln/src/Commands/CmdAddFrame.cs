@@ -15,7 +15,6 @@ using Rhino.DocObjects;
 using TalnoLor.Logic.Objects;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using TalnoLor.Forms;
 using TalnoLor.Logic.Extensions;
 
 namespace TalnoLor

@@ -11,17 +11,12 @@ using Rhino.Geometry.Intersect;
 using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Objects;
 
-using OpenNestLib;
 
-using static TalnoLor.Logic.Handlers.csIntersector;
 using static TalnoLor.DataAccessLayer.repoPart;
 using static TalnoLor.Logic.Handlers.csPartHandler;
 using static TalnoLor.DataAccessLayer.repoStiffener;
-using static TalnoLor.Logic.Handlers.csSelector;
-using static TalnoLor.Logic.Handlers.csSelector.functionality;
 using static TalnoLor.Logic.Handlers.csWeldingSlotHandler;
 using static TalnoLor.Logic.Handlers.csTilePlateHandler;
-using static TalnoLor.Logic.Handlers.csCollarPlateHandler;
 
 
 namespace TalnoLor.Logic.Handlers

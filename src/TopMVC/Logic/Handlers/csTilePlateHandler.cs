@@ -19,13 +19,8 @@ using TalnoLor.Logic.Objects;
 
 using static TalnoLor.DataAccessLayer.repoPart;
 using static TalnoLor.DataAccessLayer.repoStiffener;
-using static TalnoLor.DataAccessLayer.repoUnroll;
-using static TalnoLor.Logic.Handlers.csSelector;
-using static TalnoLor.Logic.Handlers.csFlangeHandler;
-using static TalnoLor.Logic.Handlers.csIntersector;
 using static TalnoLor.Logic.Handlers.csPartHandler;
 using static TalnoLor.Logic.Handlers.csWeldingSlotHandler;
-using static TalnoLor.Logic.Handlers.csSelector.functionality;
 using static TalnoLor.Logic.Handlers.csStiffenerHandler;
 
 

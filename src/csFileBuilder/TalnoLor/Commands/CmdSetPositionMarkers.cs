@@ -10,7 +10,6 @@ using Rhino.DocObjects;
 using System.Linq;
 using System.Windows.Forms;
 using TalnoLor.DataAccessLayer;
-using switchOFF.Database121;
 
 namespace TalnoLor
 {

@@ -4,7 +4,6 @@ using Rhino.DocObjects;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using switchOFF.Database121;
 using TalnoLor.DataAccessLayer;
 using System.Globalization;
 using TalnoLor.Logic.Objects;

@@ -14,8 +14,6 @@ using TalnoLor.Logic.Objects;
 using System.Drawing;
 using TalnoLor.Properties;
 using TalnoLor.Logic.Extensions;
-using TalnoLor.Logic.Validator;
-using Rhino.Input.Gumball;
 
 namespace TalnoLor
 {

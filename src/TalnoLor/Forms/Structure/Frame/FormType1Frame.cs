@@ -1,7 +1,5 @@
 using TalnoLor.Logic.Extensions;
-using TalnoLor.Logic.Geometry;
 using TalnoLor.Logic.Handlers;
-using TalnoLor.Logic.Helper;
 using TalnoLor.Properties;
 using Rhino;
 using Rhino.Commands;
