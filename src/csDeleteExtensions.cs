@@ -188,9 +188,9 @@ namespace TalnoLor
         {
             if (Properties.Settings.Default.deleteLighteningHoleType == "All")
             {
-                var ctCrvs = partBrep.Loops.Select(r => r.To3dCurve()).OrderBy(r => r.GetLength()).Take(partBrep.Loops.Count - 1).ToList();
+                var holeCrvs = partBrep.Loops.Select(r => r.To3dCurve()).OrderBy(r => r.GetLength()).Take(partBrep.Loops.Count - 1).ToList();
                 partBrep = partBrep.RemoveHoles(0.1);
-                return ctCrvs;
+                return holeCrvs;
             }
 
             var doc = RhinoDoc.ActiveDoc;

@@ -24,7 +24,7 @@ using System.Diagnostics;
 
 namespace TalnoLor 
 {
-    public class csMethods
+    public static class csMethods
     {
         static Dictionary<Brep, List<Curve>> srfEdgesCache = new Dictionary<Brep, List<Curve>>();
         public static double toRadians(double angle)
@@ -78,7 +78,7 @@ namespace TalnoLor
         }
         internal static string getAssemblyVersion()
         {
-            var assembly = Assembly.GetExecutingAssembly();
+            var assembly = System.Reflection.Assembly.GetExecutingAssembly();
             var versionInfo = FileVersionInfo.GetVersionInfo(assembly.Location);
 
             string version = versionInfo.FileVersion;
@@ -282,7 +282,7 @@ namespace TalnoLor
 
             return sortedCurves.ToArray();
         }
-        internal static string Planetoarray(Plane pl, Vector3d yon)
+        internal static string Planetoarray(this Plane pl, Vector3d yon)
         {
             List<double> list = new List<double>();
             list.Add(pl.Origin.X);
@@ -589,7 +589,7 @@ namespace TalnoLor
             using (MemoryStream memoryStream = new MemoryStream(bytes))
                 return (object)new BinaryFormatter { Binder = new AllowedTypesBinder() }.Deserialize((Stream)memoryStream);
         }
-        public static MemoryStream fnSerialize(object obj)
+        public static MemoryStream fnSerialize(this object obj)
         {
             var binaryFormatter = new BinaryFormatter();
             var memoryStream = new MemoryStream();
@@ -610,7 +610,7 @@ namespace TalnoLor
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
-        internal static byte[] serializeCurve(Curve curve)
+        internal static byte[] serializeCurve(this Curve curve)
         {
             byte[] buffer = null;
             using (MemoryStream memoryStream = new MemoryStream())

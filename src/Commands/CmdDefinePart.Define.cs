@@ -790,7 +790,7 @@ namespace TalnoLor
             doc.Views.Redraw();
         }
 
-        public static (List<ObjRef>, List<ObjRef>, List<ObjRef>, List<Guid>) getCurveCategories(Curve[] jcurves, string objName)
+        public static (List<ObjRef> boundaries, List<ObjRef> inners, List<ObjRef> seams, List<Guid> allCurveIds) getCurveCategories(Curve[] jcurves, string objName)
         {
             List<ObjRef> curveList = new List<ObjRef>();
             List<ObjRef> cutoutList = new List<ObjRef>();

@@ -659,7 +659,7 @@ namespace TalnoLor.DataAccessLayer
         }
 
 
-        static internal void DeleteUnrollData(ObjRef[] objRefs)
+        static internal void DeleteUnrollData(params ObjRef[] objRefs)
         {
             int projId = Settings.Default.activeProjectId;
             using (steelerEntities edm = new steelerEntities())

@@ -184,7 +184,7 @@ namespace TalnoLor.Logic.Handlers
             return overlappingIntPtArc;
         }
 
-        internal static Point3d GetGirderCtRef(Curve girderSection, Point3d midSection, Plane cutterPlane, Curve fbSection)
+        internal static Point3d GetGirderCtRef(Curve girderSection, Point3d midSection, Plane cutterPlane, Curve fbSection = null)
         {
             var girderSectionCut = girderSection.DuplicateCurve();
             girderSectionCut.Rotate(Math.PI / 2, cutterPlane.Normal, girderSectionCut.PointAtNormalizedLength(0.5));
@@ -1114,7 +1114,7 @@ namespace TalnoLor.Logic.Handlers
             return (unitedSGirderInts, unitedEGirderInts, unitedSFBInts, unitedEFBInts, unitedSideInts);
         }
 
-        internal static (Curve[], Curve[], Curve[], Curve[], List<Curve[]>) getNSurfaceOpenSectionInts(csNSurfaceOpenFrameData data, Plane cutterPlane, double tol)
+        internal static (Curve[], Curve[], Curve[], Curve[], List<Curve[]>) getNSurfaceOpenSectionInts(csNSurfaceOpenFrameData data, Plane cutterPlane, double tol = 0.1)
         {
             Curve[] sGirderInts = new Curve[] { };
             Curve[] eGirderInts = new Curve[] { };

@@ -165,7 +165,7 @@ namespace TalnoLor
             csDbConfig.draftingBaseStr = decStr.Replace("ModelSteeler", "ModelNSDrafting").Replace("catalog=steeler", "catalog=drafting");
             csDbConfig.generalBaseStr = decStr.Replace("ModelSteeler", "ModelNSGeneral").Replace("catalog=steeler", "catalog=general");
 
-            string compCode = repoCompany.getCompanyCode();
+            repoCompany.getCompanyCode();
         }
 
         public static TalnoLorPlugIn Instance { get; private set; }

@@ -137,7 +137,7 @@ namespace TalnoLor
             var crvRef_2 = new ObjRef(refCrvObView);
             var refCrvOb = crvRef_2.Object();
 
-            SetMarkersDB.yon(refCrvOb, rotatedBrep, "", null, false, csEnum.Throw.Unset, vectorSideFaceDecision: sideMarkVector);
+            SetMarkersDB.yon(refCrvOb, rotatedBrep, "", null, false, csEnum.Throw.Unset, _normal: sideMarkVector);
 
             // Move ref crv to top panel location
             doc.Objects.Transform(refCrvObView, plnTopln, true);

@@ -601,11 +601,11 @@ namespace TalnoLor
         {
             var dict = new Dictionary<(Curve, Curve), double>();
 
-            foreach (var crv1 in edges1)
+            foreach (var edge1 in edges1)
             {
-                foreach (var crv2 in edges2)
+                foreach (var edge2 in edges2)
                 {
-                    dict.Add((crv1, crv2), crv1.PointAtNormalizedLength(0.5).DistanceTo(crv2.PointAtNormalizedLength(0.5)));
+                    dict.Add((edge1, edge2), edge1.PointAtNormalizedLength(0.5).DistanceTo(edge2.PointAtNormalizedLength(0.5)));
                 }
             }
 

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using Rhino;
 
-namespace TalnoLor
+namespace TalnoLor.Logic.Handlers
 {
     class csLogger
     {

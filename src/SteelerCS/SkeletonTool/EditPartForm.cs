@@ -17,6 +17,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Globalization;
 using System.IO;
 using System.Linq;

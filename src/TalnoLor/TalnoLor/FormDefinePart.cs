@@ -138,7 +138,7 @@ namespace TalnoLor
 
         private void DefinePart_Load(object sender, EventArgs e)
         {
-            if (!csBlockHandler.DoProjectBlockControl(blockForce: true))
+            if (!csBlockHandler.DoProjectBlockControl(controlBlock: true))
             {
                 this.Close();
                 return;

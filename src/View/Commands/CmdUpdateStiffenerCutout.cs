@@ -139,7 +139,7 @@ namespace TalnoLor.View.Commands
 
                 //Get cutout type settings from user control library about selected stiffeners
                 int projId = Properties.Settings.Default.activeProjectId;
-                using (Logic.Objects.steelerEntities db = new Logic.Objects.steelerEntities())
+                using (steelerEntities db = new steelerEntities())
                 {
                     foreach (var objPartId in objPartIds)
                     {

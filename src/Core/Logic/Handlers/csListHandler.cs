@@ -4,9 +4,9 @@ using System.Linq;
 
 namespace TalnoLor.Logic.Handlers
 {
-    class csListHandler
+    static class csListHandler
     {
-        public static IEnumerable<List<T>> SplitList<T>(List<T> list, int nSize = 30)
+        public static IEnumerable<List<T>> SplitList<T>(this List<T> list, int nSize = 30)
         {
             if (nSize == 0) nSize = 1;
             for (int i = 0; i < list.Count; i += nSize)

@@ -26,7 +26,10 @@ namespace TalnoLor.Logic.Enums
             Up,
             Down,
             Center,
-            Unset
+            Unset,
+            Bbd,
+            Positive,
+            Negative
         }
         public enum InOut
         {

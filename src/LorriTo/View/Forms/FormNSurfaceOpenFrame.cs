@@ -13,6 +13,7 @@ using Rhino.Input.Custom;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;

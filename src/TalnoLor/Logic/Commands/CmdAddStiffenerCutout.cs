@@ -329,7 +329,7 @@ namespace TalnoLor
             Curve[] cutoutCS = getCutoutCrossSection(cutData);
 
 
-            double containerBrepThickness_notused = csStiffenerEditer.getContainerBrepThickness(stiffenerPartId);
+            csStiffenerEditer.getContainerBrepThickness(stiffenerPartId);
             csStiffenerEditer.refCrvAxis = stiffenerRefCrvAxis;
             csStiffenerEditer.startPos = stiffenerStartPos;
             csStiffenerEditer.endPos = stiffenerEndPos;

@@ -110,6 +110,10 @@ namespace TalnoLor.Logic.Objects {
         FacePlate,
         FlatBar,
         Tbar,
-        Cylindirical
+        Cylindirical,
+        FacePlateL,
+        FacePlateT,
+        Stiffener,
+        NotStiffener
     }
 }

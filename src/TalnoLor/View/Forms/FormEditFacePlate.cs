@@ -16,6 +16,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Linq;
 using System.Windows.Forms;
 using static TalnoLor.Logic.Enums.csEnum;

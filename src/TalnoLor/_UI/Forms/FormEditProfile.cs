@@ -164,7 +164,7 @@ namespace TalnoLor.View.Forms
                 var endType = cbEndEndType.Text;
                 
                 // Profile Info
-                var profileInfo = csStiffenerHandler.getProfileInfo(cbProfile.Text);
+                (string type, double unitB, double unitH, double unitW, double unitA) profileInfo = csStiffenerHandler.getProfileInfo(cbProfile.Text);
                 var profileType = profileInfo.type;
                 var unitB = profileInfo.unitB;
                 var unitH = profileInfo.unitH;
@@ -270,7 +270,7 @@ namespace TalnoLor.View.Forms
             var endType = cbEndEndType.Text;
 
             // Profile Info
-            var profileInfo = csStiffenerHandler.getProfileInfo(cbProfile.Text);
+            (string type, double unitB, double unitH, double unitW, double unitA) profileInfo = csStiffenerHandler.getProfileInfo(cbProfile.Text);
             var profileType = profileInfo.type;
             var unitB = profileInfo.unitB;
             var unitH = profileInfo.unitH;

@@ -341,7 +341,7 @@ namespace TalnoLor.Logic.Handlers
             return (throwA, throwB);
         }
 
-        internal static (Plane, Plane) getStartEndCutPlanes(Plane plane1, Plane plane2, Curve refCurve, string refCrvAxis)
+        internal static (Plane startCut, Plane endCut) getStartEndCutPlanes(Plane plane1, Plane plane2, Curve refCurve, string refCrvAxis)
         {
             Plane startPlane = new Plane(plane1);
             Plane endPlane = new Plane(plane2);

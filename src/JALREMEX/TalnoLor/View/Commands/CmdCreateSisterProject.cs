@@ -47,7 +47,7 @@ namespace TalnoLor.View.Commands
 
             // Create project
             int currentProjID = Properties.Settings.Default.activeProjectId;
-            var createProjectFrm = new TalnoLor.View.Forms.FormCreateProject(currentProjID);
+            var createProjectFrm = new TalnoLor.FormCreateProject(currentProjID);
             createProjectFrm.TopMost = true;
             createProjectFrm.ShowDialog();
             int newProjID = FormCreateProject.newProjID;
