@@ -42,7 +42,7 @@ namespace TalnoLor
             string msg = string.Empty;
             LicenseStatus status;
 
-            Assembly asm = System.Reflection.Assembly.GetExecutingAssembly();
+            var asm = System.Reflection.Assembly.GetExecutingAssembly();
 
             using (MemoryStream stream1 = new MemoryStream())
             {
