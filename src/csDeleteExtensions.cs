@@ -40,7 +40,7 @@ namespace TalnoLor
             return Result.Success;
         }
 
-        internal static void DeleteExtensions(ObjRef[] defPartRefs)
+        internal static void DeleteExtensions(params ObjRef[] defPartRefs)
         {
             var projId = Properties.Settings.Default.activeProjectId;
             using (var entity = new steelerEntities())

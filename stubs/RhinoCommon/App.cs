@@ -9,6 +9,14 @@ namespace Rhino
 {
     public static class RhinoApp
     {
+        /// <summary>Raised by the host when it has nothing to do (see RaiseIdle).</summary>
+        public static event EventHandler Idle;
+        /// <summary>For the host: Rhino raises Idle when it waits for input.</summary>
+        public static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
+        /// <summary>Lets Windows messages through, as Rhino's Wait does.</summary>
+        public static void Wait() => System.Windows.Forms.Application.DoEvents();
+        public static Version Version { get; } = new Version(7, 0);
+
         public static void WriteLine(string message) => Console.Out.WriteLine(message);
         public static void WriteLine(string format, params object[] args) => Console.Out.WriteLine(format, args);
 
@@ -34,5 +42,7 @@ namespace Rhino.ApplicationSettings
     public static class AppearanceSettings
     {
         public static Color TrackingColor { get; set; } = Color.White;
+        /// <summary>Rhino's interface language (an LCID): English.</summary>
+        public static int LanguageIdentifier => 1033;
     }
 }

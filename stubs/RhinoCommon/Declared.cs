@@ -1,6 +1,7 @@
 // Stand-in for RhinoCommon: types the plug-in names (members are added where the callers use them).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Rhino.DocObjects
 {
@@ -14,13 +15,6 @@ namespace Rhino.DocObjects
     {
         public RhinoObject[] Objects { get; internal set; }
     }
-}
-
-namespace Rhino.Display
-{
-    public class RhinoView { }
-    public class RhinoPageView : RhinoView { }
-    public class ViewCaptureSettings { }
 }
 
 namespace Rhino.Geometry
@@ -43,11 +37,25 @@ namespace Rhino.Geometry
         public Sphere(Point3d center, double radius) { Center = center; Radius = radius; }
     }
 
+    /// <summary>A text (see Annotations.cs for how its box is estimated).</summary>
     [Serializable]
-    public class TextEntity : GeometryBase
+    public class TextEntity : AnnotationBase
     {
-        public override bool Transform(Transform xform) => true;
-        public override BoundingBox GetBoundingBox(bool accurate) => BoundingBox.Empty;
+        public DocObjects.Font Font { get; set; }
+        public TextJustification Justification { get; set; }
+        public override bool Transform(Transform xform)
+        {
+            TextHeight *= (xform * (Plane.Origin + Plane.YAxis) - xform * Plane.Origin).Length;
+            return Plane.Transform(xform);
+        }
+        public override BoundingBox GetBoundingBox(bool accurate)
+        {
+            var lines = (Text ?? "").Split('\n');
+            double w = 0.6 * TextHeight * lines.Max(l => l.Length), h = TextHeight * (1 + 1.6 * (lines.Length - 1));
+            var j = (int)Justification;
+            double x = (j & 2) != 0 ? -w / 2 : (j & 4) != 0 ? -w : 0, y = (j & 131072) != 0 ? -h / 2 : (j & 262144) != 0 ? -h : 0;
+            return new BoundingBox(new[] { Plane.PointAt(x, y), Plane.PointAt(x + w, y), Plane.PointAt(x, y + h), Plane.PointAt(x + w, y + h) });
+        }
     }
 
     [Serializable]

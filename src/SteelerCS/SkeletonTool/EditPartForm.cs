@@ -18,6 +18,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using Point = System.Drawing.Point;
+using Font = System.Drawing.Font;
 using System.Globalization;
 using System.IO;
 using System.Linq;

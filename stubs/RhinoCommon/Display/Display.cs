@@ -26,13 +26,6 @@ namespace Rhino.Display
         public DisplayMaterial(Color diffuse) { Diffuse = diffuse; }
     }
 
-    public class RhinoViewport
-    {
-        public Vector3d CameraDirection => -Vector3d.ZAxis;
-        public Vector3d CameraUp => Vector3d.YAxis;
-        public Point2d WorldToClient(Point3d worldPoint) => new Point2d(worldPoint.X, worldPoint.Y);
-    }
-
     public class DisplayPipeline
     {
         public Size FrameSize => new Size(800, 600);
@@ -47,5 +40,6 @@ namespace Rhino.Display
         public void DrawBrepShaded(Brep brep, DisplayMaterial material) { }
         public void DrawBrepWires(Brep brep, Color color, int wireDensity) { }
         public void DrawDot(TextDot dot, Color fillColor, Color textColor, Color borderColor) { }
+        public void DrawDirectionArrow(Point3d location, Vector3d direction, Color color) { }
     }
 }

@@ -1,4 +1,7 @@
 // Stand-in for RhinoCommon (Rhino.Input.Custom): each Get reads its answer from the script words (see Script.cs).
+// A point constrained to a curve is moved to the curve's closest point. DynamicDraw is never raised (no viewport, no mouse).
+// RhinoGet.GetPlane reads up to three points: the origin, then a point on the X axis and a point in the plane; Enter after
+// the origin gives the plane through it parallel to world XY, Enter at the third point answers nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,6 +60,8 @@ namespace Rhino.Input.Custom
         public void SetCommandPrompt(string prompt) { Prompt = prompt; }
         public void AcceptNothing(bool enable) { Nothing = enable; }
         public void AcceptNumber(bool enable, bool acceptZero) { NumberAccepted = enable; }
+        /// <summary>Only GetPoint reads points here, and it always does.</summary>
+        public void AcceptPoint(bool enable) { }
 
         int Add(CommandLineOption o)
         {
@@ -66,11 +71,13 @@ namespace Rhino.Input.Custom
         }
         public int AddOption(string englishOption) => Add(new CommandLineOption { EnglishName = englishOption });
         public int AddOption(string englishName, string englishValue) => Add(new CommandLineOption { EnglishName = englishName });
+        public int AddOption(string englishName, string englishValue, bool hiddenIfNotSupported) => AddOption(englishName, englishValue);
         public int AddOptionList(string englishOptionName, IEnumerable<string> listValues, int listCurrentIndex) =>
             Add(new CommandLineOption { EnglishName = englishOptionName, List = listValues.ToArray(), CurrentListOptionIndex = listCurrentIndex });
         public int AddOptionToggle(string englishName, ref OptionToggle toggleValue) => Add(new CommandLineOption { EnglishName = englishName, Toggle = toggleValue });
         public int AddOptionDouble(string englishName, ref OptionDouble numberValue) => Add(new CommandLineOption { EnglishName = englishName, Double = numberValue });
         public int AddOptionInteger(string englishName, ref OptionInteger intValue) => Add(new CommandLineOption { EnglishName = englishName, Integer = intValue });
+        public int AddOptionInteger(string englishName, ref OptionInteger intValue, string prompt) => AddOptionInteger(englishName, ref intValue);
         public void ClearCommandOptions() { Options.Clear(); }
 
         public CommandLineOption Option() => chosen;
@@ -152,7 +159,15 @@ namespace Rhino.Input.Custom
     public class GetPoint : GetBaseClass
     {
         Point3d point;
-        public GetResult Get() => Read(w => TryPoint(w, out point) ? GetResult.Point : GetResult.NoResult);
+        Curve constraint;
+        public event EventHandler<GetPointDrawEventArgs> DynamicDraw;
+        public bool Constrain(Curve curve, bool allowElevator) { constraint = curve; return curve != null; }
+        public GetResult Get() => Read(w =>
+        {
+            if (!TryPoint(w, out point)) return GetResult.NoResult;
+            if (constraint != null && constraint.ClosestPoint(point, out double t)) point = constraint.PointAt(t);
+            return GetResult.Point;
+        });
         public Point3d Point() => point;
 
         internal static bool TryPoint(string word, out Point3d p)
@@ -168,8 +183,16 @@ namespace Rhino.Input.Custom
         }
     }
 
+    [Flags]
+    public enum GeometryAttributeFilter { None = 0, OpenCurve = 1, ClosedCurve = 2 }
+
+    public delegate bool GetObjectGeometryFilter(RhinoObject rhObject, GeometryBase geometry, ComponentIndex componentIndex);
+
     public class GetObject : GetBaseClass
     {
+        GetObjectGeometryFilter customFilter;
+        public GeometryAttributeFilter GeometryAttributeFilter { get; set; }
+        public void SetCustomGeometryFilter(GetObjectGeometryFilter filter) { customFilter = filter; }
         readonly List<ObjRef> picked = new List<ObjRef>();
         bool preSelect = true;
         public ObjectType GeometryFilter { get; set; } = ObjectType.AnyObject;
@@ -211,7 +234,11 @@ namespace Rhino.Input.Custom
             });
         }
 
-        bool Accepts(RhinoObject o) => GeometryFilter == ObjectType.AnyObject || (o.ObjectType & GeometryFilter) != 0;
+        bool Accepts(RhinoObject o) =>
+            (GeometryFilter == ObjectType.AnyObject || (o.ObjectType & GeometryFilter) != 0)
+            && (GeometryAttributeFilter == GeometryAttributeFilter.None || (o.Geometry is Curve c &&
+                (GeometryAttributeFilter & (c.IsClosed ? GeometryAttributeFilter.ClosedCurve : GeometryAttributeFilter.OpenCurve)) != 0))
+            && (customFilter == null || customFilter(o, o.Geometry, new ComponentIndex()));
 
         public int ObjectCount => picked.Count;
         public ObjRef Object(int index) => picked[index];
@@ -255,6 +282,20 @@ namespace Rhino.Input
             var r = gp.Get();
             point = r == GetResult.Point ? gp.Point() : Point3d.Unset;
             return ToResult(r);
+        }
+
+        public static Result GetPlane(out Plane plane)
+        {
+            plane = Plane.WorldXY;
+            var r = GetPoint("Plane origin", false, out Point3d origin);
+            if (r != Result.Success) return r;
+            plane = new Plane(origin, Vector3d.XAxis, Vector3d.YAxis);
+            r = GetPoint("Plane X axis direction", true, out Point3d x);
+            if (r != Result.Success) return r == Result.Nothing ? Result.Success : r;
+            r = GetPoint("Plane orientation", true, out Point3d y);
+            if (r != Result.Success) return r;
+            plane = new Plane(origin, x - origin, y - origin);
+            return plane.IsValid ? Result.Success : Result.Failure;
         }
 
         public static Result GetNumber(string prompt, bool acceptNothing, ref double outputNumber)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Font = System.Drawing.Font;
 using System.Linq;
 using System.Windows.Forms;
 using Rhino.DocObjects;
