@@ -24,7 +24,7 @@ using System.Diagnostics;
 
 namespace TalnoLor 
 {
-    public static class csMethods
+    public static partial class csMethods
     {
         static Dictionary<Brep, List<Curve>> srfEdgesCache = new Dictionary<Brep, List<Curve>>();
         public static double toRadians(double angle)

@@ -64,6 +64,33 @@ namespace Rhino.Geometry
         }
         public override BoundingBox GetBoundingBox(bool accurate) => new BoundingBox(new[] { center, radiusPoint, dimLinePoint });
     }
+    [Serializable]
+    public class LinearDimension : Dimension
+    {
+        Point3d point1, point2, dimLinePoint;
+        public static LinearDimension Create(AnnotationType dimtype, DimensionStyle dimStyle, Plane plane, Vector3d horizontal, Point3d defpoint1, Point3d defpoint2, Point3d dimlinepoint, double rotationInPlane) =>
+            new LinearDimension { Plane = plane, point1 = defpoint1, point2 = defpoint2, dimLinePoint = dimlinepoint };
+        public override bool Transform(Transform xform)
+        {
+            Plane.Transform(xform);
+            point1 = xform * point1; point2 = xform * point2; dimLinePoint = xform * dimLinePoint;
+            return true;
+        }
+        public override BoundingBox GetBoundingBox(bool accurate) => new BoundingBox(new[] { point1, point2, dimLinePoint });
+    }
+
+    [Serializable]
+    public class Leader : AnnotationBase
+    {
+        internal Point3d[] Points = new Point3d[0];
+        public override bool Transform(Transform xform)
+        {
+            Plane.Transform(xform);
+            Points = Points.Select(p => xform * p).ToArray();
+            return true;
+        }
+        public override BoundingBox GetBoundingBox(bool accurate) => new BoundingBox(Points);
+    }
 }
 
 namespace Rhino.DocObjects

@@ -29,13 +29,6 @@ namespace Rhino.Geometry
         public int Index;
     }
 
-    [Serializable]
-    public struct Sphere
-    {
-        public Point3d Center;
-        public double Radius;
-        public Sphere(Point3d center, double radius) { Center = center; Radius = radius; }
-    }
 
     /// <summary>A text (see Annotations.cs for how its box is estimated).</summary>
     [Serializable]
@@ -58,12 +51,6 @@ namespace Rhino.Geometry
         }
     }
 
-    [Serializable]
-    public class Mesh : GeometryBase
-    {
-        public override bool Transform(Transform xform) => true;
-        public override BoundingBox GetBoundingBox(bool accurate) => BoundingBox.Empty;
-    }
 }
 
 namespace Rhino.Input.Custom

@@ -168,7 +168,7 @@ namespace Rhino.DocObjects
         public RhinoObject[] GetSubObjects() => new RhinoObject[0];
         internal static RhinoObject For(GeometryBase g) =>
             g is Curve ? new CurveObject() : g is TextEntity ? new TextObject() : g is AngularDimension ? new AngularDimensionObject() :
-            g is Dimension ? new DimensionObject() : g is DetailView ? new DetailViewObject() : new RhinoObject();
+            g is Dimension ? new DimensionObject() : g is AnnotationBase ? new AnnotationObjectBase() : g is DetailView ? new DetailViewObject() : new RhinoObject();
     }
 
     public class CurveObject : RhinoObject
@@ -298,14 +298,18 @@ namespace Rhino.DocObjects.Tables
             AddText(text, plane, height, fontName, bold, italic, TextJustification.None, attributes);
         public Guid AddAngularDimension(AngularDimension dimension, ObjectAttributes attributes = null) => Add(dimension, attributes);
         public Guid AddRadialDimension(RadialDimension dimension, ObjectAttributes attributes = null) => Add(dimension, attributes);
+        public Guid AddLinearDimension(LinearDimension dimension, ObjectAttributes attributes = null) => Add(dimension, attributes);
+        public Guid AddLeader(string text, Plane plane, IEnumerable<Point2d> points) =>
+            Add(new Leader { Text = text, Plane = plane, Points = points.Select(p => plane.PointAt(p.X, p.Y)).ToArray() }, null);
         internal DetailViewObject AddDetail(DetailView detail, Guid pageViewportId) =>
             (DetailViewObject)Put(detail, new ObjectAttributes { ViewportId = pageViewportId }, Guid.Empty);
 
         public RhinoObject Find(Guid objectId) => objects.FirstOrDefault(o => o.Id == objectId);
         public RhinoObject Find(uint runtimeSerialNumber) => objects.FirstOrDefault(o => o.RuntimeSerialNumber == runtimeSerialNumber);
         public RhinoObject FindId(Guid id) => Find(id);
+        /// <summary>Objects that carry the key with this value (no object matches a null value).</summary>
         public RhinoObject[] FindByUserString(string key, string value, bool caseSensitive) =>
-            this.Where(o => string.Equals(o.Attributes.GetUserString(key), value, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)).ToArray();
+            this.Where(o => value != null && string.Equals(o.Attributes.GetUserString(key), value, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)).ToArray();
         public RhinoObject[] FindByObjectType(ObjectType filter) => this.Where(o => (o.ObjectType & filter) != 0).ToArray();
         /// <summary>Objects drawn in the colour: their own colour, or their layer's.</summary>
         public RhinoObject[] FindByDrawColor(Color drawColor, bool includeLights) =>

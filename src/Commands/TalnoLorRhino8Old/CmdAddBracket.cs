@@ -147,7 +147,7 @@ namespace TalnoLor
             csBracketHandler.defineBracket(bracketId, bracketBrep.GetUserStrings(), RhinoDoc.ActiveDoc,
                 Convert.ToInt32(dimZ),
                 "Steel St42",
-                autoDisplay: false);
+                asSrf: false);
         }
 
         private Plane getBottomSupportT2Plane(Surface surface1, Surface surface2, Surface surface3)
@@ -737,7 +737,7 @@ namespace TalnoLor
 
             csBracketHandler.defineBracket(bracketId, bracketBrep.GetUserStrings(), doc, bracketThickness,
                  "Steel St42",
-                autoDisplay: false);
+                asSrf: false);
         }
 
         private (Curve intCrv, Point3d intCrvMidPt) getIntCrvAndMidPt(Surface srf1, Surface srf2, double tol)

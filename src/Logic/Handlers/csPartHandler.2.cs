@@ -129,7 +129,7 @@ namespace TalnoLor.Logic.Handlers
             }
             else
             {
-                var cutter = new Line(startPt, endPt).ToNurbsCurve();
+                Curve cutter = new Line(startPt, endPt).ToNurbsCurve();
 
                 if (splitCrv != null) cutter = splitCrv;
 

@@ -374,7 +374,7 @@ namespace TalnoLor
                         pdf.AddPage(page);
                     }
 
-                    iTextSharp.text.pdf.PRAcroForm form = reader.AcroForm;
+                    iTextSharp.text.pdf.PrAcroForm form = reader.AcroForm;
                     if (form != null)
                     {
                     }

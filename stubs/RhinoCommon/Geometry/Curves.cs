@@ -7,6 +7,9 @@ using System.Linq;
 namespace Rhino.Geometry
 {
     public enum CurveOffsetCornerStyle { None, Sharp, Round, Smooth, Chamfer }
+    public enum CurveExtensionStyle { Line, Arc, Smooth }
+    public enum PointContainment { Unset, Inside, Outside, Coincident }
+    public enum RegionContainment { Disjoint, MutualIntersection, AInsideB, BInsideA, CurveAInsideCurveB = AInsideB, CurveBInsideCurveA = BInsideA }
     [Flags] public enum CurveSimplifyOptions { None = 0, SplitAtFullyMultipleKnots = 1, RebuildLines = 2, RebuildArcs = 4, RebuildRationals = 8, AdjustG1 = 16, Merge = 32, All = 63 }
 
     /// <summary>One exact piece of a curve: a straight segment or a circular arc, over the parameters T0..T1.</summary>
@@ -92,6 +95,48 @@ namespace Rhino.Geometry
             }
             return r;
         }
+        /// <summary>The piece lengthened by 'length' before its start (atStart) or after its end, along its own line or circle.</summary>
+        internal Seg Lengthened(bool atStart, double length)
+        {
+            var r = (Seg)MemberwiseClone();
+            double dt = Length > 0 ? (T1 - T0) * length / Length : length;
+            if (IsArc)
+            {
+                double da = length / Radius * Math.Sign(Angle1 - Angle0);
+                if (atStart) { r.Angle0 -= da; r.T0 -= dt; } else { r.Angle1 += da; r.T1 += dt; }
+                r.A = r.At(0); r.B = r.At(1);
+            }
+            else
+            {
+                var d = B - A; d.Unitize();
+                if (atStart) { r.A = A - d * length; r.T0 -= dt; } else { r.B = B + d * length; r.T1 += dt; }
+            }
+            return r;
+        }
+        /// <summary>Local parameters (0..1) where the piece meets the infinite line p + s·d; s is returned alongside.</summary>
+        internal List<(double local, double s)> CrossLine(Point3d p, Vector3d d, double tolerance)
+        {
+            var hits = new List<(double, double)>();
+            if (!IsArc)
+            {
+                if (!Intersect.Intersection.LineLine(new Line(A, B), new Line(p, p + d), out double a, out double b)) return hits;
+                if (a < -1e-9 || a > 1 + 1e-9 || At(Math.Max(0, Math.Min(1, a))).DistanceTo(p + d * b) > tolerance) return hits;
+                hits.Add((Math.Max(0, Math.Min(1, a)), b));
+                return hits;
+            }
+            // the line must lie in the arc's plane: |p + s d - c|^2 = r^2
+            if (Math.Abs(Plane.DistanceTo(p)) > tolerance || Math.Abs(d * Plane.ZAxis) > 1e-9 * d.Length) return hits;
+            var w = p - Plane.Origin;
+            double qa = d * d, qb = 2 * (w * d), qc = w * w - Radius * Radius, disc = qb * qb - 4 * qa * qc;
+            if (disc < 0) return hits;
+            foreach (double s in disc == 0 ? new[] { -qb / (2 * qa) } : new[] { (-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa) })
+            {
+                var q = p + d * s;
+                double l = Closest(q);
+                if (At(l).DistanceTo(q) <= tolerance) hits.Add((l, s));
+            }
+            return hits;
+        }
     }
 
     [Serializable]
@@ -104,18 +149,26 @@ namespace Rhino.Geometry
 
         internal Curve Make(IEnumerable<Seg> segs)
         {
-            var c = (Curve)MemberwiseClone();
+            var c = CloneBase<Curve>();
             c.Segs = segs.ToList();
             return c;
         }
+        public override GeometryBase Duplicate() => DuplicateCurve();
+        public override DocObjects.ObjectType ObjectType => DocObjects.ObjectType.Curve;
+        public bool IsValid => Segs.Count > 0 && GetLength() > 0;
+        public int Degree => Segs.Any(s => s.IsArc) ? 2 : 1;
+        public int SpanCount => Segs.Count;
 
         public Interval Domain => Segs.Count == 0 ? new Interval(0, 0) : new Interval(Segs[0].T0, Segs[Segs.Count - 1].T1);
         public Point3d PointAtStart => Segs[0].A;
         public Point3d PointAtEnd => Segs[Segs.Count - 1].B;
         public bool IsClosed => Segs.Count > 0 && PointAtStart.DistanceTo(PointAtEnd) < 1e-8 && GetLength() > 1e-8;
         public double GetLength() => Segs.Sum(s => s.Length);
+        public double GetLength(double fractionalTolerance) => GetLength();
+        public double GetLength(Interval subdomain) => Trim(subdomain.Min, subdomain.Max)?.GetLength() ?? 0;
+        public bool IsShort(double tolerance) => GetLength() <= tolerance;
 
-        Seg SegAt(double t, out double local)
+        internal Seg SegAt(double t, out double local)
         {
             var s = Segs.FirstOrDefault(g => t <= g.T1) ?? Segs[Segs.Count - 1];
             if (t < Segs[0].T0) s = Segs[0];
@@ -141,6 +194,28 @@ namespace Rhino.Geometry
             return true;
         }
 
+        public bool ClosestPoint(Point3d testPoint, out double t, double maximumDistance) =>
+            ClosestPoint(testPoint, out t) && (maximumDistance <= 0 || PointAt(t).DistanceTo(testPoint) <= maximumDistance);
+
+        public bool ClosestPoints(Curve otherCurve, out Point3d pointOnThisCurve, out Point3d pointOnOtherCurve)
+        {
+            pointOnThisCurve = pointOnOtherCurve = Point3d.Unset;
+            if (Segs.Count == 0 || otherCurve == null || otherCurve.Segs.Count == 0) return false;
+            double best = double.MaxValue;
+            Point3d pa = Point3d.Unset, pb = Point3d.Unset;
+            void Try(Point3d a, Point3d b) { double d = a.DistanceTo(b); if (d < best) { best = d; pa = a; pb = b; } }
+            foreach (var a in Segs)
+                foreach (var b in otherCurve.Segs)
+                    if (!a.IsArc && !b.IsArc && Intersect.Intersection.LineLine(new Line(a.A, a.B), new Line(b.A, b.B), out double s, out double u)
+                        && s >= 0 && s <= 1 && u >= 0 && u <= 1)
+                        Try(a.At(s), b.At(u));
+            // otherwise the nearest pair has an end on one side (arcs: their sample points)
+            foreach (var p in Vertices()) { otherCurve.ClosestPoint(p, out double t); Try(p, otherCurve.PointAt(t)); }
+            foreach (var q in otherCurve.Vertices()) { ClosestPoint(q, out double t); Try(PointAt(t), q); }
+            pointOnThisCurve = pa; pointOnOtherCurve = pb;
+            return true;
+        }
+
         double ParamAtLength(double length)
         {
             foreach (var s in Segs)
@@ -152,6 +227,58 @@ namespace Rhino.Geometry
             return Domain.T1;
         }
         public Point3d PointAtNormalizedLength(double length) => PointAt(ParamAtLength(length * GetLength()));
+        public Point3d PointAtLength(double length) => PointAt(ParamAtLength(length));
+
+        public double[] DivideByCount(int segmentCount, bool includeEnds) => DivideByCount(segmentCount, includeEnds, out _);
+        public double[] DivideByCount(int segmentCount, bool includeEnds, out Point3d[] points)
+        {
+            points = null;
+            if (segmentCount < 1 || Segs.Count == 0) return null;
+            double length = GetLength();
+            int first = includeEnds ? 0 : 1, last = includeEnds && !IsClosed ? segmentCount : segmentCount - 1;
+            var t = Enumerable.Range(first, Math.Max(0, last - first + 1)).Select(i => ParamAtLength(length * i / segmentCount)).ToArray();
+            points = t.Select(PointAt).ToArray();
+            return t;
+        }
+
+        /// <summary>Parameters every segmentLength along the curve from its start; includeEnds adds the start and the end.</summary>
+        public double[] DivideByLength(double segmentLength, bool includeEnds)
+        {
+            double length = GetLength();
+            if (segmentLength <= 0 || Segs.Count == 0 || segmentLength > length) return null;
+            var t = new List<double>();
+            if (includeEnds) t.Add(Domain.T0);
+            for (int i = 1; i * segmentLength < length - 1e-9; i++) t.Add(ParamAtLength(i * segmentLength));
+            if (includeEnds && !IsClosed) t.Add(Domain.T1);
+            return t.ToArray();
+        }
+
+        /// <summary>The plane at t whose normal is the tangent.</summary>
+        public bool PerpendicularFrameAt(double t, out Plane plane)
+        {
+            plane = Plane.Unset;
+            if (Segs.Count == 0) return false;
+            plane = new Plane(PointAt(t), TangentAt(t));
+            return true;
+        }
+
+        /// <summary>Perpendicular frames at the parameters, each turned as little as possible from the one before.</summary>
+        public Plane[] GetPerpendicularFrames(IEnumerable<double> parameters)
+        {
+            var frames = new List<Plane>();
+            foreach (double t in parameters)
+            {
+                PerpendicularFrameAt(t, out Plane f);
+                if (frames.Count > 0)
+                {
+                    var x = frames[frames.Count - 1].XAxis;
+                    x -= f.ZAxis * (x * f.ZAxis);
+                    if (x.Unitize()) f = new Plane(f.Origin, x, Vector3d.CrossProduct(f.ZAxis, x));
+                }
+                frames.Add(f);
+            }
+            return frames.ToArray();
+        }
 
         public override bool Transform(Transform xform)
         {
@@ -160,6 +287,26 @@ namespace Rhino.Geometry
         }
 
         public Curve DuplicateCurve() => Make(Segs);
+
+        /// <summary>Lengthens an end: a straight end along its line; an arc end along its circle (Arc, Smooth) or its tangent (Line).</summary>
+        public Curve Extend(CurveEnd side, double length, CurveExtensionStyle style)
+        {
+            if (Segs.Count == 0 || IsClosed || length < 0) return null;
+            var segs = Segs.ToList();
+            if (side == CurveEnd.Start || side == CurveEnd.Both)
+            {
+                var s = segs[0];
+                if (!s.IsArc || style != CurveExtensionStyle.Line) segs[0] = s.Lengthened(true, length);
+                else segs.Insert(0, Seg.Straight(s.A - s.Tangent(0) * length, s.A, s.T0 - (s.T1 - s.T0) * length / s.Length, s.T0));
+            }
+            if (side == CurveEnd.End || side == CurveEnd.Both)
+            {
+                var s = segs[segs.Count - 1];
+                if (!s.IsArc || style != CurveExtensionStyle.Line) segs[segs.Count - 1] = s.Lengthened(false, length);
+                else segs.Add(Seg.Straight(s.B, s.B + s.Tangent(1) * length, s.T1, s.T1 + (s.T1 - s.T0) * length / s.Length));
+            }
+            return Make(segs);
+        }
         public Curve[] DuplicateSegments() => Segs.Select(s => (Curve)new NurbsCurve(new[] { s })).ToArray();
         public NurbsCurve ToNurbsCurve() => new NurbsCurve(Segs);
 
@@ -191,6 +338,7 @@ namespace Rhino.Geometry
             return pieces.ToArray();
         }
 
+        public Curve Trim(Interval domain) => Trim(domain.Min, domain.Max);
         public Curve Trim(double t0, double t1)
         {
             var segs = new List<Seg>();
@@ -219,6 +367,178 @@ namespace Rhino.Geometry
         }
 
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
+        public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
+        public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => new Curve[0];
+        public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) => new Curve[0];
+        public static Curve[] CreateTweenCurves(Curve curve0, Curve curve1, int numCurves) => CreateTweenCurves(curve0, curve1, numCurves, 0);
+
+        /// <summary>Curves between two straight-pieced curves, each point taken at the same share of both lengths.</summary>
+        public static Curve[] CreateTweenCurves(Curve curve0, Curve curve1, int numCurves, double tolerance)
+        {
+            if (curve0 == null || curve1 == null || numCurves < 1 || curve0.Segs.Concat(curve1.Segs).Any(s => s.IsArc)) return new Curve[0];
+            var at = curve0.BreakLengths().Concat(curve1.BreakLengths()).Select(x => Math.Round(x, 12)).Distinct().OrderBy(x => x).ToList();
+            return Enumerable.Range(1, numCurves).Select(k =>
+            {
+                double f = k / (numCurves + 1.0);
+                var pts = at.Select(x => curve0.PointAtNormalizedLength(x) * (1 - f) + curve1.PointAtNormalizedLength(x) * f);
+                return (Curve)new PolylineCurve(pts);
+            }).ToArray();
+        }
+        IEnumerable<double> BreakLengths()
+        {
+            double total = GetLength(), run = 0;
+            yield return 0;
+            foreach (var s in Segs) { run += s.Length; yield return Math.Min(1, run / total); }
+        }
+
+        /// <summary>The arc of the given radius tangent to the straight pieces at t0 and t1, on the sides of those points; an invalid arc otherwise.</summary>
+        public static Arc CreateFillet(Curve curve0, Curve curve1, double radius, double t0, double t1)
+        {
+            var s0 = curve0.SegAt(t0, out _); var s1 = curve1.SegAt(t1, out _);
+            if (s0.IsArc || s1.IsArc || radius <= 0) return default(Arc);
+            if (!Intersect.Intersection.LineLine(new Line(s0.A, s0.B), new Line(s1.A, s1.B), out double a, out double b)) return default(Arc);
+            var x = new Line(s0.A, s0.B).PointAt(a);
+            if (x.DistanceTo(new Line(s1.A, s1.B).PointAt(b)) > 1e-6 * Math.Max(1, x.DistanceTo(Point3d.Origin))) return default(Arc);
+            Vector3d Side(Seg s, Point3d pick)
+            {
+                var d = s.B - s.A; d.Unitize();
+                if ((pick - x) * d < 0) d = -d;
+                return d;
+            }
+            var u0 = Side(s0, curve0.PointAt(t0)); var u1 = Side(s1, curve1.PointAt(t1));
+            double theta = Vector3d.VectorAngle(u0, u1);
+            if (theta < 1e-9 || Math.PI - theta < 1e-9) return default(Arc);
+            var tangent0 = x + u0 * (radius / Math.Tan(theta / 2));
+            var tangent1 = x + u1 * (radius / Math.Tan(theta / 2));
+            var bisector = u0 + u1; bisector.Unitize();
+            var centre = x + bisector * (radius / Math.Sin(theta / 2));
+            return new Arc(new Plane(centre, tangent0 - centre, tangent1 - centre), radius, Math.PI - theta);
+        }
+
+        /// <summary>The fillet arc; with trim also both curves cut back (or run on) to it, with join those three joined.</summary>
+        public static Curve[] CreateFilletCurves(Curve curve0, Point3d point0, Curve curve1, Point3d point1, double radius, bool join, bool trim, bool arcExtension, double tolerance, double angleTolerance)
+        {
+            if (curve0 == null || curve1 == null || !curve0.ClosestPoint(point0, out double t0) || !curve1.ClosestPoint(point1, out double t1)) return new Curve[0];
+            var arc = CreateFillet(curve0, curve1, radius, t0, t1);
+            if (!arc.IsValid) return new Curve[0];
+            Curve arcCurve = new ArcCurve(arc);
+            if (!trim) return new[] { arcCurve };
+            var c0 = curve0.EndAt(arc.StartPoint, tolerance); var c1 = curve1.EndAt(arc.EndPoint, tolerance);
+            if (c0 == null || c1 == null) return new[] { arcCurve };
+            var pieces = new[] { c0, arcCurve, c1 };
+            return join ? JoinCurves(pieces, tolerance) : pieces;
+        }
+
+        /// <summary>The curve cut back or run on (along its straight end piece) so that its end nearer p lies at p.</summary>
+        Curve EndAt(Point3d p, double tolerance)
+        {
+            bool atStart = PointAtStart.DistanceTo(p) < PointAtEnd.DistanceTo(p);
+            ClosestPoint(p, out double t);
+            if (PointAt(t).DistanceTo(p) <= tolerance)
+            {
+                if (t <= Domain.T0 || t >= Domain.T1) return DuplicateCurve();
+                return atStart ? Trim(t, Domain.T1) : Trim(Domain.T0, t);
+            }
+            var end = atStart ? Segs[0] : Segs[Segs.Count - 1];
+            if (end.IsArc) return null;
+            var segs = Segs.ToList();
+            if (atStart) segs[0] = Seg.Straight(p, end.B, end.T0 - (end.T1 - end.T0) * p.DistanceTo(end.A) / Math.Max(end.Length, 1e-12), end.T1);
+            else segs[segs.Count - 1] = Seg.Straight(end.A, p, end.T0, end.T1 + (end.T1 - end.T0) * p.DistanceTo(end.B) / Math.Max(end.Length, 1e-12));
+            return Make(segs);
+        }
+
+        public bool IsArc() => IsArc(RhinoMath.ZeroTolerance);
+        public bool IsArc(double tolerance) => TryGetArc(out _, tolerance);
+        public bool IsLinear() => IsLinear(RhinoMath.ZeroTolerance);
+        public bool IsLinear(double tolerance)
+        {
+            if (Segs.Count == 0 || PointAtStart.DistanceTo(PointAtEnd) <= tolerance) return false;
+            var line = new Line(PointAtStart, PointAtEnd);
+            return Vertices().All(p => line.ClosestPoint(p, true).DistanceTo(p) <= tolerance);
+        }
+        public bool IsPlanar() => IsPlanar(RhinoMath.ZeroTolerance);
+        public bool IsPlanar(double tolerance) => TryGetPlane(out _, tolerance);
+        public bool TryGetPlane(out Plane plane) => TryGetPlane(out plane, RhinoMath.ZeroTolerance);
+
+        /// <summary>The curve's plane (a closed curve runs counterclockwise about its normal); a straight curve gives a plane through it.</summary>
+        public bool TryGetPlane(out Plane plane, double tolerance)
+        {
+            plane = Plane.Unset;
+            var pts = Vertices().ToList();
+            if (pts.Count < 2 || GetLength() <= tolerance) return false;
+            var fit = FitPlane(pts, tolerance);
+            if (fit == null)
+            {
+                var d = PointAtEnd - PointAtStart;
+                if (d.Length <= tolerance) d = pts.OrderBy(p => -p.DistanceTo(pts[0])).First() - pts[0];
+                var up = Math.Abs(d.Z) < 0.9 * d.Length ? Vector3d.ZAxis : Vector3d.XAxis;
+                fit = new Plane(pts[0], d, Vector3d.CrossProduct(up, d));
+            }
+            plane = fit.Value;
+            return true;
+        }
+
+        /// <summary>The plane through the points (null when they lie on a line, or off a plane by more than tolerance); its normal follows their turning.</summary>
+        internal static Plane? FitPlane(IList<Point3d> pts, double tolerance)
+        {
+            var c = new Point3d(pts.Average(p => p.X), pts.Average(p => p.Y), pts.Average(p => p.Z));
+            var far = pts.OrderByDescending(p => p.DistanceTo(c)).First();
+            var n = pts.Select(p => Vector3d.CrossProduct(far - c, p - c)).OrderByDescending(v => v.Length).First();
+            if (n.Length <= 1e-12 * Math.Pow(Math.Max(far.DistanceTo(c), 1e-300), 2)) return null;
+            n.Unitize();
+            var turn = new Vector3d();
+            for (int i = 1; i < pts.Count; i++) turn += Vector3d.CrossProduct(pts[i - 1] - c, pts[i] - c);
+            if (turn * n < 0) n = -n;
+            var plane = new Plane(c, far - c, Vector3d.CrossProduct(n, far - c));
+            return pts.Any(p => Math.Abs(plane.DistanceTo(p)) > Math.Max(tolerance, 1e-9)) ? (Plane?)null : plane;
+        }
+
+        public PointContainment Contains(Point3d testPoint) =>
+            TryGetPlane(out Plane plane) ? Contains(testPoint, plane, RhinoMath.ZeroTolerance) : PointContainment.Unset;
+
+        /// <summary>Where the point lies against the closed curve, both seen along the plane's normal.</summary>
+        public PointContainment Contains(Point3d testPoint, Plane plane, double tolerance)
+        {
+            if (!IsClosed) return PointContainment.Unset;
+            var q = plane.ClosestPoint(testPoint);
+            ClosestPoint(q, out double t);
+            if (plane.ClosestPoint(PointAt(t)).DistanceTo(q) <= tolerance) return PointContainment.Coincident;
+            return AreaMassProperties.Inside(q, new List<Curve> { this }, plane) ? PointContainment.Inside : PointContainment.Outside;
+        }
+
+        /// <summary>How two closed planar curves lie to each other, seen along the plane's normal.</summary>
+        public static RegionContainment PlanarClosedCurveRelationship(Curve curveA, Curve curveB, Plane testPlane, double tolerance)
+        {
+            if (curveA == null || curveB == null || !curveA.IsClosed || !curveB.IsClosed) return RegionContainment.Disjoint;
+            var a = ProjectToPlane(curveA, testPlane) ?? curveA; var b = ProjectToPlane(curveB, testPlane) ?? curveB;
+            if (Intersect.Intersection.CurveCurve(a, b, tolerance, tolerance).Count > 0) return RegionContainment.MutualIntersection;
+            var inB = a.Vertices().Select(p => b.Contains(p, testPlane, tolerance)).ToList();
+            var inA = b.Vertices().Select(p => a.Contains(p, testPlane, tolerance)).ToList();
+            if (inB.Contains(PointContainment.Inside) && inB.Contains(PointContainment.Outside) ||
+                inA.Contains(PointContainment.Inside) && inA.Contains(PointContainment.Outside)) return RegionContainment.MutualIntersection;
+            if (inB.Contains(PointContainment.Inside)) return RegionContainment.AInsideB;
+            if (inA.Contains(PointContainment.Inside)) return RegionContainment.BInsideA;
+            return inB.All(c => c == PointContainment.Coincident) ? RegionContainment.MutualIntersection : RegionContainment.Disjoint;
+        }
+
+        /// <summary>The curve moved straight onto the plane; null when an arc would become an ellipse.</summary>
+        public static Curve ProjectToPlane(Curve curve, Plane plane)
+        {
+            if (curve == null || curve.Segs.Any(s => s.IsArc && Math.Abs(Math.Abs(s.Plane.ZAxis * plane.ZAxis) - 1) > 1e-9)) return null;
+            var c = curve.DuplicateCurve();
+            c.Transform(Geometry.Transform.PlanarProjection(plane));
+            return c;
+        }
+
+        /// <summary>Split where the curve meets the brep's faces.</summary>
+        public Curve[] Split(Brep cutter, double tolerance) => Split(cutter, tolerance, 0);
+        public Curve[] Split(Brep cutter, double tolerance, double angleToleranceRadians)
+        {
+            if (cutter == null || !Intersect.Intersection.CurveBrep(this, cutter, tolerance, out _, out Point3d[] points)) return new Curve[0];
+            var t = points.Select(p => { ClosestPoint(p, out double u); return u; }).ToList();
+            return Split(t) ?? new[] { DuplicateCurve() };
+        }
+        public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians) => Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
         public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance) => null;
         public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => new Curve[0];
 
@@ -235,6 +555,7 @@ namespace Rhino.Geometry
             return segs.Count == Segs.Count ? null : new NurbsCurve(segs);
         }
 
+        public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves) => JoinCurves(inputCurves, 1e-6);
         public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves, double joinTolerance)
         {
             var open = inputCurves.Where(c => c != null).Select(c => c.Segs.ToList()).ToList();

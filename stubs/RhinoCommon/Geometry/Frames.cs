@@ -1,6 +1,7 @@
 // Stand-in for RhinoCommon (planes, transforms, intervals, boxes), written from TalnoLor's calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Rhino.Geometry
 {
@@ -15,6 +16,16 @@ namespace Rhino.Geometry
         public double ParameterAt(double normalized) => T0 + normalized * (T1 - T0);
         public double NormalizedParameterAt(double t) => T1 == T0 ? 0 : (t - T0) / (T1 - T0);
         public bool IncludesParameter(double t) => t >= Min && t <= Max;
+        public double Mid => (T0 + T1) / 2;
+        public double this[int index]
+        {
+            get => index == 0 ? T0 : index == 1 ? T1 : throw new IndexOutOfRangeException();
+            set { if (index == 0) T0 = value; else if (index == 1) T1 = value; else throw new IndexOutOfRangeException(); }
+        }
+        public bool IsIncreasing => T0 < T1;
+        /// <summary>The common part of a and b (both taken increasing); a decreasing interval when they do not meet.</summary>
+        public static Interval FromIntersection(Interval a, Interval b) => new Interval(Math.Max(a.Min, b.Min), Math.Min(a.Max, b.Max));
+        public override string ToString() => FormattableString.Invariant($"{T0},{T1}");
     }
 
     [Serializable]
@@ -40,11 +51,20 @@ namespace Rhino.Geometry
             YAxis = Vector3d.CrossProduct(ZAxis, XAxis);
         }
 
+        public Plane(Plane other) { this = other; }
+
+        public Plane(Point3d origin, Point3d xPoint, Point3d yPoint) : this(origin, xPoint - origin, yPoint - origin) { }
+
+        public static Plane Unset => new Plane { Origin = Point3d.Unset, XAxis = Vector3d.Unset, YAxis = Vector3d.Unset, ZAxis = Vector3d.Unset };
         public static Plane WorldXY => new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis);
         public static Plane WorldYZ => new Plane(Point3d.Origin, Vector3d.YAxis, Vector3d.ZAxis);
         public static Plane WorldZX => new Plane(Point3d.Origin, Vector3d.ZAxis, Vector3d.XAxis);
         public Vector3d Normal => ZAxis;
-        public bool IsValid => ZAxis.Length > 0.5;
+        public bool IsValid => Origin.IsValid && Math.Abs(ZAxis.Length - 1) < 1e-6;
+        public double OriginX { get => Origin.X; set => Origin.X = value; }
+        public double OriginY { get => Origin.Y; set => Origin.Y = value; }
+        public double OriginZ { get => Origin.Z; set => Origin.Z = value; }
+        public Plane Clone() => this;
 
         public Point3d PointAt(double u, double v) => Origin + XAxis * u + YAxis * v;
         public double DistanceTo(Point3d p) => (p - Origin) * ZAxis;
@@ -63,10 +83,19 @@ namespace Rhino.Geometry
             this = new Plane(o, x, y);
             return true;
         }
+        public bool Translate(Vector3d delta) { Origin += delta; return true; }
+        public bool Rotate(double angleRadians, Vector3d rotationAxis) => Rotate(angleRadians, rotationAxis, Origin);
+        public bool Rotate(double angleRadians, Vector3d rotationAxis, Point3d centerOfRotation)
+        {
+            if (rotationAxis.IsZero) return false;
+            return Transform(Geometry.Transform.Rotation(angleRadians, rotationAxis, centerOfRotation));
+        }
         public void Flip()
         {
             var x = XAxis; XAxis = YAxis; YAxis = x; ZAxis = -ZAxis;
         }
+        public static bool operator ==(Plane a, Plane b) => a.Origin == b.Origin && a.XAxis == b.XAxis && a.YAxis == b.YAxis && a.ZAxis == b.ZAxis;
+        public static bool operator !=(Plane a, Plane b) => !(a == b);
     }
 
     [Serializable]
@@ -75,6 +104,7 @@ namespace Rhino.Geometry
         public double M00, M01, M02, M03, M10, M11, M12, M13, M20, M21, M22, M23, M30, M31, M32, M33;
 
         public static Transform Identity => new Transform { M00 = 1, M11 = 1, M22 = 1, M33 = 1 };
+        public static Transform Unset => FromArray(Enumerable.Repeat(RhinoMath.UnsetValue, 16).ToArray());
 
         public static Transform Translation(Vector3d v)
         {
@@ -124,6 +154,50 @@ namespace Rhino.Geometry
             return Translation(new Vector3d(to.Origin)) * t * f * Translation(-new Vector3d(from.Origin));
         }
 
+        /// <summary>Moves every point straight onto the plane (along its normal).</summary>
+        public static Transform PlanarProjection(Plane plane)
+        {
+            var n = plane.ZAxis;
+            var m = Identity;
+            m.M00 = 1 - n.X * n.X; m.M01 = -n.X * n.Y; m.M02 = -n.X * n.Z;
+            m.M10 = -n.Y * n.X; m.M11 = 1 - n.Y * n.Y; m.M12 = -n.Y * n.Z;
+            m.M20 = -n.Z * n.X; m.M21 = -n.Z * n.Y; m.M22 = 1 - n.Z * n.Z;
+            double d = new Vector3d(plane.Origin) * n;
+            m.M03 = n.X * d; m.M13 = n.Y * d; m.M23 = n.Z * d;
+            return m;
+        }
+
+        public bool TryGetInverse(out Transform inverseTransform)
+        {
+            // Gauss-Jordan elimination with partial pivoting on [M | I]
+            double[] a = ToArray(), r = Identity.ToArray();
+            inverseTransform = Identity;
+            for (int c = 0; c < 4; c++)
+            {
+                int p = c;
+                for (int i = c + 1; i < 4; i++) if (Math.Abs(a[i * 4 + c]) > Math.Abs(a[p * 4 + c])) p = i;
+                if (Math.Abs(a[p * 4 + c]) < 1e-14) return false;
+                for (int j = 0; j < 4; j++)
+                {
+                    double t = a[c * 4 + j]; a[c * 4 + j] = a[p * 4 + j]; a[p * 4 + j] = t;
+                    t = r[c * 4 + j]; r[c * 4 + j] = r[p * 4 + j]; r[p * 4 + j] = t;
+                }
+                double d = a[c * 4 + c];
+                for (int j = 0; j < 4; j++) { a[c * 4 + j] /= d; r[c * 4 + j] /= d; }
+                for (int i = 0; i < 4; i++)
+                {
+                    if (i == c) continue;
+                    double f = a[i * 4 + c];
+                    for (int j = 0; j < 4; j++) { a[i * 4 + j] -= f * a[c * 4 + j]; r[i * 4 + j] -= f * r[c * 4 + j]; }
+                }
+            }
+            inverseTransform = FromArray(r);
+            return true;
+        }
+
+        public static bool operator ==(Transform a, Transform b) => a.ToArray().SequenceEqual(b.ToArray());
+        public static bool operator !=(Transform a, Transform b) => !(a == b);
+
         double[] ToArray() => new[] { M00, M01, M02, M03, M10, M11, M12, M13, M20, M21, M22, M23, M30, M31, M32, M33 };
         static Transform FromArray(double[] a) => new Transform
         {
@@ -163,25 +237,37 @@ namespace Rhino.Geometry
         public BoundingBox(Point3d min, Point3d max) { Min = min; Max = max; }
         public BoundingBox(IEnumerable<Point3d> points)
         {
-            Min = new Point3d(double.MaxValue, double.MaxValue, double.MaxValue);
-            Max = new Point3d(double.MinValue, double.MinValue, double.MinValue);
-            foreach (var p in points) Include(p);
+            Min = Max = Point3d.Unset;
+            foreach (var p in points) Union(p);
         }
         public static BoundingBox Empty => new BoundingBox(new Point3d[0]);
-        public bool IsValid => Min.X <= Max.X && Min.Y <= Max.Y && Min.Z <= Max.Z;
+        public static BoundingBox Unset => new BoundingBox(Point3d.Unset, Point3d.Unset);
+        public bool IsValid => Min.IsValid && Max.IsValid && Min.X <= Max.X && Min.Y <= Max.Y && Min.Z <= Max.Z;
         public Point3d Center => (Min + Max) / 2;
         public Vector3d Diagonal => Max - Min;
-        void Include(Point3d p)
+        /// <summary>The area of the box's six sides.</summary>
+        public double Area { get { if (!IsValid) return 0; var d = Diagonal; return 2 * (d.X * d.Y + d.Y * d.Z + d.Z * d.X); } }
+        public double Volume { get { if (!IsValid) return 0; var d = Diagonal; return d.X * d.Y * d.Z; } }
+        public void Union(Point3d p)
         {
+            if (!p.IsValid) return;
+            if (!IsValid) { Min = Max = p; return; }
             Min = new Point3d(Math.Min(Min.X, p.X), Math.Min(Min.Y, p.Y), Math.Min(Min.Z, p.Z));
             Max = new Point3d(Math.Max(Max.X, p.X), Math.Max(Max.Y, p.Y), Math.Max(Max.Z, p.Z));
         }
         public void Union(BoundingBox other)
         {
             if (!other.IsValid) return;
-            Include(other.Min); Include(other.Max);
+            Union(other.Min); Union(other.Max);
         }
         public static BoundingBox Union(BoundingBox a, BoundingBox b) { a.Union(b); return a; }
+        public void Inflate(double amount) => Inflate(amount, amount, amount);
+        public void Inflate(double xAmount, double yAmount, double zAmount)
+        {
+            if (!IsValid) return;
+            var d = new Vector3d(xAmount, yAmount, zAmount);
+            Min -= d; Max += d;
+        }
         public Point3d[] GetCorners()
         {
             var c = new Point3d[8];
@@ -189,6 +275,33 @@ namespace Rhino.Geometry
                 c[i] = new Point3d((i & 1) == 0 ? Min.X : Max.X, (i & 2) == 0 ? Min.Y : Max.Y, (i & 4) == 0 ? Min.Z : Max.Z);
             return c;
         }
+        public Point3d Corner(bool minX, bool minY, bool minZ) => new Point3d(minX ? Min.X : Max.X, minY ? Min.Y : Max.Y, minZ ? Min.Z : Max.Z);
         public bool Contains(Point3d p) => p.X >= Min.X && p.X <= Max.X && p.Y >= Min.Y && p.Y <= Max.Y && p.Z >= Min.Z && p.Z <= Max.Z;
+        public Point3d ClosestPoint(Point3d p) =>
+            new Point3d(Math.Max(Min.X, Math.Min(Max.X, p.X)), Math.Max(Min.Y, Math.Min(Max.Y, p.Y)), Math.Max(Min.Z, Math.Min(Max.Z, p.Z)));
+
+        /// <summary>The box as a closed brep of six rectangles (normals outward); a flat box gives its one rectangle, a thinner one null.</summary>
+        public Brep ToBrep()
+        {
+            if (!IsValid) return null;
+            var d = Diagonal;
+            int flat = (d.X <= 0 ? 1 : 0) + (d.Y <= 0 ? 1 : 0) + (d.Z <= 0 ? 1 : 0);
+            if (flat > 1) return null;
+            Point3d a = Min, b = Max;
+            Brep Rect(Point3d o, Vector3d u, Vector3d v) =>
+                Brep.CreatePlanarBreps(new PolylineCurve(new[] { o, o + u, o + u + v, o + v, o }), 0)[0];
+            if (flat == 1)
+                return d.Z <= 0 ? Rect(a, new Vector3d(d.X, 0, 0), new Vector3d(0, d.Y, 0))
+                     : d.Y <= 0 ? Rect(a, new Vector3d(d.X, 0, 0), new Vector3d(0, 0, d.Z))
+                     : Rect(a, new Vector3d(0, d.Y, 0), new Vector3d(0, 0, d.Z));
+            Vector3d x = new Vector3d(d.X, 0, 0), y = new Vector3d(0, d.Y, 0), z = new Vector3d(0, 0, d.Z);
+            // each side turns counterclockwise seen from outside
+            return Brep.MergeBreps(new[]
+            {
+                Rect(a, y, x), Rect(a + z, x, y),
+                Rect(a, x, z), Rect(a + y, z, x),
+                Rect(a, z, y), Rect(a + x, y, z)
+            }, 0);
+        }
     }
 }

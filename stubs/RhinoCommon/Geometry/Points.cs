@@ -12,6 +12,18 @@ namespace Rhino.Geometry
         public Point3d(Vector3d v) : this(v.X, v.Y, v.Z) { }
         public static Point3d Origin => new Point3d(0, 0, 0);
         public static Point3d Unset => new Point3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
+        public double this[int index]
+        {
+            get => index == 0 ? X : index == 1 ? Y : index == 2 ? Z : throw new IndexOutOfRangeException();
+            set { if (index == 0) X = value; else if (index == 1) Y = value; else if (index == 2) Z = value; else throw new IndexOutOfRangeException(); }
+        }
+        public static Point3d Add(Point3d point, Vector3d vector) => point + vector;
+        /// <summary>Orders points by X, then Y, then Z.</summary>
+        public int CompareTo(Point3d other) => X != other.X ? X.CompareTo(other.X) : Y != other.Y ? Y.CompareTo(other.Y) : Z.CompareTo(other.Z);
+        public static bool operator <(Point3d a, Point3d b) => a.CompareTo(b) < 0;
+        public static bool operator >(Point3d a, Point3d b) => a.CompareTo(b) > 0;
+        public static bool operator <=(Point3d a, Point3d b) => a.CompareTo(b) <= 0;
+        public static bool operator >=(Point3d a, Point3d b) => a.CompareTo(b) >= 0;
         public bool IsValid => X != RhinoMath.UnsetValue && !double.IsNaN(X) && !double.IsNaN(Y) && !double.IsNaN(Z);
         public double DistanceTo(Point3d other) => (this - other).Length;
         public void Transform(Transform xform) { this = xform * this; }
@@ -37,6 +49,13 @@ namespace Rhino.Geometry
         public double X, Y, Z;
         public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public Vector3d(Point3d p) : this(p.X, p.Y, p.Z) { }
+        public Vector3d(Vector3d v) : this(v.X, v.Y, v.Z) { }
+        public static Vector3d Unset => new Vector3d(RhinoMath.UnsetValue, RhinoMath.UnsetValue, RhinoMath.UnsetValue);
+        public double this[int index]
+        {
+            get => index == 0 ? X : index == 1 ? Y : index == 2 ? Z : throw new IndexOutOfRangeException();
+            set { if (index == 0) X = value; else if (index == 1) Y = value; else if (index == 2) Z = value; else throw new IndexOutOfRangeException(); }
+        }
         public static Vector3d XAxis => new Vector3d(1, 0, 0);
         public static Vector3d YAxis => new Vector3d(0, 1, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
@@ -51,6 +70,20 @@ namespace Rhino.Geometry
             return true;
         }
         public void Transform(Transform xform) { this = xform * this; }
+        public bool Reverse() { this = -this; return true; }
+        public bool Rotate(double angleRadians, Vector3d rotationAxis)
+        {
+            if (rotationAxis.IsZero) return false;
+            this = Geometry.Transform.Rotation(angleRadians, rotationAxis, Point3d.Origin) * this;
+            return true;
+        }
+        /// <summary>1 when parallel, -1 when antiparallel, 0 otherwise.</summary>
+        public int IsParallelTo(Vector3d other, double angleTolerance)
+        {
+            double a = VectorAngle(this, other);
+            if (a == RhinoMath.UnsetValue) return 0;
+            return a <= angleTolerance ? 1 : Math.PI - a <= angleTolerance ? -1 : 0;
+        }
         public static Vector3d CrossProduct(Vector3d a, Vector3d b) => new Vector3d(a.Y * b.Z - a.Z * b.Y, a.Z * b.X - a.X * b.Z, a.X * b.Y - a.Y * b.X);
         public static double Multiply(Vector3d a, Vector3d b) => a.X * b.X + a.Y * b.Y + a.Z * b.Z;
         public static double VectorAngle(Vector3d a, Vector3d b)
@@ -59,6 +92,16 @@ namespace Rhino.Geometry
             if (l <= 0) return RhinoMath.UnsetValue;
             return Math.Acos(Math.Max(-1, Math.Min(1, Multiply(a, b) / l)));
         }
+        /// <summary>The angle from a to b turning about the plane's normal, in [0, 2π).</summary>
+        public static double VectorAngle(Vector3d a, Vector3d b, Plane plane)
+        {
+            var n = plane.ZAxis;
+            a -= n * (a * n); b -= n * (b * n);
+            if (a.IsZero || b.IsZero) return RhinoMath.UnsetValue;
+            double angle = Math.Atan2(CrossProduct(a, b) * n, a * b);
+            return angle < 0 ? angle + 2 * Math.PI : angle;
+        }
+        public static Vector3d operator +(Vector3d a) => a;
         public static Vector3d operator -(Vector3d a) => new Vector3d(-a.X, -a.Y, -a.Z);
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);

@@ -10,6 +10,7 @@ namespace Rhino.Geometry
     {
         public Point3d From, To;
         public Line(Point3d from, Point3d to) { From = from; To = to; }
+        public Line(Point3d start, Vector3d span) { From = start; To = start + span; }
         public Line(Point3d start, Vector3d direction, double length)
         {
             direction.Unitize();
@@ -30,6 +31,7 @@ namespace Rhino.Geometry
             if (limitToFiniteSegment) t = Math.Max(0, Math.Min(1, t));
             return PointAt(t);
         }
+        public bool Transform(Transform xform) { From = xform * From; To = xform * To; return true; }
         public NurbsCurve ToNurbsCurve() => new NurbsCurve(new[] { Seg.Straight(From, To, 0, 1) });
     }
 
@@ -82,7 +84,25 @@ namespace Rhino.Geometry
             if (angle <= 0) angle += 2 * Math.PI;
             AngleDomain = new Interval(0, angle);
         }
+        /// <summary>The arc leaving start along the given tangent and ending at end.</summary>
+        public Arc(Point3d pointA, Vector3d tangentA, Point3d pointB)
+        {
+            var chord = pointB - pointA;
+            var n = Vector3d.CrossProduct(tangentA, chord);
+            tangentA.Unitize();
+            // the centre lies on the normal to the tangent in the arc's plane, equally far from both ends
+            var toCentre = Vector3d.CrossProduct(n, tangentA); toCentre.Unitize();
+            double r = (chord * chord) / (2 * (chord * toCentre));
+            var c = pointA + toCentre * r;
+            Radius = Math.Abs(r);
+            Plane = new Plane(c, pointA - c, tangentA);
+            Plane.ClosestParameter(pointB, out double u, out double v);
+            double angle = Math.Atan2(v, u);
+            if (angle <= 0) angle += 2 * Math.PI;
+            AngleDomain = new Interval(0, angle);
+        }
         public bool IsValid => Radius > 0 && Angle != 0;
+        public double AngleDegrees => Angle * 180 / Math.PI;
         public Point3d Center => Plane.Origin;
         public double Angle => AngleDomain.Length;
         public double Length => Radius * Math.Abs(Angle);

@@ -205,8 +205,8 @@ namespace TalnoLor.View.Commands
 
                         try
                         {
-                            var arcLineACrv = new Line(outerA, mPt).ToNurbsCurve();
-                            var arcLineBCrv = new Line(outerB, mPt).ToNurbsCurve();
+                            Curve arcLineACrv = new Line(outerA, mPt).ToNurbsCurve();
+                            Curve arcLineBCrv = new Line(outerB, mPt).ToNurbsCurve();
                             arcLineACrv = Curve.ProjectToBrep(arcLineACrv, newFace, normalA, 0.1)[0];
                             arcLineBCrv = Curve.ProjectToBrep(arcLineBCrv, newFace, normalB, 0.1)[0];
 

@@ -749,7 +749,7 @@ namespace TalnoLor.Logic.Handlers
       else resultCurve = firstOffsetCurves[0];
 
       resultCurve.ClosestPoint(sidePt, out var length);
-      var cutoutCrv = new Line(sidePt, resultCurve.PointAt(length)).ToNurbsCurve();
+      Curve cutoutCrv = new Line(sidePt, resultCurve.PointAt(length)).ToNurbsCurve();
       if (CtCircCrv != null)
       {
         var p = Intersection.CurveCurve(cutoutCrv, CtCircCrv, 0.1, 0.1)[0].PointA;
