@@ -132,5 +132,49 @@ namespace TalnoLor.Tests
                 Settings.Default.activeProjectId = saved;
             }
         }
+            [Fact]
+        public void CompanyCodeComesFromTheLeaseAndAssemblyPartsFromTheActiveDraftingProject()
+        {
+            csDbConfig.companyCodeID = -1;
+            csAppConfig.companyRefType = "Group";
+            csAppConfig.companyRefId = "g-1";
+            csAppConfig.companyRefName = "Yard";
+            using (var db = new generalEntities())
+            {
+                db.EntityCompanyCode.Add(new EntityCompanyCode { ReferenceID = "g-1", ReferenceName = "Yard", ReferenceType = "Group", PlugIn = "Other", CompanyID = 3 });
+                db.EntityCompanyCode.Add(new EntityCompanyCode { ReferenceID = "g-1", ReferenceName = "Yard", ReferenceType = "Group", PlugIn = "TalnoLor", CompanyID = 1 });
+                db.SaveChanges();
+            }
+            repoCompany.getCompanyCode();
+            Assert.Equal(1, csDbConfig.companyCodeID);
+
+            var saved = Settings.Default.activeproject;
+            try
+            {
+                Settings.Default.activeproject = "P1";
+                Add(new SteelerCompany { Name = "Yard" });
+                using (var db = new draftingEntities())
+                {
+                    var company = new DraftingCompany { Name = "Yard" };
+                    var project = new DraftingProject { Name = "P1", DraftingCompany = company };
+                    var other = new DraftingProject { Name = "P2", DraftingCompany = company };
+                    var master = new Assembly { Name = "A-master", DraftingProject = project };
+                    var child = new Assembly { Name = "A-child", Description = "Web frame", DraftingProject = project };
+                    db.SubAssembly.Add(new SubAssembly { Assembly = master, Assembly1 = child });
+                    db.AssemblyPart.Add(new AssemblyPart { Name = "p", Assembly = child, AttributeKey = "PartID", AttributeValue = "B1-PL-1" });
+                    db.AssemblyPart.Add(new AssemblyPart { Name = "q", Assembly = new Assembly { Name = "X", DraftingProject = other }, AttributeKey = "PartID", AttributeValue = "B9" });
+                    db.SaveChanges();
+                }
+
+                var part = repoAssemblyPart.GetObjs().Single();
+                Assert.Equal("A-child", part.AssemblyName);
+                Assert.Equal("A-master", part.DestinationName);
+                Assert.Equal("B1-PL-1", part.RefValue);
+            }
+            finally
+            {
+                Settings.Default.activeproject = saved;
+            }
+        }
     }
 }
