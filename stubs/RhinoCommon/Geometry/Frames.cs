@@ -14,7 +14,6 @@ namespace Rhino.Geometry
         public double Max => Math.Max(T0, T1);
         public double Length => T1 - T0;
         public double ParameterAt(double normalized) => T0 + normalized * (T1 - T0);
-        public double NormalizedParameterAt(double t) => T1 == T0 ? 0 : (t - T0) / (T1 - T0);
         public bool IncludesParameter(double t) => t >= Min && t <= Max;
         public double Mid => (T0 + T1) / 2;
         public double this[int index]
@@ -63,7 +62,6 @@ namespace Rhino.Geometry
         public bool IsValid => Origin.IsValid && Math.Abs(ZAxis.Length - 1) < 1e-6;
         public double OriginX { get => Origin.X; set => Origin.X = value; }
         public double OriginY { get => Origin.Y; set => Origin.Y = value; }
-        public double OriginZ { get => Origin.Z; set => Origin.Z = value; }
         public Plane Clone() => this;
 
         public Point3d PointAt(double u, double v) => Origin + XAxis * u + YAxis * v;

@@ -43,10 +43,8 @@ namespace Rhino.Geometry
         public bool IsClosed => Count > 2 && this[0].DistanceTo(this[Count - 1]) < RhinoMath.ZeroTolerance;
         public double Length { get { double l = 0; for (int i = 1; i < Count; i++) l += this[i - 1].DistanceTo(this[i]); return l; } }
         public int SegmentCount => Math.Max(0, Count - 1);
-        public Line[] GetSegments() => Enumerable.Range(1, SegmentCount).Select(i => new Line(this[i - 1], this[i])).ToArray();
         internal Seg[] ToSegs() => Enumerable.Range(1, SegmentCount).Select(i => Seg.Straight(this[i - 1], this[i], i - 1, i)).ToArray();
         public NurbsCurve ToNurbsCurve() => Count < 2 ? null : new NurbsCurve(ToSegs());
-        public PolylineCurve ToPolylineCurve() => Count < 2 ? null : new PolylineCurve(this);
     }
 
     [Serializable]
@@ -58,7 +56,6 @@ namespace Rhino.Geometry
         public Circle(Plane plane, Point3d center, double radius) { Plane = plane; Plane.Origin = center; Radius = radius; }
         public Circle(Point3d center, double radius) : this(Plane.WorldXY, center, radius) { }
         public Point3d Center => Plane.Origin;
-        public double Circumference => 2 * Math.PI * Radius;
         public Point3d PointAt(double t) => Plane.Origin + Plane.XAxis * (Radius * Math.Cos(t)) + Plane.YAxis * (Radius * Math.Sin(t));
         public NurbsCurve ToNurbsCurve() => new NurbsCurve(new[] { Seg.Circular(Plane, Radius, 0, 2 * Math.PI, 0, 2 * Math.PI) });
     }
@@ -109,7 +106,6 @@ namespace Rhino.Geometry
         public Point3d PointAt(double t) => Plane.Origin + Plane.XAxis * (Radius * Math.Cos(t)) + Plane.YAxis * (Radius * Math.Sin(t));
         public Point3d StartPoint => PointAt(AngleDomain.T0);
         public Point3d EndPoint => PointAt(AngleDomain.T1);
-        public Point3d MidPoint => PointAt(AngleDomain.ParameterAt(0.5));
         public NurbsCurve ToNurbsCurve() => new NurbsCurve(new[] { Seg.Circular(Plane, Radius, AngleDomain.T0, AngleDomain.T1, 0, Length) });
     }
 }

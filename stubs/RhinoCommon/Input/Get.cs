@@ -17,13 +17,6 @@ namespace Rhino.Input
 
 namespace Rhino.Input.Custom
 {
-    public class OptionToggle
-    {
-        internal readonly string Off, On;
-        public bool CurrentValue { get; set; }
-        public OptionToggle(bool initialValue, string offValue, string onValue) { CurrentValue = initialValue; Off = offValue; On = onValue; }
-    }
-
     public class OptionDouble
     {
         public double CurrentValue { get; set; }
@@ -42,7 +35,6 @@ namespace Rhino.Input.Custom
         public int Index { get; internal set; }
         public int CurrentListOptionIndex { get; internal set; }
         internal string[] List;
-        internal OptionToggle Toggle;
         internal OptionDouble Double;
         internal OptionInteger Integer;
     }
@@ -74,11 +66,9 @@ namespace Rhino.Input.Custom
         public int AddOption(string englishName, string englishValue, bool hiddenIfNotSupported) => AddOption(englishName, englishValue);
         public int AddOptionList(string englishOptionName, IEnumerable<string> listValues, int listCurrentIndex) =>
             Add(new CommandLineOption { EnglishName = englishOptionName, List = listValues.ToArray(), CurrentListOptionIndex = listCurrentIndex });
-        public int AddOptionToggle(string englishName, ref OptionToggle toggleValue) => Add(new CommandLineOption { EnglishName = englishName, Toggle = toggleValue });
         public int AddOptionDouble(string englishName, ref OptionDouble numberValue) => Add(new CommandLineOption { EnglishName = englishName, Double = numberValue });
         public int AddOptionInteger(string englishName, ref OptionInteger intValue) => Add(new CommandLineOption { EnglishName = englishName, Integer = intValue });
         public int AddOptionInteger(string englishName, ref OptionInteger intValue, string prompt) => AddOptionInteger(englishName, ref intValue);
-        public void ClearCommandOptions() { Options.Clear(); }
 
         public CommandLineOption Option() => chosen;
         public int OptionIndex() => chosen?.Index ?? -1;
@@ -114,7 +104,7 @@ namespace Rhino.Input.Custom
 
         static bool SetOption(CommandLineOption o)
         {
-            if (o.List == null && o.Toggle == null && o.Double == null && o.Integer == null) return true;
+            if (o.List == null && o.Double == null && o.Integer == null) return true;
             var value = Script.Next(o.EnglishName);
             if (value == null || value == "") return false;
             if (o.List != null)
@@ -122,12 +112,6 @@ namespace Rhino.Input.Custom
                 int i = Array.FindIndex(o.List, v => v.Equals(value, StringComparison.OrdinalIgnoreCase));
                 if (i < 0) return false;
                 o.CurrentListOptionIndex = i;
-            }
-            else if (o.Toggle != null)
-            {
-                if (value.Equals(o.Toggle.On, StringComparison.OrdinalIgnoreCase) || value.Equals("true", StringComparison.OrdinalIgnoreCase)) o.Toggle.CurrentValue = true;
-                else if (value.Equals(o.Toggle.Off, StringComparison.OrdinalIgnoreCase) || value.Equals("false", StringComparison.OrdinalIgnoreCase)) o.Toggle.CurrentValue = false;
-                else return false;
             }
             else if (!TryNumber(value, out double d)) return false;
             else if (o.Double != null) o.Double.CurrentValue = d;
