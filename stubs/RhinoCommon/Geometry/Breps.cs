@@ -455,7 +455,40 @@ namespace Rhino.Geometry
         public static Brep[] CreateBooleanSplit(Brep brep, Brep cutter, double tolerance) => new Brep[0];
         public static Brep[] CreateBooleanSplit(IEnumerable<Brep> breps, IEnumerable<Brep> cutters, double tolerance) => new Brep[0];
         public static Brep[] CreateFromLoft(IEnumerable<Curve> curves, Point3d start, Point3d end, LoftType loftType, bool closed) => new Brep[0];
-        public static Brep CreateFromOffsetFace(BrepFace face, double offsetDistance, double offsetTolerance, bool both, bool solid) => null;
+        /// <summary>A planar face moved along its normal; as a solid, the slab between the face and its offset (both: offset to each
+        /// side), with one planar side per straight piece of its loops. Loops with arcs would need curved sides: null, as for other
+        /// surfaces Rhino cannot offset.</summary>
+        public static Brep CreateFromOffsetFace(BrepFace face, double offsetDistance, double offsetTolerance, bool both, bool solid)
+        {
+            if (face == null || offsetDistance == 0) return null;
+            var n = face.Plane.ZAxis * offsetDistance;
+            var from = both ? -n : new Vector3d();
+            List<Curve> Moved(Vector3d v) => face.Boundary.Select(l => { var c = l.DuplicateCurve(); c.Translate(v); return c; }).ToList();
+            Plane Facing(Plane plane, Vector3d outward)
+            {
+                if (plane.ZAxis * outward < 0) plane.Flip();
+                return plane;
+            }
+            var topPlane = face.Plane; topPlane.Origin += n;
+            if (!solid) return FromFaces(new[] { (topPlane, Moved(n)) });
+            if (face.Boundary.Any(l => l.Segs.Any(g => g.IsArc))) return null;
+
+            var bottomPlane = face.Plane; bottomPlane.Origin += from;
+            var faces = new List<(Plane, List<Curve>)> { (Facing(bottomPlane, -n), Moved(from)), (Facing(topPlane, n), Moved(n)) };
+            foreach (var loop in face.Boundary)
+                foreach (var g in loop.Segs)
+                {
+                    if (g.A.DistanceTo(g.B) <= offsetTolerance) continue;
+                    Point3d a0 = g.A + from, b0 = g.B + from, b1 = g.B + n, a1 = g.A + n;
+                    var side = new Plane(a0, b0 - a0, n);
+                    // outward: away from the face's material beside this piece
+                    var mid = (g.A + g.B) / 2;
+                    var probe = mid + side.ZAxis * Math.Max(offsetTolerance, 1e-6);
+                    if (AreaMassProperties.Inside(face.Plane.ClosestPoint(probe), face.Boundary, face.Plane)) side.Flip();
+                    faces.Add((side, new List<Curve> { new PolylineCurve(new[] { a0, b0, b1, a1, a0 }) }));
+                }
+            return FromFaces(faces);
+        }
         public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => new Brep[0];
         public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => new Brep[0];
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
