@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using Rhino;
-using Rhino.DocObjects;
 using TalnoLor.DataAccessLayer;
 using TalnoLor.Logic.Handlers;
 
@@ -47,7 +45,6 @@ namespace TalnoLor
         {
             if (!tbFieldsFilled(out double length, out double beam, out double draught, out double mastori)) return;
 
-            string oldName = project.ProjectName;
             string newName = tbProjectname.Text;
             ProjectList record;
 
@@ -77,26 +74,10 @@ namespace TalnoLor
                 db.SaveChanges();
             }
 
-            if (oldName != newName)
-                renameDocObjectProjects(oldName, newName);
-
             FormSelectProject.setActiveProject(record);
 
             csLogger.showMB("Project updated successfully!");
             Close();
-        }
-
-        // Defined objects carry their project's name in the "Project" user string.
-        private static void renameDocObjectProjects(string oldName, string newName)
-        {
-            RhinoDoc doc = RhinoDoc.ActiveDoc;
-            if (doc == null) return;
-
-            foreach (RhinoObject obj in doc.Objects.FindByUserString("Project", oldName, true))
-            {
-                obj.Attributes.SetUserString("Project", newName);
-                obj.CommitChanges();
-            }
         }
 
         private bool tbFieldsFilled(out double length, out double beam, out double draught, out double mastori)
