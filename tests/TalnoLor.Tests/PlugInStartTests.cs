@@ -17,7 +17,7 @@ namespace TalnoLor.Tests
         public void Dispose()
         {
             csEventHandler.setDeleteListener(false);
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
+            Licensed.CloseForms();
         }
 
         [Fact]
@@ -35,37 +35,17 @@ namespace TalnoLor.Tests
             Assert.Empty(Command.Registered);
         }
 
-        /// <summary>Where a licensed load leaves things: fresh databases, the licence's strings, the plug-in and its commands.</summary>
-        static void StartBehindTheLicence()
-        {
-            TestDatabase.Create();
-            Settings.Default.activeProjectId = 1;
-            Settings.Default.activeproject = "P1";
-            using (var db = new generalEntities())
-            {
-                db.License.Add(new License { LicBase64 = "licence text", isActive = true, UID = "u", Email = "e", Product = "TalnoLor", GenerateDate = DateTime.Now, DurationInDays = 365 });
-                db.SaveChanges();
-            }
-            RhinoDoc.ActiveDoc = new RhinoDoc();
-            new TalnoLorPlugIn();
-            TalnoLorPlugIn.licenseType = "PCLicense";
-            TalnoLorPlugIn.licText = "licence text";
-            RhinoHost.Program.CreateCommands(typeof(TalnoLorPlugIn).Assembly);
-        }
-
         static Guid AddPart(string partId)
         {
-            var outline = new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(100, 0, 0), new Point3d(100, 50, 0), new Point3d(0, 50, 0), new Point3d(0, 0, 0) });
-            var brep = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
             var attributes = new ObjectAttributes();
             attributes.SetUserString("PartID", partId);
-            return RhinoDoc.ActiveDoc.Objects.AddBrep(brep, attributes);
+            return Licensed.AddPlate(100, 50, attributes);
         }
 
         [Fact]
         public void FirstIdleFindsANewerVersionAndRefusesCopiesOfDefinedObjects()
         {
-            StartBehindTheLicence();
+            Licensed.Start();
             using (var db = new generalEntities())
             {
                 db.Versions.Add(new Versions { Plugin = "TalnoLor", Number = "99.1.0", Info = "Faster unrolling" });
@@ -85,7 +65,7 @@ namespace TalnoLor.Tests
         [Fact]
         public void DeletingADefinedPartAsksAndRemovesItsRowsOnlyOnYes()
         {
-            StartBehindTheLicence();
+            Licensed.Start();
             RhinoApp.RaiseIdle();
             using (var db = new steelerEntities())
             {
@@ -96,17 +76,14 @@ namespace TalnoLor.Tests
             }
             var id = AddPart("B1-PL-7");
 
-            void click(Form form, string button) =>
-                ((Button)form.GetType().GetField(button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).PerformClick();
-
-            using (new DialogAnswers(DialogResult.OK, form => click(form, "btnNo")))
+            using (new DialogAnswers(DialogResult.OK, form => Licensed.Click(form, "btnNo")))
                 RhinoDoc.ActiveDoc.Objects.Delete(id, true);
             var back = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", "B1-PL-7", true);
             Assert.Single(back);
             using (var db = new steelerEntities())
                 Assert.Equal(1, db.PartList.Count(r => r.PartID == "B1-PL-7"));
 
-            using (new DialogAnswers(DialogResult.OK, form => click(form, "btnYes")))
+            using (new DialogAnswers(DialogResult.OK, form => Licensed.Click(form, "btnYes")))
                 RhinoDoc.ActiveDoc.Objects.Delete(back[0].Id, true);
             Assert.Empty(RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", "B1-PL-7", true));
             using (var db = new steelerEntities())
