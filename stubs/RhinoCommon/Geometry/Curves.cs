@@ -368,8 +368,9 @@ namespace Rhino.Geometry
 
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
         public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
-        public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => new Curve[0];
-        public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) => new Curve[0];
+        public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => JoinCurves(ProjectToFace(curve, face, face.Plane.ZAxis, tolerance), tolerance);
+        public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) =>
+            JoinCurves(curves.SelectMany(c => breps.SelectMany(b => b.Faces.SelectMany(f => ProjectToFace(c, f, direction, tolerance)))), tolerance);
         public static Curve[] CreateTweenCurves(Curve curve0, Curve curve1, int numCurves) => CreateTweenCurves(curve0, curve1, numCurves, 0);
 
         /// <summary>Curves between two straight-pieced curves, each point taken at the same share of both lengths.</summary>
@@ -540,7 +541,28 @@ namespace Rhino.Geometry
         }
         public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians) => Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
         public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance) => null;
-        public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => new Curve[0];
+        public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => ProjectToBrep(new[] { curve }, new[] { brep }, direction, tolerance);
+
+        /// <summary>The pieces of the curve, moved along the direction into the face's plane, that lie on the face. Arcs project
+        /// only onto a face parallel to them (where they stay arcs); a curve with another arc gives nothing.</summary>
+        static List<Curve> ProjectToFace(Curve curve, BrepFace face, Vector3d direction, double tolerance)
+        {
+            var n = face.Plane.ZAxis; double dn = direction * n;
+            if (curve == null || Math.Abs(dn) < 1e-12 * direction.Length || curve.Segs.Any(s => s.IsArc && Vector3d.CrossProduct(s.Plane.ZAxis, n).Length > 1e-9)) return new List<Curve>();
+            double h = new Vector3d(face.Plane.Origin) * n;
+            var x = Geometry.Transform.Identity;
+            double[] d = { direction.X, direction.Y, direction.Z }, nn = { n.X, n.Y, n.Z };
+            var m = new double[3, 4];
+            for (int i = 0; i < 3; i++) { for (int j = 0; j < 3; j++) m[i, j] = (i == j ? 1 : 0) - d[i] * nn[j] / dn; m[i, 3] = d[i] * h / dn; }
+            x.M00 = m[0, 0]; x.M01 = m[0, 1]; x.M02 = m[0, 2]; x.M03 = m[0, 3];
+            x.M10 = m[1, 0]; x.M11 = m[1, 1]; x.M12 = m[1, 2]; x.M13 = m[1, 3];
+            x.M20 = m[2, 0]; x.M21 = m[2, 1]; x.M22 = m[2, 2]; x.M23 = m[2, 3];
+            var c = curve.DuplicateCurve();
+            c.Transform(x);
+            var cuts = face.Boundary.SelectMany(l => Intersect.Intersection.CurveCurve(c, l, tolerance, tolerance)).SelectMany(e => new[] { e.ParameterA, e.OverlapA.Max }).ToList();
+            var pieces = (cuts.Count == 0 ? null : c.Split(cuts)) ?? new[] { c };
+            return pieces.Where(p => face.Contains(p.PointAtNormalizedLength(0.5), tolerance)).ToList();
+        }
 
         public Curve Simplify(CurveSimplifyOptions options, double distanceTolerance, double angleToleranceRadians)
         {

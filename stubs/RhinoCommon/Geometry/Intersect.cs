@@ -1,5 +1,5 @@
 // Stand-in for RhinoCommon (Rhino.Geometry.Intersect), written from TalnoLor's calls.
-// Exact between line and arc pieces and planar faces; surface and brep/brep intersections find nothing, as Rhino answers when it finds nothing.
+// Exact between line and arc pieces and planar faces (brep/brep too); surface intersections find nothing, as Rhino answers when it finds nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,17 +95,23 @@ namespace Rhino.Geometry.Intersect
             intersectionPoints = new Point3d[0];
             var pieces = new List<Curve>();
             foreach (var f in brep.Faces)
-            {
-                var n1 = f.Plane.ZAxis; var n2 = plane.ZAxis;
-                var d = Vector3d.CrossProduct(n1, n2);
-                if (d.Length < 1e-12) continue;
-                double h1 = new Vector3d(f.Plane.Origin) * n1, h2 = new Vector3d(plane.Origin) * n2, c = n1 * n2;
-                var p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
-                foreach (var piece in f.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
-                    pieces.Add(new LineCurve(p + d * piece.Item1, p + d * piece.Item2));
-            }
+                if (PlanesMeet(f.Plane, plane, out var p, out var d))
+                    foreach (var piece in f.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        pieces.Add(new LineCurve(p + d * piece.Item1, p + d * piece.Item2));
             intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
             return intersectionCurves.Length > 0;
+        }
+
+        /// <summary>The line p + s·d where two planes meet; false for parallel planes.</summary>
+        static bool PlanesMeet(Plane a, Plane b, out Point3d p, out Vector3d d)
+        {
+            var n1 = a.ZAxis; var n2 = b.ZAxis;
+            d = Vector3d.CrossProduct(n1, n2);
+            p = Point3d.Origin;
+            if (d.Length < 1e-12) return false;
+            double h1 = new Vector3d(a.Origin) * n1, h2 = new Vector3d(b.Origin) * n2, c = n1 * n2;
+            p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+            return true;
         }
 
         public static bool CurveBrep(Curve curve, Brep brep, double tolerance, out Curve[] overlapCurves, out Point3d[] intersectionPoints)
@@ -122,7 +128,20 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        /// <summary>Where the planar faces of the two breps cross (faces in one plane give nothing), joined.</summary>
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
+        {
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            foreach (var fa in brepA.Faces)
+                foreach (var fb in brepB.Faces)
+                    if (PlanesMeet(fa.Plane, fb.Plane, out var p, out var d))
+                        foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                            foreach (var b in fb.Clip(p, d, a.Item1, a.Item2, tolerance))
+                                pieces.Add(new LineCurve(p + d * b.Item1, p + d * b.Item2));
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
+        }
         public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
         public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
 

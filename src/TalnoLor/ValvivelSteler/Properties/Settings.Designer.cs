@@ -345,7 +345,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string AddDirectionMarkersAtSetMarkersCmd {
             get {
                 return ((string)(this["AddDirectionMarkersAtSetMarkersCmd"]));
@@ -429,7 +429,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string AddMarkerToFaceplateEnds {
             get {
                 return ((string)(this["AddMarkerToFaceplateEnds"]));
@@ -1377,7 +1377,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersCustom {
             get {
                 return ((string)(this["deleteMarkersCustom"]));
@@ -1389,7 +1389,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersDirection {
             get {
                 return ((string)(this["deleteMarkersDirection"]));
@@ -1401,7 +1401,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersExtension {
             get {
                 return ((string)(this["deleteMarkersExtension"]));
@@ -1413,7 +1413,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersPart {
             get {
                 return ((string)(this["deleteMarkersPart"]));
@@ -1425,7 +1425,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersPosition {
             get {
                 return ((string)(this["deleteMarkersPosition"]));
@@ -1437,7 +1437,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string deleteMarkersStiffener {
             get {
                 return ((string)(this["deleteMarkersStiffener"]));
@@ -2925,7 +2925,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string setPosXDirArrow {
             get {
                 return ((string)(this["setPosXDirArrow"]));
@@ -2949,7 +2949,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string setPosYDirArrow {
             get {
                 return ((string)(this["setPosYDirArrow"]));
@@ -2973,7 +2973,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string setPosZDirArrow {
             get {
                 return ((string)(this["setPosZDirArrow"]));

@@ -49,7 +49,7 @@ namespace TalnoLor
                 GetObject go = new GetObject();
                 go.SetCommandPrompt("Select defined part(s)");
                 go.AcceptNothing(true);
-                go.GeometryFilter = ObjectType.InstanceReference;
+                go.GeometryFilter = ObjectType.InstanceReference | ObjectType.Brep;
                 go.AddOption("markerName", markerName);
 
                 GetResult gr = go.GetMultiple(1, 0);
