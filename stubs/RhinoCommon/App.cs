@@ -28,6 +28,7 @@ namespace Rhino
             var name = words[0].TrimStart('_', '-', '!');
             if (!Command.Registered.TryGetValue(name, out var command))
             {
+                if (RhinoCommands.Own.TryGetValue(name, out var own)) return own(RhinoDoc.ActiveDoc) == Result.Success;
                 WriteLine("Unknown command: " + name);
                 return false;
             }

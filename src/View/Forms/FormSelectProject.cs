@@ -88,6 +88,7 @@ namespace TalnoLor
             settings.mastori = project.Mastori;
             settings.projectLength = project.Lenght;
             settings.projectBeam = project.Beam;
+            settings.framespacing = project.FrameSpacing;
             settings.framePositions = repoFrame.GetPositionString(project.ID);
 
             if (projectChanged)
