@@ -350,5 +350,34 @@ namespace TalnoLor.Tests
             Assert.Equal(Color.Red, RhinoDoc.ActiveDoc.Objects.Find(tooLong).Attributes.ObjectColor);
             Assert.NotEqual(Color.Red, RhinoDoc.ActiveDoc.Objects.Find(fits).Attributes.ObjectColor);
         }
+    
+        /// <summary>A plate part defined from a closed outline: its 10 mm slab in the document and its outline row, as nsDefinePart leaves them.</summary>
+        static Guid AddPlatePart(string partId, params Point3d[] corners)
+        {
+            var outline = new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve();
+            var slab = Brep.CreateFromOffsetFace(Brep.CreatePlanarBreps(outline, 0.01)[0].Faces[0], 10, 0.01, false, true);
+            using (var db = new steelerEntities())
+            {
+                db.CurveTable.Add(new CurveTable { PartID = partId, ProjectID = Settings.Default.activeProjectId, CurveData = csMethods.serializeCurve(outline) });
+                db.SaveChanges();
+            }
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", partId);
+            attributes.SetUserString("PartType", "Curve");
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(slab, attributes);
+        }
+
+        [Fact]
+        public void CheckInterferenceSelectsPartsThatCrossButNotPartsThatMeetAtAnEdge()
+        {
+            Licensed.StartInBlock();
+            var deck = AddPlatePart("B1-PL-1", new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 0), new Point3d(0, 500, 0));
+            var crossing = AddPlatePart("B1-PL-2", new Point3d(200, 250, -200), new Point3d(800, 250, -200), new Point3d(800, 250, 200), new Point3d(200, 250, 200));
+            AddPlatePart("B1-PL-3", new Point3d(100, 400, 10), new Point3d(900, 400, 10), new Point3d(900, 400, 300), new Point3d(100, 400, 300));
+
+            RhinoApp.RunScript("nsCheckInterference", false);
+
+            AssertSelected(deck, crossing);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for RhinoCommon (Rhino.Geometry.Intersect), written from TalnoLor's calls.
-// Exact between line and arc pieces and planar faces; surface and brep/brep intersections find nothing, as Rhino answers when it finds nothing.
+// Exact between line and arc pieces and planar faces (brep/brep too, face by planar face); surface intersections find nothing, as Rhino answers when it finds nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,7 +122,29 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        /// <summary>Planar faces: for each pair of faces that are not parallel, the pieces of their planes' common line that
+        /// lie on both faces (edges included), joined. Faces in one plane give nothing.</summary>
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
+        {
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            foreach (var fa in brepA.Faces)
+                foreach (var fb in brepB.Faces)
+                {
+                    Vector3d n1 = fa.Plane.ZAxis, n2 = fb.Plane.ZAxis, d = Vector3d.CrossProduct(n1, n2);
+                    if (d.Length < 1e-12) continue;
+                    double h1 = new Vector3d(fa.Plane.Origin) * n1, h2 = new Vector3d(fb.Plane.Origin) * n2, c = n1 * n2;
+                    var p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+                    foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        foreach (var b in fb.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        {
+                            double s0 = Math.Max(a.Item1, b.Item1), s1 = Math.Min(a.Item2, b.Item2);
+                            if ((s1 - s0) * d.Length > tolerance) pieces.Add(new LineCurve(p + d * s0, p + d * s1));
+                        }
+                }
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
+        }
         public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
         public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
 
