@@ -148,7 +148,9 @@ namespace Rhino.DocObjects
             selected = on;
             return on ? 1 : 0;
         }
-        public virtual ObjectType ObjectType =>
+        /// <summary>A brep object is a brep (single faces and polysurfaces alike); the filters below also match it as a surface or polysurface.</summary>
+        public virtual ObjectType ObjectType => Geometry is Brep ? ObjectType.Brep : Filter;
+        internal ObjectType Filter =>
             Geometry is Curve ? ObjectType.Curve :
             Geometry is Brep b ? (b.Faces.Count == 1 ? ObjectType.Surface | ObjectType.Brep : ObjectType.Brep | ObjectType.PolysrfFilter) :
             Geometry is Surface ? ObjectType.Surface :
@@ -310,7 +312,7 @@ namespace Rhino.DocObjects.Tables
         /// <summary>Objects that carry the key with this value (no object matches a null value).</summary>
         public RhinoObject[] FindByUserString(string key, string value, bool caseSensitive) =>
             this.Where(o => value != null && string.Equals(o.Attributes.GetUserString(key), value, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)).ToArray();
-        public RhinoObject[] FindByObjectType(ObjectType filter) => this.Where(o => (o.ObjectType & filter) != 0).ToArray();
+        public RhinoObject[] FindByObjectType(ObjectType filter) => this.Where(o => (o.Filter & filter) != 0).ToArray();
         /// <summary>Objects drawn in the colour: their own colour, or their layer's.</summary>
         public RhinoObject[] FindByDrawColor(Color drawColor, bool includeLights) =>
             this.Where(o => DrawColor(o).ToArgb() == drawColor.ToArgb()).ToArray();
@@ -319,7 +321,7 @@ namespace Rhino.DocObjects.Tables
                 ? o.Attributes.ObjectColor : doc.Layers[o.Attributes.LayerIndex].Color;
         public IEnumerable<RhinoObject> GetObjectList(ObjectEnumeratorSettings settings) =>
             this.Where(o => (o.Attributes.Mode == ObjectMode.Normal ? settings.NormalObjects : o.Attributes.Mode == ObjectMode.Locked ? settings.LockedObjects : settings.HiddenObjects)
-                && (settings.NameFilter == null || settings.NameFilter == o.Name) && (o.ObjectType & settings.ObjectTypeFilter) != 0);
+                && (settings.NameFilter == null || settings.NameFilter == o.Name) && (o.Filter & settings.ObjectTypeFilter) != 0);
         public IEnumerable<RhinoObject> GetSelectedObjects(bool includeLights, bool includeGrips) => this.Where(o => o.IsSelected(false) > 0);
         public override IEnumerator<RhinoObject> GetEnumerator() => objects.ToList().GetEnumerator();
 

@@ -369,7 +369,24 @@ namespace Rhino.Geometry
         public Brep[] Split(Curve splitter, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(Brep cutter, double intersectionTolerance) => new Brep[0];
-        public Brep CapPlanarHoles(double tolerance) => null;
+        /// <summary>Each closed planar loop of naked edges gets a planar face; null when there is none or a loop is open or not planar.</summary>
+        public Brep CapPlanarHoles(double tolerance)
+        {
+            var naked = Edges.Where(e => e.Valence == EdgeAdjacency.Naked).Select(e => (Curve)new NurbsCurve(e.Segs)).ToList();
+            if (naked.Count == 0) return null;
+            var b = DuplicateBrep();
+            var center = GetBoundingBox(true).Center;
+            foreach (var loop in Curve.JoinCurves(naked, tolerance))
+            {
+                var plane = loop.IsClosed ? Curve.FitPlane(loop.Vertices().ToList(), tolerance) : null;
+                if (plane == null) return null;
+                var p = plane.Value;
+                if (p.ZAxis * (p.Origin - center) < 0) p.Flip();
+                b.Faces.Add(new BrepFace(b, p, new List<Curve> { loop }));
+            }
+            b.Changed();
+            return b;
+        }
         public bool IsValid => Faces.Count > 0;
         /// <summary>Closed: every edge is shared by two faces.</summary>
         public bool IsSolid => Faces.Count > 3 && Edges.All(e => e.Valence == EdgeAdjacency.Interior);
@@ -489,8 +506,38 @@ namespace Rhino.Geometry
                 }
             return FromFaces(faces);
         }
-        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => new Brep[0];
-        public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => new Brep[0];
+        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => CreateFromSweep(rail, new[] { shape }, closed, tolerance);
+        public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => SweepStraight(rail, shapes, tolerance);
+
+        /// <summary>Shapes of straight pieces swept along a straight rail: the curves of the first section (the one nearest the rail's
+        /// start) moved over the whole rail, one planar side per piece, open at both ends. A curved rail or shape needs a surface
+        /// kernel: nothing, as Rhino answers when a sweep fails.</summary>
+        internal static Brep[] SweepStraight(Curve rail, IEnumerable<Curve> shapes, double tolerance)
+        {
+            var list = shapes?.Where(c => c != null).ToList() ?? new List<Curve>();
+            if (rail == null || list.Count == 0 || !rail.IsLinear(tolerance) || list.Any(c => c.Segs.Any(g => g.IsArc))) return new Brep[0];
+            Point3d r0 = rail.PointAtStart;
+            var d = rail.PointAtEnd - r0;
+            double At(Curve c) => (c.PointAtStart - r0) * d / (d * d);
+            double first = list.Min(At);
+            var faces = new List<(Plane, List<Curve>)>();
+            foreach (var shape in list.Where(c => Math.Abs(At(c) - first) * d.Length <= tolerance))
+            {
+                Vector3d from = -At(shape) * d, to = (1 - At(shape)) * d;
+                var shapePlane = Curve.FitPlane(shape.Vertices().ToList(), tolerance);
+                foreach (var g in shape.Segs)
+                {
+                    if (g.A.DistanceTo(g.B) <= tolerance) continue;
+                    Point3d a0 = g.A + from, b0 = g.B + from, b1 = g.B + to, a1 = g.A + to;
+                    var side = new Plane(a0, b0 - a0, d);
+                    // outward: away from the region the closed shape bounds
+                    var probe = (g.A + g.B) / 2 + side.ZAxis * Math.Max(tolerance, 1e-6);
+                    if (shape.IsClosed && shapePlane != null && AreaMassProperties.Inside(shapePlane.Value.ClosestPoint(probe), new List<Curve> { shape }, shapePlane.Value)) side.Flip();
+                    faces.Add((side, new List<Curve> { new PolylineCurve(new[] { a0, b0, b1, a1, a0 }) }));
+                }
+            }
+            return faces.Count == 0 ? new Brep[0] : new[] { FromFaces(faces) };
+        }
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
         {
             outBlends = new Brep[0]; outWalls = new Brep[0];
@@ -670,8 +717,8 @@ namespace Rhino.Geometry
         public double AngleToleranceRadians { get; set; }
         public double SweepTolerance { get; set; }
         public bool ClosedSweep { get; set; }
-        public Brep[] PerformSweep(Curve rail, Curve crossSection) => new Brep[0];
-        public Brep[] PerformSweep(Curve rail, IEnumerable<Curve> crossSections) => new Brep[0];
+        public Brep[] PerformSweep(Curve rail, Curve crossSection) => Brep.SweepStraight(rail, new[] { crossSection }, SweepTolerance);
+        public Brep[] PerformSweep(Curve rail, IEnumerable<Curve> crossSections) => Brep.SweepStraight(rail, crossSections, SweepTolerance);
     }
 }
 

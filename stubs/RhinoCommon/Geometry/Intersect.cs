@@ -75,7 +75,24 @@ namespace Rhino.Geometry.Intersect
             return tidy.Count == 0 ? null : new CurveIntersections(tidy);
         }
 
-        public static CurveIntersections CurveSurface(Curve curve, Surface surface, double tolerance, double overlapTolerance) => new CurveIntersections(new List<IntersectionEvent>());
+        /// <summary>A curve against a planar surface or face: the stretches lying on it (overlaps) and the points where it passes through.</summary>
+        public static CurveIntersections CurveSurface(Curve curve, Surface surface, double tolerance, double overlapTolerance)
+        {
+            var face = surface as BrepFace ?? surface.ToBrep().Faces[0];
+            var events = new List<IntersectionEvent>();
+            foreach (var s in curve.Segs)
+            {
+                if (InPlane(s, face.Plane, tolerance))
+                {
+                    if (!s.IsArc)
+                        foreach (var piece in face.Clip(s.A, s.B - s.A, 0, 1, tolerance)) events.Add(Overlap(s, piece.Item1, piece.Item2, null, 0, 0));
+                    continue;
+                }
+                foreach (double l in SegPlane(s, face.Plane, tolerance))
+                    if (face.Contains(face.Plane.ClosestPoint(s.At(l)), tolerance)) events.Add(IntersectionEvent.At(s.At(l), s.ParamAt(l), s.At(l), 0));
+            }
+            return new CurveIntersections(Tidy(events, tolerance));
+        }
 
         public static bool LineLine(Line lineA, Line lineB, out double a, out double b)
         {

@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using TalnoLor.Properties;
+using Xunit;
+
+namespace TalnoLor.Tests
+{
+    [Collection("database")]
+    public class StiffenerJobsTests : IDisposable
+    {
+        public void Dispose()
+        {
+            csEventHandler.setDeleteListener(false);
+            Licensed.CloseForms();
+        }
+
+        /// <summary>Project P1/block B1 with the library rows the jobs read, and a defined 10 mm floor of 2000 x 1000 below z = 0.</summary>
+        static Guid StartWithPart()
+        {
+            Licensed.StartInBlock();
+            // the first idle of plug-ins that earlier tests created without one adds their delete listeners too: keep one, as in Rhino
+            for (int i = 0; i < 20; i++) csEventHandler.setDeleteListener(false);
+            csEventHandler.setDeleteListener(true);
+            using (var db = new steelerEntities())
+            {
+                db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, Abbreviation = "AH", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+                db.PartList.Add(new PartList { PartID = "B1-PL-1", POZ = 1, Thickness = 10, BlockNo = "B1", Type = "Floor", Normal = "0,0,-1", ProjectID = Settings.Default.activeProjectId, MaterialID = db.nsMaterial.First().ID });
+                db.SaveChanges();
+            }
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-PL-1");
+            attributes.SetUserString("Material", "AH36");
+            attributes.SetUserString("Thickness", "10");
+            var face = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(2000, 0, 0), new Point3d(2000, 1000, 0), new Point3d(0, 1000, 0), new Point3d(0, 0, 0) }).ToNurbsCurve(), 0.01)[0].Faces[0];
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(face, -10, 0.01, false, true), attributes);
+        }
+
+        static string Lines(params double[] xs) =>
+            string.Join(",", xs.Select(x => RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(x, 0, 0), new Point3d(x, 1000, 0)))));
+
+        /// <summary>nsAddStiffener's form: reference curves and part picked through its buttons, the first profile, Place.</summary>
+        static FormPlaceStiffeners PlaceStiffeners(Guid part, params double[] xs)
+        {
+            RhinoApp.RunScript("nsAddStiffener " + Lines(xs) + " " + part, false);
+            var form = CmdAddStiffeners.form;
+            Licensed.Click(form, "btnSelRefCrvs");
+            Licensed.Click(form, "btnSelPart");
+            Licensed.Click(form, "btnPlace");
+            return form;
+        }
+
+        static RhinoObject[] Stiffeners() => RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true);
+
+        [Fact]
+        public void AddStiffenerPlacesSeveralStiffenersOnAPartWithTheirSolidsAndRows()
+        {
+            var part = StartWithPart();
+
+            PlaceStiffeners(part, 500, 1000);
+
+            using (var db = new steelerEntities())
+            {
+                var rows = db.SeparateStiffenerTable.OrderBy(r => r.ID).ToList();
+                Assert.Equal(2, rows.Count);
+                Assert.All(rows, r => Assert.Equal(("B1-PL-1", "FB-10x100", "Y"), (r.PartID, r.ProfileType, r.RefCrvAxis)));
+                Assert.Equal(new int?[] { 1, 2 }, rows.Select(r => r.Number));
+            }
+            var solids = Stiffeners();
+            Assert.Equal(2, solids.Length);
+            var box = solids[0].Geometry.GetBoundingBox(true);
+            Assert.Equal(1000, box.Max.Y - box.Min.Y, 3);
+            Assert.Equal(100, box.Max.Z - box.Min.Z, 3);
+            Assert.Equal(10, box.Max.X - box.Min.X, 3);
+            Assert.Contains("FB-10x100", RhinoDoc.ActiveDoc.Layers[solids[0].Attributes.LayerIndex].FullPath);
+        }
+
+        [Fact]
+        public void GetStiffenerInfoTotalsTheLengthPerProfileAndMaterial()
+        {
+            PlaceStiffeners(StartWithPart(), 500, 1000);
+
+            RhinoApp.RunScript("nsGetStiffenerInfo", false);
+
+            var form = Application.OpenForms.OfType<FormGetStiffenerInfo>().Single();
+            var row = Licensed.Field<DataGridView>(form, "dgv").Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value != null);
+            Assert.Equal(new object[] { "FB-100x10", "AH36", "2" }, row.Cells.Cast<DataGridViewCell>().Select(c => c.Value));
+        }
+
+        [Fact]
+        public void SplitStiffenerTurnsOneStiffenerIntoTwoWithTheirRows()
+        {
+            PlaceStiffeners(StartWithPart(), 500);
+            var stiffener = Stiffeners().Single();
+
+            using (new DialogAnswers(DialogResult.OK))
+                RhinoApp.RunScript($"nsSplitStiffener {stiffener.Id} 500,400,0 Enter", false);
+
+            Assert.Null(RhinoDoc.ActiveDoc.Objects.FindId(stiffener.Id));
+            Assert.Equal(2, Stiffeners().Length);
+            using (var db = new steelerEntities())
+            {
+                var rows = db.SeparateStiffenerTable.ToList();
+                Assert.Equal(new[] { 2, 3 }, rows.Select(r => r.ID));
+                Assert.Equal(new[] { 400.0, 600.0 }, rows.Select(r => ((Curve)csMethods.DeserializeFromBytes(r.refCurve)).GetLength()).OrderBy(l => l));
+            }
+        }
+
+        [Fact]
+        public void AddProfilePlacesAProfileOnEachCurveWithItsRow()
+        {
+            StartWithPart();
+
+            RhinoApp.RunScript("nsAddProfile " + Lines(3000, 3500), false);
+            var form = Application.OpenForms.OfType<View.Forms.FormAddProfile>().Single();
+            Licensed.Click(form, "btnSelectCrvs");
+            Licensed.Click(form, "btnPlace");
+
+            using (var db = new steelerEntities())
+            {
+                var rows = db.Profile.ToList();
+                Assert.Equal(2, rows.Count);
+                Assert.All(rows, r => Assert.Equal(("FB-10x100", "AH36"), (r.ProfileTypes.Name, r.nsMaterial.Name)));
+            }
+            Assert.Equal(2, RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Profile", true).Count(o => o.Geometry is Brep));
+        }
+    }
+}
