@@ -210,8 +210,9 @@ namespace Rhino.DocObjects
         public GeometryBase Geometry() => Object()?.Geometry;
         public Curve Curve() => Geometry() as Curve;
         public Brep Brep() => Geometry() as Brep;
-        /// <summary>A surface object, or the face of a single-face brep.</summary>
-        public Surface Surface() => Geometry() is Brep b ? (b.Faces.Count == 1 ? b.Faces[0] : null) : Geometry() as Surface;
+        internal int Face = -1;
+        /// <summary>A surface object, the picked face of a brep, or the face of a single-face brep.</summary>
+        public Surface Surface() => Geometry() is Brep b ? (Face >= 0 ? b.Faces[Face] : b.Faces.Count == 1 ? b.Faces[0] : null) : Geometry() as Surface;
         public Point3d SelectionPoint() => Picked ?? Point3d.Unset;
     }
 

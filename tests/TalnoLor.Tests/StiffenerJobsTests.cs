@@ -25,19 +25,29 @@ namespace TalnoLor.Tests
             // the first idle of plug-ins that earlier tests created without one adds their delete listeners too: keep one, as in Rhino
             for (int i = 0; i < 20; i++) csEventHandler.setDeleteListener(false);
             csEventHandler.setDeleteListener(true);
+            Settings.Default.measurementSystem = "Metric";
             using (var db = new steelerEntities())
             {
                 db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, Abbreviation = "AH", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
                 db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
                 db.SaveChanges();
-                db.PartList.Add(new PartList { PartID = "B1-PL-1", POZ = 1, Thickness = 10, BlockNo = "B1", Type = "Floor", Normal = "0,0,-1", ProjectID = Settings.Default.activeProjectId, MaterialID = db.nsMaterial.First().ID });
+            }
+            return AddPart("B1-PL-1", new Point3d(0, 0, 0), new Point3d(2000, 0, 0), new Point3d(2000, 1000, 0), new Point3d(0, 1000, 0));
+        }
+
+        /// <summary>A defined 10 mm part on the outline (its row and its slab, offset against the outline's normal).</summary>
+        static Guid AddPart(string partId, params Point3d[] corners)
+        {
+            var face = Brep.CreatePlanarBreps(new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve(), 0.01)[0].Faces[0];
+            var normal = string.Join(",", new[] { face.NormalAt(0, 0).X, face.NormalAt(0, 0).Y, face.NormalAt(0, 0).Z }.Select(c => -(int)Math.Round(c)));
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = partId, POZ = db.PartList.Count() + 1, Thickness = 10, BlockNo = "B1", Normal = normal, ProjectID = Settings.Default.activeProjectId, MaterialID = db.nsMaterial.First().ID });
                 db.SaveChanges();
             }
             var attributes = new ObjectAttributes();
-            attributes.SetUserString("PartID", "B1-PL-1");
+            attributes.SetUserString("PartID", partId);
             attributes.SetUserString("Material", "AH36");
-            attributes.SetUserString("Thickness", "10");
-            var face = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(2000, 0, 0), new Point3d(2000, 1000, 0), new Point3d(0, 1000, 0), new Point3d(0, 0, 0) }).ToNurbsCurve(), 0.01)[0].Faces[0];
             return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(face, -10, 0.01, false, true), attributes);
         }
 
@@ -128,6 +138,60 @@ namespace TalnoLor.Tests
                 Assert.All(rows, r => Assert.Equal(("FB-10x100", "AH36"), (r.ProfileTypes.Name, r.nsMaterial.Name)));
             }
             Assert.Equal(2, RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Profile", true).Count(o => o.Geometry is Brep));
+        }
+
+        [Fact]
+        public void EvenlySpacedReferenceCurvesAreGeneratedOnThePartAndStiffenedThere()
+        {
+            var part = StartWithPart();
+            RhinoApp.RunScript("nsAddStiffener " + part, false);
+            var form = CmdAddStiffeners.form;
+            Licensed.Click(form, "btnGenerateCrvs");
+
+            var generator = Application.OpenForms.OfType<View.Forms.FormGenerateStiffenerCurves>().Single();
+            Licensed.Field<RadioButton>(generator, "rbY").Checked = true;
+            Licensed.Field<TextBox>(generator, "tbStart").Text = "400";
+            Licensed.Field<TextBox>(generator, "tbEnd").Text = "1700";
+            Licensed.Field<TextBox>(generator, "tbSpacing").Text = "600";
+            Licensed.Click(generator, "btnGenerate");
+            Licensed.Click(form, "btnPlace");
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { 400.0, 1000.0, 1600.0 }, db.SeparateStiffenerTable.ToList().Select(r => ((Curve)csMethods.DeserializeFromBytes(r.refCurve)).PointAtStart.X));
+            Assert.Equal(3, Stiffeners().Length);
+        }
+
+        [Fact]
+        public void PlaceStringerDefinesTheStringerAsAPartStandingOnThePart()
+        {
+            var part = StartWithPart();
+
+            RhinoApp.RunScript($"nsPlaceStringer {Lines(600)} {part}", false);
+            var form = Application.OpenForms.OfType<FormPlaceStringer>().Single();
+            Licensed.Click(form, "btnStfnerCrvs");
+            Licensed.Click(form, "button3");
+            Licensed.Field<ComboBox>(form, "profileTypesComboBox").Text = "FB-10x100";
+            Licensed.Click(form, "button2");
+
+            var stringer = RhinoDoc.ActiveDoc.Objects.Where(o => o.Id != part && o.Attributes.GetUserString("PartID") != null).Single();
+            var box = stringer.Geometry.GetBoundingBox(true);
+            Assert.Equal((1000.0, 100.0, 10.0), (box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z, box.Max.X - box.Min.X));
+            using (var db = new steelerEntities())
+                Assert.Equal(stringer.Attributes.GetUserString("PartID"), db.PartList.OrderByDescending(r => r.ID).First().PartID);
+        }
+
+        [Fact]
+        public void AddFacePlateBuildsAFlatBarOnThePickedEdgeFaceOfAPart()
+        {
+            StartWithPart();
+            var web = AddPart("B1-PL-2", new Point3d(0, 300, 0), new Point3d(2000, 300, 0), new Point3d(2000, 300, 100), new Point3d(0, 300, 100));
+
+            RhinoApp.RunScript($"nsAddFacePlate {web}:4 Enter", false);
+
+            using (var db = new steelerEntities())
+                Assert.Equal(("B1-PL-2", "FB-100x10", "X"), db.SeparateStiffenerTable.Select(r => new { r.PartID, r.ProfileType, r.RefCrvAxis }).ToList().Select(r => (r.PartID, r.ProfileType, r.RefCrvAxis)).Single());
+            var box = Stiffeners().Single().Geometry.GetBoundingBox(true);
+            Assert.Equal((2000.0, 100.0, 10.0), (box.Max.X - box.Min.X, box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z));
         }
     }
 }

@@ -540,7 +540,16 @@ namespace Rhino.Geometry
             return Split(t) ?? new[] { DuplicateCurve() };
         }
         public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians) => Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
-        public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance) => null;
+        /// <summary>A straight curve on a planar surface moved across itself in the surface's plane (positive: to the left of its
+        /// direction seen from the normal). Other curves would need a surface kernel: null.</summary>
+        public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance)
+        {
+            if (surface == null || !IsLinear(fittingTolerance)) return null;
+            var across = Vector3d.CrossProduct(surface.Plane.ZAxis, PointAtEnd - PointAtStart);
+            across.Unitize();
+            var moved = new LineCurve(PointAtStart + across * distance, PointAtEnd + across * distance);
+            return new Curve[] { moved };
+        }
         public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => new Curve[0];
 
         public Curve Simplify(CurveSimplifyOptions options, double distanceTolerance, double angleToleranceRadians)

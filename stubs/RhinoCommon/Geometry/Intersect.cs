@@ -139,7 +139,31 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        /// <summary>Planar faces against planar faces: the stretches of each pair's common line lying on both faces, joined.</summary>
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
+        {
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            // a curved brep (a sphere, ...) is null here: nothing found
+            if (brepA != null && brepB != null)
+            foreach (var fa in brepA.Faces)
+                foreach (var fb in brepB.Faces)
+                {
+                    var n1 = fa.Plane.ZAxis; var n2 = fb.Plane.ZAxis;
+                    var d = Vector3d.CrossProduct(n1, n2);
+                    if (d.Length < 1e-12) continue;
+                    double h1 = new Vector3d(fa.Plane.Origin) * n1, h2 = new Vector3d(fb.Plane.Origin) * n2, c = n1 * n2;
+                    var p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+                    foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        foreach (var b in fb.Clip(p, d, a.Item1, a.Item2, tolerance))
+                        {
+                            Point3d s = p + d * b.Item1, e = p + d * b.Item2;
+                            if (!pieces.Any(x => x.PointAtStart.DistanceTo(s) <= tolerance && x.PointAtEnd.DistanceTo(e) <= tolerance)) pieces.Add(new LineCurve(s, e));
+                        }
+                }
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
+        }
         public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
         public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
 

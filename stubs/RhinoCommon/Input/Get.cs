@@ -204,16 +204,18 @@ namespace Rhino.Input.Custom
             }
             return Read(word =>
             {
-                var ids = new List<RhinoObject>();
+                var ids = new List<ObjRef>();
                 foreach (var part in word.Split(','))
                 {
-                    if (!Guid.TryParse(part, out Guid id)) return GetResult.NoResult;
+                    // id:n picks face n of a brep, as a click on one face of a polysurface does
+                    var bits = part.Split(':');
+                    if (!Guid.TryParse(bits[0], out Guid id)) return GetResult.NoResult;
                     var o = doc.Objects.Find(id);
-                    if (o == null || !Accepts(o)) return GetResult.NoResult;
-                    ids.Add(o);
+                    if (o == null || !(Accepts(o) || bits.Length > 1 && o.Geometry is Brep && (GeometryFilter & ObjectType.Surface) != 0)) return GetResult.NoResult;
+                    ids.Add(new ObjRef(o.Id) { Face = bits.Length > 1 ? int.Parse(bits[1]) : -1 });
                 }
                 if (ids.Count < minimumNumber || (maximumNumber > 0 && ids.Count > maximumNumber)) return GetResult.NoResult;
-                picked.AddRange(ids.Select(o => new ObjRef(o.Id)));
+                picked.AddRange(ids);
                 return GetResult.Object;
             });
         }

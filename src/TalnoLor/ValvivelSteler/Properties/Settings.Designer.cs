@@ -1317,7 +1317,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [global::System.Configuration.DefaultSettingValueAttribute("10")]
         public double createFBHeight {
             get {
                 return ((double)(this["createFBHeight"]));
@@ -1329,7 +1329,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
+        [global::System.Configuration.DefaultSettingValueAttribute("100")]
         public double createFBWidth {
             get {
                 return ((double)(this["createFBWidth"]));
