@@ -317,11 +317,12 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Split(double t) => Split(new[] { t });
+        public Curve[] Split(double t) => t > Domain.T0 && t < Domain.T1 ? Split(new[] { t }) : null;
+        /// <summary>The pieces between the parameters inside the domain (the whole curve when none is inside).</summary>
         public Curve[] Split(IEnumerable<double> t)
         {
             var cuts = t.Where(x => x > Domain.T0 && x < Domain.T1).Distinct().OrderBy(x => x).ToList();
-            if (cuts.Count == 0) return null;
+            if (cuts.Count == 0) return new[] { DuplicateCurve() };
             var bounds = new List<double> { Domain.T0 };
             bounds.AddRange(cuts);
             bounds.Add(Domain.T1);
@@ -540,7 +541,16 @@ namespace Rhino.Geometry
             return Split(t) ?? new[] { DuplicateCurve() };
         }
         public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians) => Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
-        public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance) => null;
+        /// <summary>A straight curve on a planar surface moved across itself in the surface's plane (positive: to the left of its
+        /// direction seen from the normal). Other curves would need a surface kernel: null.</summary>
+        public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance)
+        {
+            if (surface == null || !IsLinear(fittingTolerance)) return null;
+            var across = Vector3d.CrossProduct(surface.Plane.ZAxis, PointAtEnd - PointAtStart);
+            across.Unitize();
+            var moved = new LineCurve(PointAtStart + across * distance, PointAtEnd + across * distance);
+            return new Curve[] { moved };
+        }
         public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => ProjectToBrep(new[] { curve }, new[] { brep }, direction, tolerance);
 
         /// <summary>The pieces of the curve, moved along the direction into the face's plane, that lie on the face. Arcs project

@@ -75,7 +75,24 @@ namespace Rhino.Geometry.Intersect
             return tidy.Count == 0 ? null : new CurveIntersections(tidy);
         }
 
-        public static CurveIntersections CurveSurface(Curve curve, Surface surface, double tolerance, double overlapTolerance) => new CurveIntersections(new List<IntersectionEvent>());
+        /// <summary>A curve against a planar surface or face: the stretches lying on it (overlaps) and the points where it passes through.</summary>
+        public static CurveIntersections CurveSurface(Curve curve, Surface surface, double tolerance, double overlapTolerance)
+        {
+            var face = surface as BrepFace ?? surface.ToBrep().Faces[0];
+            var events = new List<IntersectionEvent>();
+            foreach (var s in curve.Segs)
+            {
+                if (InPlane(s, face.Plane, tolerance))
+                {
+                    if (!s.IsArc)
+                        foreach (var piece in face.Clip(s.A, s.B - s.A, 0, 1, tolerance)) events.Add(Overlap(s, piece.Item1, piece.Item2, null, 0, 0));
+                    continue;
+                }
+                foreach (double l in SegPlane(s, face.Plane, tolerance))
+                    if (face.Contains(face.Plane.ClosestPoint(s.At(l)), tolerance)) events.Add(IntersectionEvent.At(s.At(l), s.ParamAt(l), s.At(l), 0));
+            }
+            return new CurveIntersections(Tidy(events, tolerance));
+        }
 
         public static bool LineLine(Line lineA, Line lineB, out double a, out double b)
         {
@@ -117,7 +134,8 @@ namespace Rhino.Geometry.Intersect
         public static bool CurveBrep(Curve curve, Brep brep, double tolerance, out Curve[] overlapCurves, out Point3d[] intersectionPoints)
         {
             var overlaps = new List<Curve>(); var points = new List<Point3d>();
-            foreach (var f in brep.Faces) CurveFace(curve, f, tolerance, overlaps, points);
+            // a curved brep (a sphere, ...) is null here: nothing found
+            if (brep != null) foreach (var f in brep.Faces) CurveFace(curve, f, tolerance, overlaps, points);
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
@@ -133,12 +151,17 @@ namespace Rhino.Geometry.Intersect
         {
             intersectionPoints = new Point3d[0];
             var pieces = new List<Curve>();
+            // a curved brep (a sphere, ...) is null here: nothing found
+            if (brepA != null && brepB != null)
             foreach (var fa in brepA.Faces)
                 foreach (var fb in brepB.Faces)
                     if (PlanesMeet(fa.Plane, fb.Plane, out var p, out var d))
                         foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
                             foreach (var b in fb.Clip(p, d, a.Item1, a.Item2, tolerance))
-                                pieces.Add(new LineCurve(p + d * b.Item1, p + d * b.Item2));
+                            {
+                                Point3d s = p + d * b.Item1, e = p + d * b.Item2;
+                                if (!pieces.Any(x => x.PointAtStart.DistanceTo(s) <= tolerance && x.PointAtEnd.DistanceTo(e) <= tolerance)) pieces.Add(new LineCurve(s, e));
+                            }
             intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
             return intersectionCurves.Length > 0;
         }
