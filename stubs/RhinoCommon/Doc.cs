@@ -318,10 +318,11 @@ namespace Rhino.DocObjects.Tables
             o.Attributes.ColorSource == ObjectColorSource.ColorFromObject || o.Attributes.LayerIndex < 0 || o.Attributes.LayerIndex >= doc.Layers.Count
                 ? o.Attributes.ObjectColor : doc.Layers[o.Attributes.LayerIndex].Color;
         public IEnumerable<RhinoObject> GetObjectList(ObjectEnumeratorSettings settings) =>
-            this.Where(o => (o.Attributes.Mode == ObjectMode.Normal ? settings.NormalObjects : o.Attributes.Mode == ObjectMode.Locked ? settings.LockedObjects : settings.HiddenObjects)
+            objects.ToList().Where(o => (o.Attributes.Mode == ObjectMode.Normal ? settings.NormalObjects : o.Attributes.Mode == ObjectMode.Locked ? settings.LockedObjects : settings.HiddenObjects)
                 && (settings.NameFilter == null || settings.NameFilter == o.Name) && (o.ObjectType & settings.ObjectTypeFilter) != 0);
         public IEnumerable<RhinoObject> GetSelectedObjects(bool includeLights, bool includeGrips) => this.Where(o => o.IsSelected(false) > 0);
-        public override IEnumerator<RhinoObject> GetEnumerator() => objects.ToList().GetEnumerator();
+        /// <summary>The normal and locked objects, as ObjectEnumeratorSettings choose by default (hidden ones only through GetObjectList).</summary>
+        public override IEnumerator<RhinoObject> GetEnumerator() => objects.Where(o => !o.IsHidden).ToList().GetEnumerator();
 
         public bool Select(Guid objectId, bool select = true, bool syncHighlight = true) => Find(objectId)?.Select(select, syncHighlight) > 0;
         public bool Select(ObjRef objref, bool select = true, bool syncHighlight = true) => Select(objref.ObjectId, select, syncHighlight);

@@ -471,6 +471,7 @@ namespace Rhino.Geometry
             {
                 var d = PointAtEnd - PointAtStart;
                 if (d.Length <= tolerance) d = pts.OrderBy(p => -p.DistanceTo(pts[0])).First() - pts[0];
+                if (pts.Any(p => Vector3d.CrossProduct(p - pts[0], d).Length > Math.Max(tolerance, 1e-9) * d.Length)) return false; // off a plane
                 var up = Math.Abs(d.Z) < 0.9 * d.Length ? Vector3d.ZAxis : Vector3d.XAxis;
                 fit = new Plane(pts[0], d, Vector3d.CrossProduct(up, d));
             }

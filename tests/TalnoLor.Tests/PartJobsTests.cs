@@ -1,0 +1,176 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using TalnoLor.Properties;
+using Xunit;
+
+namespace TalnoLor.Tests
+{
+    /// <summary>Defining and editing parts: nsDefinePart, nsEditPart, nsEditMultipleParts, nsPartNameManager, nsSetThickness,
+    /// nsDelSteelerProperties, nsDelUnrollData.</summary>
+    [Collection("database")]
+    public class PartJobsTests : IDisposable
+    {
+        public void Dispose()
+        {
+            csEventHandler.setDeleteListener(false);
+            Licensed.CloseForms();
+        }
+
+        /// <summary>In block B1, with the library rows the define and edit dialogs offer and the project's frames.</summary>
+        static void StartWithLibrary()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.framePositions = "#0_0#1_600#2_1200";
+            using (var db = new steelerEntities())
+            {
+                db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                foreach (var t in new[] { "10", "12" }) db.Thickness.Add(new Thickness { Thickness1 = t, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                foreach (var t in new[] { "Floor", "Bulkhead" }) db.Types.Add(new Types { Type = t });
+                db.SaveChanges();
+            }
+        }
+
+        /// <summary>A closed polyline in the plane z = 0 through the corners (x, y pairs); its id.</summary>
+        static Guid AddOutline(params double[] xy)
+        {
+            var points = Enumerable.Range(0, xy.Length / 2).Select(i => new Point3d(xy[2 * i], xy[2 * i + 1], 0)).ToList();
+            points.Add(points[0]);
+            return RhinoDoc.ActiveDoc.Objects.AddCurve(new Polyline(points).ToNurbsCurve());
+        }
+
+        static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().Last();
+
+        /// <summary>Fills the open FormDefinePart as the user does and clicks Create.</summary>
+        static void CreateInForm(string type, string thickness, bool symmetric = false)
+        {
+            var form = Open<FormDefinePart>();
+            form.cbType.Text = type;
+            form.cbThickness.Text = thickness;
+            form.cbMaterial.Text = "AH36";
+            if (type == "Floor") form.tbPosition.Text = "5";
+            Licensed.Field<CheckBox>(form, "cbSymmetric").Checked = symmetric;
+            form.btnCreate.PerformClick();
+        }
+
+        /// <summary>A planar surface bounded by the closed polyline through the points; its id.</summary>
+        static Guid AddSurface(params Point3d[] corners)
+        {
+            var outline = new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve();
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(outline, 0.01)[0]);
+        }
+
+        static PartList[] Parts()
+        {
+            using (var db = new steelerEntities()) return db.PartList.OrderBy(p => p.POZ).ToArray();
+        }
+
+        static string[] PartIdsIn(Func<steelerEntities, IQueryable<string>> table)
+        {
+            using (var db = new steelerEntities()) return table(db).ToArray();
+        }
+
+        /// <summary>A 1000 × 500 plate with a 100 × 100 hole, defined from its curves in 10 mm AH36: its part id.</summary>
+        static string DefinePlateWithHole(double y = 0, bool symmetric = false)
+        {
+            var outline = AddOutline(0, y, 1000, y, 1000, y + 500, 0, y + 500);
+            var hole = AddOutline(100, y + 100, 200, y + 100, 200, y + 200, 100, y + 200);
+            RhinoApp.RunScript($"nsDefinePart {outline} {hole} Enter", false);
+            CreateInForm("Floor", "10", symmetric);
+            return Parts().First().PartID;
+        }
+
+        static RhinoObject PartObject(string partId) => RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", partId, true).Single();
+
+        [Fact]
+        public void DefinePartMakesAPlateFromItsOutlineAndCutoutCurves()
+        {
+            StartWithLibrary();
+
+            var partId = DefinePlateWithHole();
+
+            var part = Parts().Single();
+            Assert.Equal("B1-1-BL5", partId);
+            Assert.Equal(("Floor", 10.0, "Down", 1), (part.Type, part.Thickness, part.Throw, part.MaterialID));
+            Assert.Equal(7.85 * (0.5 - 0.01) * 0.01 * 1000, part.Weight.Value, 6);
+            Assert.Equal(new[] { partId }, PartIdsIn(db => db.CurveTable.Select(r => r.PartID)));
+            Assert.Equal(new[] { partId }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
+            var solid = RhinoDoc.ActiveDoc.Objects.Single();
+            Assert.Equal((partId, "10", "AH36"), (solid.Attributes.GetUserString("PartID"), solid.Attributes.GetUserString("Thickness"), solid.Attributes.GetUserString("Material")));
+            Assert.Equal(5e6 - 1e5, VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
+        }
+
+        [Fact]
+        public void DefinePartTakesSeveralSurfacesOneAfterAnother()
+        {
+            StartWithLibrary();
+            var floor = Licensed.AddPlate(1000, 500);
+            var bulkhead = AddSurface(new Point3d(700, 0, 100), new Point3d(700, 500, 100), new Point3d(700, 500, 600), new Point3d(700, 0, 600));
+
+            RhinoApp.RunScript($"nsDefinePart {floor},{bulkhead}", false);
+            CreateInForm("Floor", "10");
+            CreateInForm("Bulkhead", "12");
+
+            Assert.Equal(new[] { ("B1-1-BL5", "Floor", 10.0), ("B1-2-FR1+100", "Bulkhead", 12.0) }, Parts().Select(p => (p.PartID, p.Type, p.Thickness)));
+            Assert.Equal(new[] { "B1-1-BL5", "B1-2-FR1+100" }, RhinoDoc.ActiveDoc.Objects.Select(o => o.Attributes.GetUserString("PartID")));
+            Assert.Equal(2, PartIdsIn(db => db.CurveTable.Select(r => r.PartID)).Length);
+        }
+
+        [Fact]
+        public void DefinePartMirrorsASymmetricPartAndLinksTheTwo()
+        {
+            StartWithLibrary();
+
+            var partId = DefinePlateWithHole(y: 1000, symmetric: true);
+            Licensed.Click(Open<FormDefineSymmetry>(), "btnCreate");
+
+            var parts = Parts();
+            Assert.Equal(2, parts.Length);
+            Assert.Equal((parts[1].ID, parts[0].ID), (parts[0].isSymOf.Value, parts[1].isSymOf.Value));
+            var mirrored = PartObject(parts[1].PartID);
+            Assert.Equal(partId, mirrored.Attributes.GetUserString("isSymTo"));
+            Assert.Equal(-1500, mirrored.Geometry.GetBoundingBox(true).Min.Y, 6);
+            Assert.Equal(parts[0].Weight, parts[1].Weight);
+        }
+
+        [Fact]
+        public void DefinePartRefusesACurveOffAPlane()
+        {
+            StartWithLibrary();
+            var bent = RhinoDoc.ActiveDoc.Objects.AddCurve(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 300), new Point3d(0, 500, 0), new Point3d(0, 0, 0) }).ToNurbsCurve());
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Assert.False(RhinoApp.RunScript($"nsDefinePart {bent}", false));
+                Assert.Equal(new[] { "Selected curve must be planar and closed !" }, dialogs.Shown);
+            }
+            Assert.Empty(Application.OpenForms.OfType<FormDefinePart>());
+            Assert.Empty(Parts());
+        }
+
+        [Fact]
+        public void EditPartRebuildsThePlateAndSavesItsNewThicknessAndWeight()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+
+            RhinoApp.RunScript($"nsEditPart {PartObject(partId).Id}", false);
+            var form = Open<EditPartForm>();
+            Assert.Equal(("10", "Floor", "AH36"), (form.cbThickness.Text, form.cbType.Text, form.cbMaterial.Text));
+            form.cbThickness.Text = "12";
+            form.cbType.Text = "Bulkhead";
+            Licensed.Click(form, "btnUpdate");
+
+            var part = Parts().Single();
+            Assert.Equal(("Bulkhead", 12.0), (part.Type, part.Thickness));
+            Assert.Equal(7.85 * (0.5 - 0.01) * 0.012 * 1000, part.Weight.Value, 6);
+            var solid = RhinoDoc.ActiveDoc.Objects.Single();
+            Assert.Equal((part.PartID, "12"), (solid.Attributes.GetUserString("PartID"), solid.Attributes.GetUserString("Thickness")));
+            Assert.Equal(6e6 - 1.2e5, VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
+            Assert.Equal(new[] { part.PartID }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
+        }
+    }
+}
