@@ -25,11 +25,14 @@ namespace TalnoLor.Tests
         {
             Licensed.StartInBlock();
             Settings.Default.framePositions = "#0_0#1_600#2_1200";
+            Settings.Default.measurementSystem = "Metric";
+            Settings.Default.NumberSystemStartFromCache = "";
             using (var db = new steelerEntities())
             {
                 db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
                 foreach (var t in new[] { "10", "12" }) db.Thickness.Add(new Thickness { Thickness1 = t, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
                 foreach (var t in new[] { "Floor", "Bulkhead" }) db.Types.Add(new Types { Type = t });
+                db.nsBlock.Add(new nsBlock { Name = "B2", ProjectID = Settings.Default.activeProjectId });
                 db.SaveChanges();
             }
         }
@@ -80,7 +83,7 @@ namespace TalnoLor.Tests
             var hole = AddOutline(100, y + 100, 200, y + 100, 200, y + 200, 100, y + 200);
             RhinoApp.RunScript($"nsDefinePart {outline} {hole} Enter", false);
             CreateInForm("Floor", "10", symmetric);
-            return Parts().First().PartID;
+            return Parts().Last().PartID;
         }
 
         static RhinoObject PartObject(string partId) => RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", partId, true).Single();
@@ -171,6 +174,151 @@ namespace TalnoLor.Tests
             Assert.Equal((part.PartID, "12"), (solid.Attributes.GetUserString("PartID"), solid.Attributes.GetUserString("Thickness")));
             Assert.Equal(6e6 - 1.2e5, VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
             Assert.Equal(new[] { part.PartID }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
+        }
+
+        static Guid[] PartObjectIds(params string[] partIds) => partIds.Select(p => PartObject(p).Id).ToArray();
+
+        /// <summary>Runs the command on the objects and answers each message box with OK; the messages shown.</summary>
+        static string[] RunOn(string command, params Guid[] ids)
+        {
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript(command + " " + string.Join(",", ids), false);
+                return dialogs.Shown.ToArray();
+            }
+        }
+
+        static string[] ClickAndAnswer(Form form, string button)
+        {
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, button);
+                return dialogs.Shown.ToArray();
+            }
+        }
+
+        /// <summary>Two plates defined, and nsEditMultipleParts opened on both: its form.</summary>
+        static View.Forms.FormEditMultipleParts EditTwoPlates(out Guid[] ids)
+        {
+            StartWithLibrary();
+            ids = PartObjectIds(DefinePlateWithHole(), DefinePlateWithHole(y: 1000));
+            RunOn("nsEditMultipleParts", ids);
+            return Open<View.Forms.FormEditMultipleParts>();
+        }
+
+        [Fact]
+        public void EditMultiplePartsMovesThePartsToAnotherBlockInAnotherThickness()
+        {
+            var form = EditTwoPlates(out var ids);
+            Assert.Equal("AH36", Licensed.Field<ComboBox>(form, "cbMaterial").Text);
+            Licensed.Field<ComboBox>(form, "cbThickness").SelectedItem = "12";
+            Licensed.Field<ComboBox>(form, "cbBlock").SelectedItem = "B2";
+            Licensed.Click(form, "btnUpdate");
+
+            Assert.Equal(new[] { ("B2-1-BL5", "B2", 12.0), ("B2-2-BL5", "B2", 12.0) }, Parts().Select(p => (p.PartID, p.BlockNo, p.Thickness)));
+            Assert.Equal(new[] { "B2-1-BL5", "B2-2-BL5" }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
+            Assert.Equal(new[] { ("B2-1-BL5", "B2", "12"), ("B2-2-BL5", "B2", "12") }, ids.Select(id => RhinoDoc.ActiveDoc.Objects.Find(id).Attributes)
+                .Select(a => (a.GetUserString("PartID"), a.GetUserString("NSBlock"), a.GetUserString("Thickness"))));
+        }
+
+        [Fact]
+        public void EditMultiplePartsAsksForAValueWhenEveryFieldVaries()
+        {
+            var form = EditTwoPlates(out _);
+            foreach (var field in new[] { "cbMaterial", "cbThickness", "cbBlock" }) Licensed.Field<ComboBox>(form, field).SelectedItem = "varies";
+
+            Assert.Equal(new[] { "Please choose a material, thickness or block to change!" }, ClickAndAnswer(form, "btnUpdate"));
+            Assert.Equal(new[] { "B1-1-BL5", "B1-2-BL5" }, Parts().Select(p => p.PartID));
+        }
+
+        [Fact]
+        public void PartNameManagerNumbersEachTypeFromItsHundredAndNamesTheMarkersOfTheParts()
+        {
+            StartWithLibrary();
+            var floors = new[] { DefinePlateWithHole(), DefinePlateWithHole(y: 1000) };
+            var bulkhead = AddSurface(new Point3d(700, 0, 100), new Point3d(700, 500, 100), new Point3d(700, 500, 600), new Point3d(700, 0, 600));
+            RhinoApp.RunScript($"nsDefinePart {bulkhead}", false);
+            CreateInForm("Bulkhead", "12");
+            using (var db = new steelerEntities())
+            {
+                db.Marker.Add(new Marker { containerPartID = "B1-3-FR1+100", markingPartID = floors[1], ProjectID = Settings.Default.activeProjectId });
+                db.SaveChanges();
+            }
+
+            RunOn("nsPartNameManager", PartObjectIds(floors.Concat(new[] { "B1-3-FR1+100" }).ToArray()));
+            Assert.Equal(new[] { "Selected parts are labeled!" }, ClickAndAnswer(Open<View.Forms.FormPartNameManager>(), "btnLabelObjects"));
+
+            var names = new[] { ("B1-1-BL5", "B1-200-BL5"), ("B1-2-BL5", "B1-201-BL5"), ("B1-3-FR1+100", "B1-100-FR1+100") };
+            Assert.Equal(names.Select(n => (n.Item1, n.Item2, "NewNumber")), Parts().Select(p => (p.PartID, p.CustomName, p.CustomNameType)));
+            Assert.Equal(names.Select(n => (n.Item2, n.Item2)), names.Select(n => PartObject(n.Item1)).Select(o => (o.Attributes.Name, o.Attributes.GetUserString("NSCustomPartName"))));
+            using (var db = new steelerEntities()) Assert.Equal("B1-201-BL5", db.Marker.Single().markingPartCustomName);
+        }
+
+        [Fact]
+        public void PartNameManagerGivesACommonNameOnlyWhenOneIsTyped()
+        {
+            StartWithLibrary();
+            var parts = new[] { DefinePlateWithHole(), DefinePlateWithHole(y: 1000) };
+            RunOn("nsPartNameManager", PartObjectIds(parts));
+            var form = Open<View.Forms.FormPartNameManager>();
+            Licensed.Field<TabControl>(form, "tabControl1").SelectedIndex = 1;
+
+            Assert.Equal(new[] { "Please enter a custom name for part(s)" }, ClickAndAnswer(form, "btnLabelObjectsWithCustomName"));
+            Licensed.Field<TextBox>(form, "tbCustomName").Text = "WEB";
+            Assert.Equal(new[] { "Selected parts are labeled!" }, ClickAndAnswer(form, "btnLabelObjectsWithCustomName"));
+
+            Assert.All(Parts(), p => Assert.Equal(("WEB", "Common"), (p.CustomName, p.CustomNameType)));
+            Assert.All(parts, p => Assert.Equal("WEB", PartObject(p).Attributes.Name));
+        }
+
+        [Fact]
+        public void SetThicknessWritesTheMeasuredThicknessOfEachSolid()
+        {
+            Licensed.StartInBlock();
+            var plate = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(800, 0, 0), new Point3d(800, 400, 0), new Point3d(0, 0, 0) }).ToNurbsCurve(), 0.01)[0];
+            var solids = new[] { 12.0, 15.0 }.Select(t => RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(plate.Faces[0], t, 0.01, false, true))).ToArray();
+
+            RunOn("nsSetThickness", solids);
+
+            Assert.Equal(new[] { ("12", "12"), ("15", "15") }, solids.Select(id => RhinoDoc.ActiveDoc.Objects.Find(id))
+                .Select(o => (o.Attributes.GetUserString("Thickness"), o.Geometry.GetUserString("Thickness"))));
+        }
+
+        [Fact]
+        public void DelSteelerPropertiesHidesEveryPropertyOfTheObjectsBehindAnUnderscore()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+            var id = PartObject(partId).Id;
+
+            RunOn("nsDelSteelerProperties", id);
+
+            var attributes = RhinoDoc.ActiveDoc.Objects.Find(id).Attributes;
+            Assert.Equal((null, partId, "10"), (attributes.GetUserString("PartID"), attributes.GetUserString("_PartID"), attributes.GetUserString("_Thickness")));
+            Assert.DoesNotContain(attributes.GetUserStrings().AllKeys, k => !k.StartsWith("_"));
+            Assert.Single(Parts());
+        }
+
+        [Fact]
+        public void DelUnrollDataRemovesTheUnrollRowsOfSurfacePartsOnly()
+        {
+            StartWithLibrary();
+            var plate = PartObject(DefinePlateWithHole()).Id;
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-2-BL0");
+            attributes.SetUserString("PartType", "PolySurface");
+            var bent = Licensed.AddPlate(1000, 500, attributes);
+            using (var db = new steelerEntities())
+            {
+                db.CurveTable.Add(new CurveTable { PartID = "B1-2-BL0", ProjectID = Settings.Default.activeProjectId });
+                db.CutoutTable.Add(new CutoutTable { PartID = "B1-2-BL0", ProjectID = Settings.Default.activeProjectId });
+                db.SaveChanges();
+            }
+
+            RunOn("nsDelUnrollData", plate, bent);
+
+            Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CurveTable.Select(r => r.PartID)));
+            Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
         }
     }
 }
