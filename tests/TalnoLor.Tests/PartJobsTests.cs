@@ -123,6 +123,26 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void DefinePartMakesABentPlateFromAnOpenPolysurface()
+        {
+            StartWithLibrary();
+            var floor = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 0), new Point3d(0, 500, 0), new Point3d(0, 0, 0) }).ToNurbsCurve(), 0.01)[0];
+            var wall = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 500, 0), new Point3d(1000, 500, 0), new Point3d(1000, 500, 300), new Point3d(0, 500, 300), new Point3d(0, 500, 0) }).ToNurbsCurve(), 0.01)[0];
+            var bent = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.JoinBreps(new[] { floor, wall }, 0.01)[0]);
+
+            RhinoApp.RunScript($"nsDefinePart {bent}", false);
+            CreateInForm("Floor", "10");
+
+            var part = Parts().Single();
+            Assert.Equal("PolySurface", part.PartType);
+            Assert.Equal(7.85 * 0.8 * 0.01 * 1000, part.Weight.Value, 6);
+            Assert.Equal(new[] { part.PartID }, PartIdsIn(db => db.SurfaceTable.Select(r => r.PartID)));
+            var solid = PartObject(part.PartID);
+            Assert.Equal(1000 * (5000 + 3000 + 100), VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
+            Assert.Equal(-10, solid.Geometry.GetBoundingBox(true).Min.Z, 9);
+        }
+
+        [Fact]
         public void DefinePartMirrorsASymmetricPartAndLinksTheTwo()
         {
             StartWithLibrary();

@@ -491,10 +491,77 @@ namespace Rhino.Geometry
         }
         public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => new Brep[0];
         public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => new Brep[0];
+        /// <summary>Planar faces with straight edges moved along their normals, which are made to agree across shared pieces (the
+        /// largest face keeps its own); each corner goes where the offset planes of its faces meet, nearest to it. As a solid: the
+        /// faces, their offsets and one planar wall per naked piece. Arcs, or walls that would not be planar, need surface math:
+        /// nothing, as Rhino answers when it cannot offset.</summary>
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
         {
             outBlends = new Brep[0]; outWalls = new Brep[0];
-            return new Brep[0];
+            if (brep == null || distance == 0 || brep.Faces.Count == 0 || brep.Faces.Any(f => f.Boundary.Any(l => l.Segs.Any(g => g.IsArc)))) return new Brep[0];
+            var faces = brep.Faces.ToList();
+            bool Same(Point3d a, Point3d b) => a.DistanceTo(b) <= 1e-6;
+            bool Runs(BrepFace f, Point3d a, Point3d b) => f.Boundary[0].Segs.Any(g => Same(g.A, a) && Same(g.B, b));
+            bool Shares(BrepFace f, Seg s) => f.Boundary.Any(l => l.Segs.Any(g => Same(g.A, s.A) && Same(g.B, s.B) || Same(g.A, s.B) && Same(g.B, s.A)));
+            // each outer loop turns about its face's normal; faces sharing a piece run it in opposite directions
+            var turn = faces.Select(f => Math.Sign(AreaMassProperties.SignedArea(f.Boundary[0], f.Plane)) * f.Plane.ZAxis).ToArray();
+            int first = 0;
+            for (int i = 1; i < faces.Count; i++)
+                if (AreaMassProperties.Compute(faces[i]).Area > AreaMassProperties.Compute(faces[first]).Area) first = i;
+            var sign = new int[faces.Count];
+            sign[first] = turn[first] * faces[first].Plane.ZAxis > 0 ? 1 : -1;
+            var queue = new Queue<int>(new[] { first });
+            while (queue.Count > 0)
+            {
+                int i = queue.Dequeue();
+                foreach (var g in faces[i].Boundary[0].Segs)
+                    for (int j = 0; j < faces.Count; j++)
+                        if (sign[j] == 0 && (Runs(faces[j], g.A, g.B) || Runs(faces[j], g.B, g.A)))
+                        {
+                            sign[j] = Runs(faces[j], g.A, g.B) ? -sign[i] : sign[i];
+                            queue.Enqueue(j);
+                        }
+            }
+            var normal = faces.Select((f, i) => turn[i] * (sign[i] == 0 ? 1 : sign[i])).ToArray();
+            // a corner moves the least that puts it on the offset plane of each of its faces
+            Point3d Moved(Point3d v)
+            {
+                var ns = new List<Vector3d>();
+                for (int i = 0; i < faces.Count; i++)
+                    if (faces[i].Boundary.Any(l => l.Segs.Any(g => Same(g.A, v))) && !ns.Any(n => Vector3d.CrossProduct(n, normal[i]).Length < 1e-9)) ns.Add(normal[i]);
+                if (ns.Count == 1) return v + ns[0] * distance;
+                if (ns.Count == 2) return v + (ns[0] + ns[1]) * (distance / (1 + ns[0] * ns[1]));
+                var det = ns[0] * Vector3d.CrossProduct(ns[1], ns[2]);
+                if (ns.Count > 3 || Math.Abs(det) < 1e-9) return Point3d.Unset;
+                return v + (Vector3d.CrossProduct(ns[1], ns[2]) + Vector3d.CrossProduct(ns[2], ns[0]) + Vector3d.CrossProduct(ns[0], ns[1])) * (distance / det);
+            }
+            Plane Facing(Plane plane, Vector3d outward)
+            {
+                if (plane.ZAxis * outward < 0) plane.Flip();
+                return plane;
+            }
+            Curve MovedLoop(Curve l) => new PolylineCurve(l.Segs.Select(g => Moved(g.A)).Concat(new[] { Moved(l.Segs.Last().B) }));
+            var result = new List<(Plane, List<Curve>)>();
+            for (int i = 0; i < faces.Count; i++)
+            {
+                var top = faces[i].Plane; top.Origin += normal[i] * distance;
+                result.Add((Facing(top, normal[i] * distance), faces[i].Boundary.Select(MovedLoop).ToList()));
+                if (solid) result.Add((Facing(faces[i].Plane, normal[i] * -distance), faces[i].Boundary.Select(l => l.DuplicateCurve()).ToList()));
+            }
+            if (result.Any(f => f.Item2.Any(l => l.Segs.Any(g => !g.A.IsValid || !g.B.IsValid)))) return new Brep[0];
+            if (solid)
+                foreach (var f in faces)
+                    foreach (var g in f.Boundary.SelectMany(l => l.Segs).Where(g => faces.Count(o => Shares(o, g)) == 1).ToList())
+                    {
+                        var quad = new[] { g.A, g.B, Moved(g.B), Moved(g.A), g.A };
+                        var fit = Curve.FitPlane(quad.Take(4).ToList(), Math.Max(tolerance, 1e-6));
+                        if (fit == null) return new Brep[0];
+                        var wall = fit.Value;
+                        var probe = (g.A + g.B) / 2 + wall.ZAxis * Math.Max(tolerance, 1e-6);
+                        if (AreaMassProperties.Inside(f.Plane.ClosestPoint(probe), f.Boundary, f.Plane)) wall.Flip();
+                        result.Add((wall, new List<Curve> { new PolylineCurve(quad) }));
+                    }
+            return new[] { FromFaces(result) };
         }
         public static Brep[] CreatePipe(Curve rail, double radius, bool localBlending, PipeCapMode cap, bool fitRail, double absoluteTolerance, double angleToleranceRadians) => new Brep[0];
         public static Brep[] CreateThickPipe(Curve rail, double radius0, double radius1, bool localBlending, PipeCapMode cap, bool fitRail, double absoluteTolerance, double angleToleranceRadians) => new Brep[0];
