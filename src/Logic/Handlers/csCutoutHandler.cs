@@ -53,14 +53,14 @@ namespace TalnoLor.Logic.Handlers
                 {
                     Curve refCrvOnEdge = GetRefEdgeCurve(bCurve, ptOnCrv);
                     refCrvOnEdge.ClosestPoint(ptOnCrv, out double refEdgePtParam);
-                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam));
+                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam), originPlane);
                 }
                 else
                 {
                     Curve refCrvOnEdge = GetRefEdgeCurve(bCurveFromBrep, ptOnCrv);
                     refCrvOnEdge.ClosestPoint(ptOnCrv, out double refEdgePtParam);
                     // rotate origin plane for the angle between curve & xaxis
-                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam));
+                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam), originPlane);
                 }
 
                 originPlane.Translate(ptOnCrv - originPlane.Origin);
@@ -89,14 +89,14 @@ namespace TalnoLor.Logic.Handlers
                     Curve refCrvOnEdge = bCurve;
                     refCrvOnEdge.ClosestPoint(ptOnCrv, out double refEdgePtParam);
                     // rotate origin plane for angle btw curve & xaxis
-                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam));
+                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam), originPlane);
                 }
                 else
                 {
                     Curve refCrvOnEdge = bCurveFromBrep;
                     refCrvOnEdge.ClosestPoint(ptOnCrv, out double refEdgePtParam);
                     // rotate origin plane for angle btw curve & xaxis
-                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam));
+                    originRotate = Vector3d.VectorAngle(originPlane.XAxis, refCrvOnEdge.TangentAt(refEdgePtParam), originPlane);
                 }
 
                 originPlane.Translate(ptOnCrv - originPlane.Origin);

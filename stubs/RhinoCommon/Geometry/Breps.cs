@@ -97,7 +97,9 @@ namespace Rhino.Geometry
         public bool TryGetPlane(out Plane plane) { plane = Plane; return true; }
         public bool TryGetPlane(out Plane plane, double tolerance) { plane = Plane; return true; }
         public Surface Extend(IsoStatus edge, double extensionLength, bool smooth) => null;
-        public static Surface CreateExtrusion(Curve profileCurve, Vector3d direction) => null;
+        /// <summary>The profile run straight along the direction (as far as its length).</summary>
+        public static Surface CreateExtrusion(Curve profileCurve, Vector3d direction) =>
+            profileCurve == null || profileCurve.Segs.Count == 0 || direction.Length == 0 ? null : new ExtrusionSurface(profileCurve.DuplicateCurve(), direction);
         public NurbsSurface ToNurbsSurface() => new NurbsSurface(Plane, Domain(0), Domain(1));
         public override DocObjects.ObjectType ObjectType => DocObjects.ObjectType.Surface;
 
@@ -126,6 +128,33 @@ namespace Rhino.Geometry
         {
             Interval u = Domain(0), v = Domain(1);
             return new BoundingBox(new[] { PointAt(u.T0, v.T0), PointAt(u.T1, v.T0), PointAt(u.T1, v.T1), PointAt(u.T0, v.T1) });
+        }
+    }
+
+    /// <summary>A profile curve run straight along a direction; its sides are planar only where the profile is straight.</summary>
+    [Serializable]
+    internal class ExtrusionSurface : Surface
+    {
+        internal Curve Profile;
+        internal Vector3d Direction;
+        internal ExtrusionSurface(Curve profile, Vector3d direction) : base(new Plane(profile.PointAtStart, direction)) { Profile = profile; Direction = direction; }
+
+        /// <summary>One planar side per straight piece; null when the profile has arcs (their sides are curved).</summary>
+        public override Brep ToBrep() => Profile.Segs.Any(g => g.IsArc) ? null : Brep.FromFaces(Profile.Segs.Where(g => g.Length > 0).Select(g =>
+            (new Plane(g.A, g.B - g.A, Direction), new List<Curve> { new PolylineCurve(new[] { g.A, g.B, g.B + Direction, g.A + Direction, g.A }) })));
+
+        /// <summary>Parameters where the curve meets the sides: seen along the direction, where it crosses the profile, within the run.</summary>
+        internal IEnumerable<double> Crossings(Curve curve, double tolerance)
+        {
+            if (!Profile.TryGetPlane(out Plane plane, tolerance) || Vector3d.CrossProduct(plane.ZAxis, Direction).Length > 1e-9 * Direction.Length) yield break;
+            var flat = Curve.ProjectToPlane(curve, plane);
+            if (flat == null) yield break;
+            foreach (var e in Intersect.Intersection.CurveCurve(flat, Profile, tolerance, tolerance))
+                foreach (double t in e.IsOverlap ? new[] { e.OverlapA.T0, e.OverlapA.T1 } : new[] { e.ParameterA })
+                {
+                    double h = (curve.PointAt(t) - flat.PointAt(t)) * Direction / Direction.Length;
+                    if (h >= -tolerance && h <= Direction.Length + tolerance) yield return t;
+                }
         }
     }
 

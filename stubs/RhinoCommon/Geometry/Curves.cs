@@ -320,14 +320,20 @@ namespace Rhino.Geometry
         public Curve[] Split(double t) => Split(new[] { t });
         public Curve[] Split(IEnumerable<double> t)
         {
-            var cuts = t.Where(x => x > Domain.T0 && x < Domain.T1).Distinct().OrderBy(x => x).ToList();
+            // parameters nearer than eps to an end or to each other count as one
+            double eps = 1e-9 * Math.Max(1, Domain.Length);
+            var cuts = new List<double>();
+            foreach (var x in t.Where(x => x > Domain.T0 + eps && x < Domain.T1 - eps).OrderBy(x => x))
+                if (cuts.Count == 0 || x - cuts[cuts.Count - 1] > eps) cuts.Add(x);
+            // a closed curve cut at its seam too keeps its last piece apart from the first
+            bool atSeam = IsClosed && t.Any(x => x <= Domain.T0 + eps || x >= Domain.T1 - eps);
             if (cuts.Count == 0) return null;
             var bounds = new List<double> { Domain.T0 };
             bounds.AddRange(cuts);
             bounds.Add(Domain.T1);
             var pieces = new List<Curve>();
             for (int i = 1; i < bounds.Count; i++) pieces.Add(Trim(bounds[i - 1], bounds[i]));
-            if (IsClosed && pieces.Count > 1)
+            if (IsClosed && pieces.Count > 1 && !atSeam)
             {
                 // a closed curve splits into one piece fewer: the last piece runs on into the first
                 var last = pieces[pieces.Count - 1];
@@ -538,7 +544,11 @@ namespace Rhino.Geometry
             var t = points.Select(p => { ClosestPoint(p, out double u); return u; }).ToList();
             return Split(t) ?? new[] { DuplicateCurve() };
         }
-        public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians) => Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
+        public Curve[] Split(Surface cutter, double tolerance, double angleToleranceRadians)
+        {
+            if (!(cutter is ExtrusionSurface run)) return Split(cutter?.ToBrep(), tolerance, angleToleranceRadians);
+            return Split(run.Crossings(this, tolerance).ToList()) ?? new Curve[0];
+        }
         public Curve[] OffsetOnSurface(Surface surface, double distance, double fittingTolerance) => null;
         public static Curve[] ProjectToBrep(Curve curve, Brep brep, Vector3d direction, double tolerance) => new Curve[0];
 

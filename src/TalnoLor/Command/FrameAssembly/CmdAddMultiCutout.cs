@@ -159,10 +159,7 @@ namespace TalnoLor
                     if (intersectionPt.Count == 0)
                         csLogger.log("Part {" + partId + "} has no intersection with cutout line {" + cutoutLine.ObjectId + "}!");
 
-                    foreach (var pt in intersectionPt.Where(r => r.IsPoint))
-                    {
-                        csCutoutHandler.addCutoutToPart(csPart, new List<Rhino.Geometry.Point3d>() { pt.PointA }, radius, width, height, edgeLen, type);
-                    }
+                    csCutoutHandler.addCutoutToPart(csPart, intersectionPt.Where(r => r.IsPoint).Select(r => r.PointA).ToList(), radius, width, height, edgeLen, type);
                 }
             }
         }

@@ -44,7 +44,7 @@ namespace TalnoLor
                 doc.Views.Redraw();
                 return Result.Success;
             }
-            var ls = doc.Objects.FindByObjectType(ObjectType.InstanceReference);
+            var ls = doc.Objects.FindByObjectType(ObjectType.Brep);
             var partIds = ls.Select(r => r.Attributes.GetUserString("PartID")).Where(r => !string.IsNullOrWhiteSpace(r)).ToList();
             var stIds = ls.Select(r => r.Attributes.GetUserString("StiffenerID")).Where(r => !string.IsNullOrWhiteSpace(r)).Select(r => int.Parse(r, CultureInfo.InvariantCulture)).ToList();
             var prfIds = ls.Select(r => r.Attributes.GetUserString("NSProfileID")).Where(r => !string.IsNullOrWhiteSpace(r)).Select(r => int.Parse(r, CultureInfo.InvariantCulture)).ToList();
@@ -66,7 +66,7 @@ namespace TalnoLor
                 
                 if (partId != null)
                 {
-                    var x = markers[partId];
+                    if (!markers.TryGetValue(partId, out var x)) continue;
                    foreach (var y in x)
                     {
                         var curve = csMethods.DeserializeFromBytes(y.MarkerData) as Curve;
