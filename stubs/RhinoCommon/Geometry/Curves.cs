@@ -366,7 +366,7 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
+        public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => CurveOffset.Planar(this, plane.ZAxis, distance, cornerStyle);
         public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
         public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => new Curve[0];
         public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) => new Curve[0];
@@ -552,7 +552,8 @@ namespace Rhino.Geometry
                     segs[segs.Count - 1] = Seg.Straight(prev.A, s.B, prev.T0, s.T1);
                 else segs.Add(s);
             }
-            return segs.Count == Segs.Count ? null : new NurbsCurve(segs);
+            // a chain of several pieces comes back rebuilt piece by piece (lines and arcs); a single piece has nothing to simplify
+            return segs.Count == 1 && Segs.Count == 1 ? null : new NurbsCurve(segs);
         }
 
         public static Curve[] JoinCurves(IEnumerable<Curve> inputCurves) => JoinCurves(inputCurves, 1e-6);
