@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Rhino;
+using Rhino.DocObjects;
 using Rhino.Geometry;
+using TalnoLor.Properties;
 using TalnoLor.View.Forms;
 using Xunit;
 
@@ -17,10 +19,14 @@ namespace TalnoLor.Tests
             Licensed.CloseForms();
         }
 
-        /// <summary>Project P1/block B1 with the company's material AH36 in the library.</summary>
+        /// <summary>Project P1/block B1 (frames every 600 mm) with the company's material AH36 in an unfiltered library.</summary>
         static void StartWithMaterial()
         {
             Licensed.StartInBlock();
+            Settings.Default.framePositions = "";
+            Settings.Default.framespacing = 600;
+            Settings.Default.projectLength = 100;
+            Settings.Default.FilterMaterialLibrary = false;
             using (var db = new steelerEntities())
             {
                 db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, Abbreviation = "AH", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
@@ -70,21 +76,83 @@ namespace TalnoLor.Tests
                 Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR3", "B1-3-FR4" }, db.PartList.Where(p => p.Type == "Frame").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
             var bulkhead = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") == "B1-1-FR2");
             var box = bulkhead.Geometry.GetBoundingBox(true);
-            Assert.Equal(1200, box.Min.X, 0);
+            Assert.InRange(1200, box.Min.X, box.Max.X);
+            Assert.Equal(10, box.Max.X - box.Min.X, 3);
             Assert.Equal(6000, box.Max.Y - box.Min.Y, 0);
             Assert.Equal(2000, box.Max.Z - box.Min.Z, 0);
             Assert.Equal("AH36", bulkhead.Attributes.GetUserString("Material"));
         }
 
+        /// <summary>A bottom plate and a longitudinal girder on it; their ids as prompt answers.</summary>
+        static (string bottom, string girder) AddBottomAndGirder() =>
+            (AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
+             AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)));
+
+        /// <summary>nsAddBracket's Normal tab with a 400 x 300 bracket, 20 mm end cuts, no radii, 10 mm AH36, to be defined.</summary>
+        static FormAddBracket OpenNormalBracketForm()
+        {
+            Settings.Default.addBracketFormTabIndex = 3;
+            var form = Run<FormAddBracket>("nsAddBracket");
+            foreach (var (box, text) in new[] { ("tbA", "400"), ("tbB", "300"), ("tbE1", "20"), ("tbE2", "20"), ("tbR1", "0"), ("tbR2", "0"), ("tbR3", "0"), ("tbThicknessParametric", "10") })
+                Licensed.Field<TextBox>(form, box).Text = text;
+            Licensed.Field<CheckBox>(form, "cbDefineParametric").Checked = true;
+            Licensed.Field<ComboBox>(form, "cbMaterialParametric").SelectedIndex = 0;
+            return form;
+        }
+
+        static RhinoObject[] Brackets() =>
+            RhinoDoc.ActiveDoc.Objects.Where(o => o.Attributes.GetUserString("NSBracketType") == "Normal").OrderBy(o => o.Attributes.GetUserString("PartID")).ToArray();
+
         [Fact]
-        public void AddBulkheadWithoutReferencePartsAsksForThem()
+        public void AddBracketPlacesNormalBracketsBetweenTwoSurfacesAtThePickedPointsAndDefinesThem()
         {
             StartWithMaterial();
-            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            var (bottom, girder) = AddBottomAndGirder();
+
+            var form = OpenNormalBracketForm();
+            Rhino.Input.Script.Load(new[] { bottom, girder, "1200,-3000,0", "2400,-3000,0", "Enter" });
+            Licensed.Click(form, "btnSelectSrfParametric");
+            Licensed.Click(form, "btnCreateParametric");
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR4" }, db.PartList.Where(p => p.Type == "Bracket").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
+            var brackets = Brackets();
+            Assert.Equal(new[] { "1200#-3000#0", "2400#-3000#0" }, brackets.Select(b => b.Attributes.GetUserString("NSBracketPlaneOrigin")).ToArray());
+            var box = brackets[0].Geometry.GetBoundingBox(true);
+            Assert.Equal(400, box.Max.Y - box.Min.Y, 3);
+            Assert.Equal(300, box.Max.Z - box.Min.Z, 3);
+        }
+
+        [Fact]
+        public void EditPartOnABracketOpensTheBracketEditorWhichRebuildsItWithTheNewSize()
+        {
+            StartWithMaterial();
+            var (bottom, girder) = AddBottomAndGirder();
+            var form = OpenNormalBracketForm();
+            Rhino.Input.Script.Load(new[] { bottom, girder, "1200,-3000,0", "Enter" });
+            Licensed.Click(form, "btnSelectSrfParametric");
+            Licensed.Click(form, "btnCreateParametric");
+
+            var editor = Run<FormEditBracket>("nsEditPart " + Brackets()[0].Id);
+            Licensed.Field<TextBox>(editor, "tbA").Text = "500";
+            Licensed.Click(editor, "btnUpdateNormal");
+
+            var bracket = Brackets().Single();
+            Assert.Equal("500", bracket.Attributes.GetUserString("NSBracketA"));
+            var box = bracket.Geometry.GetBoundingBox(true);
+            Assert.Equal(new[] { 300.0, 500.0 }, new[] { box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z }.Select(d => Math.Round(d, 3)).OrderBy(d => d).ToArray());
+            Assert.False(bracket.IsHidden);
+        }
+
+        [Fact]
+        public void CreatingBulkheadsOrBracketsWithoutReferencePartsAsksForThem()
+        {
+            StartWithMaterial();
             using (var dialogs = new DialogAnswers(DialogResult.OK))
             {
-                Licensed.Click(form, "btnCreate");
-                Assert.Contains("Please select reference parts!", dialogs.Shown);
+                Licensed.Click(Run<FormAddBulkhead>("nsAddBulkhead"), "btnCreate");
+                Licensed.Click(OpenNormalBracketForm(), "btnCreateParametric");
+                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!" }, dialogs.Shown);
             }
             using (var db = new steelerEntities())
                 Assert.Empty(db.PartList);

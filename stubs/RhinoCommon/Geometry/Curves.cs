@@ -317,17 +317,20 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Split(double t) => Split(new[] { t });
+        public Curve[] Split(double t) => t > Domain.T0 && t < Domain.T1 ? Split(new[] { t }) : null;
+        /// <summary>The pieces between the parameters; parameters at the ends cut nothing (the curve comes back whole).</summary>
         public Curve[] Split(IEnumerable<double> t)
         {
             var cuts = t.Where(x => x > Domain.T0 && x < Domain.T1).Distinct().OrderBy(x => x).ToList();
-            if (cuts.Count == 0) return null;
+            if (cuts.Count == 0) return new[] { DuplicateCurve() };
+            // on a closed curve the seam is a cut too when it is given
+            bool seamCut = IsClosed && t.Any(x => Math.Abs(x - Domain.T0) < 1e-9 || Math.Abs(x - Domain.T1) < 1e-9);
             var bounds = new List<double> { Domain.T0 };
             bounds.AddRange(cuts);
             bounds.Add(Domain.T1);
             var pieces = new List<Curve>();
             for (int i = 1; i < bounds.Count; i++) pieces.Add(Trim(bounds[i - 1], bounds[i]));
-            if (IsClosed && pieces.Count > 1)
+            if (IsClosed && pieces.Count > 1 && !seamCut)
             {
                 // a closed curve splits into one piece fewer: the last piece runs on into the first
                 var last = pieces[pieces.Count - 1];

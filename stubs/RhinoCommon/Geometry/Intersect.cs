@@ -122,14 +122,32 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
-        public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
-        public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) =>
+            FaceFace(brepA.Faces, brepB.Faces, tolerance, out intersectionCurves, out intersectionPoints);
+        public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) =>
+            FaceFace(brep.Faces, surface.ToBrep().Faces, tolerance, out intersectionCurves, out intersectionPoints);
+        public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) =>
+            FaceFace(surfaceA.ToBrep().Faces, surfaceB.ToBrep().Faces, tolerance, out intersectionCurves, out intersectionPoints);
 
-        static bool Nothing(out Curve[] curves, out Point3d[] points)
+        /// <summary>Planar faces against planar faces: the stretches of each pair's plane-plane line lying on both faces.</summary>
+        static bool FaceFace(IEnumerable<BrepFace> facesA, IEnumerable<BrepFace> facesB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
         {
-            curves = new Curve[0]; points = new Point3d[0];
-            return false;
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            foreach (var fa in facesA)
+                foreach (var fb in facesB)
+                {
+                    var n1 = fa.Plane.ZAxis; var n2 = fb.Plane.ZAxis;
+                    var d = Vector3d.CrossProduct(n1, n2);
+                    if (d.Length < 1e-12) continue;
+                    double h1 = new Vector3d(fa.Plane.Origin) * n1, h2 = new Vector3d(fb.Plane.Origin) * n2, c = n1 * n2;
+                    var p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+                    foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        foreach (var b in fb.Clip(p, d, a.Item1, a.Item2, tolerance))
+                            pieces.Add(new LineCurve(p + d * b.Item1, p + d * b.Item2));
+                }
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
         }
 
         static bool Collect(List<Curve> overlaps, List<Point3d> points, double tolerance, out Curve[] overlapCurves, out Point3d[] intersectionPoints)

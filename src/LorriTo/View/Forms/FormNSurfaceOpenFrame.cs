@@ -516,6 +516,9 @@ namespace TalnoLor.View.Forms
             textDot.CommitChanges();
         }
 
+        // Control.DeviceDpi (.NET Framework 4.7) is missing from Mono's Windows Forms: the same figure from the form's graphics
+        private new int DeviceDpi { get { using (var g = CreateGraphics()) return (int)g.DpiX; } }
+
         private void addFormSideFields(bool deckTypeStart, bool deckTypeEnd)
         {
             resetFormSideFields();

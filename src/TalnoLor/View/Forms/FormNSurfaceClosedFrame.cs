@@ -221,6 +221,9 @@ namespace TalnoLor.View.Forms
             this.Close();
         }
 
+        // Control.DeviceDpi (.NET Framework 4.7) is missing from Mono's Windows Forms: the same figure from the form's graphics
+        private new int DeviceDpi { get { using (var g = CreateGraphics()) return (int)g.DpiX; } }
+
         private void addFormSideFields()
         {
             resetFormSideFields();
