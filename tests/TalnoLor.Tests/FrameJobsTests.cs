@@ -157,5 +157,72 @@ namespace TalnoLor.Tests
             using (var db = new steelerEntities())
                 Assert.Empty(db.PartList);
         }
+
+        /// <summary>A defined flat part B1-1-BL0 with a bending support of S1 and S2 left in the database and document, and a
+        /// marker and a curve of other parts; the part's id.</summary>
+        static Guid AddPartWithSupports()
+        {
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-1-BL0");
+            attributes.SetUserString("PartType", "Curve");
+            var part = Licensed.AddPlate(3000, 1000, attributes);
+            var support = new ObjectAttributes();
+            support.SetUserString("NSSupportCurveName", "S1-B1-1-BL0");
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, -500), new Point3d(0, 1000, -500)), support);
+            var legend = new ObjectAttributes();
+            legend.SetUserString("NSBendingObjOf", "B1-1-BL0");
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, -900), new Point3d(500, 0, -900)), legend);
+            using (var db = new steelerEntities())
+            {
+                int project = Settings.Default.activeProjectId;
+                foreach (var id in new[] { "S1-B1-1-BL0", "S2-B1-1-BL0", "S1-B1-7-FR2" })
+                    db.CurveTable.Add(new CurveTable { PartID = id, CurveID = "c", ProjectID = project });
+                foreach (var marking in new[] { "S1", "S2", "B1-4-FR1" })
+                    db.Marker.Add(new Marker { markingPartID = marking, MarkerID = "m", containerPartID = "B1-1-BL0", ProjectID = project });
+                db.SaveChanges();
+            }
+            return part;
+        }
+
+        static string[] SupportRows()
+        {
+            using (var db = new steelerEntities())
+                return db.CurveTable.Select(c => c.PartID).Concat(db.Marker.Select(m => m.markingPartID)).OrderBy(x => x).ToArray();
+        }
+
+        [Fact]
+        public void RemoveHullBendingPartsDeletesThePartsSupportCurvesMarkersAndLayoutObjects()
+        {
+            StartWithMaterial();
+            var part = AddPartWithSupports();
+
+            RhinoApp.RunScript("nsRemoveHullBendingParts " + part, false);
+
+            Assert.Equal(new[] { "B1-4-FR1", "S1-B1-7-FR2" }, SupportRows());
+            Assert.Equal(new[] { part }, RhinoDoc.ActiveDoc.Objects.Select(o => o.Id).ToArray());
+        }
+
+        [Fact]
+        public void HullBendingJobsLeaveFlatAndUndefinedPartsAlone()
+        {
+            StartWithMaterial();
+            var part = AddPartWithSupports();
+            var undefined = Licensed.AddPlate(500, 500);
+            int objects = RhinoDoc.ActiveDoc.Objects.Count();
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-1-BL0", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Deck", Thickness = 10 });
+                db.SaveChanges();
+            }
+
+            // a flat (curve-originated) part has no bending supports to build; an undefined plate has none to remove
+            RhinoApp.RunScript("nsAddHullBendingParts " + part, false);
+            RhinoApp.RunScript("nsRemoveHullBendingParts " + undefined, false);
+
+            Assert.Equal(new[] { "B1-4-FR1", "S1", "S1-B1-1-BL0", "S1-B1-7-FR2", "S2", "S2-B1-1-BL0" }, SupportRows());
+            Assert.Equal(objects, RhinoDoc.ActiveDoc.Objects.Count());
+            using (var db = new steelerEntities())
+                Assert.Null(db.PartList.Single().Document);
+        }
     }
 }

@@ -220,7 +220,7 @@ namespace Rhino.Input.Custom
 
         bool Accepts(RhinoObject o) =>
             (GeometryFilter == ObjectType.AnyObject || (o.ObjectType & GeometryFilter) != 0)
-            && (GeometryAttributeFilter == GeometryAttributeFilter.None || (o.Geometry is Curve c &&
+            && (GeometryAttributeFilter == GeometryAttributeFilter.None || !(o.Geometry is Curve) || (o.Geometry is Curve c &&
                 (GeometryAttributeFilter & (c.IsClosed ? GeometryAttributeFilter.ClosedCurve : GeometryAttributeFilter.OpenCurve)) != 0))
             && (customFilter == null || customFilter(o, o.Geometry, new ComponentIndex()));
 
