@@ -15,6 +15,7 @@ namespace TalnoLor.Tests
         /// <summary>Fresh databases, the licence's strings, a new document, the plug-in and its commands as the host creates them.</summary>
         internal static void Start()
         {
+            CloseForms();
             TestDatabase.Create();
             Settings.Default["sqlServerAddress"] = "127.0.0.1";
             Settings.Default.activeProjectId = 1;
@@ -66,7 +67,11 @@ namespace TalnoLor.Tests
 
         internal static void CloseForms()
         {
-            foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Close();
+            foreach (var form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                try { form.Close(); } catch (Exception) { }
+                form.Dispose();
+            }
         }
     }
 }

@@ -165,14 +165,10 @@ namespace Rhino.Geometry.Intersect
             intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
             return intersectionCurves.Length > 0;
         }
-        public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
-        public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
-
-        static bool Nothing(out Curve[] curves, out Point3d[] points)
-        {
-            curves = new Curve[0]; points = new Point3d[0];
-            return false;
-        }
+        public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) =>
+            BrepBrep(brep, surface?.ToBrep(), tolerance, out intersectionCurves, out intersectionPoints);
+        public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) =>
+            BrepBrep(surfaceA?.ToBrep(), surfaceB?.ToBrep(), tolerance, out intersectionCurves, out intersectionPoints);
 
         static bool Collect(List<Curve> overlaps, List<Point3d> points, double tolerance, out Curve[] overlapCurves, out Point3d[] intersectionPoints)
         {

@@ -1,0 +1,228 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using TalnoLor.Properties;
+using TalnoLor.View.Forms;
+using Xunit;
+
+namespace TalnoLor.Tests
+{
+    [Collection("database")]
+    public class FrameJobsTests : IDisposable
+    {
+        public void Dispose()
+        {
+            csEventHandler.setDeleteListener(false);
+            Licensed.CloseForms();
+        }
+
+        /// <summary>Project P1/block B1 (frames every 600 mm) with the company's material AH36 in an unfiltered library.</summary>
+        static void StartWithMaterial()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.framePositions = "";
+            Settings.Default.framespacing = 600;
+            Settings.Default.projectLength = 100;
+            Settings.Default.FilterMaterialLibrary = false;
+            using (var db = new steelerEntities())
+            {
+                db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, Abbreviation = "AH", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+        }
+
+        /// <summary>A planar surface through the corners, added to the document; its id as a prompt answer.</summary>
+        static string AddSurface(params Point3d[] corners)
+        {
+            var outline = new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve();
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(outline, 0.01)[0]).ToString();
+        }
+
+        /// <summary>The open form of type T after the command line ran.</summary>
+        static T Run<T>(string commandLine) where T : Form
+        {
+            RhinoApp.RunScript(commandLine, false);
+            return Application.OpenForms.OfType<T>().Single();
+        }
+
+        [Fact]
+        public void AddBulkheadCutsTheSidesAtEachFramePositionAndDefinesTheBulkheads()
+        {
+            StartWithMaterial();
+            // bottom, port side, deck, starboard side of a box 6 m wide and 2 m high; the plates run past each other
+            var sides = new[]
+            {
+                AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
+                AddSurface(new Point3d(0, 3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(0, 3000, 2200)),
+                AddSurface(new Point3d(0, -3200, 2000), new Point3d(6000, -3200, 2000), new Point3d(6000, 3200, 2000), new Point3d(0, 3200, 2000)),
+                AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)),
+            };
+
+            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "2";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(sides.Concat(new[] { "Escape" }));
+            Licensed.Click(form, "btnSelectRefParts");
+            Licensed.Click(form, "btnCreate");
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR3", "B1-3-FR4" }, db.PartList.Where(p => p.Type == "Frame").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
+            var bulkhead = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") == "B1-1-FR2");
+            var box = bulkhead.Geometry.GetBoundingBox(true);
+            Assert.InRange(1200, box.Min.X, box.Max.X);
+            Assert.Equal(10, box.Max.X - box.Min.X, 3);
+            Assert.Equal(6000, box.Max.Y - box.Min.Y, 0);
+            Assert.Equal(2000, box.Max.Z - box.Min.Z, 0);
+            Assert.Equal("AH36", bulkhead.Attributes.GetUserString("Material"));
+        }
+
+        /// <summary>A bottom plate and a longitudinal girder on it; their ids as prompt answers.</summary>
+        static (string bottom, string girder) AddBottomAndGirder() =>
+            (AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
+             AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)));
+
+        /// <summary>nsAddBracket's Normal tab with a 400 x 300 bracket, 20 mm end cuts, no radii, 10 mm AH36, to be defined.</summary>
+        static FormAddBracket OpenNormalBracketForm()
+        {
+            Settings.Default.addBracketFormTabIndex = 3;
+            var form = Run<FormAddBracket>("nsAddBracket");
+            foreach (var (box, text) in new[] { ("tbA", "400"), ("tbB", "300"), ("tbE1", "20"), ("tbE2", "20"), ("tbR1", "0"), ("tbR2", "0"), ("tbR3", "0"), ("tbThicknessParametric", "10") })
+                Licensed.Field<TextBox>(form, box).Text = text;
+            Licensed.Field<CheckBox>(form, "cbDefineParametric").Checked = true;
+            Licensed.Field<ComboBox>(form, "cbMaterialParametric").SelectedIndex = 0;
+            return form;
+        }
+
+        static RhinoObject[] Brackets() =>
+            RhinoDoc.ActiveDoc.Objects.Where(o => o.Attributes.GetUserString("NSBracketType") == "Normal").OrderBy(o => o.Attributes.GetUserString("PartID")).ToArray();
+
+        [Fact]
+        public void AddBracketPlacesNormalBracketsBetweenTwoSurfacesAtThePickedPointsAndDefinesThem()
+        {
+            StartWithMaterial();
+            var (bottom, girder) = AddBottomAndGirder();
+
+            var form = OpenNormalBracketForm();
+            Rhino.Input.Script.Load(new[] { bottom, girder, "1200,-3000,0", "2400,-3000,0", "Enter" });
+            Licensed.Click(form, "btnSelectSrfParametric");
+            Licensed.Click(form, "btnCreateParametric");
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR4" }, db.PartList.Where(p => p.Type == "Bracket").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
+            var brackets = Brackets();
+            Assert.Equal(new[] { "1200#-3000#0", "2400#-3000#0" }, brackets.Select(b => b.Attributes.GetUserString("NSBracketPlaneOrigin")).ToArray());
+            var box = brackets[0].Geometry.GetBoundingBox(true);
+            Assert.Equal(400, box.Max.Y - box.Min.Y, 3);
+            Assert.Equal(300, box.Max.Z - box.Min.Z, 3);
+        }
+
+        [Fact]
+        public void EditPartOnABracketOpensTheBracketEditorWhichRebuildsItWithTheNewSize()
+        {
+            StartWithMaterial();
+            var (bottom, girder) = AddBottomAndGirder();
+            var form = OpenNormalBracketForm();
+            Rhino.Input.Script.Load(new[] { bottom, girder, "1200,-3000,0", "Enter" });
+            Licensed.Click(form, "btnSelectSrfParametric");
+            Licensed.Click(form, "btnCreateParametric");
+
+            var editor = Run<FormEditBracket>("nsEditPart " + Brackets()[0].Id);
+            Licensed.Field<TextBox>(editor, "tbA").Text = "500";
+            Licensed.Click(editor, "btnUpdateNormal");
+
+            var bracket = Brackets().Single();
+            Assert.Equal("500", bracket.Attributes.GetUserString("NSBracketA"));
+            var box = bracket.Geometry.GetBoundingBox(true);
+            Assert.Equal(new[] { 300.0, 500.0 }, new[] { box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z }.Select(d => Math.Round(d, 3)).OrderBy(d => d).ToArray());
+            Assert.False(bracket.IsHidden);
+        }
+
+        [Fact]
+        public void CreatingBulkheadsOrBracketsWithoutReferencePartsAsksForThem()
+        {
+            StartWithMaterial();
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(Run<FormAddBulkhead>("nsAddBulkhead"), "btnCreate");
+                Licensed.Click(OpenNormalBracketForm(), "btnCreateParametric");
+                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!" }, dialogs.Shown);
+            }
+            using (var db = new steelerEntities())
+                Assert.Empty(db.PartList);
+        }
+
+        /// <summary>A defined flat part B1-1-BL0 with a bending support of S1 and S2 left in the database and document, and a
+        /// marker and a curve of other parts; the part's id.</summary>
+        static Guid AddPartWithSupports()
+        {
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-1-BL0");
+            attributes.SetUserString("PartType", "Curve");
+            var part = Licensed.AddPlate(3000, 1000, attributes);
+            var support = new ObjectAttributes();
+            support.SetUserString("NSSupportCurveName", "S1-B1-1-BL0");
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, -500), new Point3d(0, 1000, -500)), support);
+            var legend = new ObjectAttributes();
+            legend.SetUserString("NSBendingObjOf", "B1-1-BL0");
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, -900), new Point3d(500, 0, -900)), legend);
+            using (var db = new steelerEntities())
+            {
+                int project = Settings.Default.activeProjectId;
+                foreach (var id in new[] { "S1-B1-1-BL0", "S2-B1-1-BL0", "S1-B1-7-FR2" })
+                    db.CurveTable.Add(new CurveTable { PartID = id, CurveID = "c", ProjectID = project });
+                foreach (var marking in new[] { "S1", "S2", "B1-4-FR1" })
+                    db.Marker.Add(new Marker { markingPartID = marking, MarkerID = "m", containerPartID = "B1-1-BL0", ProjectID = project });
+                db.SaveChanges();
+            }
+            return part;
+        }
+
+        static string[] SupportRows()
+        {
+            using (var db = new steelerEntities())
+                return db.CurveTable.Select(c => c.PartID).Concat(db.Marker.Select(m => m.markingPartID)).OrderBy(x => x).ToArray();
+        }
+
+        [Fact]
+        public void RemoveHullBendingPartsDeletesThePartsSupportCurvesMarkersAndLayoutObjects()
+        {
+            StartWithMaterial();
+            var part = AddPartWithSupports();
+
+            RhinoApp.RunScript("nsRemoveHullBendingParts " + part, false);
+
+            Assert.Equal(new[] { "B1-4-FR1", "S1-B1-7-FR2" }, SupportRows());
+            Assert.Equal(new[] { part }, RhinoDoc.ActiveDoc.Objects.Select(o => o.Id).ToArray());
+        }
+
+        [Fact]
+        public void HullBendingJobsLeaveFlatAndUndefinedPartsAlone()
+        {
+            StartWithMaterial();
+            var part = AddPartWithSupports();
+            var undefined = Licensed.AddPlate(500, 500);
+            int objects = RhinoDoc.ActiveDoc.Objects.Count();
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-1-BL0", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Deck", Thickness = 10 });
+                db.SaveChanges();
+            }
+
+            // a flat (curve-originated) part has no bending supports to build; an undefined plate has none to remove
+            RhinoApp.RunScript("nsAddHullBendingParts " + part, false);
+            RhinoApp.RunScript("nsRemoveHullBendingParts " + undefined, false);
+
+            Assert.Equal(new[] { "B1-4-FR1", "S1", "S1-B1-1-BL0", "S1-B1-7-FR2", "S2", "S2-B1-1-BL0" }, SupportRows());
+            Assert.Equal(objects, RhinoDoc.ActiveDoc.Objects.Count());
+            using (var db = new steelerEntities())
+                Assert.Null(db.PartList.Single().Document);
+        }
+    }
+}
