@@ -31,6 +31,10 @@ namespace TalnoLor
             this.tbMastori = new System.Windows.Forms.TextBox();
             this.btnUpdate = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.dgvFrames = new System.Windows.Forms.DataGridView();
+            this.colNumber = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colPosition = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvFrames)).BeginInit();
             this.SuspendLayout();
             // 
             // label1
@@ -143,13 +147,34 @@ namespace TalnoLor
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
+            // dgvFrames
+            // 
+            this.dgvFrames.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.colNumber, this.colPosition });
+            this.dgvFrames.Location = new System.Drawing.Point(285, 15);
+            this.dgvFrames.Name = "dgvFrames";
+            this.dgvFrames.RowHeadersVisible = false;
+            this.dgvFrames.Size = new System.Drawing.Size(205, 187);
+            this.dgvFrames.TabIndex = 14;
+            // 
+            // colNumber
+            // 
+            this.colNumber.HeaderText = "Frame No";
+            this.colNumber.Name = "colNumber";
+            this.colNumber.Width = 80;
+            // 
+            // colPosition
+            // 
+            this.colPosition.HeaderText = "Position (mm)";
+            this.colPosition.Name = "colPosition";
+            this.colPosition.Width = 100;
+            // 
             // FormEditProject
             // 
             this.AcceptButton = this.btnUpdate;
             this.CancelButton = this.btnCancel;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(284, 214);
+            this.ClientSize = new System.Drawing.Size(502, 214);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.tbProjectname);
             this.Controls.Add(this.label2);
@@ -164,6 +189,7 @@ namespace TalnoLor
             this.Controls.Add(this.tbMastori);
             this.Controls.Add(this.btnUpdate);
             this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.dgvFrames);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -171,6 +197,7 @@ namespace TalnoLor
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Edit Project";
             this.Load += new System.EventHandler(this.FormEditProject_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.dgvFrames)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -191,5 +218,8 @@ namespace TalnoLor
         private System.Windows.Forms.TextBox tbMastori;
         private System.Windows.Forms.Button btnUpdate;
         private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.DataGridView dgvFrames;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colNumber;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colPosition;
     }
 }

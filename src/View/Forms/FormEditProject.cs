@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using TalnoLor.DataAccessLayer;
+using TalnoLor.Logic.Extensions;
 using TalnoLor.Logic.Handlers;
+using TalnoLor.Logic.Objects;
 
 namespace TalnoLor
 {
     /// <summary>
     /// Edits the active project's ProjectList record (name, shipyard, length, beam, draught, midship)
-    /// and refreshes the active project settings.
+    /// and its frames (SteelerFrame), and refreshes the active project settings.
     /// </summary>
     public partial class FormEditProject : Form
     {
@@ -39,11 +42,16 @@ namespace TalnoLor
             tbBeam.Text = project.Beam.ToString(CultureInfo.InvariantCulture);
             tbDraught.Text = project.Draught.ToString(CultureInfo.InvariantCulture);
             tbMastori.Text = project.Mastori.ToString(CultureInfo.InvariantCulture);
+
+            foreach (var frame in repoFrame.GetRecords(project.ID))
+                dgvFrames.Rows.Add((frame.NumberV2 == null ? frame.Number : frame.NumberV2.Value).ToStr(), frame.Position.ToStr());
         }
 
         private void btnUpdate_Click(object sender, EventArgs e)
         {
             if (!tbFieldsFilled(out double length, out double beam, out double draught, out double mastori)) return;
+            List<csFrame> frameObjs = GetFrameObjects();
+            if (frameObjs == null) return;
 
             string newName = tbProjectname.Text;
             ProjectList record;
@@ -71,13 +79,41 @@ namespace TalnoLor
                 record.Draught = draught;
                 record.Mastori = mastori;
 
+                db.SteelerFrame.RemoveRange(db.SteelerFrame.Where(r => r.ProjectID == record.ID));
                 db.SaveChanges();
             }
+
+            repoFrame.Create(frameObjs, record.ID);
 
             FormSelectProject.setActiveProject(record);
 
             csLogger.showMB("Project updated successfully!");
             Close();
+        }
+
+        private List<csFrame> GetFrameObjects()
+        {
+            List<csFrame> frameObjs = new List<csFrame>();
+
+            foreach (DataGridViewRow row in dgvFrames.Rows)
+            {
+                if (row.IsNewRow) continue;
+                if (!double.TryParse(Convert.ToString(row.Cells[0].Value), NumberStyles.Float, CultureInfo.InvariantCulture, out double num) ||
+                    !double.TryParse(Convert.ToString(row.Cells[1].Value), NumberStyles.Float, CultureInfo.InvariantCulture, out double pos))
+                {
+                    csLogger.showMB("Please enter valid frame number and position in row " + (row.Index + 1) + "!");
+                    return null;
+                }
+                frameObjs.Add(new csFrame() { NumberV2 = num, Position = pos });
+            }
+
+            if (frameObjs.Count == 0)
+            {
+                csLogger.showMB("Please add frame positions for the project!");
+                return null;
+            }
+
+            return frameObjs;
         }
 
         private bool tbFieldsFilled(out double length, out double beam, out double draught, out double mastori)

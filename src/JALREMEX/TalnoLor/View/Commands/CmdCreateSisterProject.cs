@@ -85,7 +85,7 @@ namespace TalnoLor.View.Commands
             // Save Sister Project
             logForm.SetInfoLabel("Saving sister project file..");
 
-            string savePath = doc.Path.Replace(doc.Name, "") + newProjName + ".3dm";
+            string savePath = (string.IsNullOrEmpty(doc.Path) ? "" : doc.Path.Replace(doc.Name, "")) + newProjName + ".3dm";
             bool fileSaved = headlessDoc.SaveAs(savePath);
 
             logForm.Close();
