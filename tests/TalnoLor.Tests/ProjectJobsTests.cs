@@ -301,10 +301,29 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void SisterProjectRefusesObjectsOfAnotherProject()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.activeproject = "P2";
+
+            var shown = Run("nsCreateSisterProject " + AddDefined("PartID", "B1-1"), null);
+
+            Assert.Equal(new[] { "There are parts that not belong to project 'P2' in selection!" }, shown.ToArray());
+            using (var db = new steelerEntities())
+                Assert.Equal(1, db.ProjectList.Count());
+        }
+
+        [Fact]
         public void PurgeDeletesTheRowsOfBlockPartsNotInTheDocument()
         {
             Licensed.StartInBlock();
             AddPartRows(("B1-1", "B1"), ("B1-2", "B1"), ("B2-1", "B2"));
+            using (var db = new steelerEntities())
+            {
+                db.SeparateStiffenerTable.Add(new SeparateStiffenerTable { PartID = "B1-2", PartListID = 2, ProjectID = 1 });
+                db.PartList.Single(r => r.PartID == "B2-1").isSymOf = 2;
+                db.SaveChanges();
+            }
             AddDefined("PartID", "B1-1");
 
             var shown = Run("nsPurgeBlockFromDatabase", null);
@@ -315,6 +334,8 @@ namespace TalnoLor.Tests
                 Assert.Equal(new[] { "B1-1", "B2-1" }, db.PartList.OrderBy(r => r.PartID).Select(r => r.PartID).ToArray());
                 Assert.Equal(new[] { "B1-1", "B2-1" }, db.CurveTable.OrderBy(r => r.PartID).Select(r => r.PartID).ToArray());
                 Assert.Equal(2, db.Marker.Count());
+                Assert.Empty(db.SeparateStiffenerTable);
+                Assert.Null(db.PartList.Single(r => r.PartID == "B2-1").isSymOf);
             }
         }
 
