@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
+using TalnoLor.Logic.Handlers;
 using TalnoLor.Properties;
 using TalnoLor.View.Forms;
 using Xunit;
@@ -15,10 +16,15 @@ namespace TalnoLor.Tests
     [Collection("database")]
     public class LibraryAndSelectionJobsTests : IDisposable
     {
+        /// <summary>The settings as the test found them: the jobs save what their dialogs change, and later tests read them.</summary>
+        readonly Dictionary<string, object> settingsBefore = Settings.Default.Properties.Cast<System.Configuration.SettingsProperty>().ToDictionary(p => p.Name, p => Settings.Default[p.Name]);
+
         public void Dispose()
         {
             csEventHandler.setDeleteListener(false);
             Licensed.CloseForms();
+            foreach (var setting in settingsBefore) Settings.Default[setting.Key] = setting.Value;
+            Settings.Default.Save();
         }
 
         /// <summary>A plate in the document carrying the given user strings (key, value, key, value, …).</summary>
@@ -153,6 +159,31 @@ namespace TalnoLor.Tests
         }
     
         [Fact]
+        public void TheMaterialFilterOfTheLibraryNarrowsTheMaterialListsOfThePartDialogs()
+        {
+            Licensed.StartInBlock();
+            using (var db = new steelerEntities())
+            {
+                db.nsMaterial.Add(new nsMaterial { Name = "A", Density = 7.85, AddedBy = 52, ShowTo = 52 });
+                db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+            Settings.Default.FilterMaterialLibrary = false;
+            Settings.Default.FilterMaterialLibraryList = "";
+            Licensed.Click(Open<FormLibraryManager>("nsLibraryManager"), "btnMaterials");
+            var materials = Application.OpenForms.OfType<FormMaterialManagement>().Single();
+            Licensed.Field<CheckBox>(materials, "cbFilterMatLibrary").Checked = true;
+            var filter = Licensed.Field<CheckedListBox>(materials, "clbMat");
+            for (int i = 0; i < filter.Items.Count; i++) filter.SetItemChecked(i, filter.Items[i].ToString() == "AH36");
+
+            var partMaterials = new ComboBox { BindingContext = new BindingContext() };
+            csFormHandler.LoadMaterialComboboxAndApplyCache(ref partMaterials, 0);
+
+            Assert.Equal("AH36,", Settings.Default.FilterMaterialLibraryList);
+            Assert.Equal("AH36", Assert.Single(partMaterials.Items.Cast<nsMaterial>()).Name);
+        }
+
+        [Fact]
         public void PlateManagerListsTheActiveProjectsRawPlatesAndDeletesOneWithItsScrap()
         {
             Licensed.StartInBlock();
@@ -250,6 +281,30 @@ namespace TalnoLor.Tests
             SelectIn("nsSelByMaterial", "lbMaterial", "AH36", "Not Defined");
 
             AssertSelected(part, stiffener, undefined);
+        }
+
+        [Fact]
+        public void SelectingWithNothingChosenAsksForAChoiceAndKeepsTheDialogOpen()
+        {
+            Licensed.StartInBlock();
+            AddObject("Material", "AH36");
+            bool stillOpen = false;
+            int answered = 0;
+            using (var answers = new DialogAnswers(DialogResult.OK, form =>
+            {
+                if (answered++ == 0) form.BeginInvoke((Action)(() =>
+                {
+                    Licensed.Click(form, "btnSelect");
+                    stillOpen = form.Visible;
+                    form.Close();
+                }));
+            }))
+            {
+                RhinoApp.RunScript("nsSelByMaterial", false);
+                Assert.Contains("Please select material(s)!", answers.Shown);
+            }
+            Assert.True(stillOpen);
+            Assert.Empty(Selected());
         }
 
         [Fact]

@@ -230,7 +230,7 @@ namespace TalnoLor.Logic.Handlers
 
             if (Settings.Default.FilterMaterialLibrary)
             {
-                materials = materials.Where(r => Settings.Default.FilterMaterialLibraryList.Contains(r.Name)).ToList();
+                materials = materials.Where(r => ("," + Settings.Default.FilterMaterialLibraryList).Contains("," + r.Name + ",")).ToList();
                 if (materials.Count == 0)
                     csLogger.showMB("Please add a material to filtered list or uncheck material filter in the Library Manager!");
             }
