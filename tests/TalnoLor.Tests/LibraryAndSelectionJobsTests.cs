@@ -156,8 +156,31 @@ namespace TalnoLor.Tests
             Assert.Contains("plateWidth#EQTO#6000#SETSEP#", System.IO.File.ReadAllText(file));
             Assert.Equal(6000, Settings.Default.plateWidth);
             Assert.True(Settings.Default.ShowLiveInfoText);
+            var liveInfo = (Rhino.Display.DisplayConduit)typeof(csLiveInfoTextConduitHandler).GetField("Conduit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            Assert.True(liveInfo.Enabled);
         }
     
+        [Fact]
+        public void AnEndTypeJoinsTheLibraryOnlyWhenItsCutterCanBeBuiltFromItsParameters()
+        {
+            Licensed.StartInBlock();
+            Licensed.Click(Open<FormLibraryManager>("nsLibraryManager"), "btnEndTypes");
+            var endTypes = Application.OpenForms.OfType<FormEndTypeManagement>().Single();
+            var type = Licensed.Field<ComboBox>(endTypes, "cbType");
+            type.SelectedIndex = type.FindStringExact("X");
+            using (var answers = new DialogAnswers(DialogResult.OK))
+            {
+                foreach (var x in new[] { "30", "abc" })
+                {
+                    Licensed.Field<TextBox>(endTypes, "tbX").Text = x;
+                    Licensed.Click(endTypes, "btnAdd");
+                }
+                Assert.Equal(new[] { "New end type added successfully!", "Failed to validate the end type! Please check parameters!" }, answers.Shown);
+            }
+            using (var db = new steelerEntities())
+                Assert.Equal("X_30", db.StiffenerEndType.Single().Name);
+        }
+
         [Fact]
         public void TheMaterialFilterOfTheLibraryNarrowsTheMaterialListsOfThePartDialogs()
         {
