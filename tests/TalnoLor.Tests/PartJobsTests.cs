@@ -340,5 +340,79 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CurveTable.Select(r => r.PartID)));
             Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
         }
+
+        /// <summary>A flat bar on the plate along y, as stiffener placing leaves it: its row and its solid; the solid's id.</summary>
+        static Guid AddFlatBar(string partId, string profile, double y)
+        {
+            int id;
+            using (var db = new steelerEntities())
+            {
+                db.ProfileTypes.Add(new ProfileTypes { Name = profile, Type = "FB", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var part = db.PartList.Single(p => p.PartID == partId);
+                var row = new SeparateStiffenerTable
+                {
+                    PartID = partId, PartListID = part.ID, ProjectID = part.ProjectID, ProfileType = profile, Throw = "Up", InOut = "In", onSweepLine = true,
+                    refCurve = csMethods.serializeCurve(new LineCurve(new Point3d(100, y, 0), new Point3d(900, y, 0))), RefCrvAxis = "X",
+                    StartPosV2 = -999999, EndPosV2 = 999999, StartCutType = "None", EndCutType = "None", facePlateMoveAmount = 0, Orientation = "Perpendicular", MaterialID = part.MaterialID
+                };
+                db.SeparateStiffenerTable.Add(row);
+                db.SaveChanges();
+                id = row.ID;
+            }
+            var attributes = new ObjectAttributes();
+            foreach (var (key, value) in new[] { ("StiffenerID", id.ToString()), ("PartType", "Stiffener"), ("NSProfile", profile), ("NSGetStiffener2D", "False") }) attributes.SetUserString(key, value);
+            var web = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(100, y, 0), new Point3d(900, y, 0), new Point3d(900, y, 100), new Point3d(100, y, 100), new Point3d(100, y, 0) }).ToNurbsCurve(), 0.01)[0];
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(web.Faces[0], 10, 0.01, false, true), attributes);
+        }
+
+        static string[] Profiles()
+        {
+            using (var db = new steelerEntities()) return db.SeparateStiffenerTable.OrderBy(r => r.ID).Select(r => r.ProfileType).ToArray();
+        }
+
+        [Fact]
+        public void EditPartOpensTheStiffenerEditorWithItsRowAndSavesTheNewProfile()
+        {
+            StartWithLibrary();
+            var stiffener = AddFlatBar(DefinePlateWithHole(), "FB-10x100", 250);
+            AddFlatBar("B1-1-BL5", "FB-12x120", 400);
+
+            RunOn("nsEditPart", stiffener);
+            var form = Open<FormEditStiffener>();
+            Assert.Equal(("FB-10x100", "AH36", "B1-1-BL5"), (Licensed.Field<ComboBox>(form, "cbProfile").Text, Licensed.Field<ComboBox>(form, "cbMaterial").Text, Licensed.Field<Label>(form, "lblPartIdValue").Text));
+            Licensed.Field<ComboBox>(form, "cbProfile").Text = "FB-12x120";
+            ClickAndAnswer(form, "btnUpdate");
+
+            Assert.Equal(new[] { "FB-12x120", "FB-12x120" }, Profiles());
+        }
+
+        [Fact]
+        public void EditPartOpensTheFacePlateEditorForAFlatBarWiderThanHigh()
+        {
+            StartWithLibrary();
+            var faceplate = AddFlatBar(DefinePlateWithHole(), "FB-100x10", 250);
+
+            RunOn("nsEditPart", faceplate);
+
+            Assert.Equal("FB-100x10", Licensed.Field<ComboBox>(Open<View.Forms.FormEditFacePlate>(), "cbProfile").Text);
+            Assert.Empty(Application.OpenForms.OfType<FormEditStiffener>());
+        }
+
+        [Fact]
+        public void EditMultiplePartsSavesANewProfileForEveryStiffener()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+            var ids = new[] { AddFlatBar(partId, "FB-10x100", 250), AddFlatBar(partId, "FB-10x100", 400) };
+            AddFlatBar(partId, "FB-12x120", 450);
+
+            RunOn("nsEditMultipleParts", ids);
+            var form = Open<View.Forms.FormEditMultipleStiffeners>();
+            Assert.Equal("FB-10x100", Licensed.Field<ComboBox>(form, "cbProfile").Text);
+            Licensed.Field<ComboBox>(form, "cbProfile").SelectedItem = "FB-12x120";
+            ClickAndAnswer(form, "btnUpdate");
+
+            Assert.Equal(new[] { "FB-12x120", "FB-12x120", "FB-12x120" }, Profiles());
+        }
     }
 }

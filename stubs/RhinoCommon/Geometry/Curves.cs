@@ -317,11 +317,12 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Split(double t) => Split(new[] { t });
+        public Curve[] Split(double t) => t > Domain.T0 && t < Domain.T1 ? Split(new[] { t }) : null;
+        /// <summary>The pieces between the parameters inside the domain; the whole curve when none is inside.</summary>
         public Curve[] Split(IEnumerable<double> t)
         {
             var cuts = t.Where(x => x > Domain.T0 && x < Domain.T1).Distinct().OrderBy(x => x).ToList();
-            if (cuts.Count == 0) return null;
+            if (cuts.Count == 0) return new[] { DuplicateCurve() };
             var bounds = new List<double> { Domain.T0 };
             bounds.AddRange(cuts);
             bounds.Add(Domain.T1);
