@@ -307,9 +307,9 @@ namespace Rhino.DocObjects.Tables
         public RhinoObject Find(Guid objectId) => objects.FirstOrDefault(o => o.Id == objectId);
         public RhinoObject Find(uint runtimeSerialNumber) => objects.FirstOrDefault(o => o.RuntimeSerialNumber == runtimeSerialNumber);
         public RhinoObject FindId(Guid id) => Find(id);
-        /// <summary>Objects that carry the key with this value (no object matches a null value).</summary>
+        /// <summary>Objects, hidden ones too, that carry the key with this value (no object matches a null value).</summary>
         public RhinoObject[] FindByUserString(string key, string value, bool caseSensitive) =>
-            this.Where(o => value != null && string.Equals(o.Attributes.GetUserString(key), value, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)).ToArray();
+            objects.ToList().Where(o => value != null && string.Equals(o.Attributes.GetUserString(key), value, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)).ToArray();
         public RhinoObject[] FindByObjectType(ObjectType filter) => this.Where(o => (o.ObjectType & filter) != 0).ToArray();
         /// <summary>Objects drawn in the colour: their own colour, or their layer's.</summary>
         public RhinoObject[] FindByDrawColor(Color drawColor, bool includeLights) =>

@@ -414,5 +414,21 @@ namespace TalnoLor.Tests
 
             Assert.Equal(new[] { "FB-12x120", "FB-12x120", "FB-12x120" }, Profiles());
         }
+
+        [Fact]
+        public void EditPartOpensTheBracketEditorWithTheMeasuresOfTheBracket()
+        {
+            StartWithLibrary();
+            var bracket = PartObject(DefinePlateWithHole());
+            foreach (var (key, value) in new[] { ("NSBracketType", "Normal"), ("NSBracketA", "300"), ("NSBracketB", "250"), ("NSBracketE1", "20"), ("NSBracketE2", "20"), ("NSBracketR1", "0"),
+                ("NSBracketR2", "0"), ("NSBracketR3", "0"), ("NSBracketPlaneOrigin", "0#0#0"), ("NSBracketPlaneXAxis", "1#0#0"), ("NSBracketPlaneYAxis", "0#1#0") })
+                bracket.Attributes.SetUserString(key, value);
+
+            RunOn("nsEditPart", bracket.Id);
+
+            var form = Open<View.Forms.FormEditBracket>();
+            Assert.Equal(("300", "250", "10"), (Licensed.Field<TextBox>(form, "tbA").Text, Licensed.Field<TextBox>(form, "tbB").Text, Licensed.Field<TextBox>(form, "tbThicknessParametric").Text));
+            Assert.True(bracket.IsHidden);
+        }
     }
 }
