@@ -430,5 +430,33 @@ namespace TalnoLor.Tests
             Assert.Equal(("300", "250", "10"), (Licensed.Field<TextBox>(form, "tbA").Text, Licensed.Field<TextBox>(form, "tbB").Text, Licensed.Field<TextBox>(form, "tbThicknessParametric").Text));
             Assert.True(bracket.IsHidden);
         }
+
+        [Fact]
+        public void EditPartOpensTheProfileEditorWithTheRowOfTheProfile()
+        {
+            StartWithLibrary();
+            int id;
+            using (var db = new steelerEntities())
+            {
+                db.ProfileTypes.Add(new ProfileTypes { Name = "FB-100x10", Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+                var row = new Profile
+                {
+                    ProfileID = db.ProfileTypes.Single().ID, BlockID = Settings.Default.activeBlockID, MaterialID = db.nsMaterial.Single().ID, Number = 1, StartCut = "None", EndCut = "None",
+                    CurveData = csMethods.fnSerialize(new LineCurve(new Point3d(0, 0, 0), new Point3d(1000, 0, 0))).ToArray(), PlaneData = csMethods.fnSerialize(new Plane(Point3d.Origin, Vector3d.YAxis, Vector3d.ZAxis)).ToArray()
+                };
+                db.Profile.Add(row);
+                db.SaveChanges();
+                id = row.ID;
+            }
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartType", "Profile");
+            attributes.SetUserString("NSProfileID", id.ToString());
+
+            RunOn("nsEditPart", Licensed.AddPlate(1000, 100, attributes));
+
+            var form = Open<View.Forms.FormEditProfile>();
+            Assert.Equal(("Flat Bar", "FB-100x10", "AH36"), (Licensed.Field<ComboBox>(form, "cbProfileTypes").Text, Licensed.Field<ComboBox>(form, "cbProfile").Text, Licensed.Field<ComboBox>(form, "cbMaterial").Text));
+        }
     }
 }
