@@ -432,17 +432,18 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void EditPartOpensTheProfileEditorWithTheRowOfTheProfile()
+        public void EditPartRebuildsAProfileInTheProfileChosenAndSavesItsRow()
         {
             StartWithLibrary();
             int id;
             using (var db = new steelerEntities())
             {
-                db.ProfileTypes.Add(new ProfileTypes { Name = "FB-100x10", Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                foreach (var name in new[] { "FB-100x10", "FB-120x12" }) db.ProfileTypes.Add(new ProfileTypes { Name = name, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.StiffenerEndType.Add(new StiffenerEndType { Name = "None", Code = "N", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
                 db.SaveChanges();
                 var row = new Profile
                 {
-                    ProfileID = db.ProfileTypes.Single().ID, BlockID = Settings.Default.activeBlockID, MaterialID = db.nsMaterial.Single().ID, Number = 1, StartCut = "None", EndCut = "None",
+                    ProfileID = db.ProfileTypes.First().ID, BlockID = Settings.Default.activeBlockID, MaterialID = db.nsMaterial.Single().ID, Number = 1, StartCut = "None", EndCut = "None",
                     CurveData = csMethods.fnSerialize(new LineCurve(new Point3d(0, 0, 0), new Point3d(1000, 0, 0))).ToArray(), PlaneData = csMethods.fnSerialize(new Plane(Point3d.Origin, Vector3d.YAxis, Vector3d.ZAxis)).ToArray()
                 };
                 db.Profile.Add(row);
@@ -454,9 +455,15 @@ namespace TalnoLor.Tests
             attributes.SetUserString("NSProfileID", id.ToString());
 
             RunOn("nsEditPart", Licensed.AddPlate(1000, 100, attributes));
-
             var form = Open<View.Forms.FormEditProfile>();
             Assert.Equal(("Flat Bar", "FB-100x10", "AH36"), (Licensed.Field<ComboBox>(form, "cbProfileTypes").Text, Licensed.Field<ComboBox>(form, "cbProfile").Text, Licensed.Field<ComboBox>(form, "cbMaterial").Text));
+            Licensed.Field<ComboBox>(form, "cbProfile").SelectedIndex = 1;
+            Licensed.Click(form, "btnUpdate");
+
+            using (var db = new steelerEntities()) Assert.Equal("FB-120x12", db.Profile.Single().ProfileTypes.Name);
+            var profile = RhinoDoc.ActiveDoc.Objects.Single();
+            Assert.Equal(("FB-120x12", id.ToString()), (profile.Attributes.GetUserString("NSProfileName"), profile.Attributes.GetUserString("NSProfileID")));
+            Assert.Equal(1000 * 120 * 12, VolumeMassProperties.Compute((Brep)profile.Geometry).Volume, 3);
         }
     }
 }

@@ -369,7 +369,37 @@ namespace Rhino.Geometry
         public Brep[] Split(Curve splitter, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(Brep cutter, double intersectionTolerance) => new Brep[0];
-        public Brep CapPlanarHoles(double tolerance) => null;
+        /// <summary>Each closed chain of naked edges that lies in a plane gets a face, facing away from the brep's middle; null when
+        /// there is none, or a chain is open or off a plane.</summary>
+        public Brep CapPlanarHoles(double tolerance)
+        {
+            var naked = Edges.Where(e => e.Valence == EdgeAdjacency.Naked).Select(e => e.Segs[0]).ToList();
+            if (naked.Count == 0) return null;
+            var middle = GetBoundingBox(true).Center;
+            var caps = new List<(Plane, List<Curve>)>();
+            while (naked.Count > 0)
+            {
+                var chain = new List<Point3d> { naked[0].A, naked[0].B };
+                naked.RemoveAt(0);
+                while (chain[0].DistanceTo(chain[chain.Count - 1]) > tolerance)
+                {
+                    var next = naked.FirstOrDefault(g => g.A.DistanceTo(chain[chain.Count - 1]) <= tolerance || g.B.DistanceTo(chain[chain.Count - 1]) <= tolerance);
+                    if (next == null) return null;
+                    naked.Remove(next);
+                    chain.Add(next.A.DistanceTo(chain[chain.Count - 1]) <= tolerance ? next.B : next.A);
+                }
+                chain[chain.Count - 1] = chain[0];
+                var fit = Curve.FitPlane(chain, tolerance);
+                if (fit == null) return null;
+                var plane = fit.Value;
+                if (plane.ZAxis * (plane.Origin - middle) < 0) plane.Flip();
+                caps.Add((plane, new List<Curve> { new PolylineCurve(chain) }));
+            }
+            var capped = DuplicateBrep();
+            foreach (var (plane, loops) in caps) capped.Faces.Add(new BrepFace(capped, plane, loops));
+            capped.Changed();
+            return capped;
+        }
         public bool IsValid => Faces.Count > 0;
         /// <summary>Closed: every edge is shared by two faces.</summary>
         public bool IsSolid => Faces.Count > 3 && Edges.All(e => e.Valence == EdgeAdjacency.Interior);
@@ -489,8 +519,24 @@ namespace Rhino.Geometry
                 }
             return FromFaces(faces);
         }
-        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => new Brep[0];
-        public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => new Brep[0];
+        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => CreateFromSweep(rail, new[] { shape }, closed, tolerance);
+        /// <summary>Along a straight rail, a shape of straight pieces in a plane sweeps into one planar side per piece (the shape
+        /// moved from the rail's start to its end); a curved rail or a shape with arcs needs surface math: nothing.</summary>
+        public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance)
+        {
+            var shape = shapes.FirstOrDefault();
+            if (rail == null || shape == null || !rail.IsLinear(tolerance) || shape.Segs.Any(g => g.IsArc)) return new Brep[0];
+            var along = rail.PointAtEnd - rail.PointAtStart;
+            var turn = Curve.FitPlane(shape.Vertices().ToList(), tolerance)?.ZAxis ?? along;
+            var sides = new List<(Plane, List<Curve>)>();
+            foreach (var g in shape.Segs.Where(g => g.A.DistanceTo(g.B) > tolerance))
+            {
+                var side = new Plane(g.A, g.B - g.A, along);
+                if (side.ZAxis * Vector3d.CrossProduct(g.B - g.A, turn) < 0) side.Flip();
+                sides.Add((side, new List<Curve> { new PolylineCurve(new[] { g.A, g.B, g.B + along, g.A + along, g.A }) }));
+            }
+            return new[] { FromFaces(sides) };
+        }
         /// <summary>Planar faces with straight edges moved along their normals, which are made to agree across shared pieces (the
         /// largest face keeps its own); each corner goes where the offset planes of its faces meet, nearest to it. As a solid: the
         /// faces, their offsets and one planar wall per naked piece. Arcs, or walls that would not be planar, need surface math:
