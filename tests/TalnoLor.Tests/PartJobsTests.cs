@@ -340,5 +340,130 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CurveTable.Select(r => r.PartID)));
             Assert.Equal(new[] { "B1-1-BL5" }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
         }
+
+        /// <summary>A flat bar on the plate along y, as stiffener placing leaves it: its row and its solid; the solid's id.</summary>
+        static Guid AddFlatBar(string partId, string profile, double y)
+        {
+            int id;
+            using (var db = new steelerEntities())
+            {
+                db.ProfileTypes.Add(new ProfileTypes { Name = profile, Type = "FB", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var part = db.PartList.Single(p => p.PartID == partId);
+                var row = new SeparateStiffenerTable
+                {
+                    PartID = partId, PartListID = part.ID, ProjectID = part.ProjectID, ProfileType = profile, Throw = "Up", InOut = "In", onSweepLine = true,
+                    refCurve = csMethods.serializeCurve(new LineCurve(new Point3d(100, y, 0), new Point3d(900, y, 0))), RefCrvAxis = "X",
+                    StartPosV2 = -999999, EndPosV2 = 999999, StartCutType = "None", EndCutType = "None", facePlateMoveAmount = 0, Orientation = "Perpendicular", MaterialID = part.MaterialID
+                };
+                db.SeparateStiffenerTable.Add(row);
+                db.SaveChanges();
+                id = row.ID;
+            }
+            var attributes = new ObjectAttributes();
+            foreach (var (key, value) in new[] { ("StiffenerID", id.ToString()), ("PartType", "Stiffener"), ("NSProfile", profile), ("NSGetStiffener2D", "False") }) attributes.SetUserString(key, value);
+            var web = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(100, y, 0), new Point3d(900, y, 0), new Point3d(900, y, 100), new Point3d(100, y, 100), new Point3d(100, y, 0) }).ToNurbsCurve(), 0.01)[0];
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(web.Faces[0], 10, 0.01, false, true), attributes);
+        }
+
+        static string[] Profiles()
+        {
+            using (var db = new steelerEntities()) return db.SeparateStiffenerTable.OrderBy(r => r.ID).Select(r => r.ProfileType).ToArray();
+        }
+
+        [Fact]
+        public void EditPartOpensTheStiffenerEditorWithItsRowAndSavesTheNewProfile()
+        {
+            StartWithLibrary();
+            var stiffener = AddFlatBar(DefinePlateWithHole(), "FB-10x100", 250);
+            AddFlatBar("B1-1-BL5", "FB-12x120", 400);
+
+            RunOn("nsEditPart", stiffener);
+            var form = Open<FormEditStiffener>();
+            Assert.Equal(("FB-10x100", "AH36", "B1-1-BL5"), (Licensed.Field<ComboBox>(form, "cbProfile").Text, Licensed.Field<ComboBox>(form, "cbMaterial").Text, Licensed.Field<Label>(form, "lblPartIdValue").Text));
+            Licensed.Field<ComboBox>(form, "cbProfile").Text = "FB-12x120";
+            ClickAndAnswer(form, "btnUpdate");
+
+            Assert.Equal(new[] { "FB-12x120", "FB-12x120" }, Profiles());
+        }
+
+        [Fact]
+        public void EditPartOpensTheFacePlateEditorForAFlatBarWiderThanHigh()
+        {
+            StartWithLibrary();
+            var faceplate = AddFlatBar(DefinePlateWithHole(), "FB-100x10", 250);
+
+            RunOn("nsEditPart", faceplate);
+
+            Assert.Equal("FB-100x10", Licensed.Field<ComboBox>(Open<View.Forms.FormEditFacePlate>(), "cbProfile").Text);
+            Assert.Empty(Application.OpenForms.OfType<FormEditStiffener>());
+        }
+
+        [Fact]
+        public void EditMultiplePartsSavesANewProfileForEveryStiffener()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+            var ids = new[] { AddFlatBar(partId, "FB-10x100", 250), AddFlatBar(partId, "FB-10x100", 400) };
+            AddFlatBar(partId, "FB-12x120", 450);
+
+            RunOn("nsEditMultipleParts", ids);
+            var form = Open<View.Forms.FormEditMultipleStiffeners>();
+            Assert.Equal("FB-10x100", Licensed.Field<ComboBox>(form, "cbProfile").Text);
+            Licensed.Field<ComboBox>(form, "cbProfile").SelectedItem = "FB-12x120";
+            ClickAndAnswer(form, "btnUpdate");
+
+            Assert.Equal(new[] { "FB-12x120", "FB-12x120", "FB-12x120" }, Profiles());
+        }
+
+        [Fact]
+        public void EditPartOpensTheBracketEditorWithTheMeasuresOfTheBracket()
+        {
+            StartWithLibrary();
+            var bracket = PartObject(DefinePlateWithHole());
+            foreach (var (key, value) in new[] { ("NSBracketType", "Normal"), ("NSBracketA", "300"), ("NSBracketB", "250"), ("NSBracketE1", "20"), ("NSBracketE2", "20"), ("NSBracketR1", "0"),
+                ("NSBracketR2", "0"), ("NSBracketR3", "0"), ("NSBracketPlaneOrigin", "0#0#0"), ("NSBracketPlaneXAxis", "1#0#0"), ("NSBracketPlaneYAxis", "0#1#0") })
+                bracket.Attributes.SetUserString(key, value);
+
+            RunOn("nsEditPart", bracket.Id);
+
+            var form = Open<View.Forms.FormEditBracket>();
+            Assert.Equal(("300", "250", "10"), (Licensed.Field<TextBox>(form, "tbA").Text, Licensed.Field<TextBox>(form, "tbB").Text, Licensed.Field<TextBox>(form, "tbThicknessParametric").Text));
+            Assert.True(bracket.IsHidden);
+        }
+
+        [Fact]
+        public void EditPartRebuildsAProfileInTheProfileChosenAndSavesItsRow()
+        {
+            StartWithLibrary();
+            int id;
+            using (var db = new steelerEntities())
+            {
+                foreach (var name in new[] { "FB-100x10", "FB-120x12" }) db.ProfileTypes.Add(new ProfileTypes { Name = name, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.StiffenerEndType.Add(new StiffenerEndType { Name = "None", Code = "N", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+                var row = new Profile
+                {
+                    ProfileID = db.ProfileTypes.First().ID, BlockID = Settings.Default.activeBlockID, MaterialID = db.nsMaterial.Single().ID, Number = 1, StartCut = "None", EndCut = "None",
+                    CurveData = csMethods.fnSerialize(new LineCurve(new Point3d(0, 0, 0), new Point3d(1000, 0, 0))).ToArray(), PlaneData = csMethods.fnSerialize(new Plane(Point3d.Origin, Vector3d.YAxis, Vector3d.ZAxis)).ToArray()
+                };
+                db.Profile.Add(row);
+                db.SaveChanges();
+                id = row.ID;
+            }
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartType", "Profile");
+            attributes.SetUserString("NSProfileID", id.ToString());
+
+            RunOn("nsEditPart", Licensed.AddPlate(1000, 100, attributes));
+            var form = Open<View.Forms.FormEditProfile>();
+            Assert.Equal(("Flat Bar", "FB-100x10", "AH36"), (Licensed.Field<ComboBox>(form, "cbProfileTypes").Text, Licensed.Field<ComboBox>(form, "cbProfile").Text, Licensed.Field<ComboBox>(form, "cbMaterial").Text));
+            Licensed.Field<ComboBox>(form, "cbProfile").SelectedIndex = 1;
+            Licensed.Click(form, "btnUpdate");
+
+            using (var db = new steelerEntities()) Assert.Equal("FB-120x12", db.Profile.Single().ProfileTypes.Name);
+            var profile = RhinoDoc.ActiveDoc.Objects.Single();
+            Assert.Equal(("FB-120x12", id.ToString()), (profile.Attributes.GetUserString("NSProfileName"), profile.Attributes.GetUserString("NSProfileID")));
+            Assert.Equal(1000 * 120 * 12, VolumeMassProperties.Compute((Brep)profile.Geometry).Volume, 3);
+        }
     }
 }
