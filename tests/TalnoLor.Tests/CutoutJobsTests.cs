@@ -52,15 +52,6 @@ namespace TalnoLor.Tests
             using (var db = new steelerEntities()) return db.PartList.Single(p => p.PartID == partId).Weight ?? 0;
         }
 
-        static string Run(string script)
-        {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try { RhinoApp.RunScript(script, false); }
-            finally { Console.SetOut(console); }
-            return output.ToString();
-        }
 
         /// <summary>Answers the prompts that come after the command line's own words, each worked out when it is asked (an id of an object the command has just added).</summary>
         sealed class LaterAnswers : TextReader
@@ -246,6 +237,73 @@ namespace TalnoLor.Tests
             RhinoApp.RunScript($"nsDeleteLighteningHole Delete {Part(partId).Id}", false);
             Assert.Equal(0, Holes());
             using (var db = new steelerEntities()) Assert.Empty(db.CutoutTable);
+        }
+
+        [Fact]
+        public void AddLighteningHoleCutsCustomHolesAndStoresThemAsCutouts()
+        {
+            Licensed.StartInBlock();
+            var partId = DefinePlate();
+            var doc = RhinoDoc.ActiveDoc;
+            var square = doc.Objects.AddCurve(new Polyline(Square(300, 300, 200)).ToNurbsCurve());
+            var triangle = doc.Objects.AddCurve(new Polyline(new[] { new Point3d(1300, 300, 0), new Point3d(1600, 300, 0), new Point3d(1450, 600, 0), new Point3d(1300, 300, 0) }).ToNurbsCurve());
+            Settings.Default.lighteningHoleType = "CornerRadius";
+            Settings.Default.lighteningHoleAutoFB = "Yes";
+
+            RhinoApp.RunScript($"nsAddLighteningHole Type AutoFlatbar {Part(partId).Id} {square},{triangle}", false);
+
+            Assert.Equal(157 - (200 * 200 + 300 * 300 / 2) * 10 * 7.85e-6, Weight(partId), 6);
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { 3, 4 }, db.CutoutTable.ToList().Select(c => ((Curve)csMethods.DeserializeFromBytes(c.CutoutData)).SpanCount).OrderBy(n => n));
+            Assert.Equal(6 + 4 + 3, ((Brep)Part(partId).Geometry).Faces.Count);
+        }
+
+        [Fact]
+        public void AddLighteningHoleRefusesOpenCurvesAndCurvesOffThePart()
+        {
+            Licensed.StartInBlock();
+            var partId = DefinePlate();
+            var doc = RhinoDoc.ActiveDoc;
+            var open = doc.Objects.AddCurve(new Polyline(Square(300, 300, 200).Take(4)).ToNurbsCurve());
+            var away = doc.Objects.AddCurve(new Polyline(Square(300, 3000, 200)).ToNurbsCurve());
+            Settings.Default.lighteningHoleType = "CustomCurve";
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Assert.ThrowsAny<Exception>(() => RhinoApp.RunScript($"nsAddLighteningHole {Part(partId).Id} {open}", false));
+                Assert.ThrowsAny<Exception>(() => RhinoApp.RunScript($"nsAddLighteningHole {Part(partId).Id} {away}", false));
+                Assert.Equal(new[] { "THERE IS AN OPEN CURVE IN THE SELECTION(S)! PLEASE SELECT ONLY THE CLOSED CURVES!", "SELECTED CURVE DOESN'T INTERSECT WITH ANY OF THE PART ORIGINS!" }, dialogs.Shown);
+            }
+            Assert.Equal(157, Weight(partId), 6);
+        }
+
+        [Fact]
+        public void AddWeldingSlotsKeepsTheSlotSizesOfItsOptions()
+        {
+            Licensed.StartInBlock();
+            var surface = RhinoDoc.ActiveDoc.Objects.AddSurface(Brep.CreatePlanarBreps(new Polyline(Square(0, 0, 1000)).ToNurbsCurve(), 0.1)[0].Faces[0]);
+
+            RhinoApp.RunScript($"nsAddWeldingSlots {surface} SlotLength 80 SlotWidth 20 EdgeSpace 50 Escape", false);
+
+            Assert.Equal(new[] { 80, 20, 50 }, new[] { Settings.Default.slotLength, Settings.Default.slotWidth, Settings.Default.slotEdgeSpace });
+        }
+
+        [Fact]
+        public void InterlockRefusesStiffenersAndTogglesCuttingOnlyTheFrames()
+        {
+            Licensed.StartInBlock();
+            var frame = Part(DefinePlate()).Id;
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("StiffenerID", "1");
+            var stiffener = Licensed.AddPlate(100, 50, attributes);
+            Settings.Default.interlockCutOnlyFrames = "No";
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsInterlock CutOnlyFrames {frame} {stiffener}", false);
+                Assert.Equal(new[] { "Stiffeners or faceplates can not be used for interlock!" }, dialogs.Shown);
+            }
+            Assert.Equal("Yes", Settings.Default.interlockCutOnlyFrames);
         }
     }
 }

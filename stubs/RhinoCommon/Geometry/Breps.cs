@@ -397,7 +397,16 @@ namespace Rhino.Geometry
 
         public Brep[] Split(Curve splitter, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance) => new Brep[0];
-        public Brep[] Split(Brep cutter, double intersectionTolerance) => new Brep[0];
+        /// <summary>A single face cut where the cutter crosses it in closed loops inside it: the face with those loops as holes, then
+        /// the pieces within them. Cuts running across its boundary would need the face's loops cut and rejoined: nothing.</summary>
+        public Brep[] Split(Brep cutter, double intersectionTolerance)
+        {
+            if (cutter == null || Faces.Count != 1 || !Intersect.Intersection.BrepBrep(this, cutter, intersectionTolerance, out Curve[] cuts, out _)) return new Brep[0];
+            var face = Faces[0];
+            if (cuts.Any(c => !c.IsClosed || c.Vertices().Any(p => !AreaMassProperties.Inside(p, face.Boundary, face.Plane)))) return new Brep[0];
+            var holed = FromFaces(new[] { (face.Plane, face.Boundary.Select(l => l.DuplicateCurve()).Concat(cuts).ToList()) });
+            return new[] { holed }.Concat(cuts.Select(c => FromFaces(new[] { (face.Plane, new List<Curve> { c.DuplicateCurve() }) }))).ToArray();
+        }
         public Brep CapPlanarHoles(double tolerance) => null;
         public bool IsValid => Faces.Count > 0;
         /// <summary>Closed: every edge is shared by two faces.</summary>
@@ -518,7 +527,18 @@ namespace Rhino.Geometry
                 }
             return FromFaces(faces);
         }
-        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance) => new Brep[0];
+        /// <summary>The shape run along a straight rail over the rail's whole length (the shape where it meets the rail's line): one planar
+        /// side per straight piece. A curved rail, or arcs in the shape, would need curved faces: nothing.</summary>
+        public static Brep[] CreateFromSweep(Curve rail, Curve shape, bool closed, double tolerance)
+        {
+            if (rail == null || shape == null || !rail.IsLinear(tolerance) || shape.Segs.Any(g => g.IsArc) || !shape.TryGetPlane(out Plane plane, tolerance)) return new Brep[0];
+            var d = rail.PointAtEnd - rail.PointAtStart;
+            if (Math.Abs(plane.ZAxis * d) < 1e-9 * d.Length) return new Brep[0];
+            var from = d * ((plane.ZAxis * (rail.PointAtStart - plane.Origin)) / (plane.ZAxis * d));
+            var to = from + d;
+            return new[] { FromFaces(shape.Segs.Where(g => g.Length > tolerance).Select(g =>
+                (new Plane(g.A + from, g.B - g.A, d), new List<Curve> { new PolylineCurve(new[] { g.A + from, g.B + from, g.B + to, g.A + to, g.A + from }) }))) };
+        }
         public static Brep[] CreateFromSweep(Curve rail, IEnumerable<Curve> shapes, bool closed, double tolerance) => new Brep[0];
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
         {

@@ -96,11 +96,7 @@ namespace Rhino.Geometry.Intersect
             var pieces = new List<Curve>();
             foreach (var f in brep.Faces)
             {
-                var n1 = f.Plane.ZAxis; var n2 = plane.ZAxis;
-                var d = Vector3d.CrossProduct(n1, n2);
-                if (d.Length < 1e-12) continue;
-                double h1 = new Vector3d(f.Plane.Origin) * n1, h2 = new Vector3d(plane.Origin) * n2, c = n1 * n2;
-                var p = new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+                if (!PlanePlane(f.Plane, plane, out Point3d p, out Vector3d d)) continue;
                 foreach (var piece in f.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
                     pieces.Add(new LineCurve(p + d * piece.Item1, p + d * piece.Item2));
             }
@@ -122,7 +118,30 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        /// <summary>The line p + s·d where two planes meet; false when they are parallel.</summary>
+        static bool PlanePlane(Plane a, Plane b, out Point3d p, out Vector3d d)
+        {
+            var n1 = a.ZAxis; var n2 = b.ZAxis;
+            d = Vector3d.CrossProduct(n1, n2);
+            double h1 = new Vector3d(a.Origin) * n1, h2 = new Vector3d(b.Origin) * n2, c = n1 * n2;
+            p = d.Length < 1e-12 ? Point3d.Unset : new Point3d((n1 * (h1 - h2 * c) + n2 * (h2 - h1 * c)) / (1 - c * c));
+            return d.Length >= 1e-12;
+        }
+
+        /// <summary>Where faces of the two breps cross: for each pair, the line of their planes on both faces; joined.</summary>
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
+        {
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            foreach (var fa in brepA.Faces)
+                foreach (var fb in brepB.Faces)
+                    if (PlanePlane(fa.Plane, fb.Plane, out Point3d p, out Vector3d d))
+                        foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                            foreach (var b in fb.Clip(p, d, a.Item1, a.Item2, tolerance))
+                                pieces.Add(new LineCurve(p + d * b.Item1, p + d * b.Item2));
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
+        }
         public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
         public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
 

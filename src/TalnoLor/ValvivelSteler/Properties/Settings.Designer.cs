@@ -2649,7 +2649,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Circle")]
         public string lighteningHoleType {
             get {
                 return ((string)(this["lighteningHoleType"]));
