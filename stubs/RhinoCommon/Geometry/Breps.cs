@@ -397,7 +397,16 @@ namespace Rhino.Geometry
 
         public Brep[] Split(Curve splitter, double intersectionTolerance) => new Brep[0];
         public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance) => new Brep[0];
-        public Brep[] Split(Brep cutter, double intersectionTolerance) => new Brep[0];
+        /// <summary>A single face cut where the cutter crosses it in closed loops inside it: the face with those loops as holes, then
+        /// the pieces within them. Cuts running across its boundary would need the face's loops cut and rejoined: nothing.</summary>
+        public Brep[] Split(Brep cutter, double intersectionTolerance)
+        {
+            if (cutter == null || Faces.Count != 1 || !Intersect.Intersection.BrepBrep(this, cutter, intersectionTolerance, out Curve[] cuts, out _)) return new Brep[0];
+            var face = Faces[0];
+            if (cuts.Any(c => !c.IsClosed || c.Vertices().Any(p => !AreaMassProperties.Inside(p, face.Boundary, face.Plane)))) return new Brep[0];
+            var holed = FromFaces(new[] { (face.Plane, face.Boundary.Select(l => l.DuplicateCurve()).Concat(cuts).ToList()) });
+            return new[] { holed }.Concat(cuts.Select(c => FromFaces(new[] { (face.Plane, new List<Curve> { c.DuplicateCurve() }) }))).ToArray();
+        }
         /// <summary>Each closed planar loop of naked edges gets a planar face; null when there is none or a loop is open or not planar.</summary>
         public Brep CapPlanarHoles(double tolerance)
         {
