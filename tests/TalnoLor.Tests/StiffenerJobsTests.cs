@@ -5,6 +5,7 @@ using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
 using TalnoLor.Properties;
+using TalnoLor.View.Forms;
 using Xunit;
 
 namespace TalnoLor.Tests
@@ -26,6 +27,7 @@ namespace TalnoLor.Tests
             for (int i = 0; i < 20; i++) csEventHandler.setDeleteListener(false);
             csEventHandler.setDeleteListener(true);
             Settings.Default.measurementSystem = "Metric";
+            Settings.Default.framePositions = "0_0#1_600#2_1200#3_1800#4_2400"; // P1's frames, as nsCreateProject leaves them
             using (var db = new steelerEntities())
             {
                 db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, Abbreviation = "AH", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
@@ -127,7 +129,7 @@ namespace TalnoLor.Tests
             StartWithPart();
 
             RhinoApp.RunScript("nsAddProfile " + Lines(3000, 3500), false);
-            var form = Application.OpenForms.OfType<View.Forms.FormAddProfile>().Single();
+            var form = Application.OpenForms.OfType<FormAddProfile>().Single();
             Licensed.Click(form, "btnSelectCrvs");
             Licensed.Click(form, "btnPlace");
 
@@ -148,7 +150,7 @@ namespace TalnoLor.Tests
             var form = CmdAddStiffeners.form;
             Licensed.Click(form, "btnGenerateCrvs");
 
-            var generator = Application.OpenForms.OfType<View.Forms.FormGenerateStiffenerCurves>().Single();
+            var generator = Application.OpenForms.OfType<FormGenerateStiffenerCurves>().Single();
             Licensed.Field<RadioButton>(generator, "rbY").Checked = true;
             Licensed.Field<TextBox>(generator, "tbStart").Text = "400";
             Licensed.Field<TextBox>(generator, "tbEnd").Text = "1700";
@@ -186,12 +188,67 @@ namespace TalnoLor.Tests
             StartWithPart();
             var web = AddPart("B1-PL-2", new Point3d(0, 300, 0), new Point3d(2000, 300, 0), new Point3d(2000, 300, 100), new Point3d(0, 300, 100));
 
+            (Settings.Default.createFBWidth, Settings.Default.createFBHeight) = (100, 10);
+
             RhinoApp.RunScript($"nsAddFacePlate {web}:4 Enter", false);
 
             using (var db = new steelerEntities())
                 Assert.Equal(("B1-PL-2", "FB-100x10", "X"), db.SeparateStiffenerTable.Select(r => new { r.PartID, r.ProfileType, r.RefCrvAxis }).ToList().Select(r => (r.PartID, r.ProfileType, r.RefCrvAxis)).Single());
             var box = Stiffeners().Single().Geometry.GetBoundingBox(true);
             Assert.Equal((2000.0, 100.0, 10.0), (box.Max.X - box.Min.X, box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z));
+        }
+
+        /// <summary>A stiffener at x = 500 on the floor, crossing a web at y = 500 (a part defined from its outline curve), linked
+        /// to it with a Type1 cutout as nsAddStiffenerCutout records it; the web's part id.</summary>
+        static (RhinoObject stiffener, string web) StiffenerLinkedToAWeb()
+        {
+            PlaceStiffeners(StartWithPart(), 500);
+            var corners = new[] { new Point3d(0, 500, 0), new Point3d(2000, 500, 0), new Point3d(2000, 500, 300), new Point3d(0, 500, 300) };
+            AddPart("B1-PL-2", corners);
+            using (var db = new steelerEntities())
+            {
+                db.StiffenerCutoutType.Add(new StiffenerCutoutType { StiffenerType = "FB", Code = "T2", Name = "Type2", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var web = db.PartList.Single(r => r.PartID == "B1-PL-2");
+                (web.PartType, web.Type, web.Throw, web.isCut) = ("Curve", "Floor", "Stb", 1);
+                web.CurveData = web.cutData = new[] { new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve() }.fnSerialize().ToArray();
+                db.cutPartStifRelation.Add(new cutPartStifRelation { StiffenerID = db.SeparateStiffenerTable.First().ID, PartID = web.ID, isCollar = false, CutoutType = "Type1" });
+                db.SaveChanges();
+            }
+            return (Stiffeners().Single(), "B1-PL-2");
+        }
+
+        static Guid PartObject(string partId) => RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", partId, true).Single().Id;
+
+        [Fact]
+        public void RemoveStiffenerLinkDropsTheLinkAndGivesThePartBackUncut()
+        {
+            var (stiffener, web) = StiffenerLinkedToAWeb();
+            var before = PartObject(web);
+
+            RhinoApp.RunScript($"nsRemoveStiffenerLink {before} {stiffener.Id}", false);
+
+            using (var db = new steelerEntities())
+                Assert.Empty(db.cutPartStifRelation);
+            Assert.NotEqual(before, PartObject(web));
+        }
+
+        [Fact]
+        public void CutoutAndLinkCommandsRefuseObjectsTheyCannotUse()
+        {
+            var (stiffener, web) = StiffenerLinkedToAWeb();
+            var floor = PartObject("B1-PL-1");
+            using (var d = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsAddStiffenerCutout {stiffener.Id} {floor}", false);
+                RhinoApp.RunScript($"nsAddStiffenerCutout {floor} Escape", false);
+                RhinoApp.RunScript($"nsRemoveStiffenerLink {stiffener.Id}", false);
+                Assert.Equal(new[] { "Please don't select container parts of stiffener(s)!", "Please select stiffener(s) first!", "Please select defined plate(s) first!" }, d.Shown);
+            }
+            RhinoApp.RunScript($"nsAddTilePlate {PartObject(web)} {floor}", false);
+
+            Assert.Single(RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", web, true));
+            using (var db = new steelerEntities())
+                Assert.Single(db.cutPartStifRelation);
         }
     }
 }
