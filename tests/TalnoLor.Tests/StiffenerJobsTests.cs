@@ -233,6 +233,18 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void UpdateStiffenerCutoutGivesTheLinkTheCutoutTypeNowChosenForItsProfile()
+        {
+            var (stiffener, web) = StiffenerLinkedToAWeb();
+            Settings.Default.addStfCutoutTypeFB = "Type2";
+
+            RhinoApp.RunScript($"nsUpdateStiffenerCutout {stiffener.Id} {PartObject(web)}", false);
+
+            using (var db = new steelerEntities())
+                Assert.Equal(("Type2", false), db.cutPartStifRelation.ToList().Select(r => (r.CutoutType, r.isCollar.Value)).Single());
+        }
+
+        [Fact]
         public void CutoutAndLinkCommandsRefuseObjectsTheyCannotUse()
         {
             var (stiffener, web) = StiffenerLinkedToAWeb();
