@@ -1,5 +1,6 @@
 // Stand-in for RhinoCommon (Rhino.Geometry.Intersect), written from TalnoLor's calls.
-// Exact between line and arc pieces and planar faces; surface and brep/brep intersections find nothing, as Rhino answers when it finds nothing.
+// Exact between line and arc pieces and planar faces (curve/surface and brep/brep included, for planar faces); other surface
+// intersections find nothing, as Rhino answers when it finds nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 // Stand-in for RhinoCommon (Rhino.Input.Custom): each Get reads its answer from the script words (see Script.cs).
 // A point constrained to a curve is moved to the curve's closest point. DynamicDraw is never raised (no viewport, no mouse).
+// An object answer id:n picks face n of a brep, as a click on one face of a polysurface does.
 // RhinoGet.GetPlane reads up to three points: the origin, then a point on the X axis and a point in the plane; Enter after
 // the origin gives the plane through it parallel to world XY, Enter at the third point answers nothing.
 using System;
