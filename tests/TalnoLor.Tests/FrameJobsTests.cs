@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
+using TalnoLor.Logic.Handlers;
 using TalnoLor.Properties;
 using TalnoLor.View.Forms;
 using Xunit;
@@ -41,6 +44,17 @@ namespace TalnoLor.Tests
             return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(outline, 0.01)[0]).ToString();
         }
 
+        /// <summary>Bottom, port side, deck and starboard side of a box 6 m wide and 2 m high (the plates run past each other),
+        /// then Escape: the answers to a clockwise side selection.</summary>
+        static string[] AddBoxSides() => new[]
+        {
+            AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
+            AddSurface(new Point3d(0, 3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(0, 3000, 2200)),
+            AddSurface(new Point3d(0, -3200, 2000), new Point3d(6000, -3200, 2000), new Point3d(6000, 3200, 2000), new Point3d(0, 3200, 2000)),
+            AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)),
+            "Escape",
+        };
+
         /// <summary>The open form of type T after the command line ran.</summary>
         static T Run<T>(string commandLine) where T : Form
         {
@@ -52,14 +66,7 @@ namespace TalnoLor.Tests
         public void AddBulkheadCutsTheSidesAtEachFramePositionAndDefinesTheBulkheads()
         {
             StartWithMaterial();
-            // bottom, port side, deck, starboard side of a box 6 m wide and 2 m high; the plates run past each other
-            var sides = new[]
-            {
-                AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
-                AddSurface(new Point3d(0, 3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(0, 3000, 2200)),
-                AddSurface(new Point3d(0, -3200, 2000), new Point3d(6000, -3200, 2000), new Point3d(6000, 3200, 2000), new Point3d(0, 3200, 2000)),
-                AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)),
-            };
+            var sides = AddBoxSides();
 
             var form = Run<FormAddBulkhead>("nsAddBulkhead");
             Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
@@ -68,7 +75,7 @@ namespace TalnoLor.Tests
             Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
             Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
-            Rhino.Input.Script.Load(sides.Concat(new[] { "Escape" }));
+            Rhino.Input.Script.Load(sides);
             Licensed.Click(form, "btnSelectRefParts");
             Licensed.Click(form, "btnCreate");
 
@@ -145,14 +152,16 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void CreatingBulkheadsOrBracketsWithoutReferencePartsAsksForThem()
+        public void CreatingBulkheadsBracketsOrFramesWithoutReferencePartsAsksForThem()
         {
             StartWithMaterial();
             using (var dialogs = new DialogAnswers(DialogResult.OK))
             {
                 Licensed.Click(Run<FormAddBulkhead>("nsAddBulkhead"), "btnCreate");
                 Licensed.Click(OpenNormalBracketForm(), "btnCreateParametric");
-                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!" }, dialogs.Shown);
+                Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnType1");
+                Licensed.Click(Application.OpenForms.OfType<FormType1Frame>().Single(), "btnCreate");
+                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!", "Please select reference parts!" }, dialogs.Shown);
             }
             using (var db = new steelerEntities())
                 Assert.Empty(db.PartList);
@@ -223,6 +232,42 @@ namespace TalnoLor.Tests
             Assert.Equal(objects, RhinoDoc.ActiveDoc.Objects.Count());
             using (var db = new steelerEntities())
                 Assert.Null(db.PartList.Single().Document);
+        }
+
+        [Fact]
+        public void AddFrameOpensTheNSurfaceClosedGeneratorWhichPreviewsAWebFrameInsideTheSidesAtEachFramePosition()
+        {
+            StartWithMaterial();
+            var sides = AddBoxSides();
+            Settings.Default.frameNSurfaceClosedStartPos = "2";
+
+            Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnNSurfaceClosed");
+            var form = Application.OpenForms.OfType<FormNSurfaceClosedFrame>().Single();
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+
+            // the preview: per frame the web's outline along the sides (with its corner cutouts) and its opening 100 mm inside them
+            var conduit = typeof(csFrameConduitHandler).GetField("Conduit", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var outlines = (List<Curve>)conduit.GetType().GetField("m_curves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conduit);
+            Assert.Equal(new[] { 1200.0, 1200.0, 1800.0, 1800.0, 2400.0, 2400.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
+            var sizes = outlines.Take(2).Select(c => c.GetBoundingBox(true)).Select(b => (Math.Round(b.Max.Y - b.Min.Y), Math.Round(b.Max.Z - b.Min.Z)));
+            Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
+        }
+
+        [Fact]
+        public void AddFramesOpensTheFrameLauncherWhoseButtonsOpenTheGeneratorsWithTheLibraryMaterials()
+        {
+            StartWithMaterial();
+
+            Licensed.Click(Run<FormAddFrames>("nsAddFrames"), "btnType1");
+
+            Assert.Empty(Application.OpenForms.OfType<FormAddFrames>());
+            var type1 = Application.OpenForms.OfType<FormType1Frame>().Single();
+            Assert.Equal("AH36", Licensed.Field<ComboBox>(type1, "cbMaterial").Text);
         }
     }
 }
