@@ -193,6 +193,39 @@ namespace TalnoLor.Tests
             return part;
         }
 
+        [Fact]
+        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        {
+            StartWithMaterial();
+            // a 3 m long shell plate sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
+            var outline = new Polyline(new[] { new Point3d(0, -3000, 0), new Point3d(3000, -3000, 0), new Point3d(3000, -3500, 1000), new Point3d(0, -3500, 1000), new Point3d(0, -3000, 0) });
+            var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-1-SH");
+            attributes.SetUserString("PartType", "Surface");
+            var part = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Faces[0], 10, 0.01, false, true), attributes);
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
+                db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
+                db.SaveChanges();
+            }
+            Settings.Default.distTypesIndex = 0; // BendType Frames
+            Settings.Default.hullBendStartSpace = 0;
+            Settings.Default.hullBendEndSpace = 0;
+
+            RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
+
+            using (var db = new steelerEntities())
+            {
+                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
+                Assert.Equal("Plate Bending Scheme", db.PartList.Single().Document);
+            }
+            var supports = RhinoDoc.ActiveDoc.Objects.Where(o => o.Geometry is Curve && o.Attributes.GetUserString("NSBendingObjOf") == "B1-1-SH").Select(o => (Curve)o.Geometry).ToList();
+            Assert.Equal(6, supports.Count);
+            Assert.All(supports, c => Assert.True(c.IsClosed && c.IsPlanar()));
+        }
+
         static string[] SupportRows()
         {
             using (var db = new steelerEntities())
