@@ -267,6 +267,13 @@ namespace TalnoLor.Tests
                 Assert.Null(db.PartList.Single().Document);
         }
 
+        /// <summary>The curves the frame generators' preview conduit shows.</summary>
+        static List<Curve> PreviewCurves()
+        {
+            var conduit = typeof(csFrameConduitHandler).GetField("Conduit", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return (List<Curve>)conduit.GetType().GetField("m_curves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conduit);
+        }
+
         [Fact]
         public void AddFrameOpensTheNSurfaceClosedGeneratorWhichPreviewsAWebFrameInsideTheSidesAtEachFramePosition()
         {
@@ -283,8 +290,7 @@ namespace TalnoLor.Tests
             Licensed.Click(form, "btnSelectRefParts");
 
             // the preview: per frame the web's outline along the sides (with its corner cutouts) and its opening 100 mm inside them
-            var conduit = typeof(csFrameConduitHandler).GetField("Conduit", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var outlines = (List<Curve>)conduit.GetType().GetField("m_curves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conduit);
+            var outlines = PreviewCurves();
             Assert.Equal(new[] { 1200.0, 1200.0, 1800.0, 1800.0, 2400.0, 2400.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
             Assert.All(outlines, c => Assert.True(c.IsClosed));
             var sizes = outlines.Take(2).Select(c => c.GetBoundingBox(true)).Select(b => (Math.Round(b.Max.Y - b.Min.Y), Math.Round(b.Max.Z - b.Min.Z)));
