@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
+using TalnoLor.Logic.Handlers;
 using TalnoLor.Properties;
 using TalnoLor.View.Forms;
 using Xunit;
@@ -41,6 +44,17 @@ namespace TalnoLor.Tests
             return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(outline, 0.01)[0]).ToString();
         }
 
+        /// <summary>Bottom, port side, deck and starboard side of a box 6 m wide and 2 m high (the plates run past each other),
+        /// then Escape: the answers to a clockwise side selection.</summary>
+        static string[] AddBoxSides() => new[]
+        {
+            AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
+            AddSurface(new Point3d(0, 3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(0, 3000, 2200)),
+            AddSurface(new Point3d(0, -3200, 2000), new Point3d(6000, -3200, 2000), new Point3d(6000, 3200, 2000), new Point3d(0, 3200, 2000)),
+            AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)),
+            "Escape",
+        };
+
         /// <summary>The open form of type T after the command line ran.</summary>
         static T Run<T>(string commandLine) where T : Form
         {
@@ -52,14 +66,7 @@ namespace TalnoLor.Tests
         public void AddBulkheadCutsTheSidesAtEachFramePositionAndDefinesTheBulkheads()
         {
             StartWithMaterial();
-            // bottom, port side, deck, starboard side of a box 6 m wide and 2 m high; the plates run past each other
-            var sides = new[]
-            {
-                AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
-                AddSurface(new Point3d(0, 3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(0, 3000, 2200)),
-                AddSurface(new Point3d(0, -3200, 2000), new Point3d(6000, -3200, 2000), new Point3d(6000, 3200, 2000), new Point3d(0, 3200, 2000)),
-                AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)),
-            };
+            var sides = AddBoxSides();
 
             var form = Run<FormAddBulkhead>("nsAddBulkhead");
             Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
@@ -68,7 +75,7 @@ namespace TalnoLor.Tests
             Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
             Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
-            Rhino.Input.Script.Load(sides.Concat(new[] { "Escape" }));
+            Rhino.Input.Script.Load(sides);
             Licensed.Click(form, "btnSelectRefParts");
             Licensed.Click(form, "btnCreate");
 
@@ -145,14 +152,16 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void CreatingBulkheadsOrBracketsWithoutReferencePartsAsksForThem()
+        public void CreatingBulkheadsBracketsOrFramesWithoutReferencePartsAsksForThem()
         {
             StartWithMaterial();
             using (var dialogs = new DialogAnswers(DialogResult.OK))
             {
                 Licensed.Click(Run<FormAddBulkhead>("nsAddBulkhead"), "btnCreate");
                 Licensed.Click(OpenNormalBracketForm(), "btnCreateParametric");
-                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!" }, dialogs.Shown);
+                Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnType1");
+                Licensed.Click(Application.OpenForms.OfType<FormType1Frame>().Single(), "btnCreate");
+                Assert.Equal(new[] { "Please select reference parts!", "Please select reference surfaces!", "Please select reference parts!" }, dialogs.Shown);
             }
             using (var db = new steelerEntities())
                 Assert.Empty(db.PartList);
@@ -182,6 +191,39 @@ namespace TalnoLor.Tests
                 db.SaveChanges();
             }
             return part;
+        }
+
+        [Fact]
+        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        {
+            StartWithMaterial();
+            // a 3 m long shell plate sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
+            var outline = new Polyline(new[] { new Point3d(0, -3000, 0), new Point3d(3000, -3000, 0), new Point3d(3000, -3500, 1000), new Point3d(0, -3500, 1000), new Point3d(0, -3000, 0) });
+            var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-1-SH");
+            attributes.SetUserString("PartType", "Surface");
+            var part = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Faces[0], 10, 0.01, false, true), attributes);
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
+                db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
+                db.SaveChanges();
+            }
+            Settings.Default.distTypesIndex = 0; // BendType Frames
+            Settings.Default.hullBendStartSpace = 0;
+            Settings.Default.hullBendEndSpace = 0;
+
+            RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
+
+            using (var db = new steelerEntities())
+            {
+                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
+                Assert.Equal("Plate Bending Scheme", db.PartList.Single().Document);
+            }
+            var supports = RhinoDoc.ActiveDoc.Objects.Where(o => o.Geometry is Curve && o.Attributes.GetUserString("NSBendingObjOf") == "B1-1-SH").Select(o => (Curve)o.Geometry).ToList();
+            Assert.Equal(6, supports.Count);
+            Assert.All(supports, c => Assert.True(c.IsClosed && c.IsPlanar()));
         }
 
         static string[] SupportRows()
@@ -223,6 +265,48 @@ namespace TalnoLor.Tests
             Assert.Equal(objects, RhinoDoc.ActiveDoc.Objects.Count());
             using (var db = new steelerEntities())
                 Assert.Null(db.PartList.Single().Document);
+        }
+
+        /// <summary>The curves the frame generators' preview conduit shows.</summary>
+        static List<Curve> PreviewCurves()
+        {
+            var conduit = typeof(csFrameConduitHandler).GetField("Conduit", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return (List<Curve>)conduit.GetType().GetField("m_curves", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conduit);
+        }
+
+        [Fact]
+        public void AddFrameOpensTheNSurfaceClosedGeneratorWhichPreviewsAWebFrameInsideTheSidesAtEachFramePosition()
+        {
+            StartWithMaterial();
+            var sides = AddBoxSides();
+            Settings.Default.frameNSurfaceClosedStartPos = "2";
+
+            Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnNSurfaceClosed");
+            var form = Application.OpenForms.OfType<FormNSurfaceClosedFrame>().Single();
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+
+            // the preview: per frame the web's outline along the sides (with its corner cutouts) and its opening 100 mm inside them
+            var outlines = PreviewCurves();
+            Assert.Equal(new[] { 1200.0, 1200.0, 1800.0, 1800.0, 2400.0, 2400.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
+            var sizes = outlines.Take(2).Select(c => c.GetBoundingBox(true)).Select(b => (Math.Round(b.Max.Y - b.Min.Y), Math.Round(b.Max.Z - b.Min.Z)));
+            Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
+        }
+
+        [Fact]
+        public void AddFramesOpensTheFrameLauncherWhoseButtonsOpenTheGeneratorsWithTheLibraryMaterials()
+        {
+            StartWithMaterial();
+
+            Licensed.Click(Run<FormAddFrames>("nsAddFrames"), "btnType1");
+
+            Assert.Empty(Application.OpenForms.OfType<FormAddFrames>());
+            var type1 = Application.OpenForms.OfType<FormType1Frame>().Single();
+            Assert.Equal("AH36", Licensed.Field<ComboBox>(type1, "cbMaterial").Text);
         }
     }
 }
