@@ -17,6 +17,8 @@ namespace TalnoLor.Tests
         {
             CloseForms();
             TestDatabase.Create();
+            // each test starts from the settings' defaults, whatever an earlier run saved
+            Settings.Default.Reset();
             Settings.Default["sqlServerAddress"] = "127.0.0.1";
             Settings.Default.activeProjectId = 1;
             Settings.Default.activeproject = "P1";
@@ -69,9 +71,14 @@ namespace TalnoLor.Tests
         {
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())
             {
+                // a dialog whose closing fails would stay open into the next test; one that hides itself on closing is kept
                 try { form.Close(); } catch (Exception) { }
-                form.Dispose();
+                if (!form.IsDisposed && form.Visible) form.Dispose();
             }
+            // Mono's list of open forms can keep a disposed one, which commands would take for an open dialog
+            var remove = typeof(FormCollection).GetMethod("Remove", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.IsDisposed).ToList())
+                remove?.Invoke(Application.OpenForms, new object[] { form });
         }
     }
 }

@@ -41,13 +41,17 @@ namespace TalnoLor.Tests
         static Guid Define(string type, string position, params Point3d[] corners)
         {
             var curve = RhinoDoc.ActiveDoc.Objects.AddCurve(new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve());
-            RhinoApp.RunScript("nsDefinePart " + curve + " Enter Enter", false);
-            var form = Application.OpenForms.OfType<FormDefinePart>().Single();
-            Licensed.Field<Control>(form, "cbMaterial").Text = "St42";
-            Licensed.Field<Control>(form, "cbThickness").Text = "10";
-            Licensed.Field<Control>(form, "cbType").Text = type;
-            Licensed.Field<Control>(form, "tbPosition").Text = position;
-            Licensed.Click(form, "btnCreate");
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript("nsDefinePart " + curve + " Enter Enter", false);
+                var form = Application.OpenForms.OfType<FormDefinePart>().Last();
+                Licensed.Field<Control>(form, "cbMaterial").Text = "St42";
+                Licensed.Field<Control>(form, "cbThickness").Text = "10";
+                Licensed.Field<Control>(form, "cbType").Text = type;
+                Licensed.Field<Control>(form, "tbPosition").Text = position;
+                Licensed.Click(form, "btnCreate");
+                Assert.Empty(dialogs.Shown);
+            }
             return RhinoDoc.ActiveDoc.Objects.Last(o => o.Geometry is Brep).Id;
         }
 
