@@ -204,7 +204,9 @@ namespace Rhino.DocObjects
         public ObjRef(Guid id) : this(RhinoDoc.ActiveDoc, id) { }
         public ObjRef(RhinoDoc doc, Guid id) { this.doc = doc; ObjectId = id; }
         public ObjRef(RhinoObject rhinoObject) : this(rhinoObject.Document ?? RhinoDoc.ActiveDoc, rhinoObject.Id) { }
-        public RhinoObject Object() => doc.Objects.Find(ObjectId);
+        RhinoObject found;
+        /// <summary>The object; once found, still after it is deleted (Rhino keeps deleted objects for undo).</summary>
+        public RhinoObject Object() => doc.Objects.Find(ObjectId) is RhinoObject o ? (found = o) : found;
         public GeometryBase Geometry() => Object()?.Geometry;
         public Curve Curve() => Geometry() as Curve;
         public Brep Brep() => Geometry() as Brep;
@@ -318,10 +320,11 @@ namespace Rhino.DocObjects.Tables
             o.Attributes.ColorSource == ObjectColorSource.ColorFromObject || o.Attributes.LayerIndex < 0 || o.Attributes.LayerIndex >= doc.Layers.Count
                 ? o.Attributes.ObjectColor : doc.Layers[o.Attributes.LayerIndex].Color;
         public IEnumerable<RhinoObject> GetObjectList(ObjectEnumeratorSettings settings) =>
-            this.Where(o => (o.Attributes.Mode == ObjectMode.Normal ? settings.NormalObjects : o.Attributes.Mode == ObjectMode.Locked ? settings.LockedObjects : settings.HiddenObjects)
+            objects.ToList().Where(o => (o.Attributes.Mode == ObjectMode.Normal ? settings.NormalObjects : o.Attributes.Mode == ObjectMode.Locked ? settings.LockedObjects : settings.HiddenObjects)
                 && (settings.NameFilter == null || settings.NameFilter == o.Name) && (o.ObjectType & settings.ObjectTypeFilter) != 0);
         public IEnumerable<RhinoObject> GetSelectedObjects(bool includeLights, bool includeGrips) => this.Where(o => o.IsSelected(false) > 0);
-        public override IEnumerator<RhinoObject> GetEnumerator() => objects.ToList().GetEnumerator();
+        /// <summary>The normal and locked objects, as ObjectEnumeratorSettings choose by default (hidden ones only through GetObjectList).</summary>
+        public override IEnumerator<RhinoObject> GetEnumerator() => objects.Where(o => !o.IsHidden).ToList().GetEnumerator();
 
         public bool Select(Guid objectId, bool select = true, bool syncHighlight = true) => Find(objectId)?.Select(select, syncHighlight) > 0;
         public bool Select(ObjRef objref, bool select = true, bool syncHighlight = true) => Select(objref.ObjectId, select, syncHighlight);

@@ -461,7 +461,7 @@ namespace TalnoLor.Logic.Handlers
                 resGuid = EditPartForm.buildPart(part.thrw, part.block, part.partType, allCrvObjGuids, newPartId, part.thicknessStr, part.type, part.position, part.materialName, part.assemblyName,
                               part.customName, part.customNameType, part.unrollNeutralAxis, "");
 
-                var (wght, CoGx, CoGy, CoGz) = CmdGetPartListReport.getPartWeight(part.partId, part.thicknessStr, partBrep);
+                var (wght, CoGx, CoGy, CoGz) = CmdGetPartListReport.getPartWeight(newPartId, part.thicknessStr, partBrep);
                 DataAccessLayer.repoPart.UpdateWeightCoGs(part.recID, wght, CoGx, CoGy, CoGz);
 
                 DataAccessLayer.repoPart.updatePartOrigins(part.partId, allCrvObjGuids, newPosistion, newPartId);

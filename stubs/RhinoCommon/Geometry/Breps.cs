@@ -366,8 +366,31 @@ namespace Rhino.Geometry
             Edges.Where(e => e.Valence == EdgeAdjacency.Naked && (Trims[e.Trims[0]].Loop.LoopType == BrepLoopType.Outer ? nakedOuter : nakedInner))
                  .Select(e => (Curve)new NurbsCurve(e.Segs)).ToArray();
 
-        public Brep[] Split(Curve splitter, double intersectionTolerance) => new Brep[0];
-        public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance) => new Brep[0];
+        public Brep[] Split(Curve splitter, double intersectionTolerance) => Split(new[] { splitter }, intersectionTolerance);
+
+        /// <summary>A one-face brep cut by curves in its plane, each crossing an outer loop twice: the pieces, holes kept in the piece
+        /// around them (none when no curve cuts it).</summary>
+        public Brep[] Split(IEnumerable<Curve> splitters, double intersectionTolerance)
+        {
+            if (Faces.Count != 1 || Faces[0].Boundary.Count == 0) return new Brep[0];
+            var face = Faces[0];
+            var outers = new List<Curve> { face.Boundary[0] };
+            foreach (var splitter in splitters)
+                for (int i = 0; i < outers.Count; i++)
+                {
+                    var x = Intersect.Intersection.CurveCurve(outers[i], splitter, intersectionTolerance, intersectionTolerance).Where(e => e.IsPoint).ToList();
+                    if (x.Count != 2) continue;
+                    var sides = outers[i].Split(new[] { x[0].ParameterA, x[1].ParameterA });
+                    var bridge = splitter.Trim(Math.Min(x[0].ParameterB, x[1].ParameterB), Math.Max(x[0].ParameterB, x[1].ParameterB));
+                    if (sides == null || sides.Length != 2 || bridge == null) continue;
+                    outers[i] = Curve.JoinCurves(new[] { sides[0], bridge }, intersectionTolerance)[0];
+                    outers.Insert(i + 1, Curve.JoinCurves(new[] { sides[1], bridge }, intersectionTolerance)[0]);
+                    break;
+                }
+            if (outers.Count == 1) return new Brep[0];
+            var holes = face.Boundary.Skip(1).ToList();
+            return outers.Select(o => CreatePlanarBreps(new[] { o }.Concat(holes.Where(h => AreaMassProperties.Inside(h.PointAtStart, new List<Curve> { o }, face.Plane))), intersectionTolerance)[0]).ToArray();
+        }
         public Brep[] Split(Brep cutter, double intersectionTolerance) => new Brep[0];
         public Brep CapPlanarHoles(double tolerance) => null;
         public bool IsValid => Faces.Count > 0;
@@ -494,7 +517,9 @@ namespace Rhino.Geometry
         public static Brep[] CreateOffsetBrep(Brep brep, double distance, bool solid, bool extend, double tolerance, out Brep[] outBlends, out Brep[] outWalls)
         {
             outBlends = new Brep[0]; outWalls = new Brep[0];
-            return new Brep[0];
+            // a single planar face: its offset, or as a solid the slab between the face and its offset
+            var offset = brep?.Faces.Count == 1 ? CreateFromOffsetFace(brep.Faces[0], distance, tolerance, false, solid) : null;
+            return offset == null ? new Brep[0] : new[] { offset };
         }
         public static Brep[] CreatePipe(Curve rail, double radius, bool localBlending, PipeCapMode cap, bool fitRail, double absoluteTolerance, double angleToleranceRadians) => new Brep[0];
         public static Brep[] CreateThickPipe(Curve rail, double radius0, double radius1, bool localBlending, PipeCapMode cap, bool fitRail, double absoluteTolerance, double angleToleranceRadians) => new Brep[0];

@@ -368,7 +368,19 @@ namespace Rhino.Geometry
 
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
         public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
-        public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => new Curve[0];
+        /// <summary>The straight pieces of the curve moved onto the face's plane along its normal, where they lie on the face, joined
+        /// (an arc would become an ellipse: left out).</summary>
+        public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance)
+        {
+            var pieces = new List<Curve>();
+            foreach (var s in curve.Segs.Where(g => !g.IsArc))
+            {
+                Point3d a = face.Plane.ClosestPoint(s.A), b = face.Plane.ClosestPoint(s.B);
+                foreach (var piece in face.Clip(a, b - a, 0, 1, tolerance))
+                    pieces.Add(new LineCurve(a + (b - a) * piece.Item1, a + (b - a) * piece.Item2));
+            }
+            return pieces.Count == 0 ? new Curve[0] : JoinCurves(pieces, tolerance);
+        }
         public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) => new Curve[0];
         public static Curve[] CreateTweenCurves(Curve curve0, Curve curve1, int numCurves) => CreateTweenCurves(curve0, curve1, numCurves, 0);
 

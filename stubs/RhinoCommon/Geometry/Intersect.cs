@@ -1,5 +1,5 @@
 // Stand-in for RhinoCommon (Rhino.Geometry.Intersect), written from TalnoLor's calls.
-// Exact between line and arc pieces and planar faces; surface and brep/brep intersections find nothing, as Rhino answers when it finds nothing.
+// Exact between line and arc pieces and planar faces; other surface intersections find nothing, as Rhino answers when it finds nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,7 +122,29 @@ namespace Rhino.Geometry.Intersect
             return Collect(overlaps, points, tolerance, out overlapCurves, out intersectionPoints);
         }
 
-        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
+        /// <summary>Where the planar faces of the two breps cross: the stretches of each pair's common line lying on both faces, joined.</summary>
+        public static bool BrepBrep(Brep brepA, Brep brepB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints)
+        {
+            intersectionPoints = new Point3d[0];
+            var pieces = new List<Curve>();
+            foreach (var fa in brepA.Faces)
+                foreach (var fb in brepB.Faces)
+                {
+                    var d = Vector3d.CrossProduct(fa.Plane.ZAxis, fb.Plane.ZAxis);
+                    if (d.Length < 1e-12) continue;
+                    // the point of both planes nearest the first one's origin, on the line across its plane
+                    var across = Vector3d.CrossProduct(d, fa.Plane.ZAxis);
+                    var p = fa.Plane.Origin + across * (fb.Plane.DistanceTo(fa.Plane.Origin) / -(across * fb.Plane.ZAxis));
+                    foreach (var a in fa.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        foreach (var b in fb.Clip(p, d, double.MinValue, double.MaxValue, tolerance))
+                        {
+                            double s0 = Math.Max(a.Item1, b.Item1), s1 = Math.Min(a.Item2, b.Item2);
+                            if ((s1 - s0) * d.Length > tolerance) pieces.Add(new LineCurve(p + d * s0, p + d * s1));
+                        }
+                }
+            intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
+            return intersectionCurves.Length > 0;
+        }
         public static bool BrepSurface(Brep brep, Surface surface, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
         public static bool SurfaceSurface(Surface surfaceA, Surface surfaceB, double tolerance, out Curve[] intersectionCurves, out Point3d[] intersectionPoints) => Nothing(out intersectionCurves, out intersectionPoints);
 

@@ -1,0 +1,253 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using TalnoLor.Properties;
+using Xunit;
+
+namespace TalnoLor.Tests
+{
+    /// <summary>Part geometry: nsSplitPart, nsMirror, nsMoveParts, nsAutoTrim, nsTrim, nsExtractSurface, nsOffsetSurface,
+    /// nsCreateConcaveHull.</summary>
+    [Collection("database")]
+    public class PartGeometryJobsTests : IDisposable
+    {
+        public void Dispose()
+        {
+            csEventHandler.setDeleteListener(false);
+            Licensed.CloseForms();
+        }
+
+        /// <summary>Weight in kg of a steel (7.85 t/m³) plate of the area (mm²) and thickness (mm).</summary>
+        static double Steel(double area, double thickness) => 7.85e-6 * area * thickness;
+
+        /// <summary>In block B1 with the project's frame spacing, and the material and thicknesses the define dialog offers.</summary>
+        static void StartWithLibrary()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.framespacing = 600;
+            Settings.Default.projectLength = 100;
+            using (var db = new steelerEntities())
+            {
+                db.nsMaterial.Add(new nsMaterial { Name = "AH36", Density = 7.85, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                foreach (var t in new[] { "10", "12" }) db.Thickness.Add(new Thickness { Thickness1 = t, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+        }
+
+        /// <summary>A closed polyline through the corners; its id.</summary>
+        static Guid AddOutline(params Point3d[] corners) =>
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve());
+
+        /// <summary>Defines a part from the outline through nsDefinePart and its dialog, as a Floor of AH36: its object's id.</summary>
+        static Guid Define(Guid outline, string thickness = "10")
+        {
+            // under Mono a define dialog closed while it loads (nsMirror's) stays among the open forms
+            foreach (var stale in Application.OpenForms.OfType<FormDefinePart>().Where(f => !f.Visible).ToList()) stale.Dispose();
+            RhinoApp.RunScript($"nsDefinePart {outline} Enter Enter", false);
+            var form = Application.OpenForms.OfType<FormDefinePart>().Last(f => f.Visible);
+            form.cbMaterial.Text = "AH36";
+            form.cbThickness.Text = thickness;
+            form.cbType.Text = "Floor";
+            form.btnCreate.PerformClick();
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            return RhinoDoc.ActiveDoc.Objects.Last(o => o.Geometry is Brep).Id;
+        }
+
+        /// <summary>The 1000 × 500 floor plate at z = 0, defined: its object's id.</summary>
+        static Guid DefineFloor() =>
+            Define(AddOutline(new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 0), new Point3d(0, 500, 0)));
+
+        static PartList[] Parts()
+        {
+            using (var db = new steelerEntities()) return db.PartList.OrderBy(p => p.POZ).ToArray();
+        }
+
+        static BoundingBox Box(string partId) =>
+            RhinoDoc.ActiveDoc.Objects.FindByUserString("PartID", partId, true).Single().Geometry.GetBoundingBox(true);
+
+        /// <summary>What the job writes to the command line.</summary>
+        static string Said(string script)
+        {
+            var output = new StringWriter();
+            var before = Console.Out;
+            Console.SetOut(output);
+            try { RhinoApp.RunScript(script, false); }
+            finally { Console.SetOut(before); }
+            return output.ToString();
+        }
+
+        [Fact]
+        public void MovePartsMovesThePartAndKeepsItsStoredOriginsAndWeight()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+
+            RhinoApp.RunScript($"nsMoveParts {floor} 0,0,0 0,0,100", false);
+
+            var part = Parts().Single();
+            Assert.Equal("B1-1-BL100", part.PartID);
+            Assert.Equal(Steel(1000 * 500, 10), part.Weight.Value, 6);
+            Assert.Equal(100, Box(part.PartID).Max.Z, 6);
+            using (var db = new steelerEntities())
+            {
+                var origin = (Curve)csMethods.DeserializeFromBytes(db.CurveTable.Single(r => r.PartID == part.PartID).CurveData);
+                Assert.Equal(100, origin.PointAtStart.Z, 6);
+            }
+        }
+
+        [Fact]
+        public void TrimCutsThePlateStraightBetweenTwoPointsOfItsOutline()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+
+            RhinoApp.RunScript($"nsTrim {floor} 1000,100,0 800,0,0", false);
+
+            var part = Parts().Single();
+            Assert.Equal(Steel(1000 * 500 - 200 * 100 / 2, 10), part.Weight.Value, 6);
+            Assert.Equal(1000, Box(part.PartID).Max.X, 6);
+        }
+
+        [Fact]
+        public void AutoTrimCutsTwoMeetingPartsBackToWhereTheyCross()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+            var wall = Define(AddOutline(new Point3d(800, 0, -100), new Point3d(800, 0, 400), new Point3d(800, 500, 400), new Point3d(800, 500, -100)), "12");
+
+            RhinoApp.RunScript($"nsAutoTrim {floor},{wall}", false);
+
+            // each ends at the other's face away from its outline: the floor at the wall's thickness side, the wall at the floor's underside
+            var parts = Parts();
+            var wallBox = Box(parts[1].PartID);
+            double wallSide = wallBox.Min.X == 800 ? wallBox.Max.X : wallBox.Min.X;
+            Assert.Equal((wallSide, -10.0), (Box(parts[0].PartID).Max.X, wallBox.Min.Z));
+            Assert.Equal(new[] { Steel(wallSide * 500, 10), Steel(410 * 500, 12) }, parts.Select(p => Math.Round(p.Weight.Value, 6)));
+        }
+
+        [Fact]
+        public void SplitPartMakesTwoPartsOfOneAndKeepsTheRowsOfEach()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+            var splitter = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(400, -100, 0), new Point3d(400, 600, 0)));
+
+            RhinoApp.RunScript($"nsSplitPart {floor} {splitter}", false);
+
+            var parts = Parts();
+            Assert.Equal(new[] { ("B1-1-BL0", Steel(400 * 500, 10)), ("B1-2-BL0", Steel(600 * 500, 10)) }, parts.Select(p => (p.PartID, Math.Round(p.Weight.Value, 6))));
+            Assert.Equal(new[] { 0.0, 400.0 }, parts.Select(p => Math.Round(Box(p.PartID).Min.X, 6)));
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-BL0", "B1-2-BL0" }, db.CurveTable.Select(r => r.PartID).OrderBy(r => r).ToArray());
+        }
+
+        [Fact]
+        public void MirrorDefinesTheMirroredPartAboutTheCentreLine()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+
+            RhinoApp.RunScript($"nsMirror {floor} Enter", false);
+
+            var parts = Parts();
+            Assert.Equal(2, parts.Length);
+            Assert.Equal(parts[0].Weight.Value, parts[1].Weight.Value, 6);
+            var mirrored = Box(parts[1].PartID);
+            Assert.Equal((0.0, -500.0, 0.0, 1000.0), (mirrored.Min.X, mirrored.Min.Y, mirrored.Max.Y, mirrored.Max.X));
+        }
+
+        [Fact]
+        public void ExtractSurfaceAddsTheLargerFaceOfThePartSolid()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+
+            RhinoApp.RunScript($"nsExtractSurface {floor}", false);
+
+            var face = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") == null);
+            Assert.Equal("B1-1-BL0", face.Name);
+            Assert.Equal(1000 * 500, AreaMassProperties.Compute((Brep)face.Geometry).Area, 6);
+        }
+
+        [Fact]
+        public void OffsetSurfaceMakesTheSurfaceOfAClosedCurveAndItsSlabOfTheTypedThickness()
+        {
+            StartWithLibrary();
+            var outline = AddOutline(new Point3d(0, 0, 100), new Point3d(400, 0, 100), new Point3d(400, 200, 100), new Point3d(0, 200, 100));
+
+            RhinoApp.RunScript($"nsOffsetSurface {outline} 12", false);
+
+            var breps = RhinoDoc.ActiveDoc.Objects.Select(o => (Brep)o.Geometry).ToList();
+            Assert.Equal(2, breps.Count);
+            Assert.Equal(400 * 200 * 12, VolumeMassProperties.Compute(breps.Single(b => b.IsSolid)).Volume, 6);
+        }
+
+        [Fact]
+        public void ConcaveHullEnclosesTheSelectedCurvesTightly()
+        {
+            Licensed.StartInBlock();
+            var rectangle = AddOutline(new Point3d(0, 0, 0), new Point3d(100, 0, 0), new Point3d(100, 50, 0), new Point3d(0, 50, 0));
+            var triangle = AddOutline(new Point3d(200, 0, 0), new Point3d(300, 0, 0), new Point3d(250, 80, 0));
+
+            RhinoApp.RunScript($"nsCreateConcaveHull {rectangle},{triangle}", false);
+
+            var hull = (Curve)RhinoDoc.ActiveDoc.Objects.Last().Geometry;
+            Assert.True(hull.IsClosed);
+            var box = hull.GetBoundingBox(true);
+            Assert.Equal((0.0, 0.0, 300.0, 80.0), (box.Min.X, box.Min.Y, box.Max.X, box.Max.Y));
+            Assert.InRange(AreaMassProperties.Compute(hull).Area, 100 * 50 + 100 * 80 / 2, 300 * 80 * 0.75);
+        }
+
+        [Fact]
+        public void SplitPartKeepsThePartWhenTheCurveDoesNotCrossIt()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+            var inside = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(400, 100, 0), new Point3d(400, 300, 0)));
+
+            RhinoApp.RunScript($"nsSplitPart {floor} {inside}", false);
+
+            Assert.Single(Parts());
+            Assert.False(RhinoDoc.ActiveDoc.Objects.Find(floor).IsHidden);
+            Assert.Equal(2, RhinoDoc.ActiveDoc.Objects.Count());
+        }
+
+        [Fact]
+        public void MirrorTakesACustomPlane()
+        {
+            StartWithLibrary();
+            var floor = DefineFloor();
+
+            RhinoApp.RunScript($"nsMirror {floor} SelectCustomPlane 1000,0,0 1000,1,0 1000,0,1", false);
+
+            var mirrored = Box(Parts()[1].PartID);
+            Assert.Equal((1000.0, 2000.0, 0.0, 500.0), (mirrored.Min.X, mirrored.Max.X, mirrored.Min.Y, mirrored.Max.Y));
+        }
+
+        [Fact]
+        public void JobsRefuseObjectsThatAreNotDefinedParts()
+        {
+            StartWithLibrary();
+            var plate = Licensed.AddPlate(100, 50);
+            var face = ((Brep)RhinoDoc.ActiveDoc.Objects.Find(plate).Geometry).Faces[0];
+            var solids = new[] { 10, -10 }.Select(t => RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(face, t, 0.01, false, true))).ToArray();
+            var open = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(50, 50, 0)));
+
+            Assert.Contains("PLEASE SELECT DEFINED PART!", Said($"nsSplitPart {plate}"));
+            Assert.Contains("SELECTED PART BELONGS TO ANOTHER PROJECT OR DELETED FROM THE DATABASE!", Said($"nsTrim {plate}"));
+            Assert.Contains("Curve is open !", Said($"nsOffsetSurface {open}"));
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsMoveParts {plate}", false);
+                RhinoApp.RunScript($"nsAutoTrim {solids[0]},{solids[1]}", false);
+                Assert.Equal(new[] { "PLEASE SELECT DEFINED PART(S) OR PROFILE(S)!", "Please select 2 defined parts!" }, dialogs.Shown);
+            }
+            Assert.Equal(4, RhinoDoc.ActiveDoc.Objects.Count());
+            Assert.Empty(Parts());
+        }
+    }
+}
