@@ -202,11 +202,11 @@ namespace Rhino.DocObjects
         public Guid ObjectId { get; }
         internal Point3d? Picked;
         public ObjRef(Guid id) : this(RhinoDoc.ActiveDoc, id) { }
-        public ObjRef(RhinoDoc doc, Guid id) { this.doc = doc; ObjectId = id; }
+        /// <summary>The object as it was when the reference was made: a deleted object stays reachable (Rhino keeps it for undo).</summary>
+        readonly RhinoObject made;
+        public ObjRef(RhinoDoc doc, Guid id) { this.doc = doc; ObjectId = id; made = doc?.Objects.Find(id); }
         public ObjRef(RhinoObject rhinoObject) : this(rhinoObject.Document ?? RhinoDoc.ActiveDoc, rhinoObject.Id) { }
-        RhinoObject found;
-        /// <summary>The object; once found, still after it is deleted (Rhino keeps deleted objects for undo).</summary>
-        public RhinoObject Object() => doc.Objects.Find(ObjectId) is RhinoObject o ? (found = o) : found;
+        public RhinoObject Object() => doc.Objects.Find(ObjectId) ?? made;
         public GeometryBase Geometry() => Object()?.Geometry;
         public Curve Curve() => Geometry() as Curve;
         public Brep Brep() => Geometry() as Brep;

@@ -126,7 +126,7 @@ namespace TalnoLor.Tests
             var wallBox = Box(parts[1].PartID);
             double wallSide = wallBox.Min.X == 800 ? wallBox.Max.X : wallBox.Min.X;
             Assert.Equal((wallSide, -10.0), (Box(parts[0].PartID).Max.X, wallBox.Min.Z));
-            Assert.Equal(new[] { Steel(wallSide * 500, 10), Steel(410 * 500, 12) }, parts.Select(p => Math.Round(p.Weight.Value, 6)));
+            Assert.Equal(new[] { Steel(wallSide * 500, 10), Steel(410 * 500, 12) }.Select(w => Math.Round(w, 6)), parts.Select(p => Math.Round(p.Weight.Value, 6)));
         }
 
         [Fact]
@@ -139,7 +139,7 @@ namespace TalnoLor.Tests
             RhinoApp.RunScript($"nsSplitPart {floor} {splitter}", false);
 
             var parts = Parts();
-            Assert.Equal(new[] { ("B1-1-BL0", Steel(400 * 500, 10)), ("B1-2-BL0", Steel(600 * 500, 10)) }, parts.Select(p => (p.PartID, Math.Round(p.Weight.Value, 6))));
+            Assert.Equal(new[] { ("B1-1-BL0", Math.Round(Steel(400 * 500, 10), 6)), ("B1-2-BL0", Math.Round(Steel(600 * 500, 10), 6)) }, parts.Select(p => (p.PartID, Math.Round(p.Weight.Value, 6))));
             Assert.Equal(new[] { 0.0, 400.0 }, parts.Select(p => Math.Round(Box(p.PartID).Min.X, 6)));
             using (var db = new steelerEntities())
                 Assert.Equal(new[] { "B1-1-BL0", "B1-2-BL0" }, db.CurveTable.Select(r => r.PartID).OrderBy(r => r).ToArray());
