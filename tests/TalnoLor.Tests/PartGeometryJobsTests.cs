@@ -100,6 +100,41 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void MovePartsMovesAProfileWithItsStoredCurvePointsAndPlane()
+        {
+            StartWithLibrary();
+            var curve = new LineCurve(new Point3d(3000, 0, 0), new Point3d(3000, 1000, 0));
+            int id;
+            using (var db = new steelerEntities())
+            {
+                // the row and the object nsAddProfile leaves for a flat bar on the line
+                var type = db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var row = db.Profile.Add(new Profile
+                {
+                    ProfileTypes = type, BlockID = Settings.Default.activeBlockID, MaterialID = db.nsMaterial.First().ID, Number = 1,
+                    CurveData = csMethods.fnSerialize(curve).ToArray(), StartPointData = csMethods.fnSerialize(curve.PointAtStart).ToArray(),
+                    EndPointData = csMethods.fnSerialize(curve.PointAtEnd).ToArray(), PlaneData = csMethods.fnSerialize(new Plane(curve.PointAtStart, Vector3d.ZAxis)).ToArray()
+                });
+                db.SaveChanges();
+                id = row.ID;
+            }
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("NSProfileID", id.ToString());
+            var profile = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(3000, 0, 0), new Point3d(3000, 1000, 0), new Point3d(3000, 1000, 100), new Point3d(3000, 0, 100), new Point3d(3000, 0, 0) }).ToNurbsCurve(), 0.01)[0], attributes);
+
+            RhinoApp.RunScript($"nsMoveParts {profile} 0,0,0 100,0,50", false);
+
+            Assert.Equal(new Point3d(3100, 0, 50), RhinoDoc.ActiveDoc.Objects.Find(profile).Geometry.GetBoundingBox(true).Min);
+            using (var db = new steelerEntities())
+            {
+                var row = db.Profile.Single();
+                Assert.Equal(new Point3d(3100, 0, 50), ((Curve)csMethods.DeserializeFromBytes(row.CurveData)).PointAtStart);
+                Assert.Equal(new Point3d(3100, 1000, 50), (Point3d)csMethods.DeserializeFromBytes(row.EndPointData));
+                Assert.Equal(new Point3d(3100, 0, 50), ((Plane)csMethods.DeserializeFromBytes(row.PlaneData)).Origin);
+            }
+        }
+
+        [Fact]
         public void TrimCutsThePlateStraightBetweenTwoPointsOfItsOutline()
         {
             StartWithLibrary();
@@ -217,15 +252,28 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void MirrorTakesACustomPlane()
+        public void MirrorTakesACustomPlaneAndCopiesCustomMarkersOnRequest()
         {
             StartWithLibrary();
             var floor = DefineFloor();
+            Settings.Default.mirrorCopyCustomMarkers = "No";
+            using (var db = new steelerEntities())
+            {
+                var weld = csMethods.fnSerialize(new LineCurve(new Point3d(100, 100, 0), new Point3d(300, 100, 0))).ToArray();
+                db.Marker.Add(new Marker { containerPartID = "B1-1-BL0", markingPartID = "Weld", MarkerData = weld, ProjectID = Settings.Default.activeProjectId });
+                db.SaveChanges();
+            }
 
-            RhinoApp.RunScript($"nsMirror {floor} SelectCustomPlane 1000,0,0 1000,1,0 1000,0,1", false);
+            RhinoApp.RunScript($"nsMirror CopyCustomMarkers {floor} SelectCustomPlane 1000,0,0 1000,1,0 1000,0,1", false);
 
-            var mirrored = Box(Parts()[1].PartID);
+            var mirroredId = Parts()[1].PartID;
+            var mirrored = Box(mirroredId);
             Assert.Equal((1000.0, 2000.0, 0.0, 500.0), (mirrored.Min.X, mirrored.Max.X, mirrored.Min.Y, mirrored.Max.Y));
+            using (var db = new steelerEntities())
+            {
+                var copy = db.Marker.Single(r => r.markingPartID == "Weld" && r.containerPartID == mirroredId);
+                Assert.Equal(new Point3d(1900, 100, 0), ((Curve)csMethods.DeserializeFromBytes(copy.MarkerData)).PointAtStart);
+            }
         }
 
         [Fact]
