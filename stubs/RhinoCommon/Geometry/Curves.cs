@@ -317,17 +317,24 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Split(double t) => Split(new[] { t });
+        public Curve[] Split(double t) => t > Domain.T0 && t < Domain.T1 ? Split(new[] { t }) : null;
+        /// <summary>The pieces between the parameters inside the domain (the whole curve when none is inside).</summary>
         public Curve[] Split(IEnumerable<double> t)
         {
-            var cuts = t.Where(x => x > Domain.T0 && x < Domain.T1).Distinct().OrderBy(x => x).ToList();
-            if (cuts.Count == 0) return null;
+            // parameters nearer than eps to an end or to each other count as one
+            double eps = 1e-9 * Math.Max(1, Domain.Length);
+            var cuts = new List<double>();
+            foreach (var x in t.Where(x => x > Domain.T0 + eps && x < Domain.T1 - eps).OrderBy(x => x))
+                if (cuts.Count == 0 || x - cuts[cuts.Count - 1] > eps) cuts.Add(x);
+            // a closed curve cut at its seam too keeps its last piece apart from the first
+            bool atSeam = IsClosed && t.Any(x => x <= Domain.T0 + eps || x >= Domain.T1 - eps);
+            if (cuts.Count == 0) return new[] { DuplicateCurve() };
             var bounds = new List<double> { Domain.T0 };
             bounds.AddRange(cuts);
             bounds.Add(Domain.T1);
             var pieces = new List<Curve>();
             for (int i = 1; i < bounds.Count; i++) pieces.Add(Trim(bounds[i - 1], bounds[i]));
-            if (IsClosed && pieces.Count > 1)
+            if (IsClosed && pieces.Count > 1 && !atSeam)
             {
                 // a closed curve splits into one piece fewer: the last piece runs on into the first
                 var last = pieces[pieces.Count - 1];
