@@ -87,9 +87,11 @@ namespace Rhino.DocObjects
         public int LayerIndex { get; set; }
         public ObjectMode Mode { get; set; }
         public ObjectColorSource ColorSource { get; set; }
-        public Color ObjectColor { get; set; } = Color.Black;
+        // colours are kept as ARGB numbers: serialized attributes hold RhinoCommon types only
+        int objectColor = Color.Black.ToArgb(), plotColor = Color.Black.ToArgb();
+        public Color ObjectColor { get => Color.FromArgb(objectColor); set => objectColor = value.ToArgb(); }
         public ObjectPlotColorSource PlotColorSource { get; set; }
-        public Color PlotColor { get; set; } = Color.Black;
+        public Color PlotColor { get => Color.FromArgb(plotColor); set => plotColor = value.ToArgb(); }
         public ObjectPlotWeightSource PlotWeightSource { get; set; }
         public double PlotWeight { get; set; }
         public int DisplayOrder { get; set; }

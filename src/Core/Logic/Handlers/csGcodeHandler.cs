@@ -18,9 +18,11 @@ namespace TalnoLor.Logic.Handlers
                 {
                     List<ObjRef> grObjRefs = csSheetHandler.getGroupObjRefs(plateRefs, plateGroup);
                     var crvType = csSheetHandler.getCrvsByType(grObjRefs);
-                    List<Curve> markerCrvs = crvType.markerCrvs;
-                    List<Curve> cutoutCrvs = crvType.cutoutCrvs;
-                    List<Curve> boundingCrvs = crvType.boundingCrvs;
+                    // the sheet colours its markers aqua and its parts' curves lime and yellow: curves inside another part's curve are cutouts
+                    List<Curve> markerCrvs = crvType.pltCrvs;
+                    List<Curve> partCrvs = crvType.txtMarkerCrvs.Concat(crvType.markerCrvs).ToList();
+                    List<Curve> cutoutCrvs = partCrvs.Where(c => partCrvs.Any(o => o != c && Curve.PlanarClosedCurveRelationship(c, o, Plane.WorldXY, 0.1) == RegionContainment.AInsideB)).ToList();
+                    List<Curve> boundingCrvs = partCrvs.Except(cutoutCrvs).ToList();
                     var plateObjRef = csSheetHandler.getPlateRef(grObjRefs, plateGroup);
                     Point3d plateMinPt = csSheetHandler.getPlateMinPt(plateObjRef.Curve());
                     Vector3d toOriginVec = -new Vector3d(plateMinPt);

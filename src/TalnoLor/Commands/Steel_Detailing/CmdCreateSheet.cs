@@ -177,7 +177,7 @@ namespace TalnoLor
 
                 }
                 else
-                    throw new Exception();
+                    return (null, -1, "");
             }
             var note = "";
             if (Properties.Settings.Default.createSheetAddNoteState == "Yes")

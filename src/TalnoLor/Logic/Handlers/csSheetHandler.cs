@@ -18,9 +18,9 @@ namespace TalnoLor.Logic.Handlers
 	{
 		internal static (List<Curve> pltCrvs, List<Curve> markerCrvs, List<Curve> txtMarkerCrvs) getCrvsByType(List<ObjRef> sameGroupRefs)
 		{
-			var pltCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.Equals(Color.FromKnownColor(KnownColor.Aqua))).Select(r => r.Curve()).ToList();
-			var markerCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.Equals(Color.FromKnownColor(KnownColor.Yellow))).Select(r => r.Curve()).ToList();
-			var txtMarkerCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.Equals(Color.FromKnownColor(KnownColor.Lime))).Select(r => r.Curve()).ToList();
+			var pltCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.ToArgb() == Color.FromKnownColor(KnownColor.Aqua).ToArgb()).Select(r => r.Curve()).ToList();
+			var markerCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.ToArgb() == Color.FromKnownColor(KnownColor.Yellow).ToArgb()).Select(r => r.Curve()).ToList();
+			var txtMarkerCrvs = sameGroupRefs.Where(r => r.Object().Attributes.ObjectColor.ToArgb() == Color.FromKnownColor(KnownColor.Lime).ToArgb()).Select(r => r.Curve()).ToList();
 
 			return (pltCrvs, markerCrvs, txtMarkerCrvs);
 		}

@@ -1341,7 +1341,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string createSheetAddNoteState {
             get {
                 return ((string)(this["createSheetAddNoteState"]));
@@ -2913,7 +2913,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("OnlyType")]
         public string setMarkersStiffenerFormat {
             get {
                 return ((string)(this["setMarkersStiffenerFormat"]));

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using TalnoLor.Properties;
+using Xunit;
+
+namespace TalnoLor.Tests
+{
+    /// <summary>Nesting, sheets, reports and export: parts defined with nsDefinePart, laid flat, made into a sheet and written out.</summary>
+    [Collection("database")]
+    public class SheetAndExportJobsTests : IDisposable
+    {
+        // the licence refusal ends with Application.Exit: its quit message, still queued, would close the next dialog at once
+        public SheetAndExportJobsTests() => Application.DoEvents();
+
+        public void Dispose()
+        {
+            csEventHandler.setDeleteListener(false);
+            Licensed.CloseForms();
+        }
+
+        static RhinoDoc Doc => RhinoDoc.ActiveDoc;
+
+        static Guid AddCurve(params double[] xy) =>
+            Doc.Objects.AddCurve(new Polyline(Enumerable.Range(0, xy.Length / 2).Select(i => new Point3d(xy[2 * i], xy[2 * i + 1], 0))).ToNurbsCurve());
+
+        static Guid AddRectangle(double x0, double y0, double x1, double y1) => AddCurve(x0, y0, x1, y0, x1, y1, x0, y1, x0, y0);
+
+        /// <summary>Project P1 with block B1, and the library rows the jobs read: a type, a thickness, a material and the company's icon.</summary>
+        static void StartWithLibrary()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.createSheetAddNoteState = "No";
+            using (var db = new steelerEntities())
+            {
+                db.Types.Add(new Types { Type = "Floor", Code = "FL" });
+                db.Thickness.Add(new Thickness { Thickness1 = "8", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.nsMaterial.Add(new nsMaterial { Name = "S235", Density = 7.85, AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var icon = new Dictionary<GeometryBase, ObjectAttributes> { { new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(100, 50, 0) }).ToNurbsCurve(), new ObjectAttributes() } };
+                db.Group.Add(new Group { Name = "Icon_" + TestDatabase.Company, Data = csMethods.fnSerialize(icon).ToArray() });
+                db.SaveChanges();
+            }
+        }
+
+        /// <summary>nsDefinePart on an outline with its cutout and marker answered, its dialog filled as a user would; the part's id.</summary>
+        static Guid DefinePart(Guid outline, string cutout = "Enter", string marker = "Enter")
+        {
+            RhinoApp.RunScript($"nsDefinePart {outline} {cutout} {marker}", false);
+            var form = Application.OpenForms.OfType<FormDefinePart>().Single();
+            form.cbType.Text = "Floor";
+            form.cbThickness.Text = "8";
+            form.cbMaterial.Text = "S235";
+            form.btnCreate.PerformClick();
+            return Doc.Objects.Last(o => o.Geometry is Brep).Id;
+        }
+
+        /// <summary>Parts B1-1-BL0 (1000 × 500, a 200 × 200 hole, a 300 long marker) and B1-2-BL0 (800 × 400) laid flat by nsGetPart2Ds.</summary>
+        static void TwoPart2Ds()
+        {
+            StartWithLibrary();
+            var first = DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), AddCurve(600, 100, 600, 400).ToString());
+            var second = DefinePart(AddRectangle(0, 1000, 800, 1400));
+            RhinoApp.RunScript($"nsGetPart2Ds {first},{second} Enter", false);
+        }
+
+        static RhinoObject[] Part2Ds => Doc.Objects.Where(o => o.Attributes.GetUserString("nestedPartID") != null).ToArray();
+
+        /// <summary>The two part 2Ds inside a 3050 × 1300 raw plate, made into sheet 8-001 by nsCreateSheet; the plate curve's id.</summary>
+        static Guid Sheet()
+        {
+            TwoPart2Ds();
+            var plate = AddRectangle(-50, -50, 3000, 1250);
+            RhinoApp.RunScript($"nsCreateSheet {plate}", false);
+            return plate;
+        }
+
+        static string Ids(IEnumerable<RhinoObject> objs) => string.Join(",", objs.Select(o => o.Id));
+
+        static string Layer(RhinoObject obj) => Doc.Layers[obj.Attributes.LayerIndex].Name;
+
+        [Fact]
+        public void GetPart2DsLaysEachDefinedPartFlatWithItsCutoutAndMarker()
+        {
+            TwoPart2Ds();
+
+            var first = Part2Ds.Where(o => o.Attributes.GetUserString("nestedPartID") == "B1-1-BL0").ToList();
+            Assert.Equal(new[] { "NTL_CUT", "NTL_HOLE", "NTL_MARK" }, first.Select(Layer));
+            Assert.All(first, o => Assert.Equal("8", o.Attributes.GetUserString("nestedThickness")));
+            Assert.All(first, o => Assert.Equal("S235", o.Attributes.GetUserString("nestedMaterial")));
+            var second = Part2Ds.Single(o => o.Attributes.GetUserString("nestedPartID") == "B1-2-BL0");
+            Assert.Equal(2400, (second.Geometry as Curve).GetLength(), 6);
+            Assert.True(second.Geometry.GetBoundingBox(true).Min.X >= first[0].Geometry.GetBoundingBox(true).Max.X);
+        }
+
+        [Fact]
+        public void CreateSheetRecordsThePlateWithItsPartsCutAndMarkLengthsAndWeight()
+        {
+            var plate = Sheet();
+
+            using (var db = new steelerEntities())
+            {
+                var row = db.Plate.Single();
+                Assert.Equal("8-001", row.Number);
+                Assert.Equal(3050, row.Width);
+                Assert.Equal(6.2, row.CuttingLength, 6);
+                Assert.Equal(0.3, row.MarkLength, 6);
+                Assert.Equal(Math.Round((500000 - 40000 + 320000) * 8 * 7.85 / 1e6, 2), row.partsWeight, 6);
+                Assert.Equal("B1", row.BlockName);
+                Assert.All(db.PartList.ToList(), p => Assert.Equal(row.ID, p.PlateID));
+            }
+            Assert.Equal("8-001", Doc.Objects.Find(plate).Attributes.GetUserString("NSPlateNumber"));
+            Assert.Contains(Doc.Objects, o => o.Geometry is TextEntity && Layer(o) == "SheetObjects");
+        }
+
+        [Fact]
+        public void CreateSheetWritesTheNoteAndNamesAScrapAfterThePlateItIsCutFrom()
+        {
+            Sheet();
+            var scrap = AddRectangle(-50, -50, 3000, 1250);
+            Settings.Default.createSheetAddNoteState = "Yes";
+            using (new DialogAnswers(DialogResult.OK, form =>
+            {
+                if (form is View.Forms.FormSheetNote)
+                {
+                    Licensed.Field<TextBox>(form, "tbNote").Text = "Grind the edges";
+                    Licensed.Click(form, "btnOK");
+                }
+                else
+                {
+                    Licensed.Field<ListView>(form, "lvPlates").Items[0].Selected = true;
+                    Licensed.Click(form, "btnSelect");
+                }
+            }))
+                RhinoApp.RunScript($"nsCreateSheet isScrapPlate {scrap}", false);
+
+            using (var db = new steelerEntities())
+            {
+                var row = db.Plate.OrderByDescending(p => p.ID).First();
+                Assert.Equal("Grind the edges", row.Notes);
+                Assert.Equal(db.Plate.First().ID, row.scrapOf);
+            }
+        }
+
+        [Fact]
+        public void CreateSheetStopsOnEscapeAndOnAPlateWithoutParts()
+        {
+            TwoPart2Ds();
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Assert.ThrowsAny<Exception>(() => RhinoApp.RunScript($"nsCreateSheet {AddRectangle(5000, 0, 6000, 1000)}", false));
+                Assert.False(RhinoApp.RunScript("nsCreateSheet Escape", false));
+                Assert.Equal(new[] { "There is no part in plate!" }, dialogs.Shown);
+            }
+            using (var db = new steelerEntities()) Assert.Empty(db.Plate);
+        }
+
+        [Fact]
+        public void ExportGcodeWritesOneFileAPlateWithMarkersThenCutoutsThenOutlines()
+        {
+            var plate = Sheet();
+            var dir = Path.Combine(Path.GetTempPath(), "TalnoLor.Tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Settings.Default.gcodeFilePath = dir;
+
+            RhinoApp.RunScript($"nsExportGcode {Ids(Part2Ds)},{plate} Enter", false);
+
+            var codes = File.ReadAllLines(dir + "\\G-Code_8-001.mpg");
+            Assert.Equal(new[] { "82", "114", "5", "+6500+1500", "6", "110", "+6500+4500", "111", "12", "5", "+2500+1500" }, codes.Take(11));
+            Assert.Equal(3, codes.Count(c => c == "29"));
+            Assert.Equal(new[] { "5", "+10500+500", "6", "29", "7", "+18500+500", "+18500+4500", "+10500+4500", "+10500+500", "8", "38", "0" }, codes.Skip(codes.Length - 12));
+        }
+
+        [Fact]
+        public void NestHandsThePart2DsToTheNestingWindowOrSaysThereAreNone()
+        {
+            StartWithLibrary();
+            using (var dialogs = new DialogAnswers(DialogResult.No))
+            {
+                RhinoApp.RunScript("nsNest", false);
+                Assert.Contains(dialogs.Shown, s => s.StartsWith("There is no part 2D"));
+            }
+
+            TwoPart2Ds();
+            using (new DialogAnswers(DialogResult.No)) RhinoApp.RunScript("nsNest", false);
+
+            var window = Application.OpenForms.Cast<Form>().Single(f => f.GetType().FullName == "OpenNest.MainForm");
+            var rows = Licensed.Field<ListView>(window, "lvDrawings").Items.Cast<ListViewItem>().Select(i => i.SubItems[0].Text + " " + i.SubItems[1].Text + " " + i.SubItems[2].Text);
+            Assert.Equal(new[] { "B1-1-BL0 1 2", "B1-2-BL0 1 1" }, rows);
+        }
+
+        [Fact]
+        public void GetPartPropertiesWritesTheInfoTextOfPart2DsOnly()
+        {
+            TwoPart2Ds();
+            var hole = Part2Ds.Where(o => Layer(o) == "NTL_HOLE");
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsGetPartProperties {Ids(hole)} Enter", false);
+                Assert.Contains("PLEASE SELECT PART 2D FORMS!", dialogs.Shown);
+            }
+
+            RhinoApp.RunScript($"nsGetPartProperties {Ids(Part2Ds)} Enter", false);
+
+            var texts = Doc.Objects.Select(o => o.Geometry).OfType<TextEntity>().Select(t => t.Text).ToList();
+            Assert.Contains("Block: B1\nPartNumber: 1\nThickness: 8\nMaterial: S235\nNumber: 1", texts);
+            Assert.Contains("Block: B1\nPartNumber: 2\nThickness: 8\nMaterial: S235\nNumber: 1", texts);
+        }
+
+        [Fact]
+        public void PartListReportListsEachPartWithItsWeightAndWarnsOfHiddenParts()
+        {
+            StartWithLibrary();
+            DefinePart(AddRectangle(0, 0, 1000, 500));
+            var hidden = DefinePart(AddRectangle(0, 1000, 800, 1400));
+            Doc.Objects.Hide(hidden, true);
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript("nsGetPartListReport", false);
+                Assert.Contains(dialogs.Shown, s => s.StartsWith("There are hidden TalnoLor objects"));
+            }
+
+            var grid = Licensed.Field<DataGridView>(Application.OpenForms.OfType<FormPartListReport>().Single(), "dgv");
+            var row = grid.Rows.Cast<DataGridViewRow>().Single(r => "B1-1-BL0".Equals(r.Cells[0].Value));
+            Assert.Equal("31.400", row.Cells[6].Value);
+        }
+    }
+}
