@@ -275,6 +275,9 @@ namespace Rhino.DocObjects.Tables
             o.Geometry = geometry;
             o.Attributes = attributes?.Duplicate();
             objects.Add(o);
+            // groups travel with the attributes: an object added with another's attributes joins its groups
+            if (attributes != null && attributes.ObjectId != Guid.Empty)
+                foreach (var g in doc.Groups.GroupsOf(attributes.ObjectId)) doc.Groups.AddToGroup(g, o.Id);
             doc.OnAdd(o);
             return o;
         }

@@ -1,7 +1,8 @@
 // Stand-in for RhinoCommon (views, viewports, layouts, details, view capture), written from TalnoLor's calls.
 // There is no screen: the view table is real (a document starts with the model views Top, Front, Right and Perspective,
 // Top active; layouts and their details are added and closed for real), zooming only remembers the box, redraws do nothing,
-// and a view capture gives nothing, so a PDF gets no pages and writes no file.
+// and a view capture draws the view from the top: the curves and texts of model space that lie in the zoomed box, as a
+// PDF page of lines (arcs as short chords) and Helvetica text, written by FilePdf.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -107,16 +108,87 @@ namespace Rhino.Display
     public class ViewCaptureSettings
     {
         public enum ColorMode { DisplayColor, PrintColor, BlackAndWhite }
-        public ViewCaptureSettings(RhinoView sourceView, Size mediaSize, double dpi) { }
+        internal readonly RhinoView View;
+        internal readonly Size MediaSize;
+        internal readonly double Dpi;
+        public ViewCaptureSettings(RhinoView sourceView, Size mediaSize, double dpi) { View = sourceView; MediaSize = mediaSize; Dpi = dpi; }
         public ColorMode OutputColor { get; set; }
     }
 
-    /// <summary>Pages come from view captures, which give nothing here: no page is added and nothing is written.</summary>
+    /// <summary>A PDF of view captures, one page each: the model space curves and texts inside the view's zoomed box, from the top.</summary>
     public class FilePdf
     {
+        readonly List<string> pages = new List<string>();
+        readonly List<(double w, double h)> sizes = new List<(double, double)>();
+
         public static FilePdf Create() => new FilePdf();
-        public int AddPage(ViewCaptureSettings settings) => -1;
-        public void Write(string filename) { }
+
+        public int AddPage(ViewCaptureSettings settings)
+        {
+            var doc = settings.View?.Document;
+            if (doc == null) return -1;
+            var objs = doc.Objects.Where(o => !o.IsHidden && o.Attributes.ViewportId == Guid.Empty && (o.Geometry is Curve || o.Geometry is TextEntity)).ToList();
+            var box = settings.View.ActiveViewport.Zoomed;
+            if (!box.IsValid) { box = BoundingBox.Empty; foreach (var o in objs) box.Union(o.Geometry.GetBoundingBox(true)); }
+            if (!box.IsValid) return -1;
+            double w = settings.MediaSize.Width / settings.Dpi * 72, h = settings.MediaSize.Height / settings.Dpi * 72;
+            double scale = Math.Min(w / Math.Max(box.Max.X - box.Min.X, 1e-9), h / Math.Max(box.Max.Y - box.Min.Y, 1e-9));
+            string P(Point3d p) => F((p.X - box.Min.X) * scale) + " " + F((p.Y - box.Min.Y) * scale);
+            var content = new System.Text.StringBuilder("0.5 w\n");
+            foreach (var o in objs.Where(o => IsInside(o.Geometry.GetBoundingBox(true), box)))
+            {
+                if (o.Geometry is Curve crv)
+                {
+                    var pts = crv.Segs.SelectMany((seg, i) => Enumerable.Range(i == 0 ? 0 : 1, seg.IsArc ? 16 : 1).Select(k => seg.At(k / (seg.IsArc ? 16.0 : 1.0)))).ToList();
+                    pts.Add(crv.PointAtEnd);
+                    content.Append(P(pts[0]) + " m " + string.Join(" ", pts.Skip(1).Select(p => P(p) + " l")) + " S\n");
+                }
+                else if (o.Geometry is TextEntity text)
+                {
+                    var lines = (text.Text ?? "").Split('\n');
+                    double size = text.TextHeight * scale;
+                    for (int i = 0; i < lines.Length; i++)
+                        content.Append("BT /F1 " + F(size) + " Tf " + P(text.Plane.Origin - text.Plane.YAxis * (text.TextHeight * 1.5 * i)) + " Td ("
+                            + lines[i].Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj ET\n");
+                }
+            }
+            pages.Add(content.ToString());
+            sizes.Add((w, h));
+            return pages.Count - 1;
+        }
+
+        static bool IsInside(BoundingBox b, BoundingBox box) =>
+            b.IsValid && b.Min.X >= box.Min.X - 1e-6 && b.Min.Y >= box.Min.Y - 1e-6 && b.Max.X <= box.Max.X + 1e-6 && b.Max.Y <= box.Max.Y + 1e-6;
+
+        static string F(double v) => v.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
+
+        /// <summary>Writes the pages as a PDF file (objects 1 catalog, 2 page tree, 3 font, then a page and its content for each page).</summary>
+        public void Write(string filename)
+        {
+            var objects = new List<string>
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [" + string.Join(" ", pages.Select((_, i) => (4 + 2 * i) + " 0 R")) + "] /Count " + pages.Count + " >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
+            };
+            for (int i = 0; i < pages.Count; i++)
+            {
+                objects.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + F(sizes[i].w) + " " + F(sizes[i].h) + "] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * i) + " 0 R >>");
+                objects.Add("<< /Length " + System.Text.Encoding.ASCII.GetByteCount(pages[i]) + " >>\nstream\n" + pages[i] + "endstream");
+            }
+            var pdf = new System.Text.StringBuilder("%PDF-1.4\n");
+            var offsets = new List<int>();
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(pdf.Length);
+                pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
+            foreach (var o in offsets) pdf.Append(o.ToString("D10") + " 00000 n \n");
+            pdf.Append("trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+            System.IO.File.WriteAllText(filename, pdf.ToString(), System.Text.Encoding.ASCII);
+        }
     }
 }
 

@@ -36,6 +36,7 @@ namespace TalnoLor.Tests
         {
             Licensed.StartInBlock();
             Settings.Default.createSheetAddNoteState = "No";
+            Settings.Default.spaceBetweenUnrolledParts = 100;
             using (var db = new steelerEntities())
             {
                 db.Types.Add(new Types { Type = "Floor", Code = "FL" });
@@ -59,11 +60,11 @@ namespace TalnoLor.Tests
             return Doc.Objects.Last(o => o.Geometry is Brep).Id;
         }
 
-        /// <summary>Parts B1-1-BL0 (1000 × 500, a 200 × 200 hole, a 300 long marker) and B1-2-BL0 (800 × 400) laid flat by nsGetPart2Ds.</summary>
-        static void TwoPart2Ds()
+        /// <summary>Parts B1-1-BL0 (1000 × 500, a 200 × 200 hole, a 300 long marker) and B1-2-BL0 (800 × 400) laid flat by nsGetPart2Ds, 100 apart.</summary>
+        static void TwoPart2Ds(bool marker = true)
         {
             StartWithLibrary();
-            var first = DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), AddCurve(600, 100, 600, 400).ToString());
+            var first = DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), marker ? AddCurve(600, 100, 600, 400).ToString() : "Enter");
             var second = DefinePart(AddRectangle(0, 1000, 800, 1400));
             RhinoApp.RunScript($"nsGetPart2Ds {first},{second} Enter", false);
         }
@@ -71,12 +72,31 @@ namespace TalnoLor.Tests
         static RhinoObject[] Part2Ds => Doc.Objects.Where(o => o.Attributes.GetUserString("nestedPartID") != null).ToArray();
 
         /// <summary>The two part 2Ds inside a 3050 × 1300 raw plate, made into sheet 8-001 by nsCreateSheet; the plate curve's id.</summary>
-        static Guid Sheet()
+        static Guid Sheet(bool marker = true)
         {
-            TwoPart2Ds();
+            TwoPart2Ds(marker);
             var plate = AddRectangle(-50, -50, 3000, 1250);
             RhinoApp.RunScript($"nsCreateSheet {plate}", false);
             return plate;
+        }
+
+        static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "TalnoLor.Tests", Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>The (layer, text) of each TEXT and the layer of each LINE a DXF file holds.</summary>
+        static List<string> DxfEntities(string file)
+        {
+            var lines = File.ReadAllLines(file);
+            var entities = new List<string>();
+            for (int i = 0; i + 1 < lines.Length; i += 2)
+                if (lines[i] == "0" && (lines[i + 1] == "LINE" || lines[i + 1] == "TEXT"))
+                {
+                    int j = i + 2;
+                    string layer = null, text = null;
+                    for (; j + 1 < lines.Length && lines[j] != "0"; j += 2)
+                        if (lines[j] == "8") layer = lines[j + 1]; else if (lines[j] == "1") text = lines[j + 1];
+                    entities.Add(lines[i + 1] + " " + layer + (text == null ? "" : " " + text));
+                }
+            return entities;
         }
 
         static string Ids(IEnumerable<RhinoObject> objs) => string.Join(",", objs.Select(o => o.Id));
@@ -163,8 +183,7 @@ namespace TalnoLor.Tests
         public void ExportGcodeWritesOneFileAPlateWithMarkersThenCutoutsThenOutlines()
         {
             var plate = Sheet();
-            var dir = Path.Combine(Path.GetTempPath(), "TalnoLor.Tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            var dir = NewFolder();
             Settings.Default.gcodeFilePath = dir;
 
             RhinoApp.RunScript($"nsExportGcode {Ids(Part2Ds)},{plate} Enter", false);
@@ -172,7 +191,44 @@ namespace TalnoLor.Tests
             var codes = File.ReadAllLines(dir + "\\G-Code_8-001.mpg");
             Assert.Equal(new[] { "82", "114", "5", "+6500+1500", "6", "110", "+6500+4500", "111", "12", "5", "+2500+1500" }, codes.Take(11));
             Assert.Equal(3, codes.Count(c => c == "29"));
-            Assert.Equal(new[] { "5", "+10500+500", "6", "29", "7", "+18500+500", "+18500+4500", "+10500+4500", "+10500+500", "8", "38", "0" }, codes.Skip(codes.Length - 12));
+            Assert.Equal(new[] { "5", "+11500+500", "6", "29", "7", "+19500+500", "+19500+4500", "+11500+4500", "+11500+500", "8", "38", "0" }, codes.Skip(codes.Length - 12));
+        }
+
+        [Fact]
+        public void ExportSheetWritesThePdfPagesMergedAndTheDxfOfThePlate()
+        {
+            var plate = Sheet(marker: false);
+            var dir = NewFolder();
+            Settings.Default.plateFilePath = dir;
+            Settings.Default.exportSheetAllTogether = "Yes";
+            var sheetObjs = Doc.Objects.Where(o => o.Attributes.GetUserString("NSPlateGroup") == "8-001");
+
+            RhinoApp.RunScript($"nsExportSheet {Ids(sheetObjs)} Enter", false);
+
+            var pdf = new iTextSharp.text.pdf.PdfReader(dir + "\\FOY_PDF_8mm_S235.pdf");
+            Assert.Equal(1, pdf.NumberOfPages);
+            var page = System.Text.Encoding.ASCII.GetString(pdf.GetPageContent(1));
+            Assert.Contains("(8-001) Tj", page);
+            Assert.Contains("(S235) Tj", page);
+            var dxf = DxfEntities(dir + "\\Kesim_DXF_8mm_S235.dxf");
+            Assert.Equal(4 + 4 + 4, dxf.Count(e => e == "LINE NTL_CUT" || e == "LINE NTL_HOLE"));
+        }
+
+        [Fact]
+        public void ExportEachPartWritesOneDxfAPartWithItsTextsAndExplodedCurves()
+        {
+            TwoPart2Ds();
+            var dir = NewFolder();
+            Settings.Default.plateFilePath = dir;
+            Settings.Default.exportEachPartAddText = "Yes";
+            Settings.Default.exportEachPartExplode = "Yes";
+
+            RhinoApp.RunScript($"nsExportEachPart {Ids(Part2Ds)} Enter", false);
+
+            var folder = Path.Combine(dir, "B1_BBL") + "\\";
+            Assert.Equal(new[] { "LINE NTL_CUT", "LINE NTL_CUT", "LINE NTL_CUT", "LINE NTL_CUT", "LINE NTL_HOLE", "LINE NTL_HOLE", "LINE NTL_HOLE", "LINE NTL_HOLE", "LINE NTL_MARK", "TEXT Default B1-1-BL0", "TEXT Default unknown" },
+                DxfEntities(folder + "B1-1-BL0.dxf").OrderBy(e => e));
+            Assert.Equal(new[] { "LINE NTL_CUT", "LINE NTL_CUT", "LINE NTL_CUT", "LINE NTL_CUT", "TEXT Default B1-2-BL0" }, DxfEntities(folder + "B1-2-BL0.dxf").OrderBy(e => e));
         }
 
         [Fact]

@@ -366,7 +366,54 @@ namespace Rhino.Geometry
             return true;
         }
 
-        public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
+        /// <summary>
+        /// A curve of straight pieces in the plane, each piece moved by the distance to its left (seen along the plane's normal).
+        /// Neighbouring pieces meet where their moved lines cross; where they part (an outer corner), Sharp and None extend them to
+        /// that crossing, Chamfer joins them straight, Round and Smooth by an arc about the corner. Arcs and curves out of the plane answer null.
+        /// </summary>
+        public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle)
+        {
+            if (Segs.Count == 0 || Segs.Any(s => s.IsArc || Math.Abs(plane.DistanceTo(s.A)) > tolerance || Math.Abs(plane.DistanceTo(s.B)) > tolerance)) return null;
+            var lines = Segs.Where(s => s.Length > tolerance).Select(s =>
+            {
+                var n = Vector3d.CrossProduct(plane.ZAxis, s.B - s.A); n.Unitize();
+                return new Line(s.A + n * distance, s.B + n * distance);
+            }).ToList();
+            if (lines.Count == 0) return null;
+            var kept = Segs.Where(s => s.Length > tolerance).ToList();
+            var corners = new List<(Point3d p, Point3d? arcCentre)>[IsClosed ? lines.Count : lines.Count - 1];
+            for (int i = 0; i < corners.Length; i++)
+            {
+                Line a = lines[i], b = lines[(i + 1) % lines.Count];
+                if (!Intersect.Intersection.LineLine(a, b, out double ta, out _)) corners[i] = new List<(Point3d, Point3d?)> { (a.To, null), (b.From, null) };
+                else if (ta <= 1 || cornerStyle == CurveOffsetCornerStyle.Sharp || cornerStyle == CurveOffsetCornerStyle.None) corners[i] = new List<(Point3d, Point3d?)> { (a.PointAt(ta), null) };
+                else corners[i] = new List<(Point3d, Point3d?)> { (a.To, null), (b.From, cornerStyle == CurveOffsetCornerStyle.Chamfer ? (Point3d?)null : kept[i].B) };
+            }
+            var pts = new List<(Point3d p, Point3d? arcCentre)> { IsClosed ? corners[corners.Length - 1].Last() : (lines[0].From, null) };
+            pts.AddRange(corners.SelectMany(c => c));
+            if (!IsClosed) pts.Add((lines[lines.Count - 1].To, null));
+            var segs = new List<Seg>();
+            double t = 0;
+            for (int i = 1; i < pts.Count; i++)
+            {
+                Point3d p0 = pts[i - 1].p, p1 = pts[i].p;
+                if (p0.DistanceTo(p1) <= RhinoMath.ZeroTolerance) continue;
+                Seg seg;
+                if (pts[i].arcCentre is Point3d c)
+                {
+                    var arcPlane = new Plane(c, plane.XAxis, plane.YAxis);
+                    arcPlane.ClosestParameter(p0, out double u0, out double v0);
+                    arcPlane.ClosestParameter(p1, out double u1, out double v1);
+                    double a0 = Math.Atan2(v0, u0), sweep = Math.Atan2(v1, u1) - a0;
+                    if (sweep > Math.PI) sweep -= 2 * Math.PI; else if (sweep < -Math.PI) sweep += 2 * Math.PI;
+                    seg = Seg.Circular(arcPlane, Math.Abs(distance), a0, a0 + sweep, 0, 0);
+                }
+                else seg = Seg.Straight(p0, p1, 0, 0);
+                seg.T0 = t; t += seg.Length; seg.T1 = t;
+                segs.Add(seg);
+            }
+            return new Curve[] { new NurbsCurve(segs) };
+        }
         public Curve[] Offset(Point3d directionPoint, Vector3d normal, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle) => null;
         public static Curve[] PullToBrepFace(Curve curve, BrepFace face, double tolerance) => new Curve[0];
         public static Curve[] ProjectToBrep(IEnumerable<Curve> curves, IEnumerable<Brep> breps, Vector3d direction, double tolerance) => new Curve[0];

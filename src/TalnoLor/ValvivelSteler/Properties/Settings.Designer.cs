@@ -1497,7 +1497,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportEachPartAddText {
             get {
                 return ((string)(this["exportEachPartAddText"]));
@@ -1509,7 +1509,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportEachPartExplode {
             get {
                 return ((string)(this["exportEachPartExplode"]));
@@ -1521,7 +1521,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAddFBtoDXF {
             get {
                 return ((string)(this["exportSheetAddFBtoDXF"]));
@@ -1533,7 +1533,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAddTextsToDXF {
             get {
                 return ((string)(this["exportSheetAddTextsToDXF"]));
@@ -1545,7 +1545,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAllTogether {
             get {
                 return ((string)(this["exportSheetAllTogether"]));
@@ -1557,7 +1557,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetExplode {
             get {
                 return ((string)(this["exportSheetExplode"]));
@@ -2109,7 +2109,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("PleaseEnterFilePath")]
         public string gcodeFilePath {
             get {
                 return ((string)(this["gcodeFilePath"]));
@@ -2841,7 +2841,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("PleaseEnterFilePath")]
         public string plateFilePath {
             get {
                 return ((string)(this["plateFilePath"]));
