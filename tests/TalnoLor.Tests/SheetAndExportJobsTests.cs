@@ -104,9 +104,16 @@ namespace TalnoLor.Tests
         static string Layer(RhinoObject obj) => Doc.Layers[obj.Attributes.LayerIndex].Name;
 
         [Fact]
-        public void GetPart2DsLaysEachDefinedPartFlatWithItsCutoutAndMarker()
+        public void GetPart2DsLaysThePartsPickedFromItsListFlatWithTheirCutoutAndMarker()
         {
-            TwoPart2Ds();
+            StartWithLibrary();
+            DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), AddCurve(600, 100, 600, 400).ToString());
+            DefinePart(AddRectangle(0, 1000, 800, 1400));
+
+            RhinoApp.RunScript("nsGetPart2Ds SelectFromList", false);
+            var form = Application.OpenForms.OfType<GetPartToNestForm>().Single();
+            foreach (ListViewItem item in Licensed.Field<ListView>(form, "lvParts").Items) item.Selected = true;
+            Licensed.Click(form, "button1");
 
             var first = Part2Ds.Where(o => o.Attributes.GetUserString("nestedPartID") == "B1-1-BL0").ToList();
             Assert.Equal(new[] { "NTL_CUT", "NTL_HOLE", "NTL_MARK" }, first.Select(Layer));
@@ -114,7 +121,7 @@ namespace TalnoLor.Tests
             Assert.All(first, o => Assert.Equal("S235", o.Attributes.GetUserString("nestedMaterial")));
             var second = Part2Ds.Single(o => o.Attributes.GetUserString("nestedPartID") == "B1-2-BL0");
             Assert.Equal(2400, (second.Geometry as Curve).GetLength(), 6);
-            Assert.True(second.Geometry.GetBoundingBox(true).Min.X >= first[0].Geometry.GetBoundingBox(true).Max.X);
+            Assert.Equal(first[0].Geometry.GetBoundingBox(true).Max.X + 100, second.Geometry.GetBoundingBox(true).Min.X, 6);
         }
 
         [Fact]
@@ -265,6 +272,18 @@ namespace TalnoLor.Tests
             var texts = Doc.Objects.Select(o => o.Geometry).OfType<TextEntity>().Select(t => t.Text).ToList();
             Assert.Contains("Block: B1\nPartNumber: 1\nThickness: 8\nMaterial: S235\nNumber: 1", texts);
             Assert.Contains("Block: B1\nPartNumber: 2\nThickness: 8\nMaterial: S235\nNumber: 1", texts);
+        }
+
+        [Fact]
+        public void StiffenerDiagramAsksForDefinedStiffeners()
+        {
+            StartWithLibrary();
+            var part = DefinePart(AddRectangle(0, 0, 1000, 500));
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Assert.False(RhinoApp.RunScript($"nsGetStiffenerDiagram {part} Enter", false));
+                Assert.Equal(new[] { "Please select defined stiffener(s)!" }, dialogs.Shown);
+            }
         }
 
         [Fact]

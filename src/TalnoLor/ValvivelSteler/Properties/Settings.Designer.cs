@@ -321,7 +321,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string AddCustomCutoutsToBendingViews {
             get {
                 return ((string)(this["AddCustomCutoutsToBendingViews"]));
@@ -1701,7 +1701,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string fbSchemeCopyLayoutToModel {
             get {
                 return ((string)(this["fbSchemeCopyLayoutToModel"]));
@@ -1737,7 +1737,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("A3")]
         public string fbSchemeLayoutSize {
             get {
                 return ((string)(this["fbSchemeLayoutSize"]));
@@ -1749,7 +1749,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Standard")]
         public string fbSchemeLegend {
             get {
                 return ((string)(this["fbSchemeLegend"]));
@@ -1785,7 +1785,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Auto")]
         public string fbSchemeZoomType {
             get {
                 return ((string)(this["fbSchemeZoomType"]));
@@ -3117,7 +3117,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string stiffenerDiagramShowControlLineView {
             get {
                 return ((string)(this["stiffenerDiagramShowControlLineView"]));
@@ -3129,7 +3129,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Bending")]
         public string stiffenerDiagramType {
             get {
                 return ((string)(this["stiffenerDiagramType"]));
