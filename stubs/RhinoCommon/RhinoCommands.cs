@@ -1,5 +1,6 @@
 // Stand-in for Rhino's own commands that TalnoLor runs by name through RhinoApp.RunScript (they are no Command
-// classes of a plug-in): DupBorder, which adds the joined border curves of each selected surface or polysurface.
+// classes of a plug-in): DupBorder, which adds the joined border curves of each selected surface or polysurface (-Export and
+// -Explode are in App.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,7 @@ using Rhino.Geometry;
 
 namespace Rhino
 {
-    internal static class RhinoCommands
+    internal static partial class RhinoCommands
     {
         internal static readonly Dictionary<string, Func<RhinoDoc, Result>> Own = new Dictionary<string, Func<RhinoDoc, Result>>(StringComparer.OrdinalIgnoreCase)
         {

@@ -425,8 +425,8 @@ namespace TalnoLor.Tests
             }
 
             AssertSelected(tooLong);
-            Assert.Equal(Color.Red, RhinoDoc.ActiveDoc.Objects.Find(tooLong).Attributes.ObjectColor);
-            Assert.NotEqual(Color.Red, RhinoDoc.ActiveDoc.Objects.Find(fits).Attributes.ObjectColor);
+            Assert.Equal(Color.Red.ToArgb(), RhinoDoc.ActiveDoc.Objects.Find(tooLong).Attributes.ObjectColor.ToArgb());
+            Assert.NotEqual(Color.Red.ToArgb(), RhinoDoc.ActiveDoc.Objects.Find(fits).Attributes.ObjectColor.ToArgb());
         }
     
         /// <summary>A plate part defined from a closed outline: its 10 mm slab in the document and its outline row, as nsDefinePart leaves them.</summary>

@@ -121,7 +121,7 @@ namespace TalnoLor.Tests
                 Assert.Contains("OVERLAPPING MARKER CURVES ADDED TO DOCUMENT WITH RED COLOR!", dialogs.Shown);
             }
             Assert.Equal(before + 2, RhinoDoc.ActiveDoc.Objects.Count());
-            Assert.Equal(System.Drawing.Color.Red, RhinoDoc.ActiveDoc.Objects.Last().Attributes.ObjectColor);
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), RhinoDoc.ActiveDoc.Objects.Last().Attributes.ObjectColor.ToArgb());
         }
 
         [Fact]

@@ -321,7 +321,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string AddCustomCutoutsToBendingViews {
             get {
                 return ((string)(this["AddCustomCutoutsToBendingViews"]));
@@ -1341,7 +1341,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string createSheetAddNoteState {
             get {
                 return ((string)(this["createSheetAddNoteState"]));
@@ -1497,7 +1497,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportEachPartAddText {
             get {
                 return ((string)(this["exportEachPartAddText"]));
@@ -1509,7 +1509,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportEachPartExplode {
             get {
                 return ((string)(this["exportEachPartExplode"]));
@@ -1521,7 +1521,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAddFBtoDXF {
             get {
                 return ((string)(this["exportSheetAddFBtoDXF"]));
@@ -1533,7 +1533,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAddTextsToDXF {
             get {
                 return ((string)(this["exportSheetAddTextsToDXF"]));
@@ -1545,7 +1545,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetAllTogether {
             get {
                 return ((string)(this["exportSheetAllTogether"]));
@@ -1557,7 +1557,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string exportSheetExplode {
             get {
                 return ((string)(this["exportSheetExplode"]));
@@ -1701,7 +1701,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string fbSchemeCopyLayoutToModel {
             get {
                 return ((string)(this["fbSchemeCopyLayoutToModel"]));
@@ -1737,7 +1737,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("A3")]
         public string fbSchemeLayoutSize {
             get {
                 return ((string)(this["fbSchemeLayoutSize"]));
@@ -1749,7 +1749,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Standard")]
         public string fbSchemeLegend {
             get {
                 return ((string)(this["fbSchemeLegend"]));
@@ -1785,7 +1785,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Auto")]
         public string fbSchemeZoomType {
             get {
                 return ((string)(this["fbSchemeZoomType"]));
@@ -2109,7 +2109,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("PleaseEnterFilePath")]
         public string gcodeFilePath {
             get {
                 return ((string)(this["gcodeFilePath"]));
@@ -2841,7 +2841,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("PleaseEnterFilePath")]
         public string plateFilePath {
             get {
                 return ((string)(this["plateFilePath"]));
@@ -2913,7 +2913,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("OnlyType")]
         public string setMarkersStiffenerFormat {
             get {
                 return ((string)(this["setMarkersStiffenerFormat"]));
@@ -3117,7 +3117,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
         public string stiffenerDiagramShowControlLineView {
             get {
                 return ((string)(this["stiffenerDiagramShowControlLineView"]));
@@ -3129,7 +3129,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Bending")]
         public string stiffenerDiagramType {
             get {
                 return ((string)(this["stiffenerDiagramType"]));
