@@ -70,13 +70,26 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void SetMarkersStoresWhereTwoPartsMeetOnBothAndDirectionMarkersOnTheOption()
+        public void SetMarkersStoresWhereTwoPartsOrAStiffenerMeetAndDirectionMarkersOnTheOption()
         {
-            SetMarkersWithDirections();
+            using (var db = new steelerEntities())
+            {
+                db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+            Settings.Default.measurementSystem = "Metric";
+            var line = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(300, 0, 0), new Point3d(300, 500, 0)));
+            RhinoApp.RunScript($"nsAddStiffener {line} {deck}", false);
+            foreach (var button in new[] { "btnSelRefCrvs", "btnSelPart", "btnPlace" }) Licensed.Click(CmdAddStiffeners.form, button);
+            var stiffener = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true).Single();
+
+            Settings.Default.AddDirectionMarkersAtSetMarkersCmd = "No";
+            RhinoApp.RunScript($"nsSetMarkers AddAxisDirectionMarkers {deck},{girder},{stiffener.Id}", false);
 
             var rows = Markers();
             Assert.Contains((DeckId, GirderId), rows);
             Assert.Contains((GirderId, DeckId), rows);
+            Assert.Contains((DeckId, stiffener.Attributes.GetUserString("StiffenerID")), rows);
             Assert.Contains(rows, r => r.on == DeckId && directions.Contains(r.by));
             using (var db = new steelerEntities())
             {
