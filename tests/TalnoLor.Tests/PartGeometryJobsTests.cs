@@ -170,6 +170,7 @@ namespace TalnoLor.Tests
             StartWithLibrary();
             var floor = DefineFloor();
             var splitter = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(400, -100, 0), new Point3d(400, 600, 0)));
+            SheetAndExportJobsTests.AddStiffener(floor, 700);
 
             RhinoApp.RunScript($"nsSplitPart {floor} {splitter}", false);
 
@@ -177,7 +178,11 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { ("B1-1-BL0", Math.Round(Steel(400 * 500, 10), 6)), ("B1-2-BL0", Math.Round(Steel(600 * 500, 10), 6)) }, parts.Select(p => (p.PartID, Math.Round(p.Weight.Value, 6))));
             Assert.Equal(new[] { 0.0, 400.0 }, parts.Select(p => Math.Round(Box(p.PartID).Min.X, 6)));
             using (var db = new steelerEntities())
+            {
                 Assert.Equal(new[] { "B1-1-BL0", "B1-2-BL0" }, db.CurveTable.Select(r => r.PartID).OrderBy(r => r).ToArray());
+                Assert.Equal("B1-2-BL0", db.SeparateStiffenerTable.Single().PartID);
+            }
+            Assert.Equal(700, RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true).Single().Geometry.GetBoundingBox(true).Center.X, 6);
         }
 
         [Fact]
@@ -185,14 +190,19 @@ namespace TalnoLor.Tests
         {
             StartWithLibrary();
             var floor = DefineFloor();
+            var stiffener = SheetAndExportJobsTests.AddStiffener(floor, 700);
 
-            RhinoApp.RunScript($"nsMirror {floor} Enter", false);
+            RhinoApp.RunScript($"nsMirror {floor},{stiffener} Enter", false);
 
             var parts = Parts();
             Assert.Equal(2, parts.Length);
             Assert.Equal(parts[0].Weight.Value, parts[1].Weight.Value, 6);
             var mirrored = Box(parts[1].PartID);
             Assert.Equal((0.0, -500.0, 0.0, 1000.0), (mirrored.Min.X, mirrored.Min.Y, mirrored.Max.Y, mirrored.Max.X));
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-BL0", "B1-2-BL0" }, db.SeparateStiffenerTable.OrderBy(r => r.ID).Select(r => r.PartID).ToArray());
+            var copy = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true).Single(o => o.Id != stiffener).Geometry.GetBoundingBox(true);
+            Assert.Equal((695.0, -500.0, 0.0), (copy.Min.X, copy.Min.Y, copy.Max.Y));
         }
 
         [Fact]

@@ -274,6 +274,54 @@ namespace TalnoLor.Tests
             Assert.Contains("Block: B1\nPartNumber: 2\nThickness: 8\nMaterial: S235\nNumber: 1", texts);
         }
 
+        /// <summary>A FB-10x100 stiffener placed along x on the part through nsAddStiffener's form (its buttons, Place); its object's id.</summary>
+        internal static Guid AddStiffener(Guid part, double x)
+        {
+            using (var db = new steelerEntities())
+            {
+                if (!db.ProfileTypes.Any()) db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+            // the form hides itself on closing; one an earlier test disposed is made anew, as the plug-in does on closing profile forms
+            if (CmdAddStiffeners.form.IsDisposed) CmdAddStiffeners.form = new FormPlaceStiffeners();
+            RhinoApp.RunScript($"nsAddStiffener {AddCurve(x, 0, x, 500)} {part}", false);
+            foreach (var button in new[] { "btnSelRefCrvs", "btnSelPart", "btnPlace" }) Licensed.Click(CmdAddStiffeners.form, button);
+            return Doc.Objects.FindByUserString("PartType", "Stiffener", true).Last().Id;
+        }
+
+        [Fact]
+        public void StiffenerDiagramDrawsEachStiffenerWithItsInfoOnALayoutAndNotesItOnItsRow()
+        {
+            StartWithLibrary();
+            var part = DefinePart(AddRectangle(0, 0, 1000, 500));
+            var stiffeners = new[] { 300, 700 }.Select(x => AddStiffener(part, x)).ToList();
+
+            RhinoApp.RunScript($"nsGetStiffenerDiagram {string.Join(",", stiffeners)} Enter", false);
+
+            Assert.Equal(2, Doc.Views.GetPageViews().Length);
+            var texts = Doc.Objects.Select(o => o.Geometry).OfType<TextEntity>().Select(t => t.Text).ToList();
+            Assert.Contains("Block: B1\nNumber: 2\nType: FB-10x100\nMaterial: S235", texts);
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "Stiffener Diagram", "Stiffener Diagram" }, db.SeparateStiffenerTable.Select(r => r.Document).ToArray());
+        }
+
+        [Fact]
+        public void FBBendingSchemesPassOverStraightFacePlates()
+        {
+            StartWithLibrary();
+            var part = DefinePart(AddRectangle(0, 0, 1000, 500));
+            (Settings.Default.createFBWidth, Settings.Default.createFBHeight) = (100, 10);
+            RhinoApp.RunScript($"nsAddFacePlate {part}:4 Enter", false);
+            var output = new StringWriter();
+            var before = Console.Out;
+            Console.SetOut(output);
+            try { RhinoApp.RunScript("nsGetFBBendingSchemes Enter", false); }
+            finally { Console.SetOut(before); }
+
+            Assert.Contains("Passing stiffener with number '1' since it is straight.", output.ToString());
+            Assert.Empty(Doc.Views.GetPageViews());
+        }
+
         [Fact]
         public void StiffenerDiagramAsksForDefinedStiffeners()
         {

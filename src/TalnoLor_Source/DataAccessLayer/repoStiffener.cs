@@ -52,7 +52,7 @@ namespace TalnoLor.DataAccessLayer
             List<String> stiffenerNumbers = new List<string>();
             using (steelerEntities db = new steelerEntities())
             {
-                stiffenerNumbers = db.SeparateStiffenerTable.Where(r => r.PartID == partID & r.ProjectID == projID).Select(r => r.ID.ToString()).ToList();
+                stiffenerNumbers = db.SeparateStiffenerTable.Where(r => r.PartID == partID & r.ProjectID == projID).Select(r => r.ID).ToList().Select(r => r.ToString()).ToList();
             }
             List<csStiffener> stiffeners = getFromIds(stiffenerNumbers);
             return stiffeners;
