@@ -384,6 +384,8 @@ namespace TalnoLor.Tests
             ClickAndAnswer(form, "btnUpdate");
 
             Assert.Equal(new[] { "FB-12x120", "FB-12x120" }, Profiles());
+            var rebuilt = RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", "1", true).Single();
+            Assert.Equal(("FB-12x120", 120.0), (rebuilt.Attributes.GetUserString("NSProfile"), Math.Round(rebuilt.Geometry.GetBoundingBox(true).Max.Z - rebuilt.Geometry.GetBoundingBox(true).Min.Z, 3)));
         }
 
         [Fact]
