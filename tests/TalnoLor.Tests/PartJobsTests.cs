@@ -389,15 +389,22 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void EditPartOpensTheFacePlateEditorForAFlatBarWiderThanHigh()
+        public void EditPartOpensTheFacePlateEditorForAFlatBarWiderThanHighAndRebuildsItInTheNewProfile()
         {
             StartWithLibrary();
             var faceplate = AddFlatBar(DefinePlateWithHole(), "FB-100x10", 250);
+            using (var db = new steelerEntities()) { db.ProfileTypes.Add(new ProfileTypes { Name = "FB-120x12", Type = "FB", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company }); db.SaveChanges(); }
 
             RunOn("nsEditPart", faceplate);
 
-            Assert.Equal("FB-100x10", Licensed.Field<ComboBox>(Open<View.Forms.FormEditFacePlate>(), "cbProfile").Text);
+            var form = Open<View.Forms.FormEditFacePlate>();
+            Assert.Equal("FB-100x10", Licensed.Field<ComboBox>(form, "cbProfile").Text);
             Assert.Empty(Application.OpenForms.OfType<FormEditStiffener>());
+            Licensed.Field<ComboBox>(form, "cbProfile").Text = "FB-120x12";
+            ClickAndAnswer(form, "updateButton");
+            Assert.Equal(new[] { "FB-120x12" }, Profiles());
+            var box = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true).Single().Geometry.GetBoundingBox(true);
+            Assert.Equal((120.0, 12.0), (Math.Round(box.Max.Y - box.Min.Y, 3), Math.Round(box.Max.Z - box.Min.Z, 3)));
         }
 
         [Fact]
