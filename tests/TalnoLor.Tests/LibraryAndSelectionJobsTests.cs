@@ -123,6 +123,7 @@ namespace TalnoLor.Tests
                 form.DialogResult = DialogResult.OK;
                 return;
             }
+            typeof(FileDialog).GetMethod("SetFileAndDirectory", own).Invoke(dialog, new object[] { path });
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
             ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
         }
