@@ -197,12 +197,44 @@ namespace TalnoLor.Tests
             var parts = Parts();
             Assert.Equal(2, parts.Length);
             Assert.Equal(parts[0].Weight.Value, parts[1].Weight.Value, 6);
+            Assert.Equal("Floor", parts[1].Type);
             var mirrored = Box(parts[1].PartID);
             Assert.Equal((0.0, -500.0, 0.0, 1000.0), (mirrored.Min.X, mirrored.Min.Y, mirrored.Max.Y, mirrored.Max.X));
             using (var db = new steelerEntities())
                 Assert.Equal(new[] { "B1-1-BL0", "B1-2-BL0" }, db.SeparateStiffenerTable.OrderBy(r => r.ID).Select(r => r.PartID).ToArray());
             var copy = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Stiffener", true).Single(o => o.Id != stiffener).Geometry.GetBoundingBox(true);
             Assert.Equal((695.0, -500.0, 0.0), (copy.Min.X, copy.Min.Y, copy.Max.Y));
+        }
+
+        [Fact]
+        public void MirrorPlacesAMirroredProfileWithItsRowAboutTheCentreLineAndAPickedPlane()
+        {
+            StartWithLibrary();
+            using (var db = new steelerEntities())
+            {
+                db.ProfileTypes.Add(new ProfileTypes { Name = "FB-10x100", w = 10, h = 100, Type = "Flat Bar", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                db.SaveChanges();
+            }
+            var line = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(3000, 200, 0), new Point3d(3000, 1000, 0)));
+            RhinoApp.RunScript("nsAddProfile " + line, false);
+            var form = Application.OpenForms.OfType<View.Forms.FormAddProfile>().Single();
+            Licensed.Click(form, "btnSelectCrvs");
+            Licensed.Click(form, "btnPlace");
+            var profile = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Profile", true).Single();
+
+            RhinoApp.RunScript($"nsMirror {profile.Id} Enter", false);
+            RhinoApp.RunScript($"nsMirror {profile.Id} SelectCustomPlane 4000,0,0 4000,1,0 4000,0,1", false);
+
+            var boxes = RhinoDoc.ActiveDoc.Objects.FindByUserString("PartType", "Profile", true).Select(o => o.Geometry.GetBoundingBox(true)).ToList();
+            var original = boxes[0];
+            Assert.Equal((-original.Max.Y, -original.Min.Y), (boxes[1].Min.Y, boxes[1].Max.Y));
+            Assert.Equal((8000 - original.Max.X, 8000 - original.Min.X, original.Min.Y), (boxes[2].Min.X, boxes[2].Max.X, boxes[2].Min.Y));
+            using (var db = new steelerEntities())
+            {
+                var rows = db.Profile.OrderBy(r => r.ID).ToList();
+                Assert.Equal(new[] { 1, 2, 3 }, rows.Select(r => r.Number));
+                Assert.Equal(new Point3d(5000, 200, 0), ((Curve)csMethods.DeserializeFromBytes(rows[2].CurveData)).PointAtStart);
+            }
         }
 
         [Fact]

@@ -186,6 +186,7 @@ namespace TalnoLor
                         if (this.cbMaterial.Items[i] as string == CmdMirror.Material)
                             this.cbMaterial.SelectedIndex = i;
 
+                    this.cbType.Text = CmdMirror.Type;
                     for (int i = 0; i < this.cbType.Items.Count; i++)
                         if ((this.cbType.Items[i] as System.Data.DataRowView).DataView[i].Row.ItemArray[0].ToString() == CmdMirror.Type)
                             this.cbType.SelectedIndex = i;
@@ -287,6 +288,7 @@ namespace TalnoLor
                         this.cbThickness.SelectedIndex = i;
                 }
 
+                this.cbType.Text = CmdMirror.Type;
                 for (int i = 0; i < this.cbType.Items.Count; i++)
                 {
                     if ((this.cbType.Items[i] as System.Data.DataRowView)
