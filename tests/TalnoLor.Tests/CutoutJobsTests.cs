@@ -120,6 +120,64 @@ namespace TalnoLor.Tests
             Assert.Equal(2e6 - (200 * 40 - 2 * (15 * 15 - Math.PI * 15 * 15 / 4)), Area("Limber", 15, 200, 40, 0), 3);
         }
 
+        /// <summary>A flat bar placed through nsAddStiffener across the defined plate at x = 500 (StiffenerID 1): its object's id.</summary>
+        static Guid StiffenerOnPlate() => SheetAndExportJobsTests.AddStiffener(Part(DefinePlate()).Id, 500);
+
+        static RhinoObject Stiffener() => RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", "1", true).Single();
+
+        static string[] CustomCutouts()
+        {
+            using (var db = new steelerEntities())
+                return db.StiffenerCustomCutout.OrderBy(r => r.ID).ToList().Select(r => $"{r.StiffenerID} {r.Type} {r.Radius} {r.Width}x{r.Height} {r.CenterLocation}").ToArray();
+        }
+
+        [Fact]
+        public void AddCutoutStoresCustomCutoutsOnAStiffenerAndRebuildsIt()
+        {
+            Licensed.StartInBlock();
+            var stiffener = StiffenerOnPlate();
+
+            // the stand-in sweeps no circle or arc: the rebuild stops at the cutout solids, after the new stiffener object
+            Record.Exception(() => RhinoApp.RunScript($"nsAddCutout {stiffener} 500,100,0 Type Width 80 Height 30 Radius 10 500,400,0 Enter", false));
+
+            Assert.Equal(new[] { "1 Limber 10 80x30 500#100#0", "1 Limber 10 80x30 500#400#0" }, CustomCutouts());
+            Assert.NotEqual(stiffener, Stiffener().Id);
+        }
+
+        [Fact]
+        public void DeleteCutoutRemovesTheCustomCutoutsNearestThePickedPointsOfAStiffener()
+        {
+            Licensed.StartInBlock();
+            var stiffener = StiffenerOnPlate();
+            using (var db = new steelerEntities())
+            {
+                foreach (var y in new[] { 100, 250, 400 }) db.StiffenerCustomCutout.Add(new StiffenerCustomCutout { StiffenerID = 1, Type = "Round", Radius = 20, CenterLocation = $"500#{y}#0" });
+                db.SaveChanges();
+            }
+
+            Record.Exception(() => RhinoApp.RunScript($"nsDeleteCutout {stiffener} 500,90,0 500,380,0 Enter", false));
+
+            Assert.Equal(new[] { "1 Round 20 0x0 500#250#0" }, CustomCutouts());
+            Assert.NotEqual(stiffener, Stiffener().Id);
+        }
+
+        [Fact]
+        public void CustomCutoutJobsRefuseAStiffenerWithoutCutoutsOrOfAnotherProject()
+        {
+            Licensed.StartInBlock();
+            var stiffener = StiffenerOnPlate();
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsDeleteCutout {stiffener}", false);
+                Settings.Default.activeProjectId = 2;
+                RhinoApp.RunScript($"nsAddCutout {stiffener}", false);
+                Assert.Equal(new[] { "Selected stiffener has no custom cutouts!", "Selected stiffener belongs to another project!" }, dialogs.Shown);
+            }
+            Assert.Empty(CustomCutouts());
+            Assert.Equal(stiffener, Stiffener().Id);
+        }
+
         [Fact]
         public void AddMultipleCutoutsCutsEveryCrossingOfTheLinesWithThePlates()
         {

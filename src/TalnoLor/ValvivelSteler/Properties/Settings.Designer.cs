@@ -3093,7 +3093,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Round")]
         public string stiffenerCustomCutoutType {
             get {
                 return ((string)(this["stiffenerCustomCutoutType"]));
