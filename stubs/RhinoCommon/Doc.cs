@@ -132,7 +132,19 @@ namespace Rhino.DocObjects
         ObjectAttributes attributes = new ObjectAttributes();
         bool selected;
         public Guid Id { get; internal set; } = Guid.NewGuid();
-        public GeometryBase Geometry { get; internal set; }
+        GeometryBase geometry, edited;
+        public GeometryBase Geometry
+        {
+            get => edited ?? geometry;
+            internal set { geometry = value; edited = null; if (value != null) value.DocObject = this; }
+        }
+        /// <summary>As in Rhino, an edit of Geometry stays on this object until CommitChanges; the document keeps its own geometry and a new look-up finds that.</summary>
+        internal void Edit(GeometryBase g)
+        {
+            if (g != geometry || edited != null) return;
+            geometry = ObjectTable.Copy(g); geometry.DocObject = this; edited = g; g.DocObject = null;
+        }
+        internal RhinoObject Found() { edited = null; return this; }
         public ObjectAttributes Attributes
         {
             get => attributes;
@@ -160,10 +172,11 @@ namespace Rhino.DocObjects
             Geometry is TextDot ? ObjectType.TextDot :
             Geometry is Mesh ? ObjectType.Mesh :
             Geometry is AnnotationBase ? ObjectType.Annotation : ObjectType.None;
-        /// <summary>Geometry and attributes are edited in place, so committing only checks the object is still in a document.</summary>
+        /// <summary>Puts a held edit of Geometry into the document (attributes are edited in place) and checks the object is still in a document.</summary>
         public bool CommitChanges()
         {
             attributes.ObjectId = Id;
+            if (edited != null) Geometry = edited;
             return Document != null && !IsDeleted;
         }
         public GeometryBase DuplicateGeometry() => ObjectTable.Copy(Geometry);
@@ -314,7 +327,7 @@ namespace Rhino.DocObjects.Tables
         internal DetailViewObject AddDetail(DetailView detail, Guid pageViewportId) =>
             (DetailViewObject)Put(detail, new ObjectAttributes { ViewportId = pageViewportId }, Guid.Empty);
 
-        public RhinoObject Find(Guid objectId) => objects.FirstOrDefault(o => o.Id == objectId);
+        public RhinoObject Find(Guid objectId) => objects.FirstOrDefault(o => o.Id == objectId)?.Found();
         public RhinoObject Find(uint runtimeSerialNumber) => objects.FirstOrDefault(o => o.RuntimeSerialNumber == runtimeSerialNumber);
         public RhinoObject FindId(Guid id) => Find(id);
         /// <summary>Objects, hidden ones too, that carry the key with this value (no object matches a null value).</summary>

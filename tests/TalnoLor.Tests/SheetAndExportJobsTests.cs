@@ -202,23 +202,26 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void ExportSheetWritesThePdfPagesMergedAndTheDxfOfThePlate()
+        public void ExportSheetWritesThePdfPagesMergedAndTheDxfOfThePlateWithItsMarker()
         {
-            var plate = Sheet(marker: false);
+            var plate = Sheet();
             var dir = NewFolder();
             Settings.Default.plateFilePath = dir;
             Settings.Default.exportSheetAllTogether = "Yes";
             var sheetObjs = Doc.Objects.Where(o => o.Attributes.GetUserString("NSPlateGroup") == "8-001");
 
-            RhinoApp.RunScript($"nsExportSheet {Ids(sheetObjs)} Enter", false);
+            // the marker's text lies flat on the sheet: a message would say otherwise
+            using (new DialogAnswers(DialogResult.OK)) RhinoApp.RunScript($"nsExportSheet {Ids(sheetObjs)} Enter", false);
 
             var pdf = new iTextSharp.text.pdf.PdfReader(dir + "\\FOY_PDF_8mm_S235.pdf");
             Assert.Equal(1, pdf.NumberOfPages);
             var page = System.Text.Encoding.ASCII.GetString(pdf.GetPageContent(1));
             Assert.Contains("(8-001) Tj", page);
             Assert.Contains("(S235) Tj", page);
+            Assert.Contains("(unknown) Tj", page);
             var dxf = DxfEntities(dir + "\\Kesim_DXF_8mm_S235.dxf");
             Assert.Equal(4 + 4 + 4, dxf.Count(e => e == "LINE NTL_CUT" || e == "LINE NTL_HOLE"));
+            Assert.Single(dxf, "LINE NTL_MARK");
         }
 
         [Fact]

@@ -21,11 +21,15 @@ namespace Rhino.Geometry
         [OptionalField] Dictionary<string, string> userStrings;
         Dictionary<string, string> UserStrings => userStrings ?? (userStrings = new Dictionary<string, string>());
 
+        /// <summary>The document object whose geometry this is: moving it edits a copy the object holds until CommitChanges.</summary>
+        [NonSerialized] internal DocObjects.RhinoObject DocObject;
+        bool Edit(Transform xform) { DocObject?.Edit(this); return Transform(xform); }
+
         public abstract bool Transform(Transform xform);
-        public bool Translate(Vector3d translationVector) => Transform(Geometry.Transform.Translation(translationVector));
+        public bool Translate(Vector3d translationVector) => Edit(Geometry.Transform.Translation(translationVector));
         public bool Translate(double x, double y, double z) => Translate(new Vector3d(x, y, z));
-        public bool Rotate(double angleRadians, Vector3d rotationAxis, Point3d rotationCenter) => Transform(Geometry.Transform.Rotation(angleRadians, rotationAxis, rotationCenter));
-        public bool Scale(double scaleFactor) => Transform(Geometry.Transform.Scale(Point3d.Origin, scaleFactor));
+        public bool Rotate(double angleRadians, Vector3d rotationAxis, Point3d rotationCenter) => Edit(Geometry.Transform.Rotation(angleRadians, rotationAxis, rotationCenter));
+        public bool Scale(double scaleFactor) => Edit(Geometry.Transform.Scale(Point3d.Origin, scaleFactor));
         public abstract BoundingBox GetBoundingBox(bool accurate);
         public virtual DocObjects.ObjectType ObjectType => DocObjects.ObjectType.None;
 
