@@ -115,7 +115,7 @@ namespace Rhino.Display
         public ColorMode OutputColor { get; set; }
     }
 
-    /// <summary>A PDF of view captures, one page each: the model space curves and texts inside the view's zoomed box, from the top.</summary>
+    /// <summary>A PDF of view captures, one page each: the model space curves and texts seen in the view's zoomed box (wholly or in part, as a view shows them), from the top.</summary>
     public class FilePdf
     {
         readonly List<string> pages = new List<string>();
@@ -135,11 +135,11 @@ namespace Rhino.Display
             double scale = Math.Min(w / Math.Max(box.Max.X - box.Min.X, 1e-9), h / Math.Max(box.Max.Y - box.Min.Y, 1e-9));
             string P(Point3d p) => F((p.X - box.Min.X) * scale) + " " + F((p.Y - box.Min.Y) * scale);
             var content = new System.Text.StringBuilder("0.5 w\n");
-            foreach (var o in objs.Where(o => IsInside(o.Geometry.GetBoundingBox(true), box)))
+            foreach (var o in objs.Where(o => IsSeen(o.Geometry.GetBoundingBox(true), box)))
             {
                 if (o.Geometry is Curve crv)
                 {
-                    var pts = crv.Segs.SelectMany((seg, i) => Enumerable.Range(i == 0 ? 0 : 1, seg.IsArc ? 16 : 1).Select(k => seg.At(k / (seg.IsArc ? 16.0 : 1.0)))).ToList();
+                    var pts = crv.Segs.SelectMany(seg => Enumerable.Range(0, seg.IsArc ? 16 : 1).Select(k => seg.At(k / (seg.IsArc ? 16.0 : 1.0)))).ToList();
                     pts.Add(crv.PointAtEnd);
                     content.Append(P(pts[0]) + " m " + string.Join(" ", pts.Skip(1).Select(p => P(p) + " l")) + " S\n");
                 }
@@ -157,8 +157,8 @@ namespace Rhino.Display
             return pages.Count - 1;
         }
 
-        static bool IsInside(BoundingBox b, BoundingBox box) =>
-            b.IsValid && b.Min.X >= box.Min.X - 1e-6 && b.Min.Y >= box.Min.Y - 1e-6 && b.Max.X <= box.Max.X + 1e-6 && b.Max.Y <= box.Max.Y + 1e-6;
+        static bool IsSeen(BoundingBox b, BoundingBox box) =>
+            b.IsValid && b.Max.X >= box.Min.X - 1e-6 && b.Max.Y >= box.Min.Y - 1e-6 && b.Min.X <= box.Max.X + 1e-6 && b.Min.Y <= box.Max.Y + 1e-6;
 
         static string F(double v) => v.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture);
 

@@ -219,6 +219,8 @@ namespace TalnoLor.Tests
             Assert.Contains("(8-001) Tj", page);
             Assert.Contains("(S235) Tj", page);
             Assert.Contains("(unknown) Tj", page);
+            // the plate, both parts and the hole, each drawn as a closed path of four sides
+            Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(page, @"m( \S+ \S+ l){4} S").Count);
             var dxf = DxfEntities(dir + "\\Kesim_DXF_8mm_S235.dxf");
             Assert.Equal(4 + 4 + 4, dxf.Count(e => e == "LINE NTL_CUT" || e == "LINE NTL_HOLE"));
             Assert.Single(dxf, "LINE NTL_MARK");
