@@ -23,7 +23,7 @@ namespace TalnoLor.Tests
         }
 
         /// <summary>Project P1/block B1 (frames every 600 mm) with the company's material AH36 in an unfiltered library.</summary>
-        static void StartWithMaterial()
+        internal static void StartWithMaterial()
         {
             Licensed.StartInBlock();
             Settings.Default.framePositions = "";
@@ -38,7 +38,7 @@ namespace TalnoLor.Tests
         }
 
         /// <summary>A planar surface through the corners, added to the document; its id as a prompt answer.</summary>
-        static string AddSurface(params Point3d[] corners)
+        internal static string AddSurface(params Point3d[] corners)
         {
             var outline = new Polyline(corners.Concat(new[] { corners[0] })).ToNurbsCurve();
             return RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreatePlanarBreps(outline, 0.01)[0]).ToString();
@@ -56,7 +56,7 @@ namespace TalnoLor.Tests
         };
 
         /// <summary>The open form of type T after the command line ran.</summary>
-        static T Run<T>(string commandLine) where T : Form
+        internal static T Run<T>(string commandLine) where T : Form
         {
             RhinoApp.RunScript(commandLine, false);
             return Application.OpenForms.OfType<T>().Single();

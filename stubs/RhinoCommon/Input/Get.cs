@@ -206,14 +206,19 @@ namespace Rhino.Input.Custom
             return Read(word =>
             {
                 var ids = new List<ObjRef>();
-                foreach (var part in word.Split(','))
+                var parts = word.Split(',');
+                for (int i = 0; i < parts.Length; i++)
                 {
-                    // id:n picks face n of a brep, as a click on one face of a polysurface does
-                    var bits = part.Split(':');
+                    // id:n picks face n of a brep, as a click on one face of a polysurface does; id@x,y,z is a click at that point
+                    var at = parts[i].Split('@');
+                    var bits = at[0].Split(':');
                     if (!Guid.TryParse(bits[0], out Guid id)) return GetResult.NoResult;
                     var o = doc.Objects.Find(id);
                     if (o == null || !(Accepts(o) || bits.Length > 1 && o.Geometry is Brep && (GeometryFilter & ObjectType.Surface) != 0)) return GetResult.NoResult;
-                    ids.Add(new ObjRef(o.Id) { Face = bits.Length > 1 ? int.Parse(bits[1]) : -1 });
+                    var pick = new ObjRef(o.Id) { Face = bits.Length > 1 ? int.Parse(bits[1]) : -1 };
+                    if (at.Length > 1 && i + 2 < parts.Length && TryNumber(at[1], out double x) && TryNumber(parts[++i], out double y) && TryNumber(parts[++i], out double z))
+                        pick.Picked = new Point3d(x, y, z);
+                    ids.Add(pick);
                 }
                 if (ids.Count < minimumNumber || (maximumNumber > 0 && ids.Count > maximumNumber)) return GetResult.NoResult;
                 picked.AddRange(ids);
