@@ -211,12 +211,13 @@ namespace Rhino.DocObjects
         public ObjRef(RhinoDoc doc, Guid id) { this.doc = doc; ObjectId = id; made = doc?.Objects.Find(id); }
         public ObjRef(RhinoObject rhinoObject) : this(rhinoObject.Document ?? RhinoDoc.ActiveDoc, rhinoObject.Id) { }
         public RhinoObject Object() => doc.Objects.Find(ObjectId) ?? made;
-        public GeometryBase Geometry() => Object()?.Geometry;
+        /// <summary>The object's geometry; for a picked face of a brep (a sub-object), that face.</summary>
+        public GeometryBase Geometry() => Face >= 0 && Object()?.Geometry is Brep picked ? picked.Faces[Face] : Object()?.Geometry;
         public Curve Curve() => Geometry() as Curve;
-        public Brep Brep() => Geometry() as Brep;
+        public Brep Brep() => Object()?.Geometry as Brep;
         internal int Face = -1;
         /// <summary>A surface object, the picked face of a brep, or the face of a single-face brep.</summary>
-        public Surface Surface() => Geometry() is Brep b ? (Face >= 0 ? b.Faces[Face] : b.Faces.Count == 1 ? b.Faces[0] : null) : Geometry() as Surface;
+        public Surface Surface() => Object()?.Geometry is Brep b ? (Face >= 0 ? b.Faces[Face] : b.Faces.Count == 1 ? b.Faces[0] : null) : Geometry() as Surface;
         public Point3d SelectionPoint() => Picked ?? Point3d.Unset;
     }
 

@@ -56,6 +56,35 @@ namespace TalnoLor.Tests
             Assert.All(boxes, b => Assert.Equal(new[] { 0.0, 100.0, 700.0, 1000.0 }, new[] { b.Min.Y, b.Max.Y, b.Min.Z, b.Max.Z }.Select(d => Math.Round(d, 3))));
         }
 
+        /// <summary>A 10 mm plate on the planar surface through the corners, as a defined part's solid; its id.</summary>
+        static string AddSolid(params Point3d[] corners)
+        {
+            var surface = new ObjRef(Guid.Parse(AddSurface(corners)));
+            var solid = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Brep().Faces[0], 10, 0.01, false, true));
+            RhinoDoc.ActiveDoc.Objects.Delete(surface, true);
+            return solid.ToString();
+        }
+
+        [Fact]
+        public void NormalBracketBetweenFacesThatDoNotMeetStandsAtTheEndOfTheEdgeNextToTheOtherFace()
+        {
+            StartWithMaterial();
+            // a bottom plate (top face 1, z = 10) and a 1 m web (face 0, y = -3000) ending 20 mm above it: the picked faces
+            var bottom = AddSolid(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0));
+            var web = AddSolid(new Point3d(0, -3000, 30), new Point3d(1000, -3000, 30), new Point3d(1000, -3000, 300), new Point3d(0, -3000, 300));
+
+            var form = OpenNormalBracketForm();
+            Rhino.Input.Script.Load(new[] { bottom + ":1@500,-2900,10", web + ":0@500,-3000,100" });
+            Licensed.Click(form, "btnSelectSrfParametric");
+            Licensed.Click(form, "btnCreateParametric");
+
+            var bracket = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("NSBracketType") == "Normal");
+            Assert.Equal("B1-1-FR1+400", bracket.Attributes.GetUserString("PartID"));
+            Assert.Equal("1000#-3000#10", bracket.Attributes.GetUserString("NSBracketPlaneOrigin"));
+            var box = bracket.Geometry.GetBoundingBox(true);
+            Assert.Equal(new[] { 10.0, 400.0, 300.0 }, new[] { box.Max.X - box.Min.X, box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z }.Select(d => Math.Round(d, 3)));
+        }
+
         static RhinoObject[] T2Brackets() =>
             RhinoDoc.ActiveDoc.Objects.Where(o => o.Attributes.GetUserString("NSBracketType") == "BottomSupportT2").ToArray();
 

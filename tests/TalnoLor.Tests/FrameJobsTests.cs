@@ -96,7 +96,7 @@ namespace TalnoLor.Tests
              AddSurface(new Point3d(0, -3000, -200), new Point3d(6000, -3000, -200), new Point3d(6000, -3000, 2200), new Point3d(0, -3000, 2200)));
 
         /// <summary>nsAddBracket's Normal tab with a 400 x 300 bracket, 20 mm end cuts, no radii, 10 mm AH36, to be defined.</summary>
-        static FormAddBracket OpenNormalBracketForm()
+        internal static FormAddBracket OpenNormalBracketForm()
         {
             Settings.Default.addBracketFormTabIndex = 3;
             var form = Run<FormAddBracket>("nsAddBracket");
