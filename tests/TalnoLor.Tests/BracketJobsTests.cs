@@ -122,8 +122,7 @@ namespace TalnoLor.Tests
             // a floor at x = 1000 with a 10 mm flat bar longitudinal at y = 490..500 and a second longitudinal at y = -500: B runs
             // from the flat bar's face nearer the floor's picked point
             var floor = AddSurface(new Point3d(1000, -2000, 0), new Point3d(1000, 2000, 0), new Point3d(1000, 2000, 1000), new Point3d(1000, -2000, 1000));
-            var side = new ObjRef(Guid.Parse(AddSurface(new Point3d(0, 500, 0), new Point3d(3000, 500, 0), new Point3d(3000, 500, 200), new Point3d(0, 500, 200))));
-            var flatBar = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(side.Brep().Faces[0], 10, 0.01, false, true));
+            var flatBar = AddSolid(new Point3d(0, 500, 0), new Point3d(3000, 500, 0), new Point3d(3000, 500, 200), new Point3d(0, 500, 200));
             var second = AddSurface(new Point3d(0, -500, 0), new Point3d(3000, -500, 0), new Point3d(3000, -500, 200), new Point3d(0, -500, 200));
 
             var form = OpenBracketForm(1);
