@@ -297,6 +297,38 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
         }
 
+        /// <summary>nsAddFrame's generator behind the launcher button, transversal, its text boxes filled.</summary>
+        static T OpenFrameGenerator<T>(string button, params (string box, string text)[] fields) where T : Form
+        {
+            Licensed.Click(Run<FormAddFrames>("nsAddFrame"), button);
+            var form = Application.OpenForms.OfType<T>().Single();
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            foreach (var (box, text) in fields)
+                Licensed.Field<TextBox>(form, box).Text = text;
+            return form;
+        }
+
+        [Fact]
+        public void AddFrameType5WithoutRadiiDefinesTheStraightFrameFromTheUpsidePlateDownTheSideToTheBottomLengthA()
+        {
+            StartWithMaterial();
+            var upside = AddSurface(new Point3d(0, 2500, 2000), new Point3d(6000, 2500, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            var side = AddSurface(new Point3d(0, 3000, 0), new Point3d(6000, 3000, 0), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            var bottom = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 3000, 0), new Point3d(0, 3000, 0));
+
+            var form = OpenFrameGenerator<FormType5Frame>("btnType5", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "2"),
+                ("tbA", "800"), ("tbB", "100"), ("tbR1", "0"), ("tbR2", "0"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(new[] { upside, side, bottom });
+            Licensed.Click(form, "btnSelectRefParts");
+            Licensed.Click(form, "btnCreate");
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR3" }, db.PartList.Where(p => p.Type == "Frame").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
+            var box = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") == "B1-1-FR2").Geometry.GetBoundingBox(true);
+            Assert.Equal(new[] { 1190.0, 2200, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
         [Fact]
         public void AddFramesOpensTheFrameLauncherWhoseButtonsOpenTheGeneratorsWithTheLibraryMaterials()
         {
