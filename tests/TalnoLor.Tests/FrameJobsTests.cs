@@ -297,12 +297,16 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
         }
 
-        /// <summary>nsAddFrame's generator behind the launcher button, transversal, its text boxes filled.</summary>
+        /// <summary>A side shell 2 m high at y = 3000 standing on a bottom plate 3 m wide; their ids as prompt answers.</summary>
+        static (string side, string bottom) AddSideAndBottom() =>
+            (AddSurface(new Point3d(0, 3000, 0), new Point3d(6000, 3000, 0), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000)),
+             AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 3000, 0), new Point3d(0, 3000, 0)));
+
+        /// <summary>nsAddFrame's generator behind the launcher button, its text boxes filled.</summary>
         static T OpenFrameGenerator<T>(string button, params (string box, string text)[] fields) where T : Form
         {
             Licensed.Click(Run<FormAddFrames>("nsAddFrame"), button);
             var form = Application.OpenForms.OfType<T>().Single();
-            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
             foreach (var (box, text) in fields)
                 Licensed.Field<TextBox>(form, box).Text = text;
             return form;
@@ -313,11 +317,11 @@ namespace TalnoLor.Tests
         {
             StartWithMaterial();
             var upside = AddSurface(new Point3d(0, 2500, 2000), new Point3d(6000, 2500, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
-            var side = AddSurface(new Point3d(0, 3000, 0), new Point3d(6000, 3000, 0), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
-            var bottom = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 3000, 0), new Point3d(0, 3000, 0));
+            var (side, bottom) = AddSideAndBottom();
 
             var form = OpenFrameGenerator<FormType5Frame>("btnType5", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "2"),
                 ("tbA", "800"), ("tbB", "100"), ("tbR1", "0"), ("tbR2", "0"), ("tbThickness", "10"));
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { upside, side, bottom });
             Licensed.Click(form, "btnSelectRefParts");
@@ -327,6 +331,28 @@ namespace TalnoLor.Tests
                 Assert.Equal(new[] { "B1-1-FR2", "B1-2-FR3" }, db.PartList.Where(p => p.Type == "Frame").OrderBy(p => p.POZ).Select(p => p.PartID).ToArray());
             var box = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") == "B1-1-FR2").Geometry.GetBoundingBox(true);
             Assert.Equal(new[] { 1190.0, 2200, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
+        public void AddFrameType4PreviewsTheFrameBetweenThreePartsWithItsOpeningOffsetFromEachAndFilletedAtTheCorners()
+        {
+            StartWithMaterial();
+            var (side, bottom) = AddSideAndBottom();
+            var slope = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+
+            var form = OpenFrameGenerator<FormType4Frame>("btnType4", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "1"),
+                ("tbA", "300"), ("tbB", "300"), ("tbC", "300"), ("tbR1", "100"), ("tbR2", "100"), ("tbR3", "100"), ("tbR5", "50"), ("tbThickness", "10"));
+            Rhino.Input.Script.Load(new[] { bottom, side, slope });
+            var earlier = PreviewCurves();
+            Licensed.Click(form, "btnSelectRefParts");
+            // the dialog previews when its selection timer ticks
+            for (int i = 0; i < 100 && PreviewCurves() == earlier; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
+
+            // the opening runs 300 mm inside the bottom, the side and the slope, its R100 fillets reaching past the offsets' corners
+            var opening = PreviewCurves().OrderBy(c => c.GetLength()).First();
+            Assert.True(opening.IsClosed);
+            var box = opening.GetBoundingBox(true);
+            Assert.Equal(new[] { 1221.0, 300, 2700, 1353 }, new[] { box.Min.Y, box.Min.Z, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d)).ToArray());
         }
 
         [Fact]

@@ -128,8 +128,9 @@ namespace Rhino.Geometry
             if (Math.Abs(Plane.DistanceTo(p)) > tolerance || Math.Abs(d * Plane.ZAxis) > 1e-9 * d.Length) return hits;
             var w = p - Plane.Origin;
             double qa = d * d, qb = 2 * (w * d), qc = w * w - Radius * Radius, disc = qb * qb - 4 * qa * qc;
-            if (disc < 0) return hits;
-            foreach (double s in disc == 0 ? new[] { -qb / (2 * qa) } : new[] { (-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa) })
+            // a line touching the circle within tolerance meets it once, at its nearest point (a tangent's rounding gives disc < 0)
+            if (disc < 0 && Math.Abs((w + d * (-qb / (2 * qa))).Length - Radius) > tolerance) return hits;
+            foreach (double s in disc <= 0 ? new[] { -qb / (2 * qa) } : new[] { (-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa) })
             {
                 var q = p + d * s;
                 double l = Closest(q);
