@@ -356,6 +356,34 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void AddFrameType6JoinsTheFloorOutlineBetweenTwoGirdersOnAVBottomAndTakesItToTheDefinition()
+        {
+            StartWithMaterial();
+            var aSide = AddSurface(new Point3d(0, -2000, 300), new Point3d(6000, -2000, 300), new Point3d(6000, 0, 0), new Point3d(0, 0, 0));
+            var bSide = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 2000, 300), new Point3d(0, 2000, 300));
+            var aGirder = AddSurface(new Point3d(0, -2000, 300), new Point3d(6000, -2000, 300), new Point3d(6000, -2000, 1500), new Point3d(0, -2000, 1500));
+            var bGirder = AddSurface(new Point3d(0, 2000, 300), new Point3d(6000, 2000, 300), new Point3d(6000, 2000, 1500), new Point3d(0, 2000, 1500));
+
+            var form = OpenFrameGenerator<FormType6Frame>("btnType6", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "1"), ("tbA", "800"), ("tbB", "800"),
+                ("tbD1", "0"), ("tbD2", "0"), ("tbR1", "100"), ("tbR2", "100"), ("tbR3", "50"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(new[] { aGirder, aSide, "Escape", bGirder, bSide, "Escape" }); // no flat bars on the girders
+            Licensed.Click(form, "btnSelectRefParts");
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                // the outline has arcs: the stand-in can't thicken it, so the definition stops there
+                Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
+                Application.DoEvents(); // the part dialog stopped in its load settles before the next test shows its messages
+            }
+
+            var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
+            Assert.True(outline.IsClosed);
+            var box = outline.GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
         public void AddFramesOpensTheFrameLauncherWhoseButtonsOpenTheGeneratorsWithTheLibraryMaterials()
         {
             StartWithMaterial();

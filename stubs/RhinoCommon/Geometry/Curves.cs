@@ -627,6 +627,15 @@ namespace Rhino.Geometry
                         grew = true;
                     }
                 }
+                // as Rhino does, a gap within the tolerance is closed: the straight piece beside it is moved to meet the other
+                for (int i = 1; i <= chain.Count; i++)
+                {
+                    if (i == chain.Count && (chain.Count < 2 || chain[0].A.DistanceTo(chain[i - 1].B) > joinTolerance)) break;
+                    Seg a = chain[i - 1], b = chain[i % chain.Count];
+                    if (a.B.DistanceTo(b.A) == 0) continue;
+                    if (!b.IsArc) chain[i % chain.Count] = Seg.Straight(a.B, b.B, b.T0, b.T1);
+                    else if (!a.IsArc) chain[i - 1] = Seg.Straight(a.A, b.A, a.T0, a.T1);
+                }
                 result.Add(new NurbsCurve(Renumber(chain)));
             }
             return result.ToArray();
