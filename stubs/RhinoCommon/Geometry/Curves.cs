@@ -128,8 +128,9 @@ namespace Rhino.Geometry
             if (Math.Abs(Plane.DistanceTo(p)) > tolerance || Math.Abs(d * Plane.ZAxis) > 1e-9 * d.Length) return hits;
             var w = p - Plane.Origin;
             double qa = d * d, qb = 2 * (w * d), qc = w * w - Radius * Radius, disc = qb * qb - 4 * qa * qc;
-            if (disc < 0) return hits;
-            foreach (double s in disc == 0 ? new[] { -qb / (2 * qa) } : new[] { (-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa) })
+            // a line touching the circle within tolerance meets it once, at its nearest point (a tangent's rounding gives disc < 0)
+            if (disc < 0 && Math.Abs((w + d * (-qb / (2 * qa))).Length - Radius) > tolerance) return hits;
+            foreach (double s in disc <= 0 ? new[] { -qb / (2 * qa) } : new[] { (-qb - Math.Sqrt(disc)) / (2 * qa), (-qb + Math.Sqrt(disc)) / (2 * qa) })
             {
                 var q = p + d * s;
                 double l = Closest(q);
@@ -625,6 +626,15 @@ namespace Rhino.Geometry
                         open.RemoveAt(i);
                         grew = true;
                     }
+                }
+                // as Rhino does, a gap within the tolerance is closed: the straight piece beside it is moved to meet the other
+                for (int i = 1; i <= chain.Count; i++)
+                {
+                    if (i == chain.Count && (chain.Count < 2 || chain[0].A.DistanceTo(chain[i - 1].B) > joinTolerance)) break;
+                    Seg a = chain[i - 1], b = chain[i % chain.Count];
+                    if (a.B.DistanceTo(b.A) == 0) continue;
+                    if (!b.IsArc) chain[i % chain.Count] = Seg.Straight(a.B, b.B, b.T0, b.T1);
+                    else if (!a.IsArc) chain[i - 1] = Seg.Straight(a.A, b.A, a.T0, a.T1);
                 }
                 result.Add(new NurbsCurve(Renumber(chain)));
             }
