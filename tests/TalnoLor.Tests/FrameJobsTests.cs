@@ -369,13 +369,17 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { aGirder, aSide, "Escape", bGirder, bSide, "Escape" }); // no flat bars on the girders
             Licensed.Click(form, "btnSelectRefParts");
+            // the outline has arcs: the stand-in can't thicken it, so the definition stops there, and the part dialog's load throws;
+            // without a handler Mono would end the application and dispose every open form
+            System.Threading.ThreadExceptionEventHandler stopped = (s, e) => { };
+            Application.ThreadException += stopped;
             using (var dialogs = new DialogAnswers(DialogResult.OK))
             {
                 Licensed.Click(form, "btnCreate");
-                // the outline has arcs: the stand-in can't thicken it, so the definition stops there
                 Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
-                Application.DoEvents(); // the part dialog stopped in its load settles before the next test shows its messages
+                Application.DoEvents();
             }
+            Application.ThreadException -= stopped;
 
             var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
             Assert.True(outline.IsClosed);
