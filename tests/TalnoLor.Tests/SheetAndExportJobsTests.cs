@@ -61,10 +61,10 @@ namespace TalnoLor.Tests
         }
 
         /// <summary>Parts B1-1-BL0 (1000 × 500, a 200 × 200 hole, a 300 long marker) and B1-2-BL0 (800 × 400) laid flat by nsGetPart2Ds, 100 apart.</summary>
-        static void TwoPart2Ds(bool marker = true)
+        static void TwoPart2Ds()
         {
             StartWithLibrary();
-            var first = DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), marker ? AddCurve(600, 100, 600, 400).ToString() : "Enter");
+            var first = DefinePart(AddRectangle(0, 0, 1000, 500), AddRectangle(200, 100, 400, 300).ToString(), AddCurve(600, 100, 600, 400).ToString());
             var second = DefinePart(AddRectangle(0, 1000, 800, 1400));
             RhinoApp.RunScript($"nsGetPart2Ds {first},{second} Enter", false);
         }
@@ -72,9 +72,9 @@ namespace TalnoLor.Tests
         static RhinoObject[] Part2Ds => Doc.Objects.Where(o => o.Attributes.GetUserString("nestedPartID") != null).ToArray();
 
         /// <summary>The two part 2Ds inside a 3050 × 1300 raw plate, made into sheet 8-001 by nsCreateSheet; the plate curve's id.</summary>
-        static Guid Sheet(bool marker = true)
+        static Guid Sheet()
         {
-            TwoPart2Ds(marker);
+            TwoPart2Ds();
             var plate = AddRectangle(-50, -50, 3000, 1250);
             RhinoApp.RunScript($"nsCreateSheet {plate}", false);
             return plate;
