@@ -355,6 +355,25 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { 1221.0, 300, 2700, 1353 }, new[] { box.Min.Y, box.Min.Z, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d)).ToArray());
         }
 
+        /// <summary>Clicks the generator's Create: the frame outline has arcs, which the stand-in can't thicken, so the definition stops
+        /// there and the part dialog's load throws (without a handler Mono would end the application and dispose every open form).
+        /// The outline left in the document.</summary>
+        static Curve CreateUntilTheThickeningStops(Form form)
+        {
+            System.Threading.ThreadExceptionEventHandler stopped = (s, e) => { };
+            Application.ThreadException += stopped;
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
+                Application.DoEvents();
+            }
+            Application.ThreadException -= stopped;
+            var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
+            Assert.True(outline.IsClosed);
+            return outline;
+        }
+
         [Fact]
         public void AddFrameType6JoinsTheFloorOutlineBetweenTwoGirdersOnAVBottomAndTakesItToTheDefinition()
         {
@@ -369,22 +388,32 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { aGirder, aSide, "Escape", bGirder, bSide, "Escape" }); // no flat bars on the girders
             Licensed.Click(form, "btnSelectRefParts");
-            // the outline has arcs: the stand-in can't thicken it, so the definition stops there, and the part dialog's load throws;
-            // without a handler Mono would end the application and dispose every open form
-            System.Threading.ThreadExceptionEventHandler stopped = (s, e) => { };
-            Application.ThreadException += stopped;
-            using (var dialogs = new DialogAnswers(DialogResult.OK))
-            {
-                Licensed.Click(form, "btnCreate");
-                Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
-                Application.DoEvents();
-            }
-            Application.ThreadException -= stopped;
-
-            var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
-            Assert.True(outline.IsClosed);
+            var outline = CreateUntilTheThickeningStops(form);
             var box = outline.GetBoundingBox(true);
             Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
+        public void AddFrameType2JoinsTheSideFrameOutlineFromTheGirdersFlatBarUnderTheDeckDownTheSideToTheBottom()
+        {
+            StartWithMaterial();
+            var deck = AddSurface(new Point3d(0, 0, 2000), new Point3d(6000, 0, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            var (side, bottom) = AddSideAndBottom();
+            var girder = AddSurface(new Point3d(0, 1500, 1500), new Point3d(6000, 1500, 1500), new Point3d(6000, 1500, 2000), new Point3d(0, 1500, 2000));
+            var flatBar = AddSurface(new Point3d(0, 1400, 1500), new Point3d(6000, 1400, 1500), new Point3d(6000, 1600, 1500), new Point3d(0, 1600, 1500));
+
+            var form = OpenFrameGenerator<FormType2Frame>("btnType2", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "1"), ("tbA", "100"), ("tbB", "150"),
+                ("tbC", "150"), ("tbD", "45"), ("tbE", "20"), ("tbR1", "100"), ("tbR2", "150"), ("tbR3", "150"), ("tbR4", "25"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(new[] { girder, flatBar, deck, side, bottom });
+            Licensed.Click(form, "btnSelectRefParts");
+            var outline = CreateUntilTheThickeningStops(form);
+
+            // along the girder, the deck, the side and the bottom, back 100 mm under the deck and 150 mm inside the side
+            var box = outline.GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, 1500, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+            foreach (var inner in new[] { new Point3d(1200, 2500, 1900), new Point3d(1200, 2850, 1000) })
+                Assert.True(outline.ClosestPoint(inner, out double t) && outline.PointAt(t).DistanceTo(inner) < 0.001);
         }
 
         [Fact]

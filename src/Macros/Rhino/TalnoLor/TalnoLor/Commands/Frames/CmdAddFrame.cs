@@ -30,8 +30,8 @@ namespace TalnoLor
             //get section
             Curve[] girderSectionInts, upsideSectionInts, sideSectionInts, bottomSectionInts,
                 fbSectionInts;
-            (girderSectionInts, upsideSectionInts, sideSectionInts,
-            bottomSectionInts, fbSectionInts) =
+            (girderSectionInts, fbSectionInts, upsideSectionInts,
+            sideSectionInts, bottomSectionInts) =
             getType2SectionInts(girderBreps, upsideBreps, sideBreps, bottomBreps, fbBrep, basePlane, tol);
 
             //check if the fb section has been truncated
