@@ -416,6 +416,37 @@ namespace TalnoLor.Tests
                 Assert.True(outline.ClosestPoint(inner, out double t) && outline.PointAt(t).DistanceTo(inner) < 0.001);
         }
 
+        /// <summary>A FB 100 × 10 along a girder's upper edge at z 1500, across y0…y1, as nsAddStiffener places it: its solid's id.</summary>
+        static string AddFlatBar(double y0, double y1)
+        {
+            var section = new Polyline(new[] { new Point3d(0, y0, 1495), new Point3d(0, y1, 1495), new Point3d(0, y1, 1505), new Point3d(0, y0, 1505), new Point3d(0, y0, 1495) });
+            var bar = Brep.CreateFromSweep(new Line(new Point3d(0, y0, 1495), new Point3d(6000, y0, 1495)).ToNurbsCurve(), section.ToNurbsCurve(), true, 0.01)[0];
+            return RhinoDoc.ActiveDoc.Objects.AddBrep(bar.CapPlanarHoles(0.01)).ToString();
+        }
+
+        [Fact]
+        public void AddFrameType1JoinsTheFloorUpTheGirdersToTheirFlatBarsAndDownAtAngleDToHeightAAndTakesItToTheDefinition()
+        {
+            StartWithMaterial();
+            var bottom = AddSurface(new Point3d(0, -3000, 0), new Point3d(6000, -3000, 0), new Point3d(6000, 3000, 0), new Point3d(0, 3000, 0));
+            var left = AddSurface(new Point3d(0, -2000, 0), new Point3d(6000, -2000, 0), new Point3d(6000, -2000, 1500), new Point3d(0, -2000, 1500));
+            var right = AddSurface(new Point3d(0, 2000, 0), new Point3d(6000, 2000, 0), new Point3d(6000, 2000, 1500), new Point3d(0, 2000, 1500));
+
+            var form = OpenFrameGenerator<FormType1Frame>("btnType1", ("tbStartPos", "2"), ("tbFrameSpace", "600"), ("tbFrameNum", "1"),
+                ("tbA", "800"), ("tbD", "30"), ("tbR1", "100"), ("tbR2", "50"), ("tbR3", "30"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Licensed.Field<CheckBox>(form, "cbPlaceFB").Checked = false; // placed on the defined frames, which the stand-in doesn't reach
+            Rhino.Input.Script.Load(new[] { left, AddFlatBar(-2000, -1900), right, AddFlatBar(2000, 1900), bottom });
+            Licensed.Click(form, "btnSelectRefParts");
+            var outline = CreateUntilTheThickeningStops(form);
+
+            // from the bottom's corner cutouts up each girder to its flat bar, then 30° off the girder down to the R100 fillet at 800
+            var box = outline.GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, -2000, 0, 2000, 1495 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+            var middle = outline.DuplicateSegments().Single(c => Math.Round(c.PointAtStart.Z, 3) == 800 && Math.Round(c.PointAtEnd.Z, 3) == 800);
+            Assert.Equal(2 * (1900 - (695 + 100) * Math.Tan(Math.PI / 6)), middle.GetLength(), 3);
+        }
+
         [Fact]
         public void AddFramesOpensTheFrameLauncherWhoseButtonsOpenTheGeneratorsWithTheLibraryMaterials()
         {
