@@ -355,6 +355,26 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { 1221.0, 300, 2700, 1353 }, new[] { box.Min.Y, box.Min.Z, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d)).ToArray());
         }
 
+        /// <summary>Clicks the generator's btnCreate for a frame whose outline has arcs: the stand-in can't thicken it, so the definition
+        /// stops there, and the part dialog's load throws (without a handler Mono would end the application and dispose every open form).
+        /// The first frame's outline, closed, is left in the document.</summary>
+        static Curve CreateStoppingAtThickening(Form form)
+        {
+            System.Threading.ThreadExceptionEventHandler stopped = (s, e) => { };
+            Application.ThreadException += stopped;
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
+                Application.DoEvents();
+            }
+            Application.ThreadException -= stopped;
+
+            var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
+            Assert.True(outline.IsClosed);
+            return outline;
+        }
+
         [Fact]
         public void AddFrameType6JoinsTheFloorOutlineBetweenTwoGirdersOnAVBottomAndTakesItToTheDefinition()
         {
@@ -369,22 +389,41 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { aGirder, aSide, "Escape", bGirder, bSide, "Escape" }); // no flat bars on the girders
             Licensed.Click(form, "btnSelectRefParts");
-            // the outline has arcs: the stand-in can't thicken it, so the definition stops there, and the part dialog's load throws;
-            // without a handler Mono would end the application and dispose every open form
-            System.Threading.ThreadExceptionEventHandler stopped = (s, e) => { };
-            Application.ThreadException += stopped;
-            using (var dialogs = new DialogAnswers(DialogResult.OK))
+
+            var box = CreateStoppingAtThickening(form).GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
+        public void AddFrameOpensTheNSurfaceOpenGeneratorWhichPreviewsAWebFrameAlongTheSidesFromAGirderToADeckAndTakesItToTheDefinition()
+        {
+            StartWithMaterial();
+            var girder = AddSurface(new Point3d(0, 1000, 0), new Point3d(6000, 1000, 0), new Point3d(6000, 1000, 800), new Point3d(0, 1000, 800));
+            new ObjRef(new Guid(girder)).Object().Attributes.SetUserString("NSType", "Girder");
+            var faceplate = AddSurface(new Point3d(0, 950, 800), new Point3d(6000, 950, 800), new Point3d(6000, 1050, 800), new Point3d(0, 1050, 800));
+            var (side, bottom) = AddSideAndBottom();
+            var deck = AddSurface(new Point3d(0, 2000, 2000), new Point3d(6000, 2000, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            Settings.Default.frameNSurfaceOpenStartPos = "2";
+
+            var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "2"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            // the girder and its faceplate, the bottom and the side, then the deck, ended by the deck end type
+            Rhino.Input.Script.Load(new[] { girder, faceplate, "Enter", bottom, side, "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" });
+            using (var dialogs = new DialogAnswers(DialogResult.Yes))
             {
                 Licensed.Click(form, "btnCreate");
-                Assert.Equal(new[] { "Can not offset the surface!" }, dialogs.Shown);
-                Application.DoEvents();
+                Licensed.Click(form, "btnSelectRefParts");
+                Assert.Equal(new[] { "Please select reference parts!", "Do you want to apply deck end type?" }, dialogs.Shown);
             }
-            Application.ThreadException -= stopped;
 
-            var outline = (Curve)RhinoDoc.ActiveDoc.Objects.Single(o => o.Geometry is Curve).Geometry;
-            Assert.True(outline.IsClosed);
-            var box = outline.GetBoundingBox(true);
-            Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
+            // per frame the web's outline: up the girder to its faceplate, 100 mm inside the bottom and the side, cut 50 mm under the deck
+            var outlines = PreviewCurves();
+            Assert.Equal(new[] { 1200.0, 1800.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
+            foreach (var edge in new[] { new Point3d(1200, 2000, 100), new Point3d(1200, 2900, 1000), new Point3d(1200, 2792, 1950), new Point3d(1200, 1050, 500) })
+                Assert.True(outlines[0].ClosestPoint(edge, out double t) && outlines[0].PointAt(t).DistanceTo(edge) < 0.001);
+            var box = CreateStoppingAtThickening(form).GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, 1000, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
         }
 
         [Fact]
