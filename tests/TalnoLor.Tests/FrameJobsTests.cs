@@ -394,25 +394,34 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
         }
 
+        /// <summary>Selects the N-surface open generator's chain: a girder 800 mm high at y = 1000 with its faceplate, the sides,
+        /// then a deck 1 m wide at z = 2000 that ends it with the deck end type (a deck side length of 200 mm, an end cut of 50 mm).
+        /// The question whether to apply it waits for an answer.</summary>
+        static void SelectOpenFrameChain(Form form, params string[] sides)
+        {
+            var girder = AddSurface(new Point3d(0, 1000, 0), new Point3d(6000, 1000, 0), new Point3d(6000, 1000, 800), new Point3d(0, 1000, 800));
+            new ObjRef(new Guid(girder)).Object().Attributes.SetUserString("NSType", "Girder");
+            var faceplate = AddSurface(new Point3d(0, 950, 800), new Point3d(6000, 950, 800), new Point3d(6000, 1050, 800), new Point3d(0, 1050, 800));
+            var deck = AddSurface(new Point3d(0, 2000, 2000), new Point3d(6000, 2000, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            Rhino.Input.Script.Load(new[] { girder, faceplate, "Enter" }.Concat(sides).Concat(new[] { "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" }).ToArray());
+            Licensed.Click(form, "btnSelectRefParts");
+        }
+
+        static bool OnCurve(Curve curve, Point3d point) => curve.ClosestPoint(point, out double t) && curve.PointAt(t).DistanceTo(point) < 0.001;
+
         [Fact]
         public void AddFrameOpensTheNSurfaceOpenGeneratorWhichPreviewsAWebFrameAlongTheSidesFromAGirderToADeckAndTakesItToTheDefinition()
         {
             StartWithMaterial();
-            var girder = AddSurface(new Point3d(0, 1000, 0), new Point3d(6000, 1000, 0), new Point3d(6000, 1000, 800), new Point3d(0, 1000, 800));
-            new ObjRef(new Guid(girder)).Object().Attributes.SetUserString("NSType", "Girder");
-            var faceplate = AddSurface(new Point3d(0, 950, 800), new Point3d(6000, 950, 800), new Point3d(6000, 1050, 800), new Point3d(0, 1050, 800));
             var (side, bottom) = AddSideAndBottom();
-            var deck = AddSurface(new Point3d(0, 2000, 2000), new Point3d(6000, 2000, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
             Settings.Default.frameNSurfaceOpenStartPos = "2";
 
             var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "2"), ("tbThickness", "10"));
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
-            // the girder and its faceplate, the bottom and the side, then the deck, ended by the deck end type
-            Rhino.Input.Script.Load(new[] { girder, faceplate, "Enter", bottom, side, "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" });
             using (var dialogs = new DialogAnswers(DialogResult.Yes))
             {
                 Licensed.Click(form, "btnCreate");
-                Licensed.Click(form, "btnSelectRefParts");
+                SelectOpenFrameChain(form, bottom, side);
                 Assert.Equal(new[] { "Please select reference parts!", "Do you want to apply deck end type?" }, dialogs.Shown);
             }
 
@@ -420,10 +429,27 @@ namespace TalnoLor.Tests
             var outlines = PreviewCurves();
             Assert.Equal(new[] { 1200.0, 1800.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
             Assert.All(outlines, c => Assert.True(c.IsClosed));
-            foreach (var edge in new[] { new Point3d(1200, 2000, 100), new Point3d(1200, 2900, 1000), new Point3d(1200, 2792, 1950), new Point3d(1200, 1050, 500) })
-                Assert.True(outlines[0].ClosestPoint(edge, out double t) && outlines[0].PointAt(t).DistanceTo(edge) < 0.001);
+            Assert.All(new[] { new Point3d(1200, 2000, 100), new Point3d(1200, 2900, 1000), new Point3d(1200, 2792, 1950), new Point3d(1200, 1050, 500) }, p => Assert.True(OnCurve(outlines[0], p)));
             var box = CreateStoppingAtThickening(form).GetBoundingBox(true);
             Assert.Equal(new[] { 1200.0, 1000, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
+        public void NSurfaceOpenFrameTakesASkipOffsetAnsweredAtASidesPromptToItsFieldAndLeadsTheWebPastThatSide()
+        {
+            StartWithMaterial();
+            var bottom = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 2500, 0), new Point3d(0, 2500, 0));
+            var bilge = AddSurface(new Point3d(0, 2500, 0), new Point3d(6000, 2500, 0), new Point3d(6000, 3000, 500), new Point3d(0, 3000, 500));
+            var side = AddSurface(new Point3d(0, 3000, 500), new Point3d(6000, 3000, 500), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            Settings.Default.frameNSurfaceOpenStartPos = "2";
+
+            var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "1"));
+            using (new DialogAnswers(DialogResult.Yes))
+                SelectOpenFrameChain(form, bottom, "SkipOffset", bilge, "SkipOffset", side);
+
+            Assert.Equal(new[] { false, true, false }, Enumerable.Range(1, 3).Select(i => ((CheckBox)form.Controls.Find($"cbSide{i}Skip", true).Single()).Checked).ToArray());
+            // the web's edge runs on 100 mm inside the bottom, under the bilge, to its fillet into the side's offset
+            Assert.True(OnCurve(PreviewCurves().Single(), new Point3d(1200, 2700, 100)));
         }
 
         [Fact]

@@ -553,7 +553,7 @@ namespace TalnoLor.View.Forms
                 csFormHandler.AddTextbox($"tbSide{i + 1}Offset", data.SideOffsets[i], (40 * scale).ToInt(), (20 * scale).ToInt(), new Point((529 * scale).ToInt(), lineText), this, new EventHandler(formInputsChanged));
                 csFormHandler.AddTextbox($"tbSide{i + 1}PreCutRad", data.sideCutoutRs[i], (40 * scale).ToInt(), (20 * scale).ToInt(), new Point((685 * scale).ToInt(), lineText), this, new EventHandler(formInputsChanged));
                 csFormHandler.AddTextbox($"tbSide{i + 1}PreConRad", data.sideOffsetConnectionRs[i], (40 * scale).ToInt(), (20 * scale).ToInt(), new Point((861 * scale).ToInt(), lineText), this, new EventHandler(formInputsChanged));
-                csFormHandler.AddCheckBox($"cbSide{i + 1}Skip", "Skip Offset", new Point((901 * scale).ToInt(), line - (2 * scale).ToInt()), this, new EventHandler(formInputsChanged));
+                csFormHandler.AddCheckBox($"cbSide{i + 1}Skip", "Skip Offset", new Point((901 * scale).ToInt(), line - (2 * scale).ToInt()), this, new EventHandler(formInputsChanged), data.SideSkips[i]);
 
                 line += (26 * scale).ToInt();
                 lineText += (26 * scale).ToInt();
