@@ -394,16 +394,16 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
         }
 
-        /// <summary>Selects the N-surface open generator's chain: a girder 800 mm high at y = 1000 with its faceplate, the sides,
-        /// then a deck 1 m wide at z = 2000 that ends it with the deck end type (a deck side length of 200 mm, an end cut of 50 mm).
-        /// The question whether to apply it waits for an answer.</summary>
-        static void SelectOpenFrameChain(Form form, params string[] sides)
+        /// <summary>Selects the N-surface open generator's chain: a girder 800 mm high at y = 1000 with its faceplate, the answers
+        /// (the start's options, Enter, then the sides with their options), then a deck 1 m wide at z = 2000 that ends it with the deck
+        /// end type (a deck side length of 200 mm, an end cut of 50 mm). The question whether to apply it waits for an answer.</summary>
+        static void SelectOpenFrameChain(Form form, params string[] answers)
         {
             var girder = AddSurface(new Point3d(0, 1000, 0), new Point3d(6000, 1000, 0), new Point3d(6000, 1000, 800), new Point3d(0, 1000, 800));
             new ObjRef(new Guid(girder)).Object().Attributes.SetUserString("NSType", "Girder");
             var faceplate = AddSurface(new Point3d(0, 950, 800), new Point3d(6000, 950, 800), new Point3d(6000, 1050, 800), new Point3d(0, 1050, 800));
             var deck = AddSurface(new Point3d(0, 2000, 2000), new Point3d(6000, 2000, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
-            Rhino.Input.Script.Load(new[] { girder, faceplate, "Enter" }.Concat(sides).Concat(new[] { "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" }).ToArray());
+            Rhino.Input.Script.Load(new[] { girder, faceplate }.Concat(answers).Concat(new[] { "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" }).ToArray());
             Licensed.Click(form, "btnSelectRefParts");
         }
 
@@ -421,7 +421,7 @@ namespace TalnoLor.Tests
             using (var dialogs = new DialogAnswers(DialogResult.Yes))
             {
                 Licensed.Click(form, "btnCreate");
-                SelectOpenFrameChain(form, bottom, side);
+                SelectOpenFrameChain(form, "Enter", bottom, side);
                 Assert.Equal(new[] { "Please select reference parts!", "Do you want to apply deck end type?" }, dialogs.Shown);
             }
 
@@ -435,7 +435,7 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void NSurfaceOpenFrameTakesASkipOffsetAnsweredAtASidesPromptToItsFieldAndLeadsTheWebPastThatSide()
+        public void NSurfaceOpenFrameTakesTheConnectionAngleAndSkipOffsetAnsweredAtThePromptsToItsFieldsAndShapesTheWebByThem()
         {
             StartWithMaterial();
             var bottom = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 2500, 0), new Point3d(0, 2500, 0));
@@ -445,11 +445,15 @@ namespace TalnoLor.Tests
 
             var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "1"));
             using (new DialogAnswers(DialogResult.Yes))
-                SelectOpenFrameChain(form, bottom, "SkipOffset", bilge, "SkipOffset", side);
+                SelectOpenFrameChain(form, "ConnectionAngle", "-30", "Enter", bottom, "SkipOffset", bilge, "SkipOffset", side);
 
+            Assert.Equal("-30", Licensed.Field<TextBox>(form, "tbStartFBAngle").Text);
             Assert.Equal(new[] { false, true, false }, Enumerable.Range(1, 3).Select(i => ((CheckBox)form.Controls.Find($"cbSide{i}Skip", true).Single()).Checked).ToArray());
-            // the web's edge runs on 100 mm inside the bottom, under the bilge, to its fillet into the side's offset
-            Assert.True(OnCurve(PreviewCurves().Single(), new Point3d(1200, 2700, 100)));
+            // the web's end runs from the faceplate's edge down at 30 degrees from the girder; its edge runs on 100 mm inside the bottom,
+            // under the bilge, to its fillet into the side's offset
+            var outline = PreviewCurves().Single();
+            Assert.True(OnCurve(outline, new Point3d(1200, 1050 + 325 * Math.Tan(Math.PI / 6), 475)));
+            Assert.True(OnCurve(outline, new Point3d(1200, 2700, 100)));
         }
 
         [Fact]

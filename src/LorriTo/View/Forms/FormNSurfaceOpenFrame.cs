@@ -364,6 +364,11 @@ namespace TalnoLor.View.Forms
                 }
 
                 saveCache();
+                tbStartFBAngle.Text = data.startFBAngle.ToString(CultureInfo.InvariantCulture);
+                tbStartFBCutoutR.Text = data.startFBCutoutR.ToString(CultureInfo.InvariantCulture);
+                tbEndFBAngle.Text = data.endFBAngle.ToString(CultureInfo.InvariantCulture);
+                tbEndFBCutoutR.Text = data.endFBCutoutR.ToString(CultureInfo.InvariantCulture);
+                tbEndGirderCutoutR.Text = data.endGirderCutoutR.ToString(CultureInfo.InvariantCulture);
                 addFormSideFields(girderStartApplyDeckType, girderEndApplyDeckType);
 
                 UpdateConduit();
