@@ -393,6 +393,68 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
         }
 
+        /// <summary>Selects the N-surface open generator's chain: a girder 800 mm high at y = 1000 with its faceplate, the answers
+        /// (the start's options, Enter, then the sides with their options), then a deck 1 m wide at z = 2000 that ends it with the deck
+        /// end type (a deck side length of 200 mm, an end cut of 50 mm). The question whether to apply it waits for an answer.</summary>
+        static void SelectOpenFrameChain(Form form, params string[] answers)
+        {
+            var girder = AddSurface(new Point3d(0, 1000, 0), new Point3d(6000, 1000, 0), new Point3d(6000, 1000, 800), new Point3d(0, 1000, 800));
+            new ObjRef(new Guid(girder)).Object().Attributes.SetUserString("NSType", "Girder");
+            var faceplate = AddSurface(new Point3d(0, 950, 800), new Point3d(6000, 950, 800), new Point3d(6000, 1050, 800), new Point3d(0, 1050, 800));
+            var deck = AddSurface(new Point3d(0, 2000, 2000), new Point3d(6000, 2000, 2000), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            Rhino.Input.Script.Load(new[] { girder, faceplate }.Concat(answers).Concat(new[] { "Enter", deck, "DeckSideLength", "200", "EndCutLength", "50", "Enter", "Enter" }).ToArray());
+            Licensed.Click(form, "btnSelectRefParts");
+        }
+
+        static bool OnCurve(Curve curve, Point3d point) => curve.ClosestPoint(point, out double t) && curve.PointAt(t).DistanceTo(point) < 0.001;
+
+        [Fact]
+        public void AddFrameOpensTheNSurfaceOpenGeneratorWhichPreviewsAWebFrameAlongTheSidesFromAGirderToADeckAndTakesItToTheDefinition()
+        {
+            StartWithMaterial();
+            var (side, bottom) = AddSideAndBottom();
+            Settings.Default.frameNSurfaceOpenStartPos = "2";
+
+            var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "2"), ("tbThickness", "10"));
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            using (var dialogs = new DialogAnswers(DialogResult.Yes))
+            {
+                Licensed.Click(form, "btnCreate");
+                SelectOpenFrameChain(form, "Enter", bottom, side);
+                Assert.Equal(new[] { "Please select reference parts!", "Do you want to apply deck end type?" }, dialogs.Shown);
+            }
+
+            // per frame the web's outline: up the girder to its faceplate, 100 mm inside the bottom and the side, cut 50 mm under the deck
+            var outlines = PreviewCurves();
+            Assert.Equal(new[] { 1200.0, 1800.0 }, outlines.Select(c => Math.Round(c.PointAtStart.X, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
+            Assert.All(new[] { new Point3d(1200, 2000, 100), new Point3d(1200, 2900, 1000), new Point3d(1200, 2792, 1950), new Point3d(1200, 1050, 500) }, p => Assert.True(OnCurve(outlines[0], p)));
+            var box = CreateUntilTheThickeningStops(form).GetBoundingBox(true);
+            Assert.Equal(new[] { 1200.0, 1000, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
+        }
+
+        [Fact]
+        public void NSurfaceOpenFrameTakesTheConnectionAngleAndSkipOffsetAnsweredAtThePromptsToItsFieldsAndShapesTheWebByThem()
+        {
+            StartWithMaterial();
+            var bottom = AddSurface(new Point3d(0, 0, 0), new Point3d(6000, 0, 0), new Point3d(6000, 2500, 0), new Point3d(0, 2500, 0));
+            var bilge = AddSurface(new Point3d(0, 2500, 0), new Point3d(6000, 2500, 0), new Point3d(6000, 3000, 500), new Point3d(0, 3000, 500));
+            var side = AddSurface(new Point3d(0, 3000, 500), new Point3d(6000, 3000, 500), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000));
+            Settings.Default.frameNSurfaceOpenStartPos = "2";
+
+            var form = OpenFrameGenerator<FormNSurfaceOpenFrame>("btnNSurfaceOpen", ("tbFrameSpace", "600"), ("tbFrameNum", "1"));
+            using (new DialogAnswers(DialogResult.Yes))
+                SelectOpenFrameChain(form, "ConnectionAngle", "-30", "Enter", bottom, "SkipOffset", bilge, "SkipOffset", side);
+
+            Assert.Equal("-30", Licensed.Field<TextBox>(form, "tbStartFBAngle").Text);
+            Assert.Equal(new[] { false, true, false }, Enumerable.Range(1, 3).Select(i => ((CheckBox)form.Controls.Find($"cbSide{i}Skip", true).Single()).Checked).ToArray());
+            // the web's end runs from the faceplate's edge down at 30 degrees from the girder; its edge runs on 100 mm inside the bottom,
+            // under the bilge, to its fillet into the side's offset
+            var outline = PreviewCurves().Single();
+            Assert.True(OnCurve(outline, new Point3d(1200, 1050 + 325 * Math.Tan(Math.PI / 6), 475)));
+            Assert.True(OnCurve(outline, new Point3d(1200, 2700, 100)));
+        }
+
         [Fact]
         public void AddFrameType2JoinsTheSideFrameOutlineFromTheGirdersFlatBarUnderTheDeckDownTheSideToTheBottom()
         {
@@ -413,7 +475,7 @@ namespace TalnoLor.Tests
             var box = outline.GetBoundingBox(true);
             Assert.Equal(new[] { 1200.0, 1500, 0, 1200, 3000, 2000 }, new[] { box.Min.X, box.Min.Y, box.Min.Z, box.Max.X, box.Max.Y, box.Max.Z }.Select(d => Math.Round(d, 3)).ToArray());
             foreach (var inner in new[] { new Point3d(1200, 2500, 1900), new Point3d(1200, 2850, 1000) })
-                Assert.True(outline.ClosestPoint(inner, out double t) && outline.PointAt(t).DistanceTo(inner) < 0.001);
+                Assert.True(OnCurve(outline, inner));
         }
 
         /// <summary>A FB 100 × 10 along a girder's upper edge at z 1500, across y0…y1, as nsAddStiffener places it: its solid's id.</summary>
