@@ -188,14 +188,17 @@ namespace TalnoLor.Tests
             StartWithPart();
             var web = AddPart("B1-PL-2", new Point3d(0, 300, 0), new Point3d(2000, 300, 0), new Point3d(2000, 300, 100), new Point3d(0, 300, 100));
 
+            // the sizes saved as an earlier run leaves them (the face plate type not read yet)
             (Settings.Default.createFBWidth, Settings.Default.createFBHeight) = (100, 10);
+            Settings.Default.Save();
 
             RhinoApp.RunScript($"nsAddFacePlate {web}:4 Enter", false);
 
             using (var db = new steelerEntities())
                 Assert.Equal(("B1-PL-2", "FB-100x10", "X"), db.SeparateStiffenerTable.Select(r => new { r.PartID, r.ProfileType, r.RefCrvAxis }).ToList().Select(r => (r.PartID, r.ProfileType, r.RefCrvAxis)).Single());
+            // a T face plate (the default type) sits on the web's top edge face, centred on the web (y 300..310)
             var box = Stiffeners().Single().Geometry.GetBoundingBox(true);
-            Assert.Equal((2000.0, 100.0, 10.0), (box.Max.X - box.Min.X, box.Max.Y - box.Min.Y, box.Max.Z - box.Min.Z));
+            Assert.Equal((new Point3d(0, 255, 100), new Point3d(2000, 355, 110)), (box.Min, box.Max));
         }
 
         /// <summary>A stiffener at x = 500 on the floor, crossing a web at y = 500 (a part defined from its outline curve), linked

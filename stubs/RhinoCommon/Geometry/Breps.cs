@@ -315,6 +315,8 @@ namespace Rhino.Geometry
     public class Brep : GeometryBase
     {
         public BrepFaceList Faces { get; private set; } = new BrepFaceList();
+        /// <summary>The sphere this brep stands for (Sphere.ToBrep), which has no planar faces.</summary>
+        [OptionalField] internal Sphere? Ball;
         [NonSerialized] BrepEdgeList edges;
         [NonSerialized] BrepLoopList loops;
         [NonSerialized] BrepTrimList trims;

@@ -152,7 +152,7 @@ namespace Rhino.Geometry.Intersect
         {
             intersectionPoints = new Point3d[0];
             var pieces = new List<Curve>();
-            // a curved brep (a sphere, ...) is null here: nothing found
+            // a sphere has no planar faces: it is met below
             if (brepA != null && brepB != null)
             foreach (var fa in brepA.Faces)
                 foreach (var fb in brepB.Faces)
@@ -163,6 +163,17 @@ namespace Rhino.Geometry.Intersect
                                 Point3d s = p + d * b.Item1, e = p + d * b.Item2;
                                 if (!pieces.Any(x => x.PointAtStart.DistanceTo(s) <= tolerance && x.PointAtEnd.DistanceTo(e) <= tolerance)) pieces.Add(new LineCurve(s, e));
                             }
+            // a sphere meets each planar face of the other brep in the circle where it cuts the face's plane, kept within the face
+            var ball = brepA?.Ball ?? brepB?.Ball;
+            if (ball != null)
+                foreach (var f in (brepA?.Ball != null ? brepB : brepA)?.Faces ?? new Collections.BrepFaceList())
+                {
+                    double h = f.Plane.DistanceTo(ball.Value.Center), r = Math.Sqrt(Math.Max(0, ball.Value.Radius * ball.Value.Radius - h * h));
+                    if (r <= tolerance) continue;
+                    var circle = new ArcCurve(new Circle(f.Plane, f.Plane.ClosestPoint(ball.Value.Center), r));
+                    var cuts = f.Boundary.SelectMany(l => CurveCurve(circle, l, tolerance, tolerance)).Select(e => e.ParameterA).ToList();
+                    pieces.AddRange(circle.Split(cuts).Where(c => f.Contains(c.PointAtNormalizedLength(0.5), tolerance)));
+                }
             intersectionCurves = pieces.Count == 0 ? new Curve[0] : Curve.JoinCurves(pieces, tolerance);
             return intersectionCurves.Length > 0;
         }

@@ -1,5 +1,6 @@
 // Stand-in for RhinoCommon (spheres and meshes), written from TalnoLor's calls.
-// Neither is planar: what would need a surface kernel or a mesher answers as Rhino does when it finds nothing.
+// Neither is planar: what would need a surface kernel or a mesher answers as Rhino does when it finds nothing; a sphere
+// meets a planar face in a circle, which the brep/brep intersection gives.
 using System;
 
 namespace Rhino.Geometry
@@ -10,7 +11,8 @@ namespace Rhino.Geometry
         public Point3d Center;
         public double Radius;
         public Sphere(Point3d center, double radius) { Center = center; Radius = radius; }
-        public Brep ToBrep() => null;
+        /// <summary>A brep without faces that holds the sphere: only a brep/brep intersection with planar faces reads it.</summary>
+        public Brep ToBrep() => new Brep { Ball = this };
     }
 
     [Serializable]

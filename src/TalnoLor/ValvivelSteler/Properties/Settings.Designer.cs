@@ -19,6 +19,14 @@ namespace TalnoLor.Properties {
             }
         }
 
+        // Mono's Save writes a setting that was not read yet as empty, and it reads back so: each one is read (its default) first
+        public override void Save() {
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties) {
+                object value = this[property.Name];
+            }
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1995-06-01")]
@@ -1665,7 +1673,7 @@ namespace TalnoLor.Properties {
 
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute("T")]
         public string facePlateType {
             get {
                 return ((string)(this["facePlateType"]));
