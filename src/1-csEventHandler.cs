@@ -75,7 +75,7 @@ namespace TalnoLor
 				e.TheObject.Attributes.DeleteUserString("isMoving");
 				e.TheObject.Attributes.DeleteUserString("PartID");
 				e.TheObject.Attributes.DeleteUserString("StiffenerID");
-				e.TheObject.Geometry.SetUserString("StiffenerID", "");
+				e.TheObject.Geometry.SetUserString("StiffenerID", null);
 				e.TheObject.Attributes.DeleteUserString("NSProfileID");
 				RhinoDoc.ActiveDoc.Objects.Delete(e.TheObject);
 			}
