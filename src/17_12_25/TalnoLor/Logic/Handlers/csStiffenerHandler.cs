@@ -125,9 +125,15 @@ namespace TalnoLor.Logic.Handlers
             foreach (csStiffener s in stiffeners)
             {
                 List<Curve> splitSweepCrvs = getSplitRefCrvs(s.rawSweepCurve, splitPts);
+                var origSweepCrv = s.rawSweepCurve;
+                var origStartCut = s.startCut;
+                var origEndCut = s.endCut;
 
                 foreach (Curve splitCrv in splitSweepCrvs)
                 {
+                    s.rawSweepCurve = origSweepCrv;
+                    s.startCut = origStartCut;
+                    s.endCut = origEndCut;
                     var (Start, End) = getSplitRefCrvsEndCutTypes(s, splitCrv);
                     var startType = Start;
                     var endType = End;
