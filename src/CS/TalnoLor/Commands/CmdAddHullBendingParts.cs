@@ -268,7 +268,7 @@ namespace TalnoLor
         {
             if (Properties.Settings.Default.fbSchemeLegend == "Welmetia")
                 setWelmetiaLegendTexts(legendGuids, counter);
-            if (Properties.Settings.Default.fbSchemeLegend == "Marche")
+            else if (Properties.Settings.Default.fbSchemeLegend == "Marche")
                 setMarcheLegendTexts(legendGuids, counter, partObj, zoomScale);
             else setStudioSoldelinLegendTexts(legendGuids, counter, partObj, partID, zoomScale);
         }
