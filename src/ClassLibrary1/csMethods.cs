@@ -219,7 +219,7 @@ namespace TalnoLor
                 Curve[] overlapCrvs; Point3d[] intPts;
                 Intersection.CurveBrepFace(cr, brepFace, 0.1, out overlapCrvs, out intPts);
                 if (overlapCrvs != null)
-                    if(overlapCrvs.Count() > 1)
+                    if(overlapCrvs.Count() > 0)
                         finalCrvs.Add(cr);
             }
 
@@ -335,7 +335,11 @@ namespace TalnoLor
                 = getFinalFace(faceList, mastoriPt,partType);
             var volumeProp = VolumeMassProperties.Compute(brep, true, false, false, false);
             if (volumeProp == null)
+            {
                 csLogger.showMB("Failed to calculate volume of the part! Please check surfaces!");
+                CmdDefinePart.canDeleteRef = false;
+                return (objRef.ObjectId, objRef.Surface(), "", "SolidPolySurface", null);
+            }
             double realVolume = volumeProp.Volume;
             double calculatedVolume = AreaMassProperties.Compute(finalFace1, true, false, false, false).Area * area;
             double calcPer = 3;
@@ -351,7 +355,11 @@ namespace TalnoLor
                 (finalFace1, finalFace2) = getFinalFace(faceList.Skip(2).ToList(), mastoriPt,partType);
                 volumeProp = VolumeMassProperties.Compute(brep, true, false, false, false);
                 if(volumeProp == null)
+                {
                     csLogger.showMB("Failed to calculate volume of the part! Please check surfaces!");
+                    CmdDefinePart.canDeleteRef = false;
+                    return (objRef.ObjectId, objRef.Surface(), "", "SolidPolySurface", null);
+                }
                 realVolume = volumeProp.Volume;
                 calculatedVolume = AreaMassProperties.Compute(finalFace1, true, false, false, false).Area * area;
                 calcPer = 3;
@@ -526,13 +534,15 @@ namespace TalnoLor
             else
             {
                 theObject = rhinoObj;
-                id = theObject.Id;
+                id = theObject?.Id ?? Guid.Empty;
             }
             if (theObject != null)
             {
                 if (theObject.Geometry is Brep)
                     return "SurfaceData";
                 Curve geometry = theObject.Geometry as Curve;
+                if (geometry == null)
+                    return strType;
                 bool b = geometry.IsClosed;
                 if (b)
                     strType = checkCutoutOrCurve(id, geometry);
@@ -555,11 +565,11 @@ namespace TalnoLor
         {
             int num;
             foreach (ObjRef objRef in objs)
-                num = objRef.Curve().Transform(Rhino.Geometry.Transform.Translation(direction)) ? 1 : 0;
+                num = RhinoDoc.ActiveDoc.Objects.Transform(objRef, Rhino.Geometry.Transform.Translation(direction), true) != Guid.Empty ? 1 : 0;
         }
         public static BoundingBox getObjArrBBox(ObjRef[] objs)
         {
-            var result = new BoundingBox();
+            var result = BoundingBox.Empty;
             foreach (ObjRef objRef in objs)
             {
                 BoundingBox boundingBox = ((GeometryBase)(objRef.Geometry() as Curve)).GetBoundingBox(true);
@@ -672,7 +682,28 @@ namespace TalnoLor
                             || typeName == "System.Guid"));
                 if (!allowed)
                     throw new SerializationException("Type is not allowed: " + typeName);
-                return Type.GetType(typeName + ", " + assemblyName, true);
+                Type resolved = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!HasAllowedArguments(resolved))
+                    throw new SerializationException("Type is not allowed: " + typeName);
+                return resolved;
+            }
+
+            private static bool HasAllowedArguments(Type type)
+            {
+                if (type.HasElementType)
+                    return HasAllowedArguments(type.GetElementType());
+                foreach (Type arg in type.GetGenericArguments())
+                {
+                    string name = arg.Assembly.GetName().Name;
+                    if (name != "RhinoCommon"
+                        && name != typeof(csMethods).Assembly.GetName().Name
+                        && name != "mscorlib"
+                        && name != typeof(object).Assembly.GetName().Name)
+                        return false;
+                    if (!HasAllowedArguments(arg))
+                        return false;
+                }
+                return true;
             }
         }
     }
