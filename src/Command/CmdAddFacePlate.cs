@@ -79,6 +79,11 @@ namespace TalnoLor
                     getOption.AddOption("Flip", "");
                 }
                 GetResult getResult = getOption.Get();
+                if (getResult == GetResult.Cancel)
+                {
+                    disableConduit();
+                    return Result.Cancel;
+                }
                 if (getResult == GetResult.Option)
                 {
                     getFBOptions(getOption, ref width, ref height, ref stiffenerSrfsRefCrvs, srfRefs);
@@ -481,8 +486,11 @@ namespace TalnoLor
                 Curve[] curveArray = list[0].OffsetOnSurface(bTempPlate.Faces[0], length / 2, offsetTol);
                 Curve[] curveArray2 = list[0].OffsetOnSurface(bTempPlate.Faces[0], -length / 2, offsetTol);
 
-                if (curveArray[0] == null && curveArray2[0] == null)
+                if (curveArray?[0] == null && curveArray2?[0] == null)
+                {
                     csLogger.err("FAILED TO OFFSET REFERENCE CURVE! YOU MAY CONSIDER TO SIMPLIFY BOUNDING CURVE OF THE PART!");
+                    continue;
+                }
 
                 Curve refCurve = null;
                 Point3d pointAtNormalizedLength = list[1].PointAtNormalizedLength(0.5);
