@@ -192,7 +192,7 @@ namespace TalnoLor
                     var longestCrv = joinedCrvs.OrderByDescending(r => r.GetLength()).First();
                     gp.Constrain(longestCrv, false);
                 }
-                else if (originBrep == null) gp.Constrain(bCurve, false);
+                else gp.Constrain(bCurve, false);
 
                 gp.AddOption("Type", Settings.Default.addCtType, false);
                 if (Settings.Default.addCtType == "Chamfer")
