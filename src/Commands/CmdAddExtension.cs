@@ -69,7 +69,13 @@ namespace TalnoLor
             }
 
             var extensionValue = Settings.Default.extensionValue;
-            RhinoGet.GetInteger("Enter extension amount in mm", true, ref extensionValue);
+            rc = RhinoGet.GetInteger("Enter extension amount in mm", true, ref extensionValue);
+            if (rc != Result.Success && rc != Result.Nothing)
+            {
+                CleanOriginsAndShowPart(objRef, originGuids, doc);
+                doc.Views.Redraw();
+                return rc;
+            }
             Settings.Default.extensionValue = extensionValue;
             Settings.Default.Save();
 
