@@ -375,7 +375,7 @@ namespace TalnoLor
         public static (MemoryStream, MemoryStream) getStreams()
         {
             RhinoDoc doc = RhinoDoc.ActiveDoc;
-            Brep singleBrep = ObjectData[0].Geometry() as Brep;
+            Brep singleBrep = ObjectData[0].Brep();
             MemoryStream memoryStreamFile = csMethods.fnSerialize(singleBrep);
             singleBrep.SetUserString("PartID", doc.Objects.FindId(ObjectData[0].ObjectId).Attributes.GetUserString("PartID"));
             singleBrep.SetUserString("PartType", doc.Objects.FindId(ObjectData[0].ObjectId).Attributes.GetUserString("PartType"));
@@ -1074,6 +1074,10 @@ namespace TalnoLor
                 }
 
             }
+            else if (curveRef.Brep() != null)
+            {
+                centroid = curveRef.Brep().GetBoundingBox(true).Center;
+            }
 
             return centroid;
         }
@@ -1208,7 +1212,7 @@ namespace TalnoLor
 
             foreach (var item in ecurves)
             {
-                tempDict.Add(item, AreaMassProperties.Compute(item, tol).Area);
+                tempDict.Add(item, AreaMassProperties.Compute(item, tol)?.Area ?? 0);
             }
 
             foreach (var item in ncurves)
