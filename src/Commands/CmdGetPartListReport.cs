@@ -391,8 +391,9 @@ namespace TalnoLor
                             plate = rec.Plate == null ? "" : rec.Plate.Number
                         });
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        csLogger.log("Failed to calculate weight of profile {" + obj.Id + "}, it is not included in the report: " + ex.Message);
                         continue;
                     }
                 }
@@ -434,7 +435,7 @@ namespace TalnoLor
                     var recIDs = new List<int>();
                     foreach (var obj in group)
                     {
-                        recIDs.Add(Convert.ToInt32(obj.Attributes.GetUserString("StiffenerID"), CultureInfo.InvariantCulture));
+                        recIDs.Add(Convert.ToInt32(obj.Attributes.GetUserString("StiffenerID") ?? obj.Geometry.GetUserString("StiffenerID"), CultureInfo.InvariantCulture));
                     }
 
                     stiffRecs.AddRange(ctx.SeparateStiffenerTable.Where(r => recIDs.Contains(r.ID)).ToList());
@@ -491,7 +492,7 @@ namespace TalnoLor
                         partInfos.Add(new WeightInfo()
                         {
                             partid = profileType + " {" + partName + "} " + type,
-                            partNumber = splittedName[1],
+                            partNumber = splittedName.Length == 1 ? "1" : splittedName[1],
                             block = splittedName[0],
                             weightKg = weight,
                             thickness = profileType,
@@ -513,8 +514,9 @@ namespace TalnoLor
                             plate = rec_.Plate == null ? "" : rec_.Plate.Number
                         });
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        csLogger.log("Failed to calculate weight of stiffener {" + obj.Id + "}, it is not included in the report: " + ex.Message);
                         continue;
                     }
                 }
@@ -751,8 +753,8 @@ namespace TalnoLor
                 var cl = AreaMassProperties.Compute(srf, true, false, false, false);
                 if (cl == null)
                     csLogger.showMB("Failed to calculate volume of the part! Please check surfaces!");
-
-                sub = cl.Area;
+                else
+                    sub = cl.Area;
             }
 
             if (materialType == null)
