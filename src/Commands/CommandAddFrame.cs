@@ -38,11 +38,12 @@ namespace TalnoLor
                     var intersections = Intersection.CurveCurve(seg, segments[indOtherBTCN], tol, tol);
                     if (intersections.Where(r => r.IsOverlap).Where(r => r.OverlapA.Length > tol).Count() > 0)
                     {
-                        Curve[] splitCrv = seg.Split(new double[] { intersections[0].OverlapA.T0, intersections[0].OverlapA.T1 });
+                        var overlapEvent = intersections.Where(r => r.IsOverlap).First(r => r.OverlapA.Length > tol);
+                        Curve[] splitCrv = seg.Split(new double[] { overlapEvent.OverlapA.T0, overlapEvent.OverlapA.T1 });
                         foreach (Curve segm in splitCrv)
                         {
                             Point3d midSegPoint = segm.PointAtNormalizedLength(0.5);
-                            var trCrv = seg.Trim(intersections[0].OverlapA);
+                            var trCrv = seg.Trim(overlapEvent.OverlapA);
                             trCrv.ClosestPoint(midSegPoint, out var crvClosestPoint);
                             if (trCrv.PointAt(crvClosestPoint).DistanceTo(midSegPoint) > tol)
                                 elabSegments.Add(segm);
@@ -75,7 +76,7 @@ namespace TalnoLor
             if (elabSegments.Count() == 1 && !elabSegments[0].IsClosed)
                 return elabSegments.ToArray();
             else
-                return ((Curve)Curve.JoinCurves(elabSegments, tol)[0].ToNurbsCurve()).Simplify(CurveSimplifyOptions.All, tol, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians).DuplicateSegments();
+                return Curve.JoinCurves(elabSegments, tol).SelectMany(j => (((Curve)j.ToNurbsCurve()).Simplify(CurveSimplifyOptions.All, tol, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians) ?? j).DuplicateSegments()).ToArray();
         }
         private static Point3d getCenterPtType3(Curve[] partCrvs)
         {
