@@ -638,7 +638,7 @@ namespace TalnoLor.DataAccessLayer
                         surfaces.Add(srf);
                     }
                     // Here is an overhead
-                    var brps = surfaces.Select(m => (m as BrepFace).DuplicateFace(true)).ToArray();
+                    var brps = surfaces.Select(m => m is BrepFace ? (m as BrepFace).DuplicateFace(true) : m.ToBrep()).ToArray();
                     var binForm2 = new BinaryFormatter();
                     binForm2.Serialize(stream, brps);
                     curveData = stream.ToArray();
