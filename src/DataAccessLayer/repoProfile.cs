@@ -149,13 +149,13 @@ namespace TalnoLor.DataAccessLayer
                 // objects info has to be ordered by ref item selection order (because component compares information of hew items by order)
 
                 var refIDs = objRefs.Select(r => Convert.ToInt32(r.Object().Attributes.GetUserString("NSProfileID"))).ToList();
-                var profiles = context.Profile.Where(r => refIDs.ToList().Contains(r.ID)).ToList();
+                var profiles = context.Profile.Where(r => refIDs.ToList().Contains(r.ID)).ToList().OrderBy(r => refIDs.IndexOf(r.ID)).ToList();
 
                 List<csProfile> objs = new List<csProfile>();
                 for (int i = 0; i < profiles.Count; i++)
                 {
-                    var assemblyName = objRefs.Where(r => r.Object().Attributes.GetUserString("NSProfileID") == profiles[i].ID.ToString()).
-                                               First().Object().Attributes.GetUserString("NDAssemblyName");
+                    var matchRef = objRefs.Where(r => r.Object().Attributes.GetUserString("NSProfileID") == profiles[i].ID.ToString()).First();
+                    var assemblyName = matchRef.Object().Attributes.GetUserString("NDAssemblyName");
                     Curve crv = csMethods.DeserializeFromBytes(profiles[i].CurveData) as Curve;
                     csProfile pObj = new csProfile()
                     {
@@ -172,7 +172,7 @@ namespace TalnoLor.DataAccessLayer
                         Curve = crv,
                         StartPt = profiles[i].StartPointData == null ? crv.PointAtStart : (csMethods.DeserializeFromBytes(profiles[i].StartPointData) as Point3d?).Value,
                         EndPt = profiles[i].EndPointData == null ? crv.PointAtEnd : (csMethods.DeserializeFromBytes(profiles[i].EndPointData) as Point3d?).Value,
-                        docGuid = objRefs[i].ObjectId,
+                        docGuid = matchRef.ObjectId,
                         StartCut = profiles[i].StartCut,
                         EndCut = profiles[i].EndCut,
                         StartExtension = !profiles[i].StartExtension.HasValue ? 0 : profiles[i].StartExtension.Value,
