@@ -58,7 +58,7 @@ namespace TalnoLor
             rtbSheetDefaultNotes.TextChanged -= rtbSheetDefaultNotes_TextChanged;
 
             tbDigitNumber.Text = Properties.Settings.Default.partNumberDigitCount.ToString();
-            tbAutoUnrollTol.Text = Properties.Settings.Default.autoUnrollTolerance.ToString();
+            tbAutoUnrollTol.Text = Properties.Settings.Default.autoUnrollTolerance.ToString(CultureInfo.InvariantCulture);
             tbPltWidth.Text = Properties.Settings.Default.plateWidth.ToString();
             tbPltHeight.Text = Properties.Settings.Default.plateHeight.ToString();
             tbPltOffset.Text = Properties.Settings.Default.plateOffset.ToString();
