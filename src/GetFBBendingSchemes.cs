@@ -28,6 +28,7 @@ namespace TalnoLor
     {
         static CmdGetFBBendingSchemes _instance;
         static Guid globalTextGuid;
+        static double legendDetailScale;
         public CmdGetFBBendingSchemes()
         {
             _instance = this;
@@ -357,6 +358,7 @@ namespace TalnoLor
 
         private static void setTextsToLegend(List<Guid> legendGuids, int totalFb, int counter, RhinoObject fbObj, string partId, double scale)
         {
+            legendDetailScale = scale;
             if (Settings.Default.fbSchemeLegend == "Welmetia") setWelmetiaLegendTexts(legendGuids, totalFb, counter, fbObj);
             else if (Settings.Default.fbSchemeLegend == "Calsavio") setCalsavioLegendTexts(legendGuids, totalFb, counter, fbObj);
             else setStudioSoldelinLegendTexts(legendGuids, totalFb, counter, fbObj, partId, scale);
@@ -527,7 +529,7 @@ namespace TalnoLor
             //Find and set legend scale
             RhinoObject legendScaleObj = legendObjs.FirstOrDefault(r => r.Name == "fbLegendScale");
 
-            (legendScaleObj as TextObject).TextGeometry.Text = "1:" + Settings.Default.fbSchemeScale.ToString();
+            (legendScaleObj as TextObject).TextGeometry.Text = "1:" + (Settings.Default.fbSchemeZoomType != "Manual" ? legendDetailScale.ToString() : Settings.Default.fbSchemeScale.ToString());
             legendScaleObj.CommitChanges();
 
             //Find and set legend sheet
@@ -578,7 +580,7 @@ namespace TalnoLor
             revision.CommitChanges();
 
             RhinoObject legendScaleObj = legendObjs.FirstOrDefault(r => r.Name == "fbLegendScale");
-            (legendScaleObj as TextObject).TextGeometry.Text = "1:" + Settings.Default.fbSchemeScale.ToString();
+            (legendScaleObj as TextObject).TextGeometry.Text = "1:" + (Settings.Default.fbSchemeZoomType != "Manual" ? legendDetailScale.ToString() : Settings.Default.fbSchemeScale.ToString());
             legendScaleObj.CommitChanges();
 
             RhinoObject totalFbObj = legendObjs.FirstOrDefault(r => r.Name == "fbLegendSheet");
