@@ -100,8 +100,13 @@ namespace TalnoLor.View.Commands
                 part2Inner.Add(bf);
             }
 
-            var joinedpart1Inner = Brep.JoinBreps(part1Inner.Select(r => r.DuplicateFace(true)), 0.1)[0];
-            var joinedpart2Inner = Brep.JoinBreps(part2Inner.Select(r => r.DuplicateFace(true)), 0.1)[0];
+            var joinedpart1Inner = Brep.JoinBreps(part1Inner.Select(r => r.DuplicateFace(true)), 0.1)?.FirstOrDefault();
+            var joinedpart2Inner = Brep.JoinBreps(part2Inner.Select(r => r.DuplicateFace(true)), 0.1)?.FirstOrDefault();
+            if (joinedpart1Inner == null || joinedpart2Inner == null)
+            {
+                csLogger.showMB("Failed to find inner faces of parts!");
+                return;
+            }
 
             Curve[] curves;
             Point3d[] pts;
