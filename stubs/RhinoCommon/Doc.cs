@@ -18,7 +18,7 @@ namespace Rhino
 {
     public enum UnitSystem { None = 0, Microns = 1, Millimeters = 2, Centimeters = 3, Meters = 4, Kilometers = 5, Inches = 8, Feet = 9 }
 
-    public class RhinoDoc
+    public class RhinoDoc : IDisposable
     {
         static RhinoDoc active;
         public static RhinoDoc ActiveDoc { get => active ?? (active = new RhinoDoc()); set => active = value; }
@@ -60,6 +60,8 @@ namespace Rhino
         /// <summary>There is no .3dm writer here: nothing is written and the answer is false.</summary>
         public bool SaveAs(string file3dmPath) => false;
         public bool Undo() => false;
+        /// <summary>Nothing is held outside memory, so there is nothing to release.</summary>
+        public void Dispose() { }
     }
 }
 

@@ -43,7 +43,7 @@ namespace TalnoLor.View.Commands
                 return Result.Failure;
 
             // Create head less doc
-            RhinoDoc headlessDoc = RhinoDoc.CreateHeadless(null);
+            using RhinoDoc headlessDoc = RhinoDoc.CreateHeadless(null);
 
             // Create project
             int currentProjID = Properties.Settings.Default.activeProjectId;
@@ -211,7 +211,8 @@ namespace TalnoLor.View.Commands
                         if (breps.Count == 0)
                         {
                             csLogger.showMB("Failed to generate profile(s)!");
-                            return;
+                            processNum++;
+                            continue;
                         }
                         else
                         {
