@@ -779,7 +779,7 @@ namespace TalnoLor.Logic.Handlers
                 oldCrvResults.Add(sFB);
                 oldCrvResults.Add(sGir);
                 var sInnerCut = (startCutoutCrv == null) ? unitedSGInt : startCutoutCrv;
-                var sInner = (innerCrvs[0] == null) ? unitedSideInt.Last() : innerCrvs[0];
+                var sInner = (innerCrvs[0] == null) ? unitedSideInt[1] : innerCrvs[0];
                 sInnerCut = (sInnerCut == null) ? GetVirtualCutter(unitedSideInt[0], sInner) : sInnerCut;
                 var sSideSeg = GetSegmentBetweenCrvCrv(unitedSideInt[0], sInnerCut, sInner);
                 oldCrvResults.Add(sSideSeg);
@@ -915,7 +915,7 @@ namespace TalnoLor.Logic.Handlers
                     catch
                     {
                         EndOffset = GetOffsetArcCrv(ixcornersOfOffset.Last(), ixcornersOfOffset.Last().PointAtNormalizedLength(0.5), EndOffsetCut, eEndCutterPt, data.sideOffsetConnectionRs[lastIx]);
-                        ixSideConnections[lastIx] = EndOffset.DuplicateCurve();
+                        ixSideConnections[ixSideConnections.Count - 1] = EndOffset.DuplicateCurve();
                         notNullEndRef = true;
                     }
                     //Get the arc curve between sidesection to use at section profile
@@ -1197,8 +1197,8 @@ namespace TalnoLor.Logic.Handlers
                 var (curves, fbInt) = getNSurfaceOpenFrameCurvesAtPos(pos, ref frameCounter, data, doc, isTransversal);
                 if (curves == null) return;
                 var curve = curves[0];
-                curve = curve.Simplify(CurveSimplifyOptions.All, tol, doc.ModelAngleToleranceRadians);
-                fbInt = fbInt.Simplify(CurveSimplifyOptions.All, tol, doc.ModelAngleToleranceRadians);
+                curve = curve.Simplify(CurveSimplifyOptions.All, tol, doc.ModelAngleToleranceRadians) ?? curve;
+                fbInt = fbInt.Simplify(CurveSimplifyOptions.All, tol, doc.ModelAngleToleranceRadians) ?? fbInt;
                 var panel = Brep.CreatePlanarBreps(curve, tol)[0];
                 var panelSrf = panel.Faces[0].DuplicateFace(true).Faces[0].DuplicateFace(true).Faces[0];
 
@@ -1307,6 +1307,11 @@ namespace TalnoLor.Logic.Handlers
             frameCounter++;
             var cutterPlane = Plane.WorldYZ;
             cutterPlane.Translate(new Vector3d(new Point3d(pos, 0, 0)));
+            if (!isTransversal)
+            {
+                cutterPlane = Plane.WorldZX;
+                cutterPlane.Translate(new Vector3d(new Point3d(0, pos, 0)));
+            }
             var segmentInts = new List<Curve[]>();
             var oldCurves = new List<Curve>();
             var skipSideIx = -1;
@@ -1511,7 +1516,7 @@ namespace TalnoLor.Logic.Handlers
                     var nextPt = (preCounter == partCrvOffsets.Count - 1) ? data.SideCenters[0] : data.SideCenters[preCounter + 1];       //it will set the arc curve if found
                     while (nextPartOffsetCrv is null)
                     {
-                        preCounter += 1;
+                        preCounter = (preCounter + 1) % partCrvOffsets.Count;
                         nextPartOffsetCrv = (preCounter == partCrvOffsets.Count - 1) ? partCrvOffsets[0] : partCrvOffsets[preCounter + 1];  //get the ref from curves after the current one
                         nextPt = (preCounter == partCrvOffsets.Count - 1) ? data.SideCenters[0] : data.SideCenters[preCounter + 1];
                     }
@@ -1523,7 +1528,7 @@ namespace TalnoLor.Logic.Handlers
                     resultArcs.Add(CmdAddFrame.getArcBetweenPartOffsetType4(tempCrv, nextPartOffsetCrv, nextSideRadius, tol, centerPt, tempPt, nextPt));
                     if (resultArcs.Last() == null)
                     {
-                        skipIx = preCounter + 1;
+                        skipIx = (preCounter + 1) % partCrvOffsets.Count;
                         throw new Exception();
                     }
                     failCaseCrvs.Add(resultArcs.Last());
