@@ -43,7 +43,8 @@ namespace TalnoLor.Logic.Enums
         }
         internal static Throw getThrow(string _throw)
         {
-            Enum.TryParse(_throw, out Throw output);
+            if (!Enum.TryParse(_throw, out Throw output))
+                return Throw.Unset;
             return output;
         }
     }
