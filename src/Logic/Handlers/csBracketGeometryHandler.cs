@@ -181,7 +181,7 @@ namespace TalnoLor.Logic.Handlers
             var intPt = Intersection.CurveCurve(fpCrv, gCrv, 0.1, 0.1)[0].PointA;
             fpCrv.ClosestPoint(intPt, out double t);
 
-            var gCrvSplit = fpCrv.Split(t);
+            var gCrvSplit = fpCrv.Split(t) ?? new[] { fpCrv };
 
             Curve result = gCrvSplit.OrderBy(r => r.PointAtNormalizedLength(0.5).DistanceTo(selectionCenter)).FirstOrDefault();
             return result;
