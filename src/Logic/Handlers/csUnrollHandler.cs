@@ -109,11 +109,11 @@ namespace TalnoLor.Logic.Handlers
                     try
                     {
                         fbData.SrfBrep = csExtensionHandler.ExtendSurface(fbData.SrfBrep, edgeCrv, fbData.StartExtension);
+                        var marker = edgeCrv.DuplicateCurve();
+                        marker.SetUserString("nestedPOZ", $"Ext.+{fbData.StartExtension}");
+                        fbData.markerCrvs.Add(marker);
                     }
                     catch { }
-                    var marker = edgeCrv.DuplicateCurve();
-                    marker.SetUserString("nestedPOZ", $"Ext.+{fbData.StartExtension}");
-                    fbData.markerCrvs.Add(marker);
                 }
 
 
@@ -317,20 +317,26 @@ namespace TalnoLor.Logic.Handlers
                 {
                     if (data.unrolledMarkerCrvs == null)
                     {
-                        var rhObj = RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", data.StiffenerID, true).First();
-                        rhObj.Attributes.ColorSource = ObjectColorSource.ColorFromObject;
-                        rhObj.Attributes.ObjectColor = Color.Red;
-                        rhObj.Attributes.Name = "FAILED TO UNROLL MARKER CURVES!";
-                        rhObj.CommitChanges();
+                        var rhObj = RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", data.StiffenerID, true).FirstOrDefault();
+                        if (rhObj != null)
+                        {
+                            rhObj.Attributes.ColorSource = ObjectColorSource.ColorFromObject;
+                            rhObj.Attributes.ObjectColor = Color.Red;
+                            rhObj.Attributes.Name = "FAILED TO UNROLL MARKER CURVES!";
+                            rhObj.CommitChanges();
+                        }
                         data.unrolledMarkerCrvs = new Curve[] { };
                     }
                     if (data.unrolledBCrv == null)
                     {
-                        var rhObj = RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", data.StiffenerID, true).First();
-                        rhObj.Attributes.ColorSource = ObjectColorSource.ColorFromObject;
-                        rhObj.Attributes.ObjectColor = Color.Red;
-                        rhObj.Attributes.Name = "FAILED TO UNROLL!";
-                        rhObj.CommitChanges();
+                        var rhObj = RhinoDoc.ActiveDoc.Objects.FindByUserString("StiffenerID", data.StiffenerID, true).FirstOrDefault();
+                        if (rhObj != null)
+                        {
+                            rhObj.Attributes.ColorSource = ObjectColorSource.ColorFromObject;
+                            rhObj.Attributes.ObjectColor = Color.Red;
+                            rhObj.Attributes.Name = "FAILED TO UNROLL!";
+                            rhObj.CommitChanges();
+                        }
                     }
                 }
             }
