@@ -423,7 +423,8 @@ namespace TalnoLor.View.Forms
             if (fbStartRef == null || fbEndRef == null)
                 return;
 
-            while (startFBCurves == null)
+            int tries = 0;
+            while (startFBCurves == null && tries++ < frameNum)
             {
                 curves = csFrameHandler.getNSurfaceOpenSectionInts(data, notMovingPlane);
 
@@ -438,6 +439,9 @@ namespace TalnoLor.View.Forms
                 else
                     notMovingPlane.Translate(new Vector3d(new Point3d(0, frameSpace, 0)));
             }
+
+            if (startFBCurves == null)
+                return;
 
             Point3d start1 = new Point3d(startFBCurves[0].PointAtStart);
             Point3d end1 = new Point3d(startFBCurves[0].PointAtStart);
@@ -471,6 +475,9 @@ namespace TalnoLor.View.Forms
 
             if (cwd1 < ccwd1)
                 tbStartFBAngle.Text = (-data.startFBAngle).ToString(CultureInfo.InvariantCulture);
+
+            if (endFBCurves == null)
+                return;
 
             start1 = new Point3d(endFBCurves[0].PointAtStart);
             end1 = new Point3d(endFBCurves[0].PointAtStart);
@@ -606,6 +613,14 @@ namespace TalnoLor.View.Forms
                 this.Controls.Remove(this.Controls.Find($"cbSide{i + 1}Skip", true).FirstOrDefault());
 
                 i++;
+            }
+
+            foreach (string name in new[] { "lblStartDeck", "lblStartDeckDeckSideLength", "lblStartDeckEndCutLength", "tbStartDeckDeckSideLength", "tbStartDeckEndCutLength",
+                "lblEndDeck", "lblEndDeckDeckSideLength", "lblEndDeckEndCutLength", "tbEndDeckDeckSideLength", "tbEndDeckEndCutLength" })
+            {
+                Control c;
+                while ((c = this.Controls.Find(name, true).FirstOrDefault()) != null)
+                    c.Parent.Controls.Remove(c);
             }
         }
 
@@ -809,10 +824,18 @@ namespace TalnoLor.View.Forms
 
             saveCache();
 
+            try
+            {
+                getFormData();
+            }
+            catch
+            {
+                csLogger.showMB("Please check the input values!");
+                return;
+            }
+
             cleanSideDots();
             csFrameConduitHandler.DisableConduit();
-
-            getFormData();
 
             bool isTransversal = rbTransversal.Checked;
 
