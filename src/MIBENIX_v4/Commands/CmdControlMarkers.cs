@@ -115,7 +115,7 @@ namespace TalnoLor
                     }
 
                     if (markerCrvs.Count != 0)
-                        partMarkers.Add(partId, markerCrvs);
+                        partMarkers[partId] = markerCrvs;
                 }
             }
 
