@@ -176,7 +176,7 @@ namespace TalnoLor
 
             var cir3 = new Circle(basePlane, upsideSideIntPt, R4);
             var intersection222 = Intersection.CurveCurve(cir3.ToNurbsCurve(), finalDCrv, tol, tol);
-            finalDCrv.ClosestPoint(intersection222[0].PointA, out double t77);
+            finalDCrv.ClosestPoint(intersection222.Count == 1 || intersection222[0].PointA.DistanceTo(centerPt) < intersection222[1].PointA.DistanceTo(centerPt) ? intersection222[0].PointA : intersection222[1].PointA, out double t77);
             var D15Crvs = Intersection.CurveCurve(D5Crv, finalDCrv, tol, tol);
             finalDCrv.ClosestPoint(D15Crvs[0].PointA, out double t88);
             var finalDCrvCrvs = finalDCrv.Split(new[] { t77, t88 });
@@ -215,7 +215,7 @@ namespace TalnoLor
 
             var cutoutArc = getCutoutArcType1(upIntPt, basePlane, R4, sideMergeInts, girderMergeInts, 0.1, centerPt);
             var intersections12 = Intersection.CurveCurve(upsideCrv, cutoutArc, tol, tol);
-            upsideCrv.ClosestPoint(intersection111[0].PointA, out var upsideCrv_t1);
+            upsideCrv.ClosestPoint(intp1, out var upsideCrv_t1);
             upsideCrv.ClosestPoint(intersections12[0].PointA, out var upsideCrv_t2);
             var upsideCrvs = upsideCrv.Split(new[] { upsideCrv_t1, upsideCrv_t2 });
             var D8Crv2 = upsideCrvs[1];
