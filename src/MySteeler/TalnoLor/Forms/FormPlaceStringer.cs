@@ -403,8 +403,10 @@ namespace TalnoLor
                         tbEnd.Text = FormPlaceStiffeners.refCurve.PointAtEnd.Z.ToString(CultureInfo.InvariantCulture);
                 }
             }
-            double s = double.Parse(tbStart.Text, CultureInfo.InvariantCulture);
-            double e = double.Parse(tbEnd.Text, CultureInfo.InvariantCulture);
+            double s, e;
+            if (!double.TryParse(tbStart.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out s) ||
+                !double.TryParse(tbEnd.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out e))
+                return false;
 
             if (e <= s)
                 return false;
