@@ -270,6 +270,8 @@ namespace TalnoLor.Logic.Handlers
 		private static (bool, Brep[]) GetResultOfCurveSplit(Brep[] diffBreps, Brep cBrep1, Curve[] intCrvs)
 		{
 			var someB = diffBreps.Select(r => (r, r.Edges.Sum(e => e.GetLength()))).OrderByDescending(r => r.Item2).ToList();
+			if (someB.Count == 0)
+				return (false, diffBreps);
 			Brep[] qqq = cBrep1.Split(intCrvs, 0.1);
 			Brep[] arrg = qqq.OrderBy(r => r.Edges.Sum(e => e.GetLength())).Take(qqq.Count() - 1).ToArray();
 			Brep[] brepg = Brep.JoinBreps(new Brep[]
