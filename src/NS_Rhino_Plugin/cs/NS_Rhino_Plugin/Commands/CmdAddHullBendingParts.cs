@@ -256,7 +256,7 @@ namespace TalnoLor
 
             var (contourCrvs, contourIds) = getFrameContours(rt, step, partSrfBrep, lt);
 
-            double maxTransNum = contourCrvs.Select(r => Convert.ToInt32(r.GetUserString("contourID").Replace("S",""))).Max();//маскимальный номер контура поперечника
+            double maxTransNum = contourCrvs.Select(r => Convert.ToInt32(r.GetUserString("contourID").Replace("S",""))).DefaultIfEmpty(0).Max();//маскимальный номер контура поперечника
             var longitudeContours = getLongitudeContours(partSrfBrep, (int)maxTransNum);
             contourCrvs.AddRange(longitudeContours);
             int i = 1;
