@@ -243,10 +243,8 @@ namespace TalnoLor
                 if (num2 == "")
                     num2 = "0";
 
-                num1 = num1.Replace("-", "");
                 num1 = RemoveNonNumeric(num1);
                 num2 = RemoveNonNumeric(num2);
-                num2 = num2.Replace("-", "");
 
                 e.SortResult = num1.ToNum().CompareTo(num2.ToNum());
                 e.Handled = true;
@@ -260,8 +258,8 @@ namespace TalnoLor
             foreach (var c in input)
             {
 
-                if (c >= '0' && c <= '9'
-                    && c != '.' && c != ',')
+                if ((c >= '0' && c <= '9')
+                    || c == '.' || c == ',' || c == '-')
                 {
                     array[arrayIndex++] = c;
                 }
