@@ -50,6 +50,7 @@ namespace TalnoLor.View.Commands
 
 			// GET TRIM POINTS
 			var (pt1, pt2) = getTrimPoints(part.originBCrv, part.originBrep);
+			if (!pt1.IsValid || !pt2.IsValid) return Result.Cancel;
 			csPartNameHandler.CleanCustomNameIfCommon(ref part);
 			csPartHandler.trimPart(part, pt1, pt2, null);
 
@@ -60,6 +61,7 @@ namespace TalnoLor.View.Commands
 		private (Point3d, Point3d) getTrimPoints(Curve originBCrv, Brep originBrep)
 		{
 			Point3d pt1 = getPointOnCurve("Select start point", originBCrv, originBrep);
+			if (!pt1.IsValid) return (pt1, Point3d.Unset);
 			startPt_ = new Point3d(pt1);
 			Point3d pt2 = getPointOnCurve("Select end point", originBCrv, originBrep);
 			return (pt1, pt2);
@@ -80,7 +82,7 @@ namespace TalnoLor.View.Commands
 				}
 				else gp.Constrain(originBCrv, false);
 				GetResult res = gp.Get();
-				if (res != GetResult.Point) throw new Exception();
+				if (res != GetResult.Point) return Point3d.Unset;
 				return gp.Point();
 			}
 		}
