@@ -19,7 +19,7 @@ internal class repoMarker
 
       markers = markers.Except(markers.Where(r => r.markingPartID.Count(c => c == '-') >= 2
               && new string[] { "CL", "BL", "FR", "SH", "FB", "BR", "SS", "BL", "OF" }.
-              Contains(r.markingPartID.Split('-')[2].Substring(0, 2)))).ToList();
+              Any(p => r.markingPartID.Split('-')[2].StartsWith(p, StringComparison.Ordinal)))).ToList();
 
       markers = markers.Except(markers.Where(r => r.fromStiffener)).ToList();
 
@@ -45,7 +45,7 @@ internal class repoMarker
       {
         allMarkersList = allMarkersList.Except(allMarkersList.Where(r => r.markingPartID.Count(c => c == '-') >= 2
                                              && new string[] { "CL", "BL", "FR", "SH", "FB", "BR", "SS", "BL", "OF" }.
-                                             Contains(r.markingPartID.Split('-')[2].Substring(0, 2)))).ToList();
+                                             Any(p => r.markingPartID.Split('-')[2].StartsWith(p, StringComparison.Ordinal)))).ToList();
       }
 
       if (Settings.Default.deleteMarkersStiffener == "No")
@@ -73,7 +73,7 @@ internal class repoMarker
         var result = allMarkers;
         result = result.Except(result.Where(r => r.markingPartID.Count(c => c == '-') >= 2
                                             && new string[] { "CL", "BL", "FR", "SH", "FB", "BR", "SS", "BL", "OF" }.
-                                            Contains(r.markingPartID.Split('-')[2].Substring(0, 2)))).ToList();
+                                            Any(p => r.markingPartID.Split('-')[2].StartsWith(p, StringComparison.Ordinal)))).ToList();
 
         result = result.Except(result.Where(r => r.fromStiffener)).ToList();
 
