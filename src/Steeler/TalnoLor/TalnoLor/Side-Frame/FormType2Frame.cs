@@ -138,9 +138,18 @@ namespace TalnoLor
                 return;
             }
 
-            csFrameConduitHandler.DisableConduit();
+            CmdAddFrame.Type2Data data;
+            try
+            {
+                data = getType2FormData();
+            }
+            catch
+            {
+                csLogger.showMB("Please check input values!");
+                return;
+            }
 
-            CmdAddFrame.Type2Data data = getType2FormData();
+            csFrameConduitHandler.DisableConduit();
             // cache to settings
             updateCache();
             // 생성
