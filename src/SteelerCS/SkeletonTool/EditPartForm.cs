@@ -368,7 +368,7 @@ namespace TalnoLor
                     catch (Exception)
                     {
                         csLogger.showMB("ONE OF THE CURVES IS NOT PLANAR!");
-                        throw new Exception();
+                        return false;
                     }
                 }
                 else
@@ -1360,10 +1360,12 @@ namespace TalnoLor
                     {
                         RhinoObject re = new ObjRef(guidList[i]).Object();
                         var mrkIdStr = re.Attributes.GetUserString("TableID");
-                        var intId = int.Parse(mrkIdStr);
-                        var mrkrRc = ctx.Marker.Where(r => r.ID.Equals(intId)).SingleOrDefault();
-                        if (mrkrRc != null)
-                            ctx.Marker.Remove(mrkrRc);
+                        if (int.TryParse(mrkIdStr, out int intId))
+                        {
+                            var mrkrRc = ctx.Marker.Where(r => r.ID.Equals(intId)).SingleOrDefault();
+                            if (mrkrRc != null)
+                                ctx.Marker.Remove(mrkrRc);
+                        }
                         doc.Objects.Delete(re, true, true);
                     }
                     ctx.SaveChanges();
@@ -1452,6 +1454,12 @@ namespace TalnoLor
             go.GeometryFilter = ObjectType.Curve;
             go.SubObjectSelect = false;
             GetResult res = go.Get();
+            if (res != GetResult.Object)
+            {
+                Enabled = true;
+                BringToFront();
+                return;
+            }
 
             UnrollBCurveRefList.Add(go.Object(0).Curve());
             UnrollBCurveGuidList.Add(go.Object(0).ObjectId);
@@ -1461,7 +1469,7 @@ namespace TalnoLor
             go.GeometryFilter = ObjectType.Curve;
             go.SubObjectSelect = false;
             res = go.GetMultiple(1, 0);
-            foreach (var item in go.Objects())
+            foreach (var item in res == GetResult.Object ? go.Objects() : new ObjRef[0])
             {
                 UnrollCtCurveRefList.Add(item.Curve());
                 UnrollCtCurveGuidList.Add(item.ObjectId);
@@ -1472,7 +1480,7 @@ namespace TalnoLor
             go.GeometryFilter = ObjectType.Curve;
             go.SubObjectSelect = false;
             res = go.GetMultiple(1, 0);
-            foreach (var item in go.Objects())
+            foreach (var item in res == GetResult.Object ? go.Objects() : new ObjRef[0])
             {
                 UnrollMrCurveRefList.Add(item.Curve());
                 UnrollMrCurveGuidList.Add(item.ObjectId);
