@@ -178,6 +178,8 @@ namespace TalnoLor
                                 var pt = gp.Point();
                                 currentEdgeCrv.ClosestPoint(pt, out double t);
                                 var plVec = currentEdgeCrv.TangentAt(t);
+                                while (holePtXVecs.Count < i)
+                                    holePtXVecs.Add(Vector3d.Zero);
                                 if (holePtXVecs.Count <= i)
                                     holePtXVecs.Add(plVec);
                                 else
@@ -406,7 +408,10 @@ namespace TalnoLor
                     else
                         originBrep = getSrfBrepOrigin(partId, projId, db);
                     if (originBrep == null)
+                    {
                         csLogger.showMB($"Failed to find part '{partId}' from project '{Properties.Settings.Default.activeproject}' in the database!");
+                        return null;
+                    }
 
                     srfBreps.Add(partRef, originBrep);
                 }
@@ -490,7 +495,7 @@ namespace TalnoLor
                     var newBs = originBrep.Split(cutter, 0.1);
                     if (newBs.Count() == 0 || newBs.Count() == 1)
                         continue;
-                    originBrep = newBs.OrderByDescending(r => r.GetBoundingBox(true).Volume).FirstOrDefault();
+                    originBrep = newBs.OrderByDescending(r => r.GetArea()).FirstOrDefault();
                 }
 
                 var part=repoPart.getObject(srfBrepPair.Key.Object().Attributes.GetUserString("PartID"));
@@ -522,7 +527,8 @@ namespace TalnoLor
                     var xVec = new Vector3d(holePtXVecs[i]);
                     var cutterXVec = new Vector3d(holePtXVecs[i]);
                     cutterXVec.Rotate(Math.PI / 2, cutterNormalVec);
-                    plane = new Plane(holePts[i], xVec, cutterXVec);
+                    if (!xVec.IsZero)
+                        plane = new Plane(holePts[i], xVec, cutterXVec);
                 }
                 catch { }
 
