@@ -176,13 +176,15 @@ namespace TalnoLor.Logic.Handlers
 
                 string[] split = customNameID.Split('-');
 
-                if (split.Length <= 1)
+                int numberIndex = split.Length > 1 ? 1 : 0;
+
+                if (split.Length < 1)
                     continue;
                 else
                     try
                     {
-                        if (Convert.ToInt32(split[1]) > output)
-                            output = Convert.ToInt32(split[1]);
+                        if (Convert.ToInt32(split[numberIndex]) > output)
+                            output = Convert.ToInt32(split[numberIndex]);
                     }
                     catch { }
             }
