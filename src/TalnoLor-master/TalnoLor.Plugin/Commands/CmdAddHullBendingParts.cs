@@ -151,7 +151,7 @@ namespace TalnoLor
                     continue;
                 bool isAreaName = obj.Attributes.ObjectColor.ToArgb() == System.Drawing.Color.FromArgb(255, 128, 128, 128).ToArgb();
                 bool isSysName = obj.Attributes.ObjectColor == System.Drawing.Color.FromArgb(212, 212, 212);
-                bool isBlack = obj.Attributes.ObjectColor == System.Drawing.Color.Black;
+                bool isBlack = obj.Attributes.ObjectColor.ToArgb() == System.Drawing.Color.Black.ToArgb();
                 if (isAreaName)
                 {
                     (obj as Rhino.DocObjects.TextObject).TextGeometry.TextHeight = 1.9;
