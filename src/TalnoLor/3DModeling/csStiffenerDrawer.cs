@@ -315,7 +315,7 @@ namespace TalnoLor
             Curve[] result = createBoxProfile(dims);
             foreach (Curve c in result)
             {
-                c.Translate(new Vector3d(0, outerH / 2, 0));
+                c.Translate(new Vector3d(0, outerH.ToMM() / 2, 0));
             }
 
             return result;
