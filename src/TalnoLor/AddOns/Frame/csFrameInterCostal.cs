@@ -124,7 +124,7 @@ namespace TalnoLor
                 Curve curCS;
                 Circle c1;
                 double tinsl;
-                if (cp == plc1[0].PointAtStart)                 //div 3
+                if (cp.DistanceTo(plc1[0].PointAtStart) < cp.DistanceTo(plc1[0].PointAtEnd))                 //div 3
                 {
                     ps = plc1[0].PointAtEnd;
                     p1start = plc1[0].PointAtStart;
@@ -187,14 +187,15 @@ namespace TalnoLor
 
                 plc3[0].ClosestPoints(plc2[0], out cp1, out cp);
 
-                Point3d ps2 = plc2[0].PointAtStart;
-                p1start = plc2[0].PointAtEnd;
+                bool atStart2 = cp.DistanceTo(plc2[0].PointAtStart) < cp.DistanceTo(plc2[0].PointAtEnd);
+                Point3d ps2 = atStart2 ? plc2[0].PointAtEnd : plc2[0].PointAtStart;
+                p1start = atStart2 ? plc2[0].PointAtStart : plc2[0].PointAtEnd;
 
-                Curve cur2 = plc2[0].Extend(CurveEnd.End, 40, CurveExtensionStyle.Line);
+                Curve cur2 = plc2[0].Extend(atStart2 ? CurveEnd.Start : CurveEnd.End, 40, CurveExtensionStyle.Line);
                 CurveIntersections ins2 = Intersection.CurveCurve(cur2, plc3[0], doc.ModelAbsoluteTolerance, doc.ModelAbsoluteTolerance);
 
                 Curve curCS2;
-                if (cp == plc2[0].PointAtStart)                 //div 5
+                if (atStart2)                 //div 5
                 {
                     curCS2 = cur2.Trim(ins2[0].ParameterA, cur2.Domain[1]);
                 }
