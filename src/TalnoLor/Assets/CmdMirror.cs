@@ -145,7 +145,7 @@ namespace TalnoLor
                     if (breps.Count == 0)
                     {
                         csLogger.showMB("Failed to generate profile(s)!");
-                        return;
+                        continue;
                     }
                     var (orderedObjects, intIDs) = repoProfile.Create(breps, mirroredCurveRef, mirroredstartPts, mirroredEndPts, planes,
                         profile.MaterialID, profile.ProfileTypeID, profile.StartCut, profile.EndCut, profile.StartExtension, profile.EndExtension);
@@ -255,6 +255,11 @@ namespace TalnoLor
 
                 var (mirroredCrvOrg, mirroredBrepOrgs) = getMirroredOrigins(part, mirrorPlane);
                 var mirroredObj = defineMirroredOrigin(mirroredCrvOrg, mirroredBrepOrgs, part);
+                if (mirroredObj == null)
+                {
+                    csLogger.err("PART " + partId + " COULD NOT BE MIRRORED!");
+                    continue;
+                }
                 if (Properties.Settings.Default.mirrorCopyCustomMarkers == "Yes")
                 {
                     var markers = repoMarker.getCustomMarkers(part.projectId, part.partId);
@@ -338,13 +343,15 @@ namespace TalnoLor
             CmdDefinePart.allBreps = new[] { new ObjRef(origGuid) };
             CmdDefinePart.brepIndex = 0;
             thrw = part.thrw;
+            var defined = false;
             try
             {
                 CmdDefinePart.defineBrep(new ObjRef(origGuid), "", "", "");
+                defined = true;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // ignored
+                csLogger.errLog(e.ToString());
             }
 
             doAutoDefine = false;
@@ -352,6 +359,7 @@ namespace TalnoLor
             Properties.Settings.Default.autoDefCrvOri = false;
             Properties.Settings.Default.Save();
 
+            if (!defined) return null;
             return new ObjRef(FormDefinePart.createdPartGuid).Object();
         }
 
