@@ -6,7 +6,8 @@
  * of them either straight to Debian's libsqlite3 or to a function here.
  * This file only defines what libsqlite3 lacks: the *_interop helpers, the
  * dispatchers for entry names shared by several managed overloads, and a few
- * SQL functions the managed side expects (last_rows_affected, charindex).
+ * SQL functions the managed side expects (last_rows_affected, charindex,
+ * reverse).
  *
  * Build: gcc -shared -fPIC -O2 -o libSQLite.Interop.so interop.c -lsqlite3
  */
@@ -65,6 +66,28 @@ static void charindex_func(sqlite3_context *ctx, int argc, sqlite3_value **argv)
   sqlite3_result_int(ctx, 0);
 }
 
+/* reverse(text): the characters in the opposite order.  The EF6 provider
+   emits it for String.EndsWith. */
+static void reverse_func(sqlite3_context *ctx, int argc, sqlite3_value **argv)
+{
+  const unsigned char *s;
+  unsigned char *out;
+  int n, i = 0, len;
+  (void)argc;
+  if (sqlite3_value_type(argv[0]) == SQLITE_NULL) return;
+  s = sqlite3_value_text(argv[0]);
+  n = sqlite3_value_bytes(argv[0]);
+  out = sqlite3_malloc(n + 1);
+  if (!s || !out) { sqlite3_free(out); return; }
+  while (i < n) {
+    for (len = 1; i + len < n && (s[i + len] & 0xC0) == 0x80; len++) ; /* one UTF-8 character */
+    memcpy(out + n - i - len, s + i, len);
+    i += len;
+  }
+  out[n] = 0;
+  sqlite3_result_text(ctx, (const char *)out, n, sqlite3_free);
+}
+
 /* ---- open / close / prepare --------------------------------------------- */
 
 /* extFuncs: bit 1 = extension functions, bit 2 = no core functions. */
@@ -77,6 +100,7 @@ EXPORT int sqlite3_open_interop(const char *filename, const char *vfs, int flags
     if (extFuncs & 1) {
       sqlite3_create_function(*ppdb, "charindex", 2, SQLITE_UTF8 | SQLITE_DETERMINISTIC, 0, charindex_func, 0, 0);
       sqlite3_create_function(*ppdb, "charindex", 3, SQLITE_UTF8 | SQLITE_DETERMINISTIC, 0, charindex_func, 0, 0);
+      sqlite3_create_function(*ppdb, "reverse", 1, SQLITE_UTF8 | SQLITE_DETERMINISTIC, 0, reverse_func, 0, 0);
     }
   }
   return rc;

@@ -118,7 +118,9 @@ namespace TalnoLor
                         }
 
                         // remove nested relation
-                        foreach (var rec in ctx.CurveTable.Where(r => r.PartID.Contains("-" + partId) && r.ProjectID == Properties.Settings.Default.activeProjectId))
+                        var nestedTail = "-" + partId;
+                        var nestedInner = "-" + partId + ":";
+                        foreach (var rec in ctx.CurveTable.Where(r => (r.PartID.EndsWith(nestedTail) || r.PartID.Contains(nestedInner)) && r.ProjectID == Properties.Settings.Default.activeProjectId))
                         {
                             ctx.CurveTable.Remove(rec);
                         }
