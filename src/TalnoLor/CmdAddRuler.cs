@@ -41,6 +41,7 @@ namespace TalnoLor
             {
                 GetOption go = new GetOption();
                 go.SetCommandPrompt("Press Enter to continue..");
+                go.AcceptNothing(true);
                 go.AddOption("Type", Properties.Settings.Default.addRulerType);
                 go.AddOption("textHeight", Properties.Settings.Default.addRulerTextHeight.ToString(), false);
                 go.AddOption("textPadding", Properties.Settings.Default.addRulerTextPadding.ToString(), false);
@@ -68,6 +69,7 @@ namespace TalnoLor
                             break;
                     }
                 }
+                else if (result == GetResult.Cancel) return Result.Cancel;
                 else break;
             }
             if (Properties.Settings.Default.addRulerType == "Display")
