@@ -73,6 +73,10 @@ namespace TalnoLor
                         }
                     }
 
+                    else if (objref.Brep() != null)
+                    {
+                        bb = new Brep[] { objref.Brep() };
+                    }
                     else
                     {
                         csLogger.log("Curve is open !");
@@ -114,7 +118,7 @@ namespace TalnoLor
                     Guid offsetGuid = doc.Objects.Add(offsetBrep);
                     Guid bdistGuid = doc.Objects.Add(bdistBrep);
                     
-                    int layindex = doc.Objects.Find(offsetGuid).Attributes.LayerIndex;
+                    int layindex = objref.Object().Attributes.LayerIndex;
                     string layname = doc.Layers[layindex].Name;
                     if (layname.Contains("Shell_Plate"))
                     {
