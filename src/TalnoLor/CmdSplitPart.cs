@@ -62,6 +62,8 @@ namespace TalnoLor
                 csLogger.log("PLEASE SELECT DEFINED PART!");
                 return Result.Failure;
             }
+            try
+            {
             selectedObj.Attributes.Mode = ObjectMode.Hidden;
             selectedObj.CommitChanges();
             var geometries = getOriginGeometries(partId, partType);
@@ -108,6 +110,17 @@ namespace TalnoLor
             csEventHandler.setDeleteListener(true);
             CmdAddStiffenerCutout.stiffenerRecs = new Dictionary<string, SeparateStiffenerTable>();
             return Result.Success;
+            }
+            catch
+            {
+                if (!selectedObj.IsDeleted)
+                {
+                    selectedObj.Attributes.Mode = ObjectMode.Normal;
+                    selectedObj.CommitChanges();
+                }
+                csEventHandler.setDeleteListener(true);
+                throw;
+            }
         }
         private bool splitterCrvsValid(Brep brep, Curve bCrv, RhinoDoc doc, double tol, ObjRef[] splitterCrvRefs, Curve[] ctCrvs)
         {
@@ -135,6 +148,12 @@ namespace TalnoLor
                         csLogger.log("SPLITTER CURVE DOESN'T OVERLAP WITH SELECTED PART!");
                         return false;
                     }
+                }
+                var pieces = brep.Split(splitterCrvs, tol);
+                if (pieces == null || pieces.Length == 0)
+                {
+                    csLogger.log("SPLITTER CURVES DO NOT DIVIDE SELECTED PART!");
+                    return false;
                 }
                 return true;
             }
