@@ -474,7 +474,7 @@ namespace TalnoLor
 
                 Curve intCrv = crvInts[0];
 
-                intCrv = intCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
+                intCrv = intCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? intCrv;
                 var srf = Brep.CreatePlanarBreps(intCrv, tol)[0];
                 var intSurface = srf.Faces[0].DuplicateFace(true).Faces[0].DuplicateFace(true).Faces[0];
 
