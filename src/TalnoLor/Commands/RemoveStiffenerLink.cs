@@ -15,6 +15,7 @@ namespace TalnoLor
     public class CmdRemoveStiffenerLink : Command
     {
         static CmdRemoveStiffenerLink _instance;
+        private bool _linkRemovalFailed;
         public CmdRemoveStiffenerLink()
         {
 
@@ -72,6 +73,8 @@ namespace TalnoLor
 
 
             removeStiffenerLinks(partRefs, stiffenerRefs);
+            if (_linkRemovalFailed)
+                return Result.Failure;
 
 
 
@@ -101,6 +104,7 @@ namespace TalnoLor
         private void removeStiffenerLinks(ObjRef[] partRefs, ObjRef[] stiffenerRefs)
         {
             RhinoDoc doc = RhinoDoc.ActiveDoc;
+            _linkRemovalFailed = false;
 
             csEventHandler.setDeleteListener(false);
             try
@@ -157,7 +161,9 @@ namespace TalnoLor
 
             catch (Exception ex)
             {
-
+                _linkRemovalFailed = true;
+                csLogger.log(ex.ToString());
+                csLogger.showMB("Failed to remove stiffener link(s): " + ex.Message);
             }
             csEventHandler.setDeleteListener(true);
         }
