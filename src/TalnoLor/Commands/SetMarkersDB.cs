@@ -80,6 +80,7 @@ namespace TalnoLor
             Vector3d? _normal = null)
         {
             RhinoDoc doc = RhinoDoc.ActiveDoc;
+            overlapsWithEdge = false;
             CurveObject curveobj = doc.Objects.Find(cv1obj.Id) as CurveObject;
             Curve cv = curveobj.CurveGeometry.ToNurbsCurve();
             var cvlen = curveobj.CurveGeometry.GetLength();
@@ -403,9 +404,9 @@ namespace TalnoLor
             }
             else
             {
-                if (partNormalsCache.ContainsKey(partID))
+                if (partNormalsCache.ContainsKey(Settings.Default.activeProjectId + "|" + partID))
                 {
-                    nrm = partNormalsCache[partID];
+                    nrm = partNormalsCache[Settings.Default.activeProjectId + "|" + partID];
                 }
                 else
                 {
@@ -418,7 +419,7 @@ namespace TalnoLor
                         nrm = new Vector3d(nrmSplitted[0].ToNum(),
                             nrmSplitted[1].ToNum(),
                             nrmSplitted[2].ToNum());
-                        partNormalsCache.Add(partID, nrm);
+                        partNormalsCache.Add(Settings.Default.activeProjectId + "|" + partID, nrm);
                     }
                 }
             }
@@ -437,7 +438,10 @@ namespace TalnoLor
 
             var rc = GetInputs(out var objRefs);
             if (!rc)
+            {
+                csEventHandler.setDeleteListener(true);
                 return Result.Cancel;
+            }
 
             var breps = getSurfacesOfBreps(objRefs.Select(r => r.Object()).ToList());
             foreach (var brep in breps)
