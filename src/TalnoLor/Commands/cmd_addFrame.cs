@@ -33,7 +33,10 @@ namespace TalnoLor
             {
                 var FBArcCrvInt = Intersection.CurveCurve(FBSection, arcCrv, 0.1, 0.1);
                 if(FBArcCrvInt.Count == 0)
+                {
                     csLogger.err("CUTOUT RADIUS IS GREATER THAN THE MAXIMUM VALUE FOR THE FLATBAR CUTOUT!!");
+                    return null;
+                }
 
                 var cornerPt1 = FBArcCrvInt[0].PointA;
                 double t1, t2;
