@@ -177,7 +177,15 @@ namespace TalnoLor
             }
             else
             {
-                var midshipValue = Double.Parse(tbMastori.Text, CultureInfo.InvariantCulture);
+                double midshipValue, parsedValue;
+                if (!Double.TryParse(tbLength.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedValue)
+                    || !Double.TryParse(tbBeam.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedValue)
+                    || !Double.TryParse(tbDraught.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedValue)
+                    || !Double.TryParse(tbMastori.Text, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out midshipValue))
+                {
+                    csLogger.showMB("Please enter valid numbers in length, beam, draught and midship fields!");
+                    return false;
+                }
                 if (midshipValue < 100)
                 {
                     var result = csLogger.ask($"Midship field's metric is mm. Do you want to enter Midship value as { midshipValue } mm?");
@@ -368,7 +376,7 @@ namespace TalnoLor
             {
                 step = tbFrameNumberStep.Text.ToNum();
 
-                if (double.IsNaN(step))
+                if (double.IsNaN(step) || step == 0)
                 {
                     csLogger.showMB("Please enter valid frame number step for the sequence!");
                     return frmSeqObj;
@@ -452,7 +460,7 @@ namespace TalnoLor
                 csLogger.showMB("Please clean sequences first!");
                 rbFrNumIncPos.CheckedChanged -= rbFrNumIncPos_CheckedChanged;
                 rbFrNumIncPos.Checked = !rbFrNumIncPos.Checked;
-                rbFrNumIncNeg.Checked = !rbFrNumIncNeg.Checked;
+                rbFrNumIncNeg.Checked = !rbFrNumIncPos.Checked;
                 rbFrNumIncPos.CheckedChanged += rbFrNumIncPos_CheckedChanged;
             }
         }
@@ -464,7 +472,7 @@ namespace TalnoLor
                 csLogger.showMB("Please clean sequences first!");
                 rbFrPositionIncPos.CheckedChanged -= rbFrPositionIncPos_CheckedChanged;
                 rbFrPositionIncPos.Checked = !rbFrPositionIncPos.Checked;
-                rbFrPositionIncNeg.Checked = !rbFrPositionIncNeg.Checked;
+                rbFrPositionIncNeg.Checked = !rbFrPositionIncPos.Checked;
                 rbFrPositionIncPos.CheckedChanged += rbFrPositionIncPos_CheckedChanged;
             }
         }
