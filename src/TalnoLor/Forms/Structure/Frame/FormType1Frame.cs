@@ -112,8 +112,17 @@ namespace TalnoLor
                 csLogger.showMB("Please select reference parts!");
                 return;
             }
+            CmdAddFrame.Type1Data type1DataStruct;
+            try
+            {
+                type1DataStruct = getType1FormData();
+            }
+            catch (Exception)
+            {
+                csLogger.showMB("Please enter valid numeric values! Frame spacing must not be zero.");
+                return;
+            }
             TalnoLor.Logic.Handlers.csFrameConduitHandler.DisableConduit();
-            CmdAddFrame.Type1Data type1DataStruct = getType1FormData();
             updateCache();
             bool transveral = rbTransversal.Checked;
             CmdAddFrame.genType1(containerPartRefs, leftGirderRefs, rightGirderRefs, leftFBRef, rightFBRef, type1DataStruct, transveral);
