@@ -252,6 +252,7 @@ namespace TalnoLor
 
             bool existRecordData = checkIfRecordExists(_partId, cutDataType);
 
+            stiffenerCutData = new List<csStiffenerCutData>(stiffenerCutData);
             if (cutDataType == "cutData")
                 getOtherStiffeners(ref stiffenerCutData, _partId);
 
@@ -317,6 +318,8 @@ namespace TalnoLor
             RhinoDoc doc = RhinoDoc.ActiveDoc;
 
             getStiffenerInfo(cutData.stiffenerRef, stiffenerIndex);
+            if (stiffenerPartId == null)
+                return null;
 
             // if stiffener'S container part is equal to _partId (the part that is going to cutted) don't cut
             if (stiffenerPartId == _partId)
@@ -853,7 +856,11 @@ namespace TalnoLor
                     db.Database.Connection.Open();
                     record = db.SeparateStiffenerTable.FirstOrDefault(r => r.ID == intId);
                     if (record == null)
+                    {
                         csLogger.showMB(string.Format("STIFFENER WITH ID '{0}' DELETED FROM THE DATABASE!", intId));
+                        stiffenerPartId = null;
+                        return;
+                    }
                     stiffenerRecs.Add(stiffenerId, record);
                 }
                 csLogger.log("Received stiffener record from database");
