@@ -28,7 +28,7 @@ namespace TalnoLor.Logic.Handlers
                 formBlockManager.ShowDialog();
 
             }
-            if (Settings.Default.activeProjectId == -1 || Settings.Default.activeBlockID == -1)
+            if (Settings.Default.activeProjectId == -1 || (controlBlock && Settings.Default.activeBlockID == -1))
                 return false;
 
             return true;
