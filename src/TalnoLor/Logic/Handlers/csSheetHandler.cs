@@ -139,8 +139,8 @@ namespace TalnoLor.Logic.Handlers
 			if (scrapList.Count == 0) { return scrapRecord.Number + "S1"; }
 
 
-			var F = scrapList.Where(r => r.Number.Contains("F")).Select(r => Convert.ToInt32(r.Number.Split(new char[] { 'F' })[1])).ToList();
-			var S = scrapList.Where(r => r.Number.Contains("S")).Select(r => Convert.ToInt32(r.Number.Split(new char[] { 'S' })[1])).ToList();
+			var F = scrapList.Where(r => r.Number.Contains("F") && r.Number.LastIndexOfAny(new char[] { 'F', 'S' }) == r.Number.LastIndexOf('F')).Select(r => Convert.ToInt32(r.Number.Substring(r.Number.LastIndexOf('F') + 1))).ToList();
+			var S = scrapList.Where(r => r.Number.Contains("S") && r.Number.LastIndexOfAny(new char[] { 'F', 'S' }) == r.Number.LastIndexOf('S')).Select(r => Convert.ToInt32(r.Number.Substring(r.Number.LastIndexOf('S') + 1))).ToList();
 
 			List<int> scrapNumberList = new List<int>();
 			scrapNumberList.AddRange(F);
