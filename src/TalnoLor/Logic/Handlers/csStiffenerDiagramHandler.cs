@@ -362,6 +362,12 @@ namespace TalnoLor.Logic.Handlers
             if (intersectionEvents != null)
                 if (intersectionEvents.Any())
                 {
+                    if (intersectionEvents.Count == 1)
+                    {
+                        offsetInner1.ClosestPoint(intersectionEvents[0].PointA, out double i1param);
+                        return offsetInner1.Split(new[] { i1param }).Where(r => r != null).OrderBy(r => r.PointAtNormalizedLength(0.5).DistanceTo(midPt)).First();
+                    }
+
                     offsetInner1.ClosestPoint(intersectionEvents[0].PointA, out double opB1param);
                     offsetInner1.ClosestPoint(intersectionEvents[1].PointA, out double opE1param);
 
@@ -440,7 +446,7 @@ namespace TalnoLor.Logic.Handlers
         {
             var (layout, scaleValu) = addLayout(zoomGuids);
             string fbPrefix = string.IsNullOrWhiteSpace(stiffener.onPartCustomName) ? stiffener.onPartId : stiffener.onPartCustomName;
-            List<Guid> dimGuids = CmdGetFBBendingSchemes.addFBInfoTableToLayout(fbPrefix, stiffener.profileType, stiffener.posFilteredSweepCurve.GetLength(), stiffener.startCut, stiffener.endCut, string.IsNullOrWhiteSpace(stiffener.CustomName) ? stiffener.Number.Value.ToString() : stiffener.CustomName, stiffener.startExt.ToString(), stiffener.endExt.ToString(), layout, stiffener.Material);
+            List<Guid> dimGuids = CmdGetFBBendingSchemes.addFBInfoTableToLayout(fbPrefix, stiffener.profileType, stiffener.posFilteredSweepCurve.GetLength(), stiffener.startCut, stiffener.endCut, string.IsNullOrWhiteSpace(stiffener.CustomName) ? stiffener.Number.ToString() : stiffener.CustomName, stiffener.startExt.ToString(), stiffener.endExt.ToString(), layout, stiffener.Material);
             if (stiffener.profile.StartsWith("HP-") || stiffener.profile.StartsWith("AB-"))
                 addDiagramNote(layout, Settings.Default.fbSchemeLayoutSize, "Stiffener");
 
