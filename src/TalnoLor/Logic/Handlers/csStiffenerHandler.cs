@@ -296,7 +296,7 @@ namespace TalnoLor.Logic.Handlers
 
 
             refBrep = refBrep.Split(faceControlBrep, 0.1).OrderBy(r => r.DuplicateEdgeCurves().Length).Last();
-            return (faceControlBrep, refBrep);
+            return (Brep.MergeBreps(aidBreps, 0.1), refBrep);
         }
 
         /// <summary>
