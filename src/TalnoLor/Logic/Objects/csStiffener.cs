@@ -93,6 +93,8 @@ namespace TalnoLor.Logic.Objects {
             this.endCut = csStiffener.endCut;
             this.Orientation = csStiffener.Orientation;
             this.assemblyName = csStiffener.assemblyName;
+            this.CustomName = csStiffener.CustomName;
+            this.block = csStiffener.block;
             this.limberCutType = csStiffener.limberCutType;
             this.inOut = csStiffener.inOut;
             this.thrw = csStiffener.thrw;
