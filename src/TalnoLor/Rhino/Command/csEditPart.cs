@@ -106,6 +106,7 @@ namespace TalnoLor
 
             if (selectedObjects.Count() == 0)
             {
+                csEventHandler.setDeleteListener(true);
                 RhinoDoc.ActiveDoc.Views.Redraw();
                 return Result.Failure;
             }
@@ -123,6 +124,7 @@ namespace TalnoLor
                 if (partType == null)
                 {
                     csLogger.showMB("Selected object is not defined!");
+                    csEventHandler.setDeleteListener(true);
                     return Result.Failure;
                 }
 
@@ -230,7 +232,14 @@ namespace TalnoLor
                 {
                     readSurfacesAndMarkers(RhinoDoc.ActiveDoc, maxLevel, "SurfaceData", curveGuids, partId);
                 }
-                readPartData(partId);
+                try
+                {
+                    readPartData(partId);
+                }
+                catch (Exception)
+                {
+                    return Result.Failure;
+                }
 
                 hiddenObj = selectedObjects[0];
                 RhinoDoc.ActiveDoc.Objects.Hide(hiddenObj, true);
@@ -314,6 +323,7 @@ namespace TalnoLor
                 if (result.Count() > 1)
                 {
                     csLogger.showMB("There are multiple parts with PartID: " + partNo + " This parts can't be edited!");
+                    removeAddedObjects();
                     csEventHandler.setDeleteListener(true);
                     RhinoDoc.ActiveDoc.Views.Redraw();
                     throw new Exception();
@@ -322,6 +332,7 @@ namespace TalnoLor
                 if (query == null)
                 {
                     csLogger.showMB("This part belongs to another project or deleted from database!");
+                    removeAddedObjects();
                     csEventHandler.setDeleteListener(true);
                     RhinoDoc.ActiveDoc.Views.Redraw();
                     throw new Exception();
@@ -342,6 +353,14 @@ namespace TalnoLor
                 setThrowTextsInForm(editform, csEnum.getThrow(query.Throw));
                 editform.TopMost = true;
                 editform.Show();
+            }
+        }
+
+        private static void removeAddedObjects()
+        {
+            foreach (Guid guid in allCurveGuids.Concat(markerGuids).ToList())
+            {
+                RhinoDoc.ActiveDoc.Objects.Delete(guid, true);
             }
         }
 
