@@ -153,7 +153,7 @@ namespace TalnoLor
             baseCrv = new List<Curve>() { cutBA1, cutBA2, cutBLS1, cutBLS2, cutBRS1, cutBRS2, cutoutFBA, cutoutLS1, cutoutLS2, cutoutRS, cutoutFBB2, tangArcA, halfArc1, cutAOff, off1, cut2, halfArc2, tangArcB };
             baseCrv = (baseCrv.Where(r => r != null).ToList());
 
-            offsetCrv = new List<Curve>() { tangArcA, halfArc1, cutAOff, off1, cut2, halfArc2, tangArcB };
+            offsetCrv = new List<Curve>() { tangArcA, halfArc1, cutAOff, off1, cut2, halfArc2, tangArcB }.Where(r => r != null).ToList();
 
             // JOIN ALL THE SEGMENTS TO CREATE ONE CURVE
             var cutCrvs = Curve.JoinCurves(baseCrv, tol);
