@@ -214,6 +214,11 @@ namespace TalnoLor
             Point3d rc_pt2 = new Point3d();
 
             var tmpinc1 = Intersection.CurveCurve(rc, side_1, tol, tol);
+            if (tmpinc1.Count == 0)
+            {
+                csLogger.showMB("Cutout radius too large!");
+                return;
+            }
 
             if (tmpinc1.Count == 1) rc_pt1 = tmpinc1[0].PointA;
             else
@@ -223,6 +228,11 @@ namespace TalnoLor
             }
 
             var tmpinc2 = Intersection.CurveCurve(rc, side_2, tol, tol);
+            if (tmpinc2.Count == 0)
+            {
+                csLogger.showMB("Cutout radius too large!");
+                return;
+            }
 
             if (tmpinc2.Count == 1) rc_pt2 = tmpinc2[0].PointA;
             else
