@@ -299,6 +299,7 @@ namespace TalnoLor
 
             //Build Latitudinal Support Lines
             int j = 1;
+            List<Guid> supportGuids = new List<Guid>();
 
             using (steelerEntities db = new steelerEntities())
             {
@@ -334,6 +335,7 @@ namespace TalnoLor
 
                     //Add Curve
                     Guid guid = doc.Objects.AddCurve(joinCrv);
+                    supportGuids.Add(guid);
                     RhinoObject obj = new ObjRef(guid).Object();
                     obj.Attributes.SetUserString("NSBendingObjOf", partId);
                     obj.CommitChanges();
@@ -379,7 +381,7 @@ namespace TalnoLor
             obj3.Attributes.SetUserString("NSBendingObjOf", partId);
             obj3.CommitChanges();
 
-            return null;
+            return supportGuids;
         }
     }
 }
