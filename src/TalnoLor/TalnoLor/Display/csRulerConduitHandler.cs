@@ -71,6 +71,7 @@ namespace TalnoLor
                 counter++;
             }
 
+            if (frames.Count > 0)
             e.Display.DrawLine(
                 new Line(
                     new Point3d(frames.First().Position, 0, 0),
