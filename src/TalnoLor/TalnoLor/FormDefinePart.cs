@@ -1630,7 +1630,7 @@ namespace TalnoLor
             MemoryStream arrMemoryStream = new MemoryStream();
             MemoryStream objMemoryStream = new MemoryStream();
 
-            Brep tempBrep = (objects[0] as Brep);
+            Brep tempBrep = (objects[0] as Surface).ToBrep();
             arrMemoryStream = csMethods.fnSerialize(tempBrep);
             objMemoryStream = csMethods.fnSerialize(
                 new Brep[] { tempBrep });
@@ -2052,6 +2052,11 @@ namespace TalnoLor
             go.GeometryFilter = Rhino.DocObjects.ObjectType.Curve;
             go.SubObjectSelect = false;
             Rhino.Input.GetResult res = go.Get();
+            if (res != Rhino.Input.GetResult.Object)
+            {
+                this.Enabled = true;
+                return;
+            }
             FormDefinePart.UnrollBCurveRefList.Add(go.Object(0).Curve());
 
             go = new GetObject();
