@@ -67,7 +67,7 @@ namespace TalnoLor
                     Brep otherSideBrep = getOtherSideBrep((rhinoPart.Geometry as Brep), originBrep);
 
                     //fill info
-                    partInfo.Add(partId, (rhinoPart, (rhinoPart.Geometry as Brep), originBrep, otherSideBrep));
+                    partInfo[partId] = (rhinoPart, (rhinoPart.Geometry as Brep), originBrep, otherSideBrep);
                 }
             }
 
@@ -172,9 +172,6 @@ namespace TalnoLor
 
         private void updateIntInfoDict(ref Dictionary<string, int> intInfo, bool coupleInts, Curve[] allEdgeCrvs, Curve[] intCrvs)
         {
-            foreach (var item in intCrvs)
-                Rhino.RhinoDoc.ActiveDoc.Objects.AddCurve(item);
-
             // update int number if there are intCrvs and coupleInts
             if (coupleInts && intCrvs.Count() > 0)
             {
