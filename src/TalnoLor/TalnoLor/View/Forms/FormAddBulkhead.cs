@@ -211,10 +211,13 @@ namespace TalnoLor.View.Forms
         {
             if (!refPartsSelected()) { csLogger.showMB("Please select reference parts!"); return; }
 
+            CmdAddFrame.TypeData data;
+            try { data = getFormData(); }
+            catch { csLogger.showMB("Please enter valid numeric values (frame space must not be zero)!"); return; }
+
             csFrameHandler.cleanSideDots();
             csFrameConduitHandler.DisableConduit();
 
-            CmdAddFrame.TypeData data = getFormData();
             updateCache();
 
             bool onlyTransversalFrames = rbTransversal.Checked;
