@@ -80,8 +80,17 @@ namespace TalnoLor
                 return;
             }
 
+            CmdAddFrame.Type4Data type4Data;
+            try
+            {
+                type4Data = getType4FormData();
+            }
+            catch (Exception)
+            {
+                csLogger.showMB("Please enter valid numeric values!");
+                return;
+            }
             csFrameConduitHandler.DisableConduit();
-            var type4Data = getType4FormData();
             updateCache();
             CmdAddFrame.genType4(part1Refs, part2Refs, part3Refs, type4Data);
             Close();
