@@ -122,8 +122,8 @@ namespace TalnoLor.View.Forms
             tbEnd.Text = stiff.endPosStr;
             cbStartCut.Text = stiff.startCut;
             cbEndCut.Text = stiff.endCut;
-            tbEndExtension.Text = stiff.endExt.ToString();
-            tbStartExtension.Text = stiff.startExt.ToString();
+            tbEndExtension.Text = stiff.endExt.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            tbStartExtension.Text = stiff.startExt.ToString(System.Globalization.CultureInfo.InvariantCulture);
             tbWeldingSideLength.Text = stiff.weldingSideLength.ToString();
             cbGet2D.Checked = stiff.docObj.Attributes.GetUserString("NSGetStiffener2D").Contains("true");
 
@@ -562,6 +562,11 @@ namespace TalnoLor.View.Forms
 
         private void updateButton_Click(object sender, EventArgs e)
         {
+            if (!positionsAreValid())
+            {
+                csLogger.showMB("Please check start & end positions!");
+                return;
+            }
             updateStiffenerWithoutClose();
             csEventHandler.setDeleteListener(true);
             Close();
