@@ -150,7 +150,7 @@ namespace TalnoLor.View.Forms
                 {
                     foreach (Logic.Objects.csStiffenerEndType r in endTypeList)
                     {
-                        if (Properties.Settings.Default.FilterEndTypeLibraryList.Contains(r.Name))
+                        if (Properties.Settings.Default.FilterEndTypeLibraryList.Split(',').Contains(r.Name))
                             lbEndType.Items.Add(r.Name);
                     }
                 }
@@ -160,12 +160,13 @@ namespace TalnoLor.View.Forms
                     string curPBFilterList = Properties.Settings.Default.FilterEndTypeLibraryProjBlockList;
                     curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#" }, StringSplitOptions.None).Last();
                     curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_End#" }, StringSplitOptions.None).First();
+                    if (!Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#")) curPBFilterList = "";
 
                     foreach (Logic.Objects.csStiffenerEndType r in endTypeList)
                     {
                         if (string.IsNullOrWhiteSpace(curPBFilterList))
                             lbEndType.Items.Add(r.Name);
-                        else if (curPBFilterList.Contains(r.Name))
+                        else if (curPBFilterList.Split(':').Contains(r.Name))
                         {
                             lbEndType.Items.Add(r.Name);
                         }
@@ -375,6 +376,7 @@ namespace TalnoLor.View.Forms
                         string curPBFilterList = Properties.Settings.Default.FilterEndTypeLibraryProjBlockList;
                         curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#" }, StringSplitOptions.None).Last();
                         curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_End#" }, StringSplitOptions.None).First();
+                        if (!Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#")) curPBFilterList = "";
                         if (Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#"))
                         {
                             Properties.Settings.Default.FilterEndTypeLibraryProjBlockList = Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Replace("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#" + curPBFilterList + "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_End#", "");
@@ -533,7 +535,7 @@ namespace TalnoLor.View.Forms
             {
                 if (string.IsNullOrWhiteSpace(curPBFilterList))
                     lbEndType.Items.Add(r.Name);
-                else if (curPBFilterList.Contains(r.Name))
+                else if (curPBFilterList.Split(':').Contains(r.Name))
                 {
                     lbEndType.Items.Add(r.Name);
                 }
@@ -644,7 +646,7 @@ namespace TalnoLor.View.Forms
                 {
                     // remove unwanted filters
                     for (int i = 0; i < lbEndType.SelectedItems.Count; i++)
-                        filterEndTypeLibraryList = filterEndTypeLibraryList.Replace(lbEndType.SelectedItems[i].ToString(), "");
+                        filterEndTypeLibraryList = ("," + filterEndTypeLibraryList).Replace("," + lbEndType.SelectedItems[i].ToString() + ",", ",").Substring(1);
                 }
                 Properties.Settings.Default.FilterEndTypeLibraryList = filterEndTypeLibraryList;
                 Properties.Settings.Default.Save();
@@ -667,7 +669,7 @@ namespace TalnoLor.View.Forms
                 {
                     // remove unwanted filters
                     for (int i = 0; i < lbEndType.SelectedItems.Count; i++)
-                        filterEndTypeLibraryList = filterEndTypeLibraryList.Replace(lbEndType.SelectedItems[i].ToString(), "");
+                        filterEndTypeLibraryList = (":" + filterEndTypeLibraryList).Replace(":" + lbEndType.SelectedItems[i].ToString() + ":", ":").Substring(1);
                 }
 
                 if (Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#"))
