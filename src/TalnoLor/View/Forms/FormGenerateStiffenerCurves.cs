@@ -94,13 +94,14 @@ namespace TalnoLor.View.Forms {
             else
                 _axis = "Z";
 
+            string _lblAxis = _axis;
             if (_axis == "X")
-                _axis = "Y";
+                _lblAxis = "Y";
             else if (_axis == "Y")
-                _axis = "X";
+                _lblAxis = "X";
 
-            lblStart.Text = _axis + " Start : ";
-            lblEnd.Text = _axis + " End : ";
+            lblStart.Text = _lblAxis + " Start : ";
+            lblEnd.Text = _lblAxis + " End : ";
 
             // convert values
             tbStart.TextChanged -= tbStart_TextChanged;
@@ -151,8 +152,14 @@ namespace TalnoLor.View.Forms {
         }
         private void btnGenerate_Click(object sender, EventArgs e) {
             SaveCache();
+            try {
+                resultCrvs = GetStiffenerCurves();
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException) {
+                RhinoApp.WriteLine("Invalid numeric input.");
+                return;
+            }
             csStiffenerCurveConduitHandler.DisableConduit(); // disable geo conduit
-            resultCrvs = GetStiffenerCurves();
             mainForm.StiffenerCurvesGenerated(srfBrepGuid);
             this.Close();
         }
