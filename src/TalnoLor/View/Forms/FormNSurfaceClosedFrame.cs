@@ -210,10 +210,18 @@ namespace TalnoLor.View.Forms
 
             saveCache();
 
+            try
+            {
+                getFormData();
+            }
+            catch
+            {
+                csLogger.showMB("Please enter valid numeric values!");
+                return;
+            }
+
             csFrameHandler.cleanSideDots();
             csFrameConduitHandler.DisableConduit();
-
-            getFormData();
 
             bool transversal = rbTransversal.Checked;
             csFrameHandler.genNSurfaceClosedFrames(data, transversal, this);
