@@ -110,7 +110,7 @@ namespace TalnoLor.View.Forms
             double thk;
             try
             {
-                thk = double.Parse(tbNewThickness.Text, System.Globalization.CultureInfo.InvariantCulture);
+                thk = double.Parse(tbNewThickness.Text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {
