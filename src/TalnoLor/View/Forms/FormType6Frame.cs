@@ -144,10 +144,18 @@ namespace TalnoLor.View.Forms
                 csLogger.showMB("Please select reference parts!");
                 return;
             }
-            csFrameConduitHandler.DisableConduit();
-
             //get data from input
-            var data = getType6FormData();
+            CmdAddFrame.Type6Data data;
+            try
+            {
+                data = getType6FormData();
+            }
+            catch
+            {
+                csLogger.showMB("Please enter valid input values!");
+                return;
+            }
+            csFrameConduitHandler.DisableConduit();
 
             //update cache
             updateCache();
