@@ -879,7 +879,7 @@ namespace TalnoLor
                     Curve bottomCornerLine = new Line(FramePart4LineOff.PointAt(paramBottomLine), bottomCornerCircleCrv.PointAt(paramBC1)).ToNurbsCurve();
                     CurveIntersections bottomCornerSideInts = Intersection.CurveCurve(bottomCornerCircleCrv, sideOffsetCrv, tol, tol);
                     Point3d bottomCornerSidePt;
-                    if (bottomCornerSideInts[0].PointA.DistanceTo(bottomcrvandSideCrvIntPt) < bottomCornerSideInts[1].PointA.DistanceTo(bottomcrvandSideCrvIntPt))
+                    if (bottomCornerSideInts.Count == 1 || bottomCornerSideInts[0].PointA.DistanceTo(bottomcrvandSideCrvIntPt) < bottomCornerSideInts[1].PointA.DistanceTo(bottomcrvandSideCrvIntPt))
                         bottomCornerSidePt = bottomCornerSideInts[0].PointA;
                     else
                         bottomCornerSidePt = bottomCornerSideInts[1].PointA;
@@ -896,7 +896,7 @@ namespace TalnoLor
                     Curve topCornerCircleCrv = topCornerCircle.ToNurbsCurve();
                     CurveIntersections topCornerSideInts = Intersection.CurveCurve(topCornerCircleCrv, sideOffsetCrv, tol, tol);
                     double paramS1;
-                    sideOffsetCrv.ClosestPoint(topCornerSideInts[0].PointA, out paramS1);
+                    sideOffsetCrv.ClosestPoint(topCornerSideInts.Count == 1 || topCornerSideInts[0].PointA.DistanceTo(BBcenterMidPt) < topCornerSideInts[1].PointA.DistanceTo(BBcenterMidPt) ? topCornerSideInts[0].PointA : topCornerSideInts[1].PointA, out paramS1);
                     CurveIntersections bottomCornerArcSideInts = Intersection.CurveCurve(bottomCornerArc, sideOffsetCrv, tol, tol);
                     double paramS2;
                     sideOffsetCrv.ClosestPoint(bottomCornerArcSideInts[0].PointA, out paramS2);
@@ -960,7 +960,7 @@ namespace TalnoLor
 
                     CurveIntersections upsideGirderArcInts = Intersection.CurveCurve(upsideOffsetCrv, girderCornerArc, tol, tol);
                     double paramU1;
-                    upsideOffsetCrv.ClosestPoint(topCornerUpsideInts[0].PointA, out paramU1);
+                    upsideOffsetCrv.ClosestPoint(topCornerUpsidePt, out paramU1);
                     double paramU2;
                     upsideOffsetCrv.ClosestPoint(upsideGirderArcInts[0].PointA, out paramU2);
                     Curve upsideLineBetweenCorners = upsideOffsetCrv.Split(new double[] { paramU1, paramU2 })[1];
