@@ -66,6 +66,8 @@ namespace TalnoLor
             Point2d wp1 = e.Display.Viewport.WorldToClient(new Point3d(0, 0, 0));
             Point2d wp2 = e.Display.Viewport.WorldToClient(point3d);
             Vector3d dv = new Vector3d(wp2.X - wp1.X, wp2.Y - wp1.Y, 0);
+            if (dv.IsTiny())
+                return;
 
             dv *= width / dv.Length;
 

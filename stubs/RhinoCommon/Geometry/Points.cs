@@ -62,6 +62,7 @@ namespace Rhino.Geometry
         public static Vector3d Zero => new Vector3d(0, 0, 0);
         public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
         public bool IsZero => X == 0 && Y == 0 && Z == 0;
+        public bool IsTiny() => Math.Abs(X) <= RhinoMath.ZeroTolerance && Math.Abs(Y) <= RhinoMath.ZeroTolerance && Math.Abs(Z) <= RhinoMath.ZeroTolerance;
         public bool Unitize()
         {
             double l = Length;
