@@ -1004,7 +1004,7 @@ namespace TalnoLor
             var offsetARC = 3;
             var p1 = new Point3d(-25 - sW / 2, -offsetARC, 0);
             var p2 = new Point3d(-25 - sW / 2, 0, 0);
-            var p5 = new Point3d(-25 / Math.Sqrt(2), 25 / Math.Sqrt(2), 0);
+            var p5 = new Point3d(-sW / 2, 0, 0) + new Point3d(-25 / Math.Sqrt(2), 25 / Math.Sqrt(2), 0);
             var p6 = new Point3d(-sW / 2, 25, 0);
             var p7 = new Point3d(-sW / 2, sH - 20, 0);
             var p8 = new Point3d(-sW / 2 - 20, sH, 0);
