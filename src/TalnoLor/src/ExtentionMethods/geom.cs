@@ -265,6 +265,7 @@ namespace TalnoLor
             }
 
             controlCutoutDisappear(planarBreps, ref inputCrvs);
+            planarBreps = Brep.CreatePlanarBreps(inputCrvs, 0.1);
             var resSrfBrep = getResultSrfBrep(planarBreps);
 
             if (Vector3d.VectorAngle(VectorBul.yonvektor(yon), resSrfBrep.Faces[0].DuplicateFace(true).Faces[0].NormalAt(0, 0)) * 180 / (Math.PI) < 90)
@@ -294,7 +295,7 @@ namespace TalnoLor
             if(countResult != inputCrvs.Count())
             {
                 List<Curve> newInputs = new List<Curve>();
-                foreach (var crv in inputCrvs) newInputs.Add(crv.Simplify(CurveSimplifyOptions.All, 0.1, Rhino.RhinoDoc.ActiveDoc.ModelAngleToleranceRadians));
+                foreach (var crv in inputCrvs) newInputs.Add(crv.Simplify(CurveSimplifyOptions.All, 0.1, Rhino.RhinoDoc.ActiveDoc.ModelAngleToleranceRadians) ?? crv);
                 inputCrvs = newInputs.ToArray();
             }
         }
