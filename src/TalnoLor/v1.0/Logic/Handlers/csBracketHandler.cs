@@ -116,7 +116,7 @@ namespace TalnoLor.Logic.Handlers
       }
       catch { }
 
-      offsetBreps = Brep.CreateOffsetBrep(brep, Convert.ToInt32(bracketThickness),
+      offsetBreps = Brep.CreateOffsetBrep(brep, bracketThickness,
               true,
               true, 0.1, out var _, out var _);
 
