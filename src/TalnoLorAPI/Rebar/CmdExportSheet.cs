@@ -299,7 +299,11 @@ namespace TalnoLor
         private (List<string>, string) getFileArrayAndPdfPath(List<string> plateGroups, string strPltNum)
         {
             List<string> fileArray = new List<string>();
-            for (int i = 1; i <= plateGroups.Count; i++) fileArray.Add(Properties.Settings.Default.plateFilePath + "\\FOY_PDF_" + strPltNum + "_Page_" + i + ".pdf");
+            for (int i = 1; i <= plateGroups.Count; i++)
+            {
+                string pagePath = Properties.Settings.Default.plateFilePath + "\\FOY_PDF_" + strPltNum + "_Page_" + i + ".pdf";
+                if (File.Exists(pagePath)) fileArray.Add(pagePath);
+            }
 
             var pdfPath = Properties.Settings.Default.plateFilePath + "\\FOY_PDF_" + strPltNum + ".pdf";
 
@@ -1123,20 +1127,28 @@ namespace TalnoLor
             if (exportDXF)
             {
                 runExportDxfScript(strPltNum, fromEachPartCmd, eachPartCmdPath, groupObjRefs, doc);
+                r2dc = true;
             }
             else
             {
                 try
                 {
                     pdf.Write(Properties.Settings.Default.plateFilePath + "\\FOY_PDF_" + strPltNum + ".pdf");
+                    r2dc = true;
                 }
                 catch (Exception)
                 {
                     csLogger.showMB("PLEASE CLOSE FILE 'FOY_PDF_" + strPltNum + ".pdf'! AND AFTER THAT CLOSE THIS MESSAGE WINDOW");
+                    try
+                    {
+                        pdf.Write(Properties.Settings.Default.plateFilePath + "\\FOY_PDF_" + strPltNum + ".pdf");
+                        r2dc = true;
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
             }
-
-            r2dc = true;
 
             zoomBack(minPt, maxPt, ref view, views, ref doc);
             if (r2dc) csLogger.log(strPltNum + " sheet saved to '" + Properties.Settings.Default.plateFilePath + "'!");
@@ -1218,7 +1230,7 @@ namespace TalnoLor
                 .GroupBy(x => x.Name)
                 .ToDictionary(v => v.ToList()[0].Name, v => v.ToList()[0].ParentView);
 
-            RhinoView r1 = Rhino.RhinoDoc.ActiveDoc.Views.ActiveView;
+            RhinoView r1 = views["Top"];
 
             doc.Views.ActiveView = views["Top"];
             RhinoApp.Wait();
