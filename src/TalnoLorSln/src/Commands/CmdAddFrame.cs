@@ -94,7 +94,7 @@ namespace TalnoLor
                 else if (Regex.Matches(tbText, Regex.Escape("-")).Count == 1 && Regex.Matches(tbText, Regex.Escape("+")).Count == 1)
                 {
                     string[] numParts = tbText.Split("+".ToArray(), StringSplitOptions.RemoveEmptyEntries);
-                    frameNum = -numParts[0].ToNum();
+                    frameNum = numParts[0].ToNum();
                     offset = double.Parse(numParts[1], CultureInfo.InvariantCulture);
                 }
                 else if (Regex.Matches(tbText, Regex.Escape("-")).Count == 1)
