@@ -268,6 +268,7 @@ namespace TalnoLor.Logic.Handlers
 
             if (sideEdges.Count != 2)
             {
+                sideEdges.Clear();
                 edges = Curve.JoinCurves(edges, 0.1)[0].Simplify(CurveSimplifyOptions.All, 0.1, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians).DuplicateSegments();
                 foreach (Curve edge in edges)
                 {
