@@ -106,7 +106,7 @@ namespace TalnoLor.DataAccessLayer
                         {
                             SrfBrep = csMethods.getMaxFace(objRef.Brep()).DuplicateFace(true),
                             PosFilteredSweepCrv = csStiffenerHandler.getPosFilteredSweepCurve(rawCurve, rec.RefCrvAxis, startPos, endPos),
-                            Profile = objRef.Object().Attributes.GetUserString("NSProfile"), StiffenerID = stiffenerID,
+                            Profile = profile, StiffenerID = stiffenerID,
                             ProfileID = profileID,
                             Number = (int)(stiffenerID == null ? Convert.ToInt32(objRef.Object().Attributes.GetUserString("NSProfileNumber")) : Convert.ToInt32(objRef.Object().Attributes.GetUserString("NSStiffenerNumber"))),
 
@@ -327,9 +327,11 @@ namespace TalnoLor.DataAccessLayer
                 db.SaveChanges();
 
                 Dictionary<int, int> oldNewStiffIDpairs = new Dictionary<int, int>();
+                List<SeparateStiffenerTable> copiedStiffRecs = stiffenerRecs.Where(r => prePostPartRecIDs.ContainsKey(r.PartListID)).ToList();
+                int copiedIndex = 0;
                 foreach (SeparateStiffenerTable rec in newStiffRecList)
                 {
-                    int oldRecID = stiffenerRecs.FirstOrDefault(r => r.Number == rec.Number).ID;
+                    int oldRecID = copiedStiffRecs[copiedIndex++].ID;
                     oldNewStiffIDpairs.Add(oldRecID, rec.ID);
                 }
 
@@ -338,6 +340,7 @@ namespace TalnoLor.DataAccessLayer
                 List<StiffenerCustomCutout> newStiffCutoutRecs = new List<StiffenerCustomCutout>();
                 foreach (StiffenerCustomCutout cutoutRec in stiffCutoutRecs)
                 {
+                    if (!oldNewStiffIDpairs.ContainsKey(cutoutRec.StiffenerID)) continue;
                     newStiffCutoutRecs.Add(new StiffenerCustomCutout
                     {
                         StiffenerID = oldNewStiffIDpairs[cutoutRec.StiffenerID],
