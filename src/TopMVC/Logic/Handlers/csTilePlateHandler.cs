@@ -45,6 +45,7 @@ namespace TalnoLor.Logic.Handlers
                     // Tile plate line on sweep curve.
                     var closestSweepCurvePt = getClosestSweepCurvePt(part.surfaceBrep, stiffener.rawSweepCurve);
 
+                    if (getTilePlateDimensions(stiffener.height1).plateHeight < 0) continue;
                     var tilePlateCurve = getTilePlateCurve(stiffener.width1, stiffener.height1, part.thickness);
 
 
