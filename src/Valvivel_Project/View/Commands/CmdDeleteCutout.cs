@@ -93,7 +93,10 @@ namespace TalnoLor.View.Commands
                         CurveIntersections intersections = Intersection.CurveCurve(outerLineACrv, outerLineBCrv, 0.1, 0.1);
                         if (intersections != null)
                             if (intersections.Count > 0)
+                            {
                                 ok = true;
+                                a1 = lineA.ClosestParameter(intersections[0].PointA);
+                            }
                     }
 
                     if (!ok)
@@ -121,7 +124,12 @@ namespace TalnoLor.View.Commands
                             Curve newBCurve = curve;
                             List<Curve> crvList = [newBCurve, .. part.originCutoutCrvs];
 
-                            Brep brep = Brep.CreatePlanarBreps(crvList, 0.1)[0];
+                            Brep brep = Brep.CreatePlanarBreps(crvList, 0.1)?.FirstOrDefault();
+                            if (brep == null)
+                            {
+                                csLogger.showMB("Failed to delete cutout!");
+                                return Result.Failure;
+                            }
 
                             csPartNameHandler.CleanCustomNameIfCommon(ref part);
                             csPartHandler.updatePartGeometriesInDatabase(brep, ref part);
@@ -183,7 +191,7 @@ namespace TalnoLor.View.Commands
                     {
                         foreach (var j in lineBCrvProj)
                         {
-                            CurveIntersections intersections = Intersection.CurveCurve(outerLineACrv, outerLineBCrv, 0.1, 0.1);
+                            CurveIntersections intersections = Intersection.CurveCurve(i, j, 0.1, 0.1);
                             if (intersections != null)
                                 if (intersections.Count > 0)
                                 {
