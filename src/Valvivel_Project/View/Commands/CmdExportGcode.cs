@@ -64,7 +64,7 @@ namespace TalnoLor.View.Commands
                         {
                             string pP = folderBrowserDialog.SelectedPath;
                             if (pP.StartsWith(@"\\"))
-                                pP = pP.Substring(1);
+                                pP = @"\\" + pP.TrimStart('\\');
                             Settings.Default.gcodeFilePath = pP;
                             Settings.Default.Save();
                         }
