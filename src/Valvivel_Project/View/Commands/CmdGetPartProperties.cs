@@ -81,8 +81,9 @@ namespace TalnoLor.View.Commands
                 if(string.IsNullOrWhiteSpace(pID))
                     pID = bCurveObj.Attributes.GetUserString("nestedPOZ");
 
-                nestedBlockName = pID.Split('-')[0];
-                nestedPartID = bCurveObj.Attributes.GetUserString("nestedNSProfile") + " - " + pID.Split('-')[1];
+                var posParts = pID.Split('-');
+                nestedBlockName = posParts.Length > 1 ? posParts[0] : bCurveObj.Attributes.GetUserString("nestedNSBlockName");
+                nestedPartID = bCurveObj.Attributes.GetUserString("nestedNSProfile") + " - " + (posParts.Length > 1 ? posParts[1] : pID);
             }
             else
             {
