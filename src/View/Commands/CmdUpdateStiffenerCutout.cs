@@ -169,9 +169,9 @@ namespace TalnoLor.View.Commands
                 csStiffenerEditer.cutPartIds = objPartIds.Select(r => r.Value).ToList();
                 csStiffenerEditer.UpdateCutParts();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                csLogger.log("Stiffener cutout update failed: " + ex.Message);
             }
 
             csEventHandler.setDeleteListener(true);
