@@ -114,7 +114,7 @@ namespace TalnoLor.View.Forms
 
             int materialID = -1;
             string materialName = null;
-            if (cbMaterial.Text != varies)
+            if (cbMaterial.Text != varies && cbMaterial.Text != commonValue(r => r.Material))
             {
                 var material = materials.FirstOrDefault(r => r.Name == cbMaterial.Text);
                 if (material == null)
