@@ -212,9 +212,9 @@ namespace TalnoLor.View.Forms
             this.columnHeader2});
             this.lvCustomNamePairs.FullRowSelect = true;
             this.lvCustomNamePairs.HideSelection = false;
-            this.lvCustomNamePairs.Location = new System.Drawing.Point(6, 150);
+            this.lvCustomNamePairs.Location = new System.Drawing.Point(6, 48);
             this.lvCustomNamePairs.Name = "lvCustomNamePairs";
-            this.lvCustomNamePairs.Size = new System.Drawing.Size(283, 34);
+            this.lvCustomNamePairs.Size = new System.Drawing.Size(127, 64);
             this.lvCustomNamePairs.TabIndex = 31;
             this.lvCustomNamePairs.UseCompatibleStateImageBehavior = false;
             this.lvCustomNamePairs.View = System.Windows.Forms.View.Details;
