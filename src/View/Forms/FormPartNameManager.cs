@@ -95,6 +95,10 @@ namespace TalnoLor.View.Forms
                 csPartNameHandler.UpdateRecsForCustomNames(changes, "NewNumber");
                 csLogger.showMB("Selected parts are labeled!");
             }
+            catch (OperationCanceledException)
+            {
+                return;
+            }
             finally
             {
                 btnLabelObjects.Enabled = true;
@@ -141,7 +145,7 @@ namespace TalnoLor.View.Forms
                 if (notSelectedIDs.Count != 0)
                 {
                     DialogResult result = csLogger.ask($"There are {notSelectedIDs.Count} not-selected same type part(s) for type '{type}'! Do you want to auto-select them and continue?");
-                    if (result != DialogResult.Yes) throw new Exception();
+                    if (result != DialogResult.Yes) throw new OperationCanceledException();
                     else typeGroups[type].AddRange(notSelectedIDs.Select(r => new ObjRef(r).Object()));
                 }
                 #endregion
@@ -150,14 +154,14 @@ namespace TalnoLor.View.Forms
                 if (string.IsNullOrWhiteSpace(val))
                 {
                     csLogger.showMB($"Please enter a start value for '{type}'!");
-                    throw new Exception();
+                    throw new OperationCanceledException();
                 }
                 int startFrom;
                 try { startFrom = Convert.ToInt32(val, CultureInfo.InvariantCulture); }
                 catch
                 {
                     csLogger.showMB($"Please control start value of '{type}'!");
-                    throw new Exception();
+                    throw new OperationCanceledException();
                 }
                 int decBufferSize = getDecimalBufferSize(startFrom);
                 if (typeGroups[type].Count > decBufferSize)
@@ -178,7 +182,7 @@ namespace TalnoLor.View.Forms
                         DialogResult r = csLogger.ask(msg);
                         if (r != DialogResult.Yes) cancel = true;
                     }
-                    if (cancel) throw new Exception();
+                    if (cancel) throw new OperationCanceledException();
                     startFrom = newStartNumber;
                 }
                 #endregion
@@ -202,7 +206,7 @@ namespace TalnoLor.View.Forms
         private int getDecimalBufferSize(int number)
         {
             int zeroCount = 0;
-            while ((number % 10) == 0)
+            while (number != 0 && (number % 10) == 0)
             {
                 zeroCount += 1;
                 number /= 10;
