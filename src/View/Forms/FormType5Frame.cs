@@ -78,8 +78,17 @@ namespace TalnoLor.View.Forms
                 csLogger.showMB("Please select reference parts!");
                 return;
             }
+            CmdAddFrame.Type5Data type5Data;
+            try
+            {
+                type5Data = getType5FormData();
+            }
+            catch
+            {
+                csLogger.showMB("Please enter valid values! Frame space must not be zero.");
+                return;
+            }
             csFrameConduitHandler.DisableConduit();
-            CmdAddFrame.Type5Data type5Data = getType5FormData();
             updateCache();
             bool transversal = rbTransversal.Checked;
             CmdAddFrame.genType5(upsideRefs, sideRefs, bottomRefs, type5Data,transversal);
