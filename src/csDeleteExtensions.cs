@@ -65,6 +65,7 @@ namespace TalnoLor
     public class CmdDeleteLighteningHole : Command
     {
         private static CmdDeleteLighteningHole _instance;
+        private bool _deleteFailed;
 
         public CmdDeleteLighteningHole()
         {
@@ -121,6 +122,7 @@ namespace TalnoLor
 
         private Result deleteLighteningHoles(ObjRef[] partRefs)
         {
+            _deleteFailed = false;
             foreach (var partRef in partRefs)
             {
                 RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ZoomBoundingBox(partRef.Geometry().GetBoundingBox(true));
@@ -137,7 +139,7 @@ namespace TalnoLor
                     deleteForSrfOrigin(part, partId, partType, partObj);
             }
             RhinoDoc.ActiveDoc.Views.Redraw();
-            return Result.Success;
+            return _deleteFailed ? Result.Failure : Result.Success;
         }
 
         private void deleteForSrfOrigin(Logic.Objects.csPart part, string partId, string partType, Rhino.DocObjects.RhinoObject partObj)
@@ -180,7 +182,11 @@ namespace TalnoLor
 
                 removeFlatbars(ctCrvs, partId, projId, doc);
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                csLogger.log($"Failed to delete lightening holes of part {partId}: {ex.Message}");
+                _deleteFailed = true;
+            }
             csEventHandler.setDeleteListener(true);
         }
 
@@ -295,7 +301,11 @@ namespace TalnoLor
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                csLogger.log($"Failed to delete lightening holes of part {partId}: {ex.Message}");
+                _deleteFailed = true;
+            }
             csEventHandler.setDeleteListener(true);
         }
 
