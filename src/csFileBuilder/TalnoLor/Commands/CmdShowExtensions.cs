@@ -118,6 +118,10 @@ namespace TalnoLor
                 else
                 {
                     var profile = profiles.FirstOrDefault(r => r.ID.ToString() == profileId);
+                    if (profile == null)
+                    {
+                        continue;
+                    }
                     if(profile.StartExtension != 0)
                     {
                         var txtDotId = doc.Objects.AddTextDot($"Ext.+{profile.StartExtension}", profile.StartPt);
