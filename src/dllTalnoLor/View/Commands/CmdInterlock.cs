@@ -126,7 +126,7 @@ namespace TalnoLor.View.Commands
                     var brepCutGirderLongestEdge = extend.Item1;
                     var brepCutterCrossPt = extend.Item2;// Handle this for the girder split intersection point.
 
-                    if (Properties.Settings.Default.interlockCutOnlyFrames == "Yes")
+                    if (Properties.Settings.Default.interlockCutOnlyFrames == "Yes" && brepCutGirderLongestEdge != null)
                     {
                         ApplyCutToPart(frameRef, frameID, brepFrame, brepCutGirderLongestEdge);
                         continue;
