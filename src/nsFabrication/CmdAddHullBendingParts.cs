@@ -164,7 +164,7 @@ namespace TalnoLor
         public static void cleanPreSupports(steelerEntities db, string partId)
         {
 
-            var previousCurveRecords = db.CurveTable.Where(r => r.PartID.Contains("-" + partId) & r.ProjectID == Settings.Default.activeProjectId).ToList();
+            var previousCurveRecords = db.CurveTable.Where(r => (r.PartID.EndsWith("-" + partId) | r.PartID.Contains("-" + partId + ":")) & r.ProjectID == Settings.Default.activeProjectId).ToList();
             var previousMarkerRecords = db.Marker.Where(r => r.containerPartID == partId & r.ProjectID == Settings.Default.activeProjectId & r.markingPartID.StartsWith("S")).ToList();
             var previousMarkerData = previousMarkerRecords.Select(r => $"{r.markingPartID}-{partId}").ToList();
 
