@@ -527,6 +527,7 @@ namespace TalnoLor.View.Forms
             string curPBFilterList = Properties.Settings.Default.FilterEndTypeLibraryProjBlockList;
             curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#" }, StringSplitOptions.None).Last();
             curPBFilterList = curPBFilterList.Split(new string[] { "#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_End#" }, StringSplitOptions.None).First();
+            if (!Properties.Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + cbFilterProject.Text + "_" + cbFilterBlock.Text + "_Start#")) curPBFilterList = "";
 
             lbEndType.Items.Clear();
 
