@@ -204,7 +204,7 @@ namespace TalnoLor.Logic.Handlers
             {
                 if (Settings.Default.FilterEndTypeLibraryType == "All")
                 {
-                    returnObject = endTypes.Where(r => Settings.Default.FilterEndTypeLibraryList.Contains(r.Name)).ToList();
+                    returnObject = endTypes.Where(r => ("," + Settings.Default.FilterEndTypeLibraryList).Contains("," + r.Name + ",")).ToList();
                     if (returnObject.Count == 0)
                         returnObject = endTypes;
                 }
@@ -215,8 +215,9 @@ namespace TalnoLor.Logic.Handlers
                     var block = Settings.Default.activeBlock;
                     filterEndTypes = filterEndTypes.Split(new string[] { "#" + project + "_" + block + "_Start#" }, StringSplitOptions.None).Last();
                     filterEndTypes = filterEndTypes.Split(new string[] { "#" + project + "_" + block + "_End#" }, StringSplitOptions.None).First();
+                    if (!Settings.Default.FilterEndTypeLibraryProjBlockList.Contains("#" + project + "_" + block + "_Start#")) filterEndTypes = "";
 
-                    returnObject = endTypes.Where(r => filterEndTypes.Contains(r.Name)).ToList();
+                    returnObject = endTypes.Where(r => (":" + filterEndTypes).Contains(":" + r.Name + ":")).ToList();
                     if (returnObject.Count == 0)
                         returnObject = endTypes;
                 }
