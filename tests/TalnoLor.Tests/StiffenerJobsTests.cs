@@ -140,6 +140,28 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void SplitStiffenerKeepsTheEndCutsAtTheStiffenersOwnEnds()
+        {
+            PlaceStiffeners(StartWithPart(), 500);
+            using (var db = new steelerEntities())
+            {
+                db.StiffenerEndType.Add(new StiffenerEndType { Code = "X", Name = "X_30", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var row = db.SeparateStiffenerTable.Single();
+                (row.StartCutType, row.EndCutType) = ("X_30", "X_30");
+                db.SaveChanges();
+            }
+
+            using (new DialogAnswers(DialogResult.OK))
+                RhinoApp.RunScript($"nsSplitStiffener {Stiffeners().Single().Id} 500,400,0 500,700,0 Enter", false);
+
+            using (var db = new steelerEntities())
+            {
+                var pieces = db.SeparateStiffenerTable.ToList().OrderBy(r => ((Curve)csMethods.DeserializeFromBytes(r.refCurve)).PointAtNormalizedLength(0.5).Y);
+                Assert.Equal(new[] { ("X_30", "None"), ("None", "None"), ("None", "X_30") }, pieces.Select(r => (r.StartCutType, r.EndCutType)));
+            }
+        }
+
+        [Fact]
         public void AddProfilePlacesAProfileOnEachCurveWithItsRow()
         {
             StartWithPart();
