@@ -242,6 +242,19 @@ namespace TalnoLor.Tests
             Assert.Equal((new Point3d(0, 255, 100), new Point3d(2000, 355, 110)), (box.Min, box.Max));
         }
 
+        [Fact]
+        public void AddFacePlateCancelledAtItsOptionsBuildsNothing()
+        {
+            StartWithPart();
+            var web = AddPart("B1-PL-2", new Point3d(0, 300, 0), new Point3d(2000, 300, 0), new Point3d(2000, 300, 100), new Point3d(0, 300, 100));
+
+            RhinoApp.RunScript($"nsAddFacePlate {web}:4 Escape", false);
+
+            using (var db = new steelerEntities())
+                Assert.Empty(db.SeparateStiffenerTable);
+            Assert.Empty(Stiffeners());
+        }
+
         /// <summary>A stiffener at x = 500 on the floor, crossing a web at y = 500 (a part defined from its outline curve), linked
         /// to it with a Type1 cutout as nsAddStiffenerCutout records it; the web's part id.</summary>
         static (RhinoObject stiffener, string web) StiffenerLinkedToAWeb()
