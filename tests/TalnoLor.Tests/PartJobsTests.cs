@@ -138,8 +138,8 @@ namespace TalnoLor.Tests
             Assert.Equal(7.85 * 0.8 * 0.01 * 1000, part.Weight.Value, 6);
             Assert.Equal(new[] { part.PartID }, PartIdsIn(db => db.SurfaceTable.Select(r => r.PartID)));
             var solid = PartObject(part.PartID);
-            Assert.Equal(1000 * (5000 + 3000 + 100), VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
-            Assert.Equal(-10, solid.Geometry.GetBoundingBox(true).Min.Z, 9);
+            Assert.Equal(1000 * (5000 + 3000 - 100), VolumeMassProperties.Compute((Brep)solid.Geometry).Volume, 3);
+            Assert.Equal(0, solid.Geometry.GetBoundingBox(true).Min.Z, 9);
         }
 
         [Fact]
