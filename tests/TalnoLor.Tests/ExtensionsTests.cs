@@ -12,8 +12,8 @@ namespace TalnoLor.Tests
         [Theory]
         [InlineData("Ps", csEnum.Throw.Ps)]
         [InlineData("Unset", csEnum.Throw.Unset)]
-        [InlineData("not a throw", csEnum.Throw.Stb)]
-        public void GetThrowParsesNamesAndFallsBackToTheFirstValue(string text, csEnum.Throw expected)
+        [InlineData("not a throw", csEnum.Throw.Unset)]
+        public void GetThrowParsesNamesAndGivesUnsetForOtherText(string text, csEnum.Throw expected)
         {
             Assert.Equal(expected, csEnum.getThrow(text));
         }
