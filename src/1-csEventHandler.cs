@@ -391,7 +391,7 @@ namespace TalnoLor
 
 					//part by oldugu identifier curves
 					foreach (CurveTable item in from r in entity.CurveTable
-												where r.PartID.Contains("-" + partId)
+												where (r.PartID.EndsWith("-" + partId) || r.PartID.Contains("-" + partId + ":"))
 												& r.ProjectID == Properties.Settings.Default.activeProjectId
 												select r)
 					{ entity.CurveTable.Remove(item); }
