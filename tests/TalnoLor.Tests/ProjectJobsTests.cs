@@ -364,6 +364,25 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void PurgeKeepsTheSupportRowsOfAPartWhoseIdBeginsWithThePurgedOne()
+        {
+            Licensed.StartInBlock();
+            AddPartRows(("B1-1", "B1"), ("B1-10", "B1"));
+            using (var db = new steelerEntities())
+            {
+                db.CurveTable.Add(new CurveTable { PartID = "S1-B1-1:10:AH36:AH36", ProjectID = 1 });
+                db.CurveTable.Add(new CurveTable { PartID = "S1-B1-10:10:AH36:AH36", ProjectID = 1 });
+                db.SaveChanges();
+            }
+            AddDefined("PartID", "B1-10");
+
+            Run("nsPurgeBlockFromDatabase", null);
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "B1-10", "S1-B1-10:10:AH36:AH36" }, db.CurveTable.OrderBy(r => r.PartID).Select(r => r.PartID).ToArray());
+        }
+
+        [Fact]
         public void PurgeAnsweredNoDeletesNothing()
         {
             Licensed.StartInBlock();
