@@ -93,5 +93,25 @@ namespace TalnoLor.Tests
                 Assert.Equal(0, db.Marker.Count(r => r.containerPartID == "B1-PL-7"));
             }
         }
+
+        [Fact]
+        public void DeletingAPartKeepsTheSupportRowsOfAPartWhoseIdBeginsWithItsId()
+        {
+            Licensed.Start();
+            RhinoApp.RaiseIdle();
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-PL-7", ProjectID = 1, MaterialID = 1 });
+                db.CurveTable.Add(new CurveTable { PartID = "S1-B1-PL-7:10:AH36:AH36", ProjectID = 1 });
+                db.CurveTable.Add(new CurveTable { PartID = "S1-B1-PL-70:10:AH36:AH36", ProjectID = 1 });
+                db.SaveChanges();
+            }
+            var id = AddPart("B1-PL-7");
+
+            using (new DialogAnswers(DialogResult.OK, form => Licensed.Click(form, "btnYes")))
+                RhinoDoc.ActiveDoc.Objects.Delete(id, true);
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "S1-B1-PL-70:10:AH36:AH36" }, db.CurveTable.Select(r => r.PartID).ToArray());
+        }
     }
 }
