@@ -302,6 +302,18 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void OffsetSurfaceMakesTheSlabOfASelectedSurface()
+        {
+            StartWithLibrary();
+            var surface = Licensed.AddPlate(400, 200);
+
+            RhinoApp.RunScript($"nsOffsetSurface {surface} 12", false);
+
+            var slab = (Brep)RhinoDoc.ActiveDoc.Objects.Single().Geometry;
+            Assert.Equal(400 * 200 * 12, VolumeMassProperties.Compute(slab).Volume, 6);
+        }
+
+        [Fact]
         public void ConcaveHullEnclosesTheSelectedCurvesTightlyInTheirPlane()
         {
             Licensed.StartInBlock();
