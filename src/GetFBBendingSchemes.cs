@@ -598,7 +598,7 @@ namespace TalnoLor
                 if (item as TextObject == null) continue;
                 bool isPartSays = item.Attributes.ObjectColor.ToArgb() == Color.FromArgb(255, 128, 128, 128).ToArgb() ? true : false;
                 bool blr = item.Attributes.ObjectColor == Color.FromArgb(212, 212, 212) ? true : false;
-                bool black = item.Attributes.ObjectColor == Color.Black ? true : false;
+                bool black = item.Attributes.ObjectColor.ToArgb() == Color.Black.ToArgb() ? true : false;
 
                 if (isPartSays)
                 {
