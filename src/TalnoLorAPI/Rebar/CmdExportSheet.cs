@@ -497,7 +497,7 @@ namespace TalnoLor
             FilePdf pdf = FilePdf.Create();
             double resolution = 300; // dpi
             
-            RhinoView activeView = Rhino.RhinoDoc.ActiveDoc.Views.ActiveView;
+            RhinoView activeView = views["Top"];
             doc.Views.ActiveView = views["Top"];
             RhinoApp.Wait();
 
