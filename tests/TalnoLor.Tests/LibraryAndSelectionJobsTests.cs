@@ -278,6 +278,18 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void AddRulerEscapedAddsNoRuler()
+        {
+            Licensed.StartInBlock();
+            Settings.Default.addRulerType = "Display";
+            Assert.False(csRulerConduitHandler.exists);
+
+            Assert.False(RhinoApp.RunScript("nsAddRuler Escape", false));
+
+            Assert.False(csRulerConduitHandler.exists);
+        }
+
+        [Fact]
         public void SelByBlockSelectsTheObjectsOfTheChosenBlockFromAnyOfItsUserStrings()
         {
             Licensed.StartInBlock();
