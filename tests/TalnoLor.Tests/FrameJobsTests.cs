@@ -254,6 +254,33 @@ namespace TalnoLor.Tests
                 Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").Append("S1-B1-1-SH2:10:AH36:B1-1-SH2").OrderBy(x => x, StringComparer.Ordinal).ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
         }
 
+        [Fact]
+        public void AddHullBendingPartsOnAPartPastTheLastFrameBuildsOnlyLongitudinalSupports()
+        {
+            StartWithMaterial();
+            var outline = new Polyline(new[] { new Point3d(101000, -3000, 0), new Point3d(104000, -3000, 0), new Point3d(104000, -3500, 1000), new Point3d(101000, -3500, 1000), new Point3d(101000, -3000, 0) });
+            var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("PartID", "B1-1-SH");
+            attributes.SetUserString("PartType", "Surface");
+            var part = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Faces[0], 10, 0.01, false, true), attributes);
+            using (var db = new steelerEntities())
+            {
+                db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
+                db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
+                db.SaveChanges();
+            }
+            Settings.Default.distTypesIndex = 0;
+            Settings.Default.hullBendStartSpace = 0;
+            Settings.Default.hullBendEndSpace = 0;
+            Settings.Default.hullBendLongitudeContourNumber = 1;
+
+            RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "S1-B1-1-SH:10:AH36:B1-1-SH" }, db.CurveTable.Select(c => c.PartID).ToArray());
+        }
+
         static string[] SupportRows()
         {
             using (var db = new steelerEntities())
