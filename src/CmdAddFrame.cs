@@ -222,8 +222,8 @@ namespace TalnoLor
                 Curve[] paths = tuple.Item1;
                 Curve centerPath = tuple.Item2;
                 Curve intersectionPath = paths[0];
-                intersectionPath = intersectionPath.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
-                centerPath = centerPath.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
+                intersectionPath = intersectionPath.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? intersectionPath;
+                centerPath = centerPath.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? centerPath;
 
                 Brep intersectionPlane = Brep.CreatePlanarBreps(intersectionPath, tol)[0];
                 Surface intersectionSurface = intersectionPlane.Faces[0].DuplicateFace(true).Faces[0].DuplicateFace(true).Faces[0];

@@ -192,8 +192,8 @@ namespace TalnoLor
                 (Curve[] frameCrvs, Curve fbCrv) = getType1CurvesAtPos(pos, tol, ref frameCounter, containerPartBreps, leftGirderBreps, rightGirderBreps, leftFBBrep, rightFBBrep, type1Data, doc, isTransversal);
                 if (frameCrvs.Count() == 0) return;
                 Curve frameCrv = frameCrvs[0];
-                frameCrv = frameCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
-                fbCrv = fbCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
+                frameCrv = frameCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? frameCrv;
+                fbCrv = fbCrv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? fbCrv;
 
                 Brep frameBrep = Brep.CreatePlanarBreps(frameCrv, tol)[0];
                 Surface frameSrf = frameBrep.Faces[0].DuplicateFace(true).Faces[0].DuplicateFace(true).Faces[0];

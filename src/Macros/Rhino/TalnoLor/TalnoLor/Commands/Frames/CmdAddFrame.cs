@@ -293,8 +293,8 @@ namespace TalnoLor
                     fbABrep, fbBBrep, type6Data, doc, isTransversal);
                 if (crvs == null) return;
                 var crv = crvs[0];
-                crv = crv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
-                toMove = toMove.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians);
+                crv = crv.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? crv;
+                toMove = toMove.Simplify(CurveSimplifyOptions.All, 0.1, doc.ModelAngleToleranceRadians) ?? toMove;
                 var brep1 = Brep.CreatePlanarBreps(crv, tol)[0];
                 var srfc = brep1.Faces[0].DuplicateFace(true).Faces[0].DuplicateFace(true).Faces[0];
                 var guid = doc.Objects.AddBrep(brep1);
