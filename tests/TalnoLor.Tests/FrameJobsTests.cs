@@ -90,6 +90,54 @@ namespace TalnoLor.Tests
             Assert.Equal("AH36", bulkhead.Attributes.GetUserString("Material"));
         }
 
+        [Fact]
+        public void AddBulkheadStartsAtAFrameBelowZeroPlusItsOffset()
+        {
+            StartWithMaterial();
+            Settings.Default.framePositions = "-1_-600#0_0#1_600#2_1200#3_1800#4_2400";
+            var sides = AddBoxSides();
+
+            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "-1+1800";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "1";
+            Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+            Licensed.Click(form, "btnCreate");
+
+            var bulkhead = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") != null);
+            var box = bulkhead.Geometry.GetBoundingBox(true);
+            Assert.InRange(1200, box.Min.X, box.Max.X);
+        }
+
+        [Fact]
+        public void AddBulkheadWithFrameSpaceZeroAsksForValidValuesAndKeepsTheForm()
+        {
+            StartWithMaterial();
+            var sides = AddBoxSides();
+
+            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "2";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "0";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                Assert.Equal(new[] { "Please enter valid numeric values (frame space must not be zero)!" }, dialogs.Shown);
+            }
+
+            Assert.False(form.IsDisposed);
+            using (var db = new steelerEntities())
+                Assert.Empty(db.PartList);
+        }
+
         /// <summary>A bottom plate and a longitudinal girder on it; their ids as prompt answers.</summary>
         static (string bottom, string girder) AddBottomAndGirder() =>
             (AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),

@@ -98,6 +98,48 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void CreateProjectKeepsTheFrameNumberDirectionWhileSequencesExist()
+        {
+            Licensed.Start();
+
+            var shown = Run("nsCreateProject", form =>
+            {
+                Fill(form, "tbProjectname", "Ship1", "tbShipyard", "Yard", "tbLength", "100", "tbBeam", "20", "tbDraught", "8", "tbMastori", "50000",
+                    "tbFirstFRNum", "0", "tbFirstFRPosition", "0", "tbFrameNumberStep", "1", "tbFRSeqEnd", "5", "tbFRSeqSpacing", "600");
+                Licensed.Click(form, "btnAddFRSeq");
+                Licensed.Field<RadioButton>(form, "rbFrNumIncNeg").Checked = true;
+                Fill(form, "tbFRSeqEnd", "8", "tbFRSeqSpacing", "600");
+                Licensed.Click(form, "btnAddFRSeq");
+                Licensed.Click(form, "button1");
+            });
+
+            Assert.Contains("Please clean sequences first!", shown);
+            using (var db = new steelerEntities())
+                Assert.Equal(new double?[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 }, db.SteelerFrame.OrderBy(r => r.Position).Select(r => r.NumberV2).ToArray());
+        }
+
+        [Fact]
+        public void CreateProjectRefusesAZeroFrameNumberStepAndAMalformedLength()
+        {
+            Licensed.Start();
+
+            var shown = Run("nsCreateProject", form =>
+            {
+                Fill(form, "tbProjectname", "Ship1", "tbShipyard", "Yard", "tbLength", "1.2.3", "tbBeam", "20", "tbDraught", "8", "tbMastori", "50000",
+                    "tbFirstFRNum", "0", "tbFirstFRPosition", "0", "tbFrameNumberStep", "0", "tbFRSeqEnd", "5", "tbFRSeqSpacing", "600");
+                Licensed.Click(form, "btnAddFRSeq");
+                Fill(form, "tbFrameNumberStep", "1");
+                Licensed.Click(form, "btnAddFRSeq");
+                Licensed.Click(form, "button1");
+            });
+
+            Assert.Contains("Please enter valid frame number step for the sequence!", shown);
+            Assert.Contains("Please enter valid numbers in length, beam, draught and midship fields!", shown);
+            using (var db = new steelerEntities())
+                Assert.Empty(db.ProjectList);
+        }
+
+        [Fact]
         public void EditProjectSavesTheFieldsAndFrames()
         {
             Licensed.Start();
