@@ -407,6 +407,34 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
         }
 
+        [Fact]
+        public void NSurfaceClosedFrameWithTheLongitudinalOptionPreviewsTheWebFramesAtTheirPositionAcross()
+        {
+            StartWithMaterial();
+            var sides = new[]
+            {
+                AddSurface(new Point3d(-200, -3000, 0), new Point3d(6200, -3000, 0), new Point3d(6200, 3000, 0), new Point3d(-200, 3000, 0)),
+                AddSurface(new Point3d(6000, -3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(6000, -3000, 2200)),
+                AddSurface(new Point3d(-200, -3000, 2000), new Point3d(6200, -3000, 2000), new Point3d(6200, 3000, 2000), new Point3d(-200, 3000, 2000)),
+                AddSurface(new Point3d(0, -3000, -200), new Point3d(0, 3000, -200), new Point3d(0, 3000, 2200), new Point3d(0, -3000, 2200)),
+                "Escape",
+            };
+
+            using (new DialogAnswers(DialogResult.OK))
+                Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnNSurfaceClosed");
+            var form = Application.OpenForms.OfType<FormNSurfaceClosedFrame>().Single();
+            Licensed.Field<RadioButton>(form, "rbLongitudinal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "-600";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+
+            var outlines = PreviewCurves();
+            Assert.Equal(new[] { -600.0, -600.0, 0, 0, 600.0, 600.0 }, outlines.Select(c => Math.Round(c.PointAtStart.Y, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
+        }
+
         /// <summary>A side shell 2 m high at y = 3000 standing on a bottom plate 3 m wide; their ids as prompt answers.</summary>
         static (string side, string bottom) AddSideAndBottom() =>
             (AddSurface(new Point3d(0, 3000, 0), new Point3d(6000, 3000, 0), new Point3d(6000, 3000, 2000), new Point3d(0, 3000, 2000)),
