@@ -275,6 +275,8 @@ namespace TalnoLor
                                 currentEdgeCrv.ClosestPoint(pt, out double t);
                                 var plVec = currentEdgeCrv.TangentAt(t);
 
+                                while (holePtXVecs.Count < i)
+                                    holePtXVecs.Add(Vector3d.Zero);
                                 if (holePtXVecs.Count <= i)
                                     holePtXVecs.Add(plVec);
                                 else
