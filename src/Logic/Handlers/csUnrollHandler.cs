@@ -125,11 +125,11 @@ namespace TalnoLor.Logic.Handlers
                     try
                     {
                         fbData.SrfBrep = csExtensionHandler.ExtendSurface(fbData.SrfBrep, edgeCrv, fbData.EndExtension);
+                        var marker = edgeCrv.DuplicateCurve();
+                        marker.SetUserString("nestedPOZ", $"Ext.+{fbData.EndExtension}");
+                        fbData.markerCrvs.Add(marker);
                     }
                     catch { }
-                    var marker = edgeCrv.DuplicateCurve();
-                    marker.SetUserString("nestedPOZ", $"Ext.+{fbData.EndExtension}");
-                    fbData.markerCrvs.Add(marker);
                 }
             }
         }
