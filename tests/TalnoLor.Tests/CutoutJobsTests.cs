@@ -231,6 +231,27 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void AddExtensionCancelledAtTheAmountAddsNoExtension()
+        {
+            Licensed.StartInBlock();
+            var partId = DefinePlate();
+
+            Console.SetIn(new LaterAnswers(
+                () => RhinoDoc.ActiveDoc.Objects.First(o => o.Attributes.GetUserString("NSForExtensionSelection") == "Yes"
+                    && ((Curve)o.Geometry).PointAtNormalizedLength(0.5).Y == 0).Id.ToString(),
+                () => "Escape"));
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript("nsAddExtension " + Part(partId).Id, false);
+                Assert.Empty(dialogs.Shown);
+            }
+
+            using (var db = new steelerEntities()) Assert.Empty(db.partExtension);
+            Assert.Equal(ObjectMode.Normal, Part(partId).Attributes.Mode);
+            Assert.DoesNotContain(RhinoDoc.ActiveDoc.Objects, o => o.Attributes.GetUserString("NSForExtensionSelection") != null);
+        }
+
+        [Fact]
         public void AddExtensionRefusesACurveThatIsNoEdgeOfThePart()
         {
             Licensed.StartInBlock();
