@@ -241,12 +241,10 @@ namespace TalnoLor.Tests
             return part;
         }
 
-        [Fact]
-        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        // a 3 m long shell plate from x0 sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
+        static Guid AddShellPart(double x0, params string[] earlierSupportRows)
         {
-            StartWithMaterial();
-            // a 3 m long shell plate sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
-            var outline = new Polyline(new[] { new Point3d(0, -3000, 0), new Point3d(3000, -3000, 0), new Point3d(3000, -3500, 1000), new Point3d(0, -3500, 1000), new Point3d(0, -3000, 0) });
+            var outline = new Polyline(new[] { new Point3d(x0, -3000, 0), new Point3d(x0 + 3000, -3000, 0), new Point3d(x0 + 3000, -3500, 1000), new Point3d(x0, -3500, 1000), new Point3d(x0, -3000, 0) });
             var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
             var attributes = new ObjectAttributes();
             attributes.SetUserString("PartID", "B1-1-SH");
@@ -256,17 +254,28 @@ namespace TalnoLor.Tests
             {
                 db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
                 db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
+                foreach (var id in earlierSupportRows)
+                    db.CurveTable.Add(new CurveTable { PartID = id, CurveID = "c", ProjectID = Settings.Default.activeProjectId });
                 db.SaveChanges();
             }
             Settings.Default.distTypesIndex = 0; // BendType Frames
             Settings.Default.hullBendStartSpace = 0;
             Settings.Default.hullBendEndSpace = 0;
+            return part;
+        }
+
+        [Fact]
+        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        {
+            StartWithMaterial();
+            // an earlier run's support row of this part goes; that of a part whose id begins with this one's stays
+            var part = AddShellPart(0, "S7-B1-1-SH:10:AH36:B1-1-SH", "S1-B1-1-SH2:10:AH36:B1-1-SH2");
 
             RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
 
             using (var db = new steelerEntities())
             {
-                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
+                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").Append("S1-B1-1-SH2:10:AH36:B1-1-SH2").OrderBy(x => x, StringComparer.Ordinal).ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
                 Assert.Equal("Plate Bending Scheme", db.PartList.Single().Document);
             }
             var supports = RhinoDoc.ActiveDoc.Objects.Where(o => o.Geometry is Curve && o.Attributes.GetUserString("NSBendingObjOf") == "B1-1-SH").Select(o => (Curve)o.Geometry).ToList();
@@ -275,52 +284,10 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void AddHullBendingPartsReplacesThePartsEarlierSupportRecordsAndKeepsThoseOfAPartWhoseIdItBegins()
-        {
-            StartWithMaterial();
-            var outline = new Polyline(new[] { new Point3d(0, -3000, 0), new Point3d(3000, -3000, 0), new Point3d(3000, -3500, 1000), new Point3d(0, -3500, 1000), new Point3d(0, -3000, 0) });
-            var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
-            var attributes = new ObjectAttributes();
-            attributes.SetUserString("PartID", "B1-1-SH");
-            attributes.SetUserString("PartType", "Surface");
-            var part = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Faces[0], 10, 0.01, false, true), attributes);
-            using (var db = new steelerEntities())
-            {
-                db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
-                db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
-                foreach (var id in new[] { "S7-B1-1-SH:10:AH36:B1-1-SH", "S1-B1-1-SH2:10:AH36:B1-1-SH2" })
-                    db.CurveTable.Add(new CurveTable { PartID = id, CurveID = "c", ProjectID = Settings.Default.activeProjectId });
-                db.SaveChanges();
-            }
-            Settings.Default.distTypesIndex = 0;
-            Settings.Default.hullBendStartSpace = 0;
-            Settings.Default.hullBendEndSpace = 0;
-
-            RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
-
-            using (var db = new steelerEntities())
-                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").Append("S1-B1-1-SH2:10:AH36:B1-1-SH2").OrderBy(x => x, StringComparer.Ordinal).ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
-        }
-
-        [Fact]
         public void AddHullBendingPartsOnAPartPastTheLastFrameBuildsOnlyLongitudinalSupports()
         {
             StartWithMaterial();
-            var outline = new Polyline(new[] { new Point3d(101000, -3000, 0), new Point3d(104000, -3000, 0), new Point3d(104000, -3500, 1000), new Point3d(101000, -3500, 1000), new Point3d(101000, -3000, 0) });
-            var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
-            var attributes = new ObjectAttributes();
-            attributes.SetUserString("PartID", "B1-1-SH");
-            attributes.SetUserString("PartType", "Surface");
-            var part = RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.CreateFromOffsetFace(surface.Faces[0], 10, 0.01, false, true), attributes);
-            using (var db = new steelerEntities())
-            {
-                db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
-                db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
-                db.SaveChanges();
-            }
-            Settings.Default.distTypesIndex = 0;
-            Settings.Default.hullBendStartSpace = 0;
-            Settings.Default.hullBendEndSpace = 0;
+            var part = AddShellPart(101000);
             Settings.Default.hullBendLongitudeContourNumber = 1;
 
             RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
