@@ -90,6 +90,54 @@ namespace TalnoLor.Tests
             Assert.Equal("AH36", bulkhead.Attributes.GetUserString("Material"));
         }
 
+        [Fact]
+        public void AddBulkheadStartsAtAFrameBelowZeroPlusItsOffset()
+        {
+            StartWithMaterial();
+            Settings.Default.framePositions = "-1_-600#0_0#1_600#2_1200#3_1800#4_2400";
+            var sides = AddBoxSides();
+
+            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "-1+1800";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "1";
+            Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
+            Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+            Licensed.Click(form, "btnCreate");
+
+            var bulkhead = RhinoDoc.ActiveDoc.Objects.Single(o => o.Attributes.GetUserString("PartID") != null);
+            var box = bulkhead.Geometry.GetBoundingBox(true);
+            Assert.InRange(1200, box.Min.X, box.Max.X);
+        }
+
+        [Fact]
+        public void AddBulkheadWithFrameSpaceZeroAsksForValidValuesAndKeepsTheForm()
+        {
+            StartWithMaterial();
+            var sides = AddBoxSides();
+
+            var form = Run<FormAddBulkhead>("nsAddBulkhead");
+            Licensed.Field<RadioButton>(form, "rbTransversal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "2";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "0";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Licensed.Field<TextBox>(form, "tbThickness").Text = "10";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                Assert.Equal(new[] { "Please enter valid numeric values (frame space must not be zero)!" }, dialogs.Shown);
+            }
+
+            Assert.False(form.IsDisposed);
+            using (var db = new steelerEntities())
+                Assert.Empty(db.PartList);
+        }
+
         /// <summary>A bottom plate and a longitudinal girder on it; their ids as prompt answers.</summary>
         static (string bottom, string girder) AddBottomAndGirder() =>
             (AddSurface(new Point3d(0, -3200, 0), new Point3d(6000, -3200, 0), new Point3d(6000, 3200, 0), new Point3d(0, 3200, 0)),
@@ -193,12 +241,10 @@ namespace TalnoLor.Tests
             return part;
         }
 
-        [Fact]
-        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        // a 3 m long shell plate from x0 sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
+        static Guid AddShellPart(double x0, params string[] earlierSupportRows)
         {
-            StartWithMaterial();
-            // a 3 m long shell plate sloping up and out, defined from its surface (the stand-in holds planar surfaces only)
-            var outline = new Polyline(new[] { new Point3d(0, -3000, 0), new Point3d(3000, -3000, 0), new Point3d(3000, -3500, 1000), new Point3d(0, -3500, 1000), new Point3d(0, -3000, 0) });
+            var outline = new Polyline(new[] { new Point3d(x0, -3000, 0), new Point3d(x0 + 3000, -3000, 0), new Point3d(x0 + 3000, -3500, 1000), new Point3d(x0, -3500, 1000), new Point3d(x0, -3000, 0) });
             var surface = Brep.CreatePlanarBreps(outline.ToNurbsCurve(), 0.01)[0];
             var attributes = new ObjectAttributes();
             attributes.SetUserString("PartID", "B1-1-SH");
@@ -208,22 +254,46 @@ namespace TalnoLor.Tests
             {
                 db.PartList.Add(new PartList { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, MaterialID = 1, Type = "Shell", Thickness = 10, Throw = "Up" });
                 db.SurfaceTable.Add(new SurfaceTable { PartID = "B1-1-SH", ProjectID = Settings.Default.activeProjectId, SurfaceData = csMethods.fnSerialize(surface).ToArray() });
+                foreach (var id in earlierSupportRows)
+                    db.CurveTable.Add(new CurveTable { PartID = id, CurveID = "c", ProjectID = Settings.Default.activeProjectId });
                 db.SaveChanges();
             }
             Settings.Default.distTypesIndex = 0; // BendType Frames
             Settings.Default.hullBendStartSpace = 0;
             Settings.Default.hullBendEndSpace = 0;
+            return part;
+        }
+
+        [Fact]
+        public void AddHullBendingPartsBuildsASupportAtEachFrameUnderASurfacePartAndRecordsIt()
+        {
+            StartWithMaterial();
+            // an earlier run's support row of this part goes; that of a part whose id begins with this one's stays
+            var part = AddShellPart(0, "S7-B1-1-SH:10:AH36:B1-1-SH", "S1-B1-1-SH2:10:AH36:B1-1-SH2");
 
             RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
 
             using (var db = new steelerEntities())
             {
-                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
+                Assert.Equal(Enumerable.Range(0, 6).Select(i => $"S{i}-B1-1-SH:10:AH36:B1-1-SH").Append("S1-B1-1-SH2:10:AH36:B1-1-SH2").OrderBy(x => x, StringComparer.Ordinal).ToArray(), db.CurveTable.Select(c => c.PartID).OrderBy(x => x).ToArray());
                 Assert.Equal("Plate Bending Scheme", db.PartList.Single().Document);
             }
             var supports = RhinoDoc.ActiveDoc.Objects.Where(o => o.Geometry is Curve && o.Attributes.GetUserString("NSBendingObjOf") == "B1-1-SH").Select(o => (Curve)o.Geometry).ToList();
             Assert.Equal(6, supports.Count);
             Assert.All(supports, c => Assert.True(c.IsClosed && c.IsPlanar()));
+        }
+
+        [Fact]
+        public void AddHullBendingPartsOnAPartPastTheLastFrameBuildsOnlyLongitudinalSupports()
+        {
+            StartWithMaterial();
+            var part = AddShellPart(101000);
+            Settings.Default.hullBendLongitudeContourNumber = 1;
+
+            RhinoApp.RunScript("nsAddHullBendingParts Interval 600 MinSupportHeight 300 SupportThickness 10 " + part, false);
+
+            using (var db = new steelerEntities())
+                Assert.Equal(new[] { "S1-B1-1-SH:10:AH36:B1-1-SH" }, db.CurveTable.Select(c => c.PartID).ToArray());
         }
 
         static string[] SupportRows()
@@ -302,6 +372,34 @@ namespace TalnoLor.Tests
             Assert.All(outlines, c => Assert.True(c.IsClosed));
             var sizes = outlines.Take(2).Select(c => c.GetBoundingBox(true)).Select(b => (Math.Round(b.Max.Y - b.Min.Y), Math.Round(b.Max.Z - b.Min.Z)));
             Assert.Equal(new[] { (6000.0, 2000.0), (5800.0, 1800.0) }, sizes.OrderByDescending(x => x).ToArray());
+        }
+
+        [Fact]
+        public void NSurfaceClosedFrameWithTheLongitudinalOptionPreviewsTheWebFramesAtTheirPositionAcross()
+        {
+            StartWithMaterial();
+            var sides = new[]
+            {
+                AddSurface(new Point3d(-200, -3000, 0), new Point3d(6200, -3000, 0), new Point3d(6200, 3000, 0), new Point3d(-200, 3000, 0)),
+                AddSurface(new Point3d(6000, -3000, -200), new Point3d(6000, 3000, -200), new Point3d(6000, 3000, 2200), new Point3d(6000, -3000, 2200)),
+                AddSurface(new Point3d(-200, -3000, 2000), new Point3d(6200, -3000, 2000), new Point3d(6200, 3000, 2000), new Point3d(-200, 3000, 2000)),
+                AddSurface(new Point3d(0, -3000, -200), new Point3d(0, 3000, -200), new Point3d(0, 3000, 2200), new Point3d(0, -3000, 2200)),
+                "Escape",
+            };
+
+            using (new DialogAnswers(DialogResult.OK))
+                Licensed.Click(Run<FormAddFrames>("nsAddFrame"), "btnNSurfaceClosed");
+            var form = Application.OpenForms.OfType<FormNSurfaceClosedFrame>().Single();
+            Licensed.Field<RadioButton>(form, "rbLongitudinal").Checked = true;
+            Licensed.Field<TextBox>(form, "tbStartPos").Text = "-600";
+            Licensed.Field<TextBox>(form, "tbFrameSpace").Text = "600";
+            Licensed.Field<TextBox>(form, "tbFrameNum").Text = "3";
+            Rhino.Input.Script.Load(sides);
+            Licensed.Click(form, "btnSelectRefParts");
+
+            var outlines = PreviewCurves();
+            Assert.Equal(new[] { -600.0, -600.0, 0, 0, 600.0, 600.0 }, outlines.Select(c => Math.Round(c.PointAtStart.Y, 3)).ToArray());
+            Assert.All(outlines, c => Assert.True(c.IsClosed));
         }
 
         /// <summary>A side shell 2 m high at y = 3000 standing on a bottom plate 3 m wide; their ids as prompt answers.</summary>

@@ -140,6 +140,28 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void SplitStiffenerKeepsTheEndCutsAtTheStiffenersOwnEnds()
+        {
+            PlaceStiffeners(StartWithPart(), 500);
+            using (var db = new steelerEntities())
+            {
+                db.StiffenerEndType.Add(new StiffenerEndType { Code = "X", Name = "X_30", AddedBy = TestDatabase.Company, ShowTo = TestDatabase.Company });
+                var row = db.SeparateStiffenerTable.Single();
+                (row.StartCutType, row.EndCutType) = ("X_30", "X_30");
+                db.SaveChanges();
+            }
+
+            using (new DialogAnswers(DialogResult.OK))
+                RhinoApp.RunScript($"nsSplitStiffener {Stiffeners().Single().Id} 500,400,0 500,700,0 Enter", false);
+
+            using (var db = new steelerEntities())
+            {
+                var pieces = db.SeparateStiffenerTable.ToList().OrderBy(r => ((Curve)csMethods.DeserializeFromBytes(r.refCurve)).PointAtNormalizedLength(0.5).Y);
+                Assert.Equal(new[] { ("X_30", "None"), ("None", "None"), ("None", "X_30") }, pieces.Select(r => (r.StartCutType, r.EndCutType)));
+            }
+        }
+
+        [Fact]
         public void AddProfilePlacesAProfileOnEachCurveWithItsRow()
         {
             StartWithPart();
@@ -218,6 +240,19 @@ namespace TalnoLor.Tests
             // a T face plate (the default type) sits on the web's top edge face, centred on the web (y 300..310)
             var box = Stiffeners().Single().Geometry.GetBoundingBox(true);
             Assert.Equal((new Point3d(0, 255, 100), new Point3d(2000, 355, 110)), (box.Min, box.Max));
+        }
+
+        [Fact]
+        public void AddFacePlateCancelledAtItsOptionsBuildsNothing()
+        {
+            StartWithPart();
+            var web = AddPart("B1-PL-2", new Point3d(0, 300, 0), new Point3d(2000, 300, 0), new Point3d(2000, 300, 100), new Point3d(0, 300, 100));
+
+            RhinoApp.RunScript($"nsAddFacePlate {web}:4 Escape", false);
+
+            using (var db = new steelerEntities())
+                Assert.Empty(db.SeparateStiffenerTable);
+            Assert.Empty(Stiffeners());
         }
 
         /// <summary>A stiffener at x = 500 on the floor, crossing a web at y = 500 (a part defined from its outline curve), linked
