@@ -417,6 +417,22 @@ namespace TalnoLor.Tests
             return form;
         }
 
+        /// <summary>Create clicked with frame space 0: the form shows the message, stays open and builds nothing; the space is set back.</summary>
+        static void CreateRefusesFrameSpaceZero(Form form, string message)
+        {
+            var space = Licensed.Field<TextBox>(form, "tbFrameSpace");
+            var text = space.Text;
+            space.Text = "0";
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Licensed.Click(form, "btnCreate");
+                Assert.Equal(new[] { message }, dialogs.Shown);
+            }
+            Assert.False(form.IsDisposed);
+            Assert.DoesNotContain(RhinoDoc.ActiveDoc.Objects, o => o.Attributes.GetUserString("PartID") != null);
+            space.Text = text;
+        }
+
         [Fact]
         public void AddFrameType5WithoutRadiiDefinesTheStraightFrameFromTheUpsidePlateDownTheSideToTheBottomLengthA()
         {
@@ -430,6 +446,7 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { upside, side, bottom });
             Licensed.Click(form, "btnSelectRefParts");
+            CreateRefusesFrameSpaceZero(form, "Please enter valid values! Frame space must not be zero.");
             Licensed.Click(form, "btnCreate");
 
             using (var db = new steelerEntities())
@@ -493,6 +510,7 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { aGirder, aSide, "Escape", bGirder, bSide, "Escape" }); // no flat bars on the girders
             Licensed.Click(form, "btnSelectRefParts");
+            CreateRefusesFrameSpaceZero(form, "Please enter valid input values!");
             var outline = CreateUntilTheThickeningStops(form);
             var box = outline.GetBoundingBox(true);
             Assert.Equal(new[] { 1200.0, -2000, 1200, 2000 }, new[] { box.Min.X, box.Min.Y, box.Max.X, box.Max.Y }.Select(d => Math.Round(d, 3)).ToArray());
@@ -574,6 +592,7 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbDefine").Checked = true;
             Rhino.Input.Script.Load(new[] { girder, flatBar, deck, side, bottom });
             Licensed.Click(form, "btnSelectRefParts");
+            CreateRefusesFrameSpaceZero(form, "Please check input values!");
             var outline = CreateUntilTheThickeningStops(form);
 
             // along the girder, the deck, the side and the bottom, back 100 mm under the deck and 150 mm inside the side
