@@ -196,6 +196,20 @@ namespace TalnoLor.Tests
             Assert.Equal(new[] { part.PartID }, PartIdsIn(db => db.CutoutTable.Select(r => r.PartID)));
         }
 
+        [Fact]
+        public void EditPartOfAPartWithoutItsRowSaysSoAndTakesBackTheCurvesItBrought()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+            using (var db = new steelerEntities()) { db.PartList.Remove(db.PartList.Single()); db.SaveChanges(); }
+            var before = RhinoDoc.ActiveDoc.Objects.Select(o => o.Id).ToArray();
+
+            Assert.Equal(new[] { "This part belongs to another project or deleted from database!" }, RunOn("nsEditPart", PartObject(partId).Id));
+
+            Assert.Equal(before, RhinoDoc.ActiveDoc.Objects.Select(o => o.Id).ToArray());
+            Assert.Empty(Application.OpenForms.OfType<EditPartForm>());
+        }
+
         static Guid[] PartObjectIds(params string[] partIds) => partIds.Select(p => PartObject(p).Id).ToArray();
 
         /// <summary>Runs the command on the objects and answers each message box with OK; the messages shown.</summary>
@@ -402,6 +416,13 @@ namespace TalnoLor.Tests
             var form = Open<View.Forms.FormEditFacePlate>();
             Assert.Equal("FB-100x10", Licensed.Field<ComboBox>(form, "cbProfile").Text);
             Assert.Empty(Application.OpenForms.OfType<FormEditStiffener>());
+            // an end not past the start is refused and the editor stays open
+            var end = Licensed.Field<TextBox>(form, "tbEnd");
+            var endText = end.Text;
+            end.Text = Licensed.Field<TextBox>(form, "tbStart").Text;
+            Assert.Equal(new[] { "Please check start & end positions!" }, ClickAndAnswer(form, "updateButton"));
+            Assert.False(form.IsDisposed);
+            end.Text = endText;
             Licensed.Field<ComboBox>(form, "cbProfile").Text = "FB-120x12";
             ClickAndAnswer(form, "updateButton");
             Assert.Equal(new[] { "FB-120x12" }, Profiles());
