@@ -106,6 +106,19 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void SetMarkersEscapedStillAsksBeforeADefinedPartIsDeleted()
+        {
+            RhinoApp.RunScript("nsSetMarkers Escape", false);
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK, form => Licensed.Click(form, "btnYes")))
+            {
+                RhinoDoc.ActiveDoc.Objects.Delete(girder, true);
+                Assert.NotEmpty(dialogs.Shown);
+            }
+            Assert.Empty(Markers());
+        }
+
+        [Fact]
         public void BringMarkersAddsTheStoredCurvesOfTheSelectedPartOnly()
         {
             SetMarkersWithDirections();
