@@ -190,6 +190,13 @@ namespace TalnoLor.Tests
 
             var generator = Application.OpenForms.OfType<FormGenerateStiffenerCurves>().Single();
             Licensed.Field<RadioButton>(generator, "rbY").Checked = true;
+            // a picked start point gives the box its coordinate along the chosen axis, also when the axis changes after the pick
+            Rhino.Input.Script.Load(new[] { "400,900,0" });
+            Licensed.Click(generator, "btnSelStart");
+            Licensed.Field<RadioButton>(generator, "rbX").Checked = true;
+            Assert.Equal("900.00", Licensed.Field<TextBox>(generator, "tbStart").Text);
+            Licensed.Field<RadioButton>(generator, "rbY").Checked = true;
+            Assert.Equal("400.00", Licensed.Field<TextBox>(generator, "tbStart").Text);
             Licensed.Field<TextBox>(generator, "tbStart").Text = "400";
             Licensed.Field<TextBox>(generator, "tbEnd").Text = "1700";
             Licensed.Field<TextBox>(generator, "tbSpacing").Text = "600";
