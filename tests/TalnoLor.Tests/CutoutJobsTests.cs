@@ -354,6 +354,14 @@ namespace TalnoLor.Tests
                 Assert.Equal(new[] { "THERE IS AN OPEN CURVE IN THE SELECTION(S)! PLEASE SELECT ONLY THE CLOSED CURVES!", "SELECTED CURVE DOESN'T INTERSECT WITH ANY OF THE PART ORIGINS!" }, dialogs.Shown);
             }
             Assert.Equal(157, Weight(partId), 6);
+
+            // a part without its curve row is refused and the parts are asked for again (Escape there ends the command)
+            using (var db = new steelerEntities()) { db.CurveTable.RemoveRange(db.CurveTable.Where(r => r.PartID == partId)); db.SaveChanges(); }
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                Assert.ThrowsAny<Exception>(() => RhinoApp.RunScript($"nsAddLighteningHole {Part(partId).Id} Escape", false));
+                Assert.Equal(new[] { $"Failed to find part '{partId}' from project '{Settings.Default.activeproject}' in the database!" }, dialogs.Shown);
+            }
         }
 
         [Fact]
