@@ -190,7 +190,7 @@ namespace TalnoLor.Tests
 
             var generator = Application.OpenForms.OfType<FormGenerateStiffenerCurves>().Single();
             Licensed.Field<RadioButton>(generator, "rbY").Checked = true;
-            // a picked start point gives the box its coordinate along the chosen axis, also when the axis changes after the pick
+            // a picked start point gives the box its coordinate across the chosen axis, also when the axis changes after the pick
             Rhino.Input.Script.Load(new[] { "400,900,0" });
             Licensed.Click(generator, "btnSelStart");
             Licensed.Field<RadioButton>(generator, "rbX").Checked = true;
