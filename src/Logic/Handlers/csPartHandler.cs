@@ -142,6 +142,11 @@ namespace TalnoLor.Logic.Handlers
                         cutter = Curve.ProjectToBrep(cutter, originBrep, (closestPoint - cutter.PointAtNormalizedLength(0.5)), 0.1).First();
 
                         newSrfs = originBrep.Split(new[] { cutter }, 0.1);
+                        if (newSrfs.Count() == 0)
+                        {
+                            csLogger.log("FAILED TO TRIM THE SURFACE!");
+                            return (originBCrv, originBrep);
+                        }
                     }
                     catch
                     {
@@ -473,7 +478,7 @@ namespace TalnoLor.Logic.Handlers
                     RhinoDoc.ActiveDoc.Objects.Delete(new ObjRef(rhinoDoc, guid), true, true);
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex) { csLogger.err("FAILED TO UPDATE PART {" + part.partId + "}: " + ex.Message); }
 
             csEventHandler.setDeleteListener(true);
 
