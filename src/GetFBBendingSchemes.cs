@@ -203,7 +203,7 @@ namespace TalnoLor
                     innerCounter++;
                     rhinoPageviews.Add(pageview);
                     if (innerCounter == 2) lastPageView = pageview;
-                }catch { }
+                }catch (Exception ex) { csLogger.errLog($"Failed to create the bending scheme of stiffener with number '{stfner.Number}': {ex.Message}"); }
             }
 
             foreach (var item in rhinoPageviews) item.PageName = string.Format(Settings.Default.fbSchemeLayoutSize + "_{0}", Convert.ToInt16(item.PageName.Split('_').Last()) - 1);
@@ -1562,6 +1562,7 @@ namespace TalnoLor
             }
 
             List<csStiffener> stiffeners = repoStiffener.getFromIds(fbObjList.Select(r => r.Attributes.GetUserString("StiffenerID")).ToList());
+            if (stiffeners == null) return fbObjList;
             OrderByPartIDs(ref fbObjList, stiffeners);
             
             return fbObjList;

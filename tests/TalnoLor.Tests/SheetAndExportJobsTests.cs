@@ -322,6 +322,8 @@ namespace TalnoLor.Tests
         {
             StartWithLibrary();
             var part = DefinePart(AddRectangle(0, 0, 1000, 500));
+            // with no face plate in the document there is nothing to pass over or to lay out
+            RhinoApp.RunScript("nsGetFBBendingSchemes Enter", false);
             (Settings.Default.createFBWidth, Settings.Default.createFBHeight) = (100, 10);
             RhinoApp.RunScript($"nsAddFacePlate {part}:4 Enter", false);
             var output = new StringWriter();
