@@ -210,6 +210,21 @@ namespace TalnoLor.Tests
             Assert.Empty(Application.OpenForms.OfType<EditPartForm>());
         }
 
+        [Fact]
+        public void EditPartOfAnUndefinedObjectSaysSoAndStillAsksBeforeADefinedPartIsDeleted()
+        {
+            StartWithLibrary();
+            var partId = DefinePlateWithHole();
+
+            Assert.Equal(new[] { "Selected object is not defined!" }, RunOn("nsEditPart", Licensed.AddPlate(100, 50)));
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK, form => Licensed.Click(form, "btnYes")))
+            {
+                RhinoDoc.ActiveDoc.Objects.Delete(PartObject(partId).Id, true);
+                Assert.NotEmpty(dialogs.Shown);
+            }
+        }
+
         static Guid[] PartObjectIds(params string[] partIds) => partIds.Select(p => PartObject(p).Id).ToArray();
 
         /// <summary>Runs the command on the objects and answers each message box with OK; the messages shown.</summary>
