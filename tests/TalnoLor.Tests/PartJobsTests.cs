@@ -295,7 +295,13 @@ namespace TalnoLor.Tests
             }
 
             RunOn("nsPartNameManager", PartObjectIds(floors.Concat(new[] { "B1-3-FR1+100" }).ToArray()));
-            Assert.Equal(new[] { "Selected parts are labeled!" }, ClickAndAnswer(Open<View.Forms.FormPartNameManager>(), "btnLabelObjects"));
+            var form = Open<View.Forms.FormPartNameManager>();
+            var floorStart = (TextBox)form.Controls.Find("tbFloor", true).Single();
+            var start = floorStart.Text;
+            floorStart.Text = "x";
+            Assert.Equal(new[] { "Please control start value of 'Floor'!" }, ClickAndAnswer(form, "btnLabelObjects"));
+            floorStart.Text = start;
+            Assert.Equal(new[] { "Selected parts are labeled!" }, ClickAndAnswer(form, "btnLabelObjects"));
 
             var names = new[] { ("B1-1-BL5", "B1-200-BL5"), ("B1-2-BL5", "B1-201-BL5"), ("B1-3-FR1+100", "B1-100-FR1+100") };
             Assert.Equal(names.Select(n => (n.Item1, n.Item2, "NewNumber")), Parts().Select(p => (p.PartID, p.CustomName, p.CustomNameType)));
