@@ -184,6 +184,21 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void SplitPartKeepsABentPlateThatTheSplitterDoesNotCrossFully()
+        {
+            StartWithLibrary();
+            var floor = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 0), new Point3d(0, 500, 0), new Point3d(0, 0, 0) }).ToNurbsCurve(), 0.01)[0];
+            var wall = Brep.CreatePlanarBreps(new Polyline(new[] { new Point3d(0, 500, 0), new Point3d(1000, 500, 0), new Point3d(1000, 500, 300), new Point3d(0, 500, 300), new Point3d(0, 500, 0) }).ToNurbsCurve(), 0.01)[0];
+            var bent = Define(RhinoDoc.ActiveDoc.Objects.AddBrep(Brep.JoinBreps(new[] { floor, wall }, 0.01)[0]));
+            var splitter = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(400, 100, 0), new Point3d(400, 300, 0)));
+
+            Assert.Contains("SPLITTER CURVES DO NOT DIVIDE SELECTED PART!", Said($"nsSplitPart {bent} {splitter}"));
+
+            Assert.Equal(ObjectMode.Normal, RhinoDoc.ActiveDoc.Objects.Find(bent).Attributes.Mode);
+            Assert.Equal("B1-1-BL0", Parts().Single().PartID);
+        }
+
+        [Fact]
         public void MirrorDefinesTheMirroredPartAboutTheCentreLine()
         {
             StartWithLibrary();
