@@ -309,6 +309,27 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
+        public void AddStiffenerCutoutSaysSoOfAStiffenerWhoseRowIsDeleted()
+        {
+            var (stiffener, web) = StiffenerLinkedToAWeb();
+            CmdAddStiffenerCutout.stiffenerRecs.Clear(); // as in a new session: no row read before
+            using (var db = new steelerEntities())
+            {
+                db.cutPartStifRelation.RemoveRange(db.cutPartStifRelation);
+                db.SeparateStiffenerTable.RemoveRange(db.SeparateStiffenerTable);
+                db.SaveChanges();
+            }
+
+            using (var dialogs = new DialogAnswers(DialogResult.OK))
+            {
+                RhinoApp.RunScript($"nsAddStiffenerCutout {stiffener.Id} {PartObject(web)}", false);
+                Assert.Equal(new[] { "STIFFENER WITH ID '1' DELETED FROM THE DATABASE!" }, dialogs.Shown);
+            }
+            using (var db = new steelerEntities())
+                Assert.Empty(db.cutPartStifRelation);
+        }
+
+        [Fact]
         public void CutoutAndLinkCommandsRefuseObjectsTheyCannotUse()
         {
             var (stiffener, web) = StiffenerLinkedToAWeb();
