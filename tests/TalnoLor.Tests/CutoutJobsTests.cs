@@ -290,6 +290,9 @@ namespace TalnoLor.Tests
             var partId = DefinePlate();
             DefinePlate(Square(0, 2000, 1000));
             using (new DialogAnswers(DialogResult.OK)) AddExtension(partId, 30);
+            var attributes = new ObjectAttributes();
+            attributes.SetUserString("NSProfileID", "99"); // a profile whose row is gone: passed over
+            Licensed.AddPlate(100, 50, attributes);
             IEnumerable<TextDot> Dots() => RhinoDoc.ActiveDoc.Objects.Where(o => o.Attributes.GetUserString("NSExtTextDot") == "true").Select(o => (TextDot)o.Geometry);
 
             RhinoApp.RunScript("nsShowExtensions", false);
