@@ -576,6 +576,11 @@ namespace TalnoLor.Tests
             var outline = PreviewCurves().Single();
             Assert.True(OnCurve(outline, new Point3d(1200, 1050 + 325 * Math.Tan(Math.PI / 6), 475)));
             Assert.True(OnCurve(outline, new Point3d(1200, 2700, 100)));
+
+            // the parts selected again: the deck end's fields are those of the new selection alone
+            using (new DialogAnswers(DialogResult.Yes))
+                SelectOpenFrameChain(form, "Enter", bottom, bilge, side);
+            Assert.Single(form.Controls.Find("tbEndDeckDeckSideLength", true));
         }
 
         [Fact]
