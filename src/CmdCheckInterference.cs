@@ -55,6 +55,11 @@ namespace TalnoLor
                 {
                     string partId = rhinoPart.Attributes.GetUserString("PartID");
                     string partType = rhinoPart.Attributes.GetUserString("PartType");
+                    if (partType == "Curve" ? !crvRecs.Any(r => r.PartID == partId) : !srfRecs.Any(r => r.PartID == partId))
+                    {
+                        csLogger.log("PART " + partId + " BELONGS TO ANOTHER PROJECT OR DELETED FROM THE DATABASE!");
+                        continue;
+                    }
 
                     //get origin brep
                     Brep originBrep;

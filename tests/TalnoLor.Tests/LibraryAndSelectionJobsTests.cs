@@ -459,12 +459,15 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void CheckInterferenceSelectsPartsThatCrossButNotPartsThatMeetAtAnEdge()
+        public void CheckInterferenceSelectsPartsThatCrossButNotPartsThatMeetAtAnEdgeAndPassesOverAPartOfAnotherProject()
         {
             Licensed.StartInBlock();
             var deck = AddPlatePart("B1-PL-1", new Point3d(0, 0, 0), new Point3d(1000, 0, 0), new Point3d(1000, 500, 0), new Point3d(0, 500, 0));
             var crossing = AddPlatePart("B1-PL-2", new Point3d(200, 250, -200), new Point3d(800, 250, -200), new Point3d(800, 250, 200), new Point3d(200, 250, 200));
             AddPlatePart("B1-PL-3", new Point3d(100, 400, 10), new Point3d(900, 400, 10), new Point3d(900, 400, 300), new Point3d(100, 400, 300));
+            Settings.Default.activeProjectId++;
+            AddPlatePart("B1-PL-4", new Point3d(500, -100, -100), new Point3d(500, 600, -100), new Point3d(500, 600, 100), new Point3d(500, -100, 100));
+            Settings.Default.activeProjectId--;
 
             RhinoApp.RunScript("nsCheckInterference", false);
 
