@@ -629,6 +629,7 @@ namespace TalnoLor.Tests
             Licensed.Field<CheckBox>(form, "cbPlaceFB").Checked = false; // placed on the defined frames, which the stand-in doesn't reach
             Rhino.Input.Script.Load(new[] { left, AddFlatBar(-2000, -1900), right, AddFlatBar(2000, 1900), bottom });
             Licensed.Click(form, "btnSelectRefParts");
+            CreateRefusesFrameSpaceZero(form, "Please enter valid numeric values! Frame spacing must not be zero.");
             var outline = CreateUntilTheThickeningStops(form);
 
             // from the bottom's corner cutouts up each girder to its flat bar, then 30° off the girder down to the R100 fillet at 800

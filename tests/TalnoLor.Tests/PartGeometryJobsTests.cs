@@ -356,7 +356,7 @@ namespace TalnoLor.Tests
         }
 
         [Fact]
-        public void SplitPartKeepsThePartWhenTheCurveDoesNotCrossIt()
+        public void SplitPartKeepsThePartWhenTheCurveDoesNotCrossItOrItsRowIsGone()
         {
             StartWithLibrary();
             var floor = DefineFloor();
@@ -367,6 +367,11 @@ namespace TalnoLor.Tests
             Assert.Single(Parts());
             Assert.False(RhinoDoc.ActiveDoc.Objects.Find(floor).IsHidden);
             Assert.Equal(2, RhinoDoc.ActiveDoc.Objects.Count());
+
+            // its outline row gone: the command fails and leaves the part shown
+            using (var db = new steelerEntities()) { db.CurveTable.Remove(db.CurveTable.Single()); db.SaveChanges(); }
+            Record.Exception(() => RhinoApp.RunScript($"nsSplitPart {floor} {inside}", false));
+            Assert.False(RhinoDoc.ActiveDoc.Objects.Find(floor).IsHidden);
         }
 
         [Fact]
